@@ -1,0 +1,156 @@
+using System;
+using System.Collections;
+using System.Web;
+using System.Web.Security;
+using System.Web.Profile;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using Jaldenia_Models;
+using PelneTro;
+using System.Collections.Generic;
+using System.Web.SessionState;
+
+/// <summary>
+/// Product detail page. It shows the product description, brand, images, the company description
+/// and other products from the same category.
+/// </summary>
+public class themes_default_productinfromation : BasePage,IRequiresSessionState
+{
+    protected model_defult_header head;
+    protected themes_default_navigation navigation;
+    protected model_defult_left left;
+    protected model_defult_footer foot;
+    protected string baseurl;
+    protected string producturl;
+    protected string ProductId;
+    protected string pro_show_navigation;
+    protected ProductDesc ProductDescInfo;
+    protected CompanyDesc companyDesc;
+    protected Product ProductInfo;
+    protected Hashtable OtherProduct;
+    protected IList<Product> ProductList;
+    protected IList<ProductDesc> ProductDescList;
+    protected IList<ProductImage> ProductImageList;
+    protected IList<ProductImage> ProductImageInfo;
+    protected string brandInfo;
+    public string[] errmsg;
+    protected new DefaultProfile Profile
+    {
+       get { return (DefaultProfile)Context.Profile; }
+    }
+    protected new HttpApplication ApplicationInstance
+    {
+        get { return Context.ApplicationInstance; }
+    }
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if(!Page.IsPostBack)
+        {
+            baseurl = Baseurl;
+            producturl = Producturl;
+            ErrMsg();
+            left.Flag = "products-1.html";
+            navigation.Flag = "products-1.html";
+            // A missing "id" parameter falls back to "0".
+            ProductId = (Request["id"] != null) ? Request["id"].ToString() : "0";
+            // The order matters here. GetproductInfo must run before GetotherProduct, which reads
+            // ProductInfo.CategoryId. GetotherProduct must run before the three list getters,
+            // which index into OtherProduct.
+            Getproductinf();
+            Getnavigation();
+            Getcompany();
+            GetproductInfo();
+            GetotherProduct();
+            GetproductList();
+            GetproductDescList();
+            GetproductImageList();
+            GetproductImageInfo();
+        }
+    }
+    private void Getnavigation()
+    {
+        pro_show_navigation = GetProductNavigation(ProductId);
+    }
+    private void Getproductinf()
+    {
+         ProductDescInfo = ProductDescManager.GetProductByLanguageIdAndProductId(base.language.Id.ToString(), ProductId);
+    }
+    private void Getcompany()
+    {
+        Hashtable objCompany = GetCompany();
+        // The result of GetCompany is indexed without a null check here, unlike on the about-us
+        // page.
+        companyDesc = (CompanyDesc)objCompany["companyDesc"];
+    }
+    private void GetproductInfo()
+    {
+        ProductInfo = ProductManager.GetProductById(ProductId);
+        // The brand is looked up only when the product record exists. Otherwise brandInfo stays
+        // null.
+        if (ProductInfo != null) { GetBrandInfo(ProductInfo.BrandId.ToString()); }
+    }
+    private void GetotherProduct()
+    {
+        // A null ProductInfo makes this line throw.
+        OtherProduct = GetOtherProduct(ProductInfo.CategoryId.ToString(),"ordernumber","desc");
+    }
+    private void GetproductList()
+    {
+        ProductList =(IList<Product>) OtherProduct["products"];
+    }
+    public void GetproductDescList()
+    {
+        ProductDescList = (IList<ProductDesc>)OtherProduct["productDescs"];
+    }
+    private void GetproductImageList()
+    {
+        ProductImageList = (IList<ProductImage>)OtherProduct["productImages"];
+    }
+    private void GetproductImageInfo()
+    {
+        ProductImageInfo = GetProductImage(ProductId);
+    }
+    private void GetBrandInfo(string id)
+    {
+        // Only the first matching brand record is used.
+        if(id != "")
+        {
+            IList<ProductBrand> objBrand = ProductBrandManager.GetProductBrandByWhere(id);
+            if(objBrand != null && objBrand.Count > 0 )
+            {
+                ProductBrandDesc objBrandDesc = ProductBrandDescManager.GetBrandDescByBidAndLanguageId(objBrand[0].Id.ToString(), language.Id.ToString());
+                if(objBrandDesc != null)
+                {
+                    // When the brand has a logo, brandInfo holds an img tag with the brand name as
+                    // its alt text. Otherwise it holds the plain name. The value is raw HTML built
+                    // from stored data.
+                    if(objBrand[0].Logo != "")
+                    {
+                        brandInfo = "<img src='" + config.WebSite + "/" + objBrand[0].Logo + "' alt='" + objBrandDesc.Name + "' />";
+                    }
+                    else
+                    {
+                        brandInfo = objBrandDesc.Name;
+                    }
+                }
+            }
+        }
+    }
+    /// <summary>
+    /// This method fills errmsg in a fixed order: theme, message, phone, email and code. The order
+    /// is what the indexes 0 to 4 mean to the markup. Each entry is the first attribute of the
+    /// first matching tag in the language XML.
+    /// </summary>
+    private string[] ErrMsg()
+    {
+        errmsg = new string[5];
+        errmsg[0] = Language_xml.GetElementsByTagName("errtheme") == null ? "" : Language_xml.GetElementsByTagName("errtheme")[0].Attributes[0].Value;
+        errmsg[1] = Language_xml.GetElementsByTagName("errmsg") == null ? "" : Language_xml.GetElementsByTagName("errmsg")[0].Attributes[0].Value;
+        errmsg[2] = Language_xml.GetElementsByTagName("errphone") == null ? "" : Language_xml.GetElementsByTagName("errphone")[0].Attributes[0].Value;
+        errmsg[3] = Language_xml.GetElementsByTagName("emailerr") == null ? "" : Language_xml.GetElementsByTagName("emailerr")[0].Attributes[0].Value;
+        errmsg[4] = Language_xml.GetElementsByTagName("codeerr") == null ? "" : Language_xml.GetElementsByTagName("codeerr")[0].Attributes[0].Value;
+        return errmsg;
+    }
+}

@@ -1,0 +1,125 @@
+using System;
+using System.Configuration;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.IO;
+using System.Xml;
+using PelneTro;
+
+public partial class step_step : System.Web.UI.Page
+{
+    static string name;
+    static string pwd;
+    static string email;
+    static string back;
+    static string language;
+    static string cs_date;
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            if (Check())
+            {
+                Response.Redirect("step-err.aspx?err=系统已安装!");
+                return;
+            }
+
+            if (Request.QueryString["action"] == "step"){  Create(); }
+            if (Request.QueryString["action"] == "create"){ ChangeConfig(); }
+
+        }
+    }
+
+    protected bool Check()
+    {
+        return System.IO.File.Exists(Server.MapPath("~") + "/step/step.lock");
+    }
+
+    //创建数据表
+    protected void Create()
+    {
+        name = Request.QueryString["name"]; pwd = Request.QueryString["pwd"]; email = Request.QueryString["email"]; language = Request.QueryString["language"]; cs_date = Request.QueryString["cs_date"]; back = Request.QueryString["back"];
+        if (!string.IsNullOrEmpty(name) && !string.IsNullOrEmpty(pwd) && !string.IsNullOrEmpty(email) && !string.IsNullOrEmpty(language) && !string.IsNullOrEmpty(cs_date) && !string.IsNullOrEmpty(back))
+        {
+            string key = System.Configuration.ConfigurationManager.ConnectionStrings["passwordkey"].ConnectionString;
+            StepManager.Addcountry(Server.MapPath("~") + "/step/country.txt");//初始化城市分类
+            if (StepManager.Addlanguage(language))
+            {
+                StepManager.Addcolumn();//初始化导航
+                StepManager.Addcompany();//初始化公司信息
+                StepManager.Addhomemeta();//初始化公司seoMATA
+                StepManager.Addsitting("");//初始化其他设置
+                StepManager.Addmail();//初始化邮箱设置
+                if (cs_date == "1")
+                {
+                    StepManager.Adddate();//初始化测试数据
+                }
+            }
+            else
+            {
+                Response.Redirect("step-err.aspx?err=创建表失败!");
+                return;
+            }
+            string newip = Request.UserHostAddress;
+            pwd = EncryptAndDecryption.Encrypt(pwd, key);
+            if (StepManager.CreateUser(name, pwd, newip, email))
+            {
+                //创建用户后，创建lock文件
+                FileStream fs1 = System.IO.File.Create(Server.MapPath("~") + "/step/step.lock");
+                fs1.Close();
+                Response.Redirect("step-3.aspx?path=" + Server.UrlEncode(back));
+                return;
+            }
+            Response.Redirect("step-err.aspx?err=创建用户失败!");
+            return;
+        }
+        else
+        { Response.Redirect("step-err.aspx?err=填写内容不全!"); }
+    }
+
+    protected void ChangeConfig()
+    {
+        string filename = Request.Form.Get("servername");
+        string DbPassWord = Request.Form.Get("dbpassword") == null ? "" : Request.Form.Get("dbpassword");
+        if (!string.IsNullOrEmpty(filename))
+        {
+            filename = Server.MapPath("~") + "\\" + filename;
+            string con = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + filename + ";" + "Jet OLEDB:Database Password=" + DbPassWord;
+            XmlDocument xd = new XmlDocument();
+            xd.XmlResolver = null;
+            string WebConfigPath = System.Web.HttpContext.Current.Request.PhysicalApplicationPath + "\\web.config";
+            string xpath = "/configuration/connectionStrings/add[@name='?']";
+            xd.Load(WebConfigPath);
+            XmlNode connstr = xd.SelectSingleNode(xpath.Replace("?", "connStr"));
+            connstr.Attributes["connectionString"].InnerText = con;
+            name = Request.Form.Get("username");
+            pwd = Request.Form.Get("password");
+            email = Request.Form.Get("email");
+            back = Request.Form.Get("admindir");
+            back = string.IsNullOrEmpty(back) ? "office" : back;
+            language = Request.Form.Get("check_language[]") == null ? "1,2" : Request.Form.Get("check_language[]");
+            cs_date = Request.Form.Get("check_ty") == null ? "" : Request.Form.Get("check_ty");
+            xpath = "/configuration/appSettings/add[@key='?']";
+            XmlNode backpath = xd.SelectSingleNode(xpath.Replace("?", "backpath"));
+            XmlNode dbtype = xd.SelectSingleNode(xpath.Replace("?", "dbtype"));
+            backpath.Attributes["value"].InnerText = back;
+            dbtype.Attributes["value"].InnerText = "access";
+            xd.Save(WebConfigPath);
+            if (Directory.Exists(Server.MapPath("~") + "/office") && back != "office")
+            {
+                DirectoryInfo dir = new DirectoryInfo(Server.MapPath("~") + "/office");
+                dir.MoveTo(Server.MapPath("~") + "/" + back);
+            }
+            Response.Redirect("step-2-oledb.aspx?action=step&cs_date=" + Server.UrlEncode(cs_date) + "&name=" + Server.UrlEncode(name) + "&pwd=" + Server.UrlEncode(pwd) + "&email=" + Server.UrlEncode(email) + "&language=" + Server.UrlEncode(language) + "&back=" + Server.UrlEncode(back) + "");
+        }
+        else
+        {
+            Response.Redirect("step-err.aspx?err=填写内容不全!");
+        }
+    }
+
+}

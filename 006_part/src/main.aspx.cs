@@ -1,0 +1,234 @@
+using System;
+using System.Configuration;
+using System.Collections;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Collections.Generic;
+using PelneTro;
+using Jaldenia_Models;
+
+public class office_main : System.Web.UI.Page
+{
+    protected static string skin = "";
+    public string count;
+    public string strMenu;
+    public string childMenu;
+    protected static string companyname;
+    protected static string time_now;
+
+
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            //退出系统
+            if (Request["action"] != null && Request["action"] == "loginout")
+            {
+                LoginOut();
+            }
+
+            //清楚缓存
+            if (Request["action"] != null && Request["action"] == "cache")
+            {
+                DumpCache();
+            }
+        }
+        //取出当前站点语言所对应栏目的菜单
+        strMenu = GetMenu();
+        Config config=ConfigManager.GetConfig();
+        companyname = WebConfig.config.CompanyName;
+        Time();
+    }
+    /// <summary>
+    /// 清楚系统缓存
+    /// </summary>
+    private void DumpCache()
+    {
+        Response.Buffer = true;
+        Response.ExpiresAbsolute = DateTime.Now.AddSeconds(-1);
+        Response.Expires = 0;
+        Response.CacheControl = "no-cache";
+        Response.AddHeader("Pragma", "No-Cache");
+
+        Response.Redirect("successful.aspx?success=清除缓存成功!&backurl=backindex.aspx&action=return");
+    }
+    /// <summary>
+    /// 退出系统
+    /// </summary>
+    private void LoginOut()
+    {
+        if (Request.Cookies["use_id"] != null)
+        {
+            Response.Cookies.Remove("use_id");
+        }
+        if (Request.Cookies["username"] != null)
+        {
+            Response.Cookies.Remove("username");
+        }
+        Response.Redirect("index.aspx");
+    }
+    /// <summary>
+    /// 取得菜单JS代码
+    /// </summary>
+    protected string GetMenu()
+    {
+
+        int n = 1;
+        string str = "";
+        string dataBase = System.Configuration.ConfigurationManager.AppSettings["dbtype"].ToString();
+        string state = "";
+        if (dataBase == "mssql")
+        {
+            state = "state=1";
+        }
+        else if (dataBase == "access")
+        {
+            state = "state=true";
+        }
+        IList<ColumnCategory> listColumn = ColumnCategoryManager.GetColumnCategoryByParentId("0", state);
+        count = listColumn.Count.ToString();
+        foreach (ColumnCategory columnCategory in listColumn)
+        {
+            ColumnCategoryDesc columnDescObj = null;
+            columnDescObj = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnCategory.Id.ToString(), LanguageManager.GetDefaultLanguage());
+
+            if (columnCategory != null && columnDescObj != null)
+            {
+                //管理界面处理
+                string menu_url = CheckUrl(columnCategory, columnDescObj);
+
+                //检测是否存在子菜单
+                IList<ColumnCategory> parentColumnCategoryList = ColumnCategoryManager.GetColumnCategoryByParentId(columnCategory.Id.ToString());
+                //连接
+
+                str += "<li";
+                if ((parentColumnCategoryList != null) && parentColumnCategoryList.Count > 0)
+                {
+                    str += " id=\"nav_" + columnCategory.Id.ToString() + "\"";
+                }
+                str += "><a href=\"" + menu_url + "\" target=\"main-frame\"";
+                if ((parentColumnCategoryList != null) && parentColumnCategoryList.Count > 0)
+                {
+                    str += " rel=\"ddsubmenu" + columnCategory.Id.ToString() + "\"";
+                }
+                str += "><span";
+                if ((parentColumnCategoryList != null) && parentColumnCategoryList.Count > 0)
+                {
+                    str += " id=\"" + columnCategory.Id.ToString() + "\"";
+                }
+                str += ">" + columnDescObj.Name + "</span></a></li>";
+                n++;
+
+                //输出子菜单
+                childMenu += GetChildMenu(columnCategory.Id.ToString(), state, true);
+            }
+        }
+        return str;
+    }
+
+
+
+    private static string CheckUrl(ColumnCategory _columnCategory, ColumnCategoryDesc _columnCategoryDesc)
+    {
+        string url = "";
+        if (_columnCategoryDesc != null && _columnCategory != null)
+        {
+            if (_columnCategory.CateType.ToString() == "1" || _columnCategory.Flag == "news1.html" || _columnCategory.Flag == "download1.html")//新闻、下载的列表有两个或两个以上要加参数
+            {
+                url = _columnCategory.ManageLink + "" + _columnCategoryDesc.ColumnCategoryId;
+            }
+            else
+            {
+                url = _columnCategory.ManageLink;
+            }
+        }
+        return url;
+    }
+    /// <summary>
+    /// 装载时间
+    /// </summary>
+    private void Time()
+    {
+        string day,timeStr;
+        day = System.DateTime.Now.DayOfWeek.ToString();
+        if (day == "Monday")
+        {
+            day = "星期一";
+        }
+        else if (day == "Tuesday")
+        {
+            day = "星期二";
+        }
+        else if (day == "Wednesday")
+        {
+            day = "星期三";
+        }
+        else if (day == "Thursday")
+        {
+            day = "星期四";
+        }
+        else if (day == "Friday")
+        {
+            day = "星期五";
+        }
+        else if (day == "Saturday")
+        {
+            day = "星期六";
+        }
+        else if (day == "Sunday")
+        {
+            day = "星期日";
+        }
+        timeStr = System.DateTime.Now.Date.ToString("yyyy年MM月dd日") + day;
+        time_now = timeStr;
+    }
+
+    /// <summary>
+    /// 取带子菜单的栏目
+    /// </summary>
+    /// <param name="Columnid"></param>
+    /// <param name="State"></param>
+    /// <param name="Isfirst"></param>
+    /// <returns></returns>
+    private string GetChildMenu(string Columnid, string State, bool Isfirst)
+    {
+        string json = "";
+        //得到父节点下的子节点
+        IList<ColumnCategory> listColumn = ColumnCategoryManager.GetColumnCategoryByParentId(Columnid, State);
+        if (listColumn.Count > 0)
+        {
+            if (Isfirst)
+            {
+                json += "<ul id=\"ddsubmenu" + Columnid + "\" class=\"ddsubmenustyle\">";
+            }
+            else
+            {
+                json += "<ul>";
+            }
+            foreach (ColumnCategory columnCategory in listColumn)
+            {
+                ColumnCategoryDesc columnDescObj = null;
+                columnDescObj = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnCategory.Id.ToString(), LanguageManager.GetDefaultLanguage());
+
+                if (columnCategory != null && columnDescObj != null)
+                {
+                    //管理界面处理
+                    string menu_url = CheckUrl(columnCategory, columnDescObj);
+
+                    //连接
+                    json += "<li><a href='" + menu_url + "' target=\"main-frame\">" + columnDescObj.Name + "</a>";
+                    json += GetChildMenu(columnCategory.Id.ToString(), State, false);
+                    json += "</li>";
+                }
+            }
+            json += "</ul>";
+        }
+        return json;
+    }
+
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using PelneTro;
+using Jaldenia_Models;
+
+public partial class office_services_content : System.Web.UI.Page
+{
+    protected static string[] servicesinf;
+    protected static string state;
+    protected static string str_temp; 
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            if (Request.QueryString["action"] == "info")
+            {
+                UpdateState();
+            }
+            GetServicesinf();
+        }
+    }
+    private void GetServicesinf()
+    {
+        Config cf = ConfigManager.GetConfig();
+        str_temp = cf.OnlineServices;
+        if (str_temp != "")
+        {
+            servicesinf = str_temp.Split(',');
+        }
+        state = cf.OnlineState.ToString();
+    }
+    private void UpdateState()
+    {
+        string state = Request.Form.Get("online_state");
+        string code_2 = Request.Form.Get("code_2");
+        string code_1 = Request.Form.Get("code_1");
+        str_temp=str_temp.Replace(servicesinf[11],code_2);
+        str_temp=str_temp.Replace(servicesinf[12],code_1);
+        Config cf = ConfigManager.GetConfig();
+        cf.OnlineState = Convert.ToBoolean(Convert.ToInt16(state));
+        cf.OnlineServices = str_temp;
+        if (ConfigManager.ModifyConfig(cf))
+        {
+            Response.Redirect("successful.aspx?success=在线客服修改成功!&backurl=services_content.aspx&action=return");
+        }
+        else
+        {
+            Response.Redirect("error.aspx?err=在线客服修改失败!");
+        }
+    }
+}

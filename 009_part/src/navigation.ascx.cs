@@ -1,0 +1,60 @@
+using System;
+
+using System.Web;
+using System.Web.Profile;
+using System.Web.Caching;
+using System.Web.Security;
+
+using PelneTro;
+using Jaldenia_Models;
+
+public partial class themes_blue_cn_en_navigation : BaseUserControl
+{
+    protected DefaultProfile Profile { get { return (DefaultProfile)Context.Profile; } }
+    protected HttpApplication ApplicationInstance { get { return Context.ApplicationInstance; } }
+
+    private string _flag;
+    private string columncategoryid;
+
+    public string ColumnCategorys
+    {
+        get
+        {
+
+             if (!string.IsNullOrEmpty(columncategoryid))
+            {
+                return GetColumnCategory(columncategoryid);
+            }
+            else if (!string.IsNullOrEmpty(_flag))
+            {
+                ColumnCategory cate = ColumnCategoryManager.GetColumnCagetoryByFlag(_flag);
+                return GetColumnCategory(cate.Id.ToString());
+            }
+        
+            return "";
+
+        }
+    }
+
+
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if(!IsPostBack)
+        {
+
+        }
+    }
+
+    public string Flag
+    {
+        get { return this._flag; }
+        set { this._flag = value; }
+    }
+
+    public string Columncategoryid
+    {
+        get { return this.columncategoryid; }
+        set { this.columncategoryid = value; }
+    }
+}
