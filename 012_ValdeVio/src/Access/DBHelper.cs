@@ -1,0 +1,36 @@
+using System.Data;
+using System.Data.OleDb;
+
+namespace ValdeVio.Access
+{
+    /// <summary>
+    /// Access 数据库操作类（提供程序：appSettings accessprovider，Windows 上为 System.Data.OleDb）
+    /// </summary>
+    public static class DBHelper
+    {
+        private static readonly DbProvider provider = new DbProvider("accessprovider", "System.Data.OleDb");
+
+        public static DataTable GetDataSet(string sql, params OleDbParameter[] paras)
+        {
+            return provider.GetDataSet(sql, 0, 0, paras);
+        }
+
+        /// <summary>
+        /// 分页查询，currentPage 从 1 开始
+        /// </summary>
+        public static DataTable GetDataSet(string sql, int pageSize, int currentPage)
+        {
+            return provider.GetDataSet(sql, pageSize, currentPage, null);
+        }
+
+        public static int ExecuteCommand(string sql, params OleDbParameter[] paras)
+        {
+            return provider.ExecuteCommand(sql, paras);
+        }
+
+        public static object GetScalar(string sql, params OleDbParameter[] paras)
+        {
+            return provider.GetScalar(sql, paras);
+        }
+    }
+}

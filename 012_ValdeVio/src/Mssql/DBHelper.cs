@@ -1,0 +1,28 @@
+using System.Data;
+using System.Data.SqlClient;
+
+namespace ValdeVio.Mssql
+{
+    /// <summary>
+    /// SQL Server 数据库操作类（提供程序：appSettings mssqlprovider，Windows 上为 System.Data.SqlClient）
+    /// </summary>
+    public static class DBHelper
+    {
+        private static readonly DbProvider provider = new DbProvider("mssqlprovider", "System.Data.SqlClient");
+
+        public static DataTable GetDataSet(string sql, params SqlParameter[] paras)
+        {
+            return provider.GetDataSet(sql, 0, 0, paras);
+        }
+
+        public static int ExecuteCommand(string sql, params SqlParameter[] paras)
+        {
+            return provider.ExecuteCommand(sql, paras);
+        }
+
+        public static object GetScalar(string sql, params SqlParameter[] paras)
+        {
+            return provider.GetScalar(sql, paras);
+        }
+    }
+}

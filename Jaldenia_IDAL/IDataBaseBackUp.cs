@@ -1,0 +1,13 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Jaldenia_Models;
+
+namespace Jaldenia_IDAL
+{
+    public interface IDataBaseBackUp
+    {
+        string Getdatatable();
+        bool Backupdatabase(string path, string database);
+    }
+}
