@@ -18,9 +18,9 @@ namespace ValdeVio.Access
         /// <summary>
         /// 分页查询，currentPage 从 1 开始
         /// </summary>
-        public static DataTable GetDataSet(string sql, int pageSize, int currentPage)
+        public static DataTable GetDataSet(string sql, int pageSize, int currentPage, params OleDbParameter[] paras)
         {
-            return provider.GetDataSet(sql, pageSize, currentPage, null);
+            return provider.GetDataSet(sql, pageSize, currentPage, paras);
         }
 
         public static int ExecuteCommand(string sql, params OleDbParameter[] paras)
