@@ -20,8 +20,8 @@ for db in access mssql; do
   cp web/App_Data/jaldenia.mdb tests/bin/App_Data/
   cp tests/$db.config tests/bin/Jaldenia.Tests.dll.config
   echo "== $db"
-  (cd tests/bin && MONO_IOMAP=all mono "$runner" Jaldenia.Tests.dll -noshadow -parallel none) 2>&1 | tee /tmp/jaldenia-tests-$db.log || true
-  line=$(grep -E "Total: [0-9]+" /tmp/jaldenia-tests-$db.log | tail -1)
+  (cd tests/bin && MONO_IOMAP=all mono "$runner" Jaldenia.Tests.dll -noshadow -parallel none) 2>&1 | tee tests/bin/tests-$db.log || true
+  line=$(grep -E "Total: [0-9]+" tests/bin/tests-$db.log | tail -1)
   total=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/'); fail=$(echo "$line" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
   err=$(echo "$line" | sed -E 's/.*Errors: ([0-9]+).*/\1/'); skip=$(echo "$line" | sed -E 's/.*Skipped: ([0-9]+).*/\1/')
   [ -n "$line" ] || { total=0; fail=1; err=0; skip=0; }
