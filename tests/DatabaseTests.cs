@@ -47,6 +47,19 @@ namespace Jaldenia.Tests
             Assert.Empty(service.GetColumnCategoryByParentId(parent.ToString(), "1=1"));
         }
 
+        [Fact]
+        public void BrandNamesAreWrittenThroughParameters()
+        {
+            IProductBrandDescService service = Db.Service<IProductBrandDescService>("ProductBrandDescService");
+            Db.Execute("delete from [product_brand_desc]");
+            ProductBrandDesc name = new ProductBrandDesc { BrandId = 4, LanguageId = 1, Name = "O'Brien", OrderNumber = 2 };
+            Assert.Equal(1, service.AddProductBrandDesc(name));
+            name = service.GetBrandDescByBidAndLanguageId("4", "1");
+            Assert.Equal("O'Brien", name.Name);
+            name.Name = "Brien";
+            Assert.Equal(1, service.ModifyProductBrandDesc(name));
+        }
+
         [MssqlFact]
         public void MssqlProductsByStateFlagsAndCount()
         {
