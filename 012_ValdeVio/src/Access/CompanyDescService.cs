@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
+using System.Data.OleDb;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 
@@ -20,7 +20,7 @@ namespace ValdeVio.Access
         /// <param name="sqlStr">SQL语句</param>
         /// <param name="paras">参数，按占位符顺序</param>
         /// <returns></returns>
-        public IList<CompanyDesc> GetCompanyDescBySql(string sqlStr, params DbParameter[] paras)
+        public IList<CompanyDesc> GetCompanyDescBySql(string sqlStr, params OleDbParameter[] paras)
         {
             IList<CompanyDesc> list = new List<CompanyDesc>();
             try
@@ -91,7 +91,7 @@ namespace ValdeVio.Access
             try
             {
                 string sqlStr = "select * from [company_desc] where [languageid]=@languageid and [companyid]=@companyid";
-                return GetCompanyDescBySql(sqlStr, DBHelper.Parameter("@languageid", int.Parse(languageId)), DBHelper.Parameter("@companyid", int.Parse(companyId)))[0];
+                return GetCompanyDescBySql(sqlStr, new OleDbParameter("@languageid", int.Parse(languageId)), new OleDbParameter("@companyid", int.Parse(companyId)))[0];
             }
             catch (Exception)
             {
@@ -117,7 +117,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetCompanyDescBySql("select * from [company_desc] where [languageid]=@languageid", DBHelper.Parameter("@languageid", int.Parse(languageId)))[0];
+                return GetCompanyDescBySql("select * from [company_desc] where [languageid]=@languageid", new OleDbParameter("@languageid", int.Parse(languageId)))[0];
             }
             catch (Exception)
             {
@@ -159,11 +159,11 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int DeleteCompanyDesc(int id)
         {
-            return Execute("delete from [company_desc] where [ID]=@ID", DBHelper.Parameter("@ID", id));
+            return Execute("delete from [company_desc] where [ID]=@ID", new OleDbParameter("@ID", id));
         }
         #endregion
 
-        private static int Execute(string sqlStr, params DbParameter[] paras)
+        private static int Execute(string sqlStr, params OleDbParameter[] paras)
         {
             try
             {
@@ -178,30 +178,30 @@ namespace ValdeVio.Access
         /// <summary>
         /// 公司描述各字段的参数，按SQL中占位符的顺序；withId 时最后加上 @ID
         /// </summary>
-        private static DbParameter[] Parameters(CompanyDesc companyDesc, bool withId)
+        private static OleDbParameter[] Parameters(CompanyDesc companyDesc, bool withId)
         {
-            List<DbParameter> paras = new List<DbParameter>();
-            paras.Add(DBHelper.Parameter("@companyid", companyDesc.CompanyId));
-            paras.Add(DBHelper.Parameter("@languageid", companyDesc.LanguageId));
-            paras.Add(DBHelper.Parameter("@name", companyDesc.Name));
-            paras.Add(DBHelper.Parameter("@type", companyDesc.Type));
-            paras.Add(DBHelper.Parameter("@products", companyDesc.Products));
-            paras.Add(DBHelper.Parameter("@peoples", companyDesc.Peoples));
-            paras.Add(DBHelper.Parameter("@brand", companyDesc.Brand));
-            paras.Add(DBHelper.Parameter("@certificate", companyDesc.Certificate));
-            paras.Add(DBHelper.Parameter("@annualsales", companyDesc.AnnualSales));
-            paras.Add(DBHelper.Parameter("@marketplace", companyDesc.Marketplace));
-            paras.Add(DBHelper.Parameter("@exportscale", companyDesc.ExportScale));
-            paras.Add(DBHelper.Parameter("@milladdress", companyDesc.MillAddress));
-            paras.Add(DBHelper.Parameter("@millsize", companyDesc.MillSize));
-            paras.Add(DBHelper.Parameter("@summary", companyDesc.Summary));
-            paras.Add(DBHelper.Parameter("@introduce", companyDesc.Introduce));
-            paras.Add(DBHelper.Parameter("@logo", companyDesc.Logo));
-            paras.Add(DBHelper.Parameter("@address", companyDesc.Address));
-            paras.Add(DBHelper.Parameter("@website", companyDesc.WebSite));
-            paras.Add(DBHelper.Parameter("@updatatime", companyDesc.UpdataTime));
+            List<OleDbParameter> paras = new List<OleDbParameter>();
+            paras.Add(new OleDbParameter("@companyid", companyDesc.CompanyId));
+            paras.Add(new OleDbParameter("@languageid", companyDesc.LanguageId));
+            paras.Add(new OleDbParameter("@name", companyDesc.Name));
+            paras.Add(new OleDbParameter("@type", companyDesc.Type));
+            paras.Add(new OleDbParameter("@products", companyDesc.Products));
+            paras.Add(new OleDbParameter("@peoples", companyDesc.Peoples));
+            paras.Add(new OleDbParameter("@brand", companyDesc.Brand));
+            paras.Add(new OleDbParameter("@certificate", companyDesc.Certificate));
+            paras.Add(new OleDbParameter("@annualsales", companyDesc.AnnualSales));
+            paras.Add(new OleDbParameter("@marketplace", companyDesc.Marketplace));
+            paras.Add(new OleDbParameter("@exportscale", companyDesc.ExportScale));
+            paras.Add(new OleDbParameter("@milladdress", companyDesc.MillAddress));
+            paras.Add(new OleDbParameter("@millsize", companyDesc.MillSize));
+            paras.Add(new OleDbParameter("@summary", companyDesc.Summary));
+            paras.Add(new OleDbParameter("@introduce", companyDesc.Introduce));
+            paras.Add(new OleDbParameter("@logo", companyDesc.Logo));
+            paras.Add(new OleDbParameter("@address", companyDesc.Address));
+            paras.Add(new OleDbParameter("@website", companyDesc.WebSite));
+            paras.Add(new OleDbParameter("@updatatime", companyDesc.UpdataTime));
             if (withId)
-                paras.Add(DBHelper.Parameter("@ID", companyDesc.Id));
+                paras.Add(new OleDbParameter("@ID", companyDesc.Id));
             return paras.ToArray();
         }
     }

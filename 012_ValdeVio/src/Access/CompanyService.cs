@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
+using System.Data.OleDb;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 
@@ -20,7 +20,7 @@ namespace ValdeVio.Access
         /// <param name="sqlStr">SQL语句</param>
         /// <param name="paras">参数，按占位符顺序</param>
         /// <returns></returns>
-        public IList<Company> GetCompanyBySql(string sqlStr, params DbParameter[] paras)
+        public IList<Company> GetCompanyBySql(string sqlStr, params OleDbParameter[] paras)
         {
             IList<Company> list = new List<Company>();
             try
@@ -59,7 +59,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetCompanyBySql("select * from [company] where [ID]=@ID", DBHelper.Parameter("@ID", int.Parse(id)))[0];
+                return GetCompanyBySql("select * from [company] where [ID]=@ID", new OleDbParameter("@ID", int.Parse(id)))[0];
             }
             catch (Exception)
             {
@@ -117,11 +117,11 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int DeleteCompany(int id)
         {
-            return Execute("delete from [company] where [ID]=@ID", DBHelper.Parameter("@ID", id));
+            return Execute("delete from [company] where [ID]=@ID", new OleDbParameter("@ID", id));
         }
         #endregion
 
-        private static int Execute(string sqlStr, params DbParameter[] paras)
+        private static int Execute(string sqlStr, params OleDbParameter[] paras)
         {
             try
             {
@@ -136,15 +136,15 @@ namespace ValdeVio.Access
         /// <summary>
         /// 公司信息各字段的参数，按SQL中占位符的顺序；withId 时最后加上 @ID
         /// </summary>
-        private static DbParameter[] Parameters(Company company, bool withId)
+        private static OleDbParameter[] Parameters(Company company, bool withId)
         {
-            List<DbParameter> paras = new List<DbParameter>();
-            paras.Add(DBHelper.Parameter("@postcode", company.Postcode));
-            paras.Add(DBHelper.Parameter("@googlemapname", company.Googlemapname));
-            paras.Add(DBHelper.Parameter("@googlemapkey", company.Googlemapkey));
-            paras.Add(DBHelper.Parameter("@updatatime", company.UpdataTime));
+            List<OleDbParameter> paras = new List<OleDbParameter>();
+            paras.Add(new OleDbParameter("@postcode", company.Postcode));
+            paras.Add(new OleDbParameter("@googlemapname", company.Googlemapname));
+            paras.Add(new OleDbParameter("@googlemapkey", company.Googlemapkey));
+            paras.Add(new OleDbParameter("@updatatime", company.UpdataTime));
             if (withId)
-                paras.Add(DBHelper.Parameter("@ID", company.Id));
+                paras.Add(new OleDbParameter("@ID", company.Id));
             return paras.ToArray();
         }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
+using System.Data.OleDb;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 
@@ -20,7 +20,7 @@ namespace ValdeVio.Access
         /// <param name="sqlStr">SQL语句</param>
         /// <param name="paras">参数，按占位符顺序</param>
         /// <returns></returns>
-        public IList<FriendlyLink> GetFriendlyLinkBySql(string sqlStr, params DbParameter[] paras)
+        public IList<FriendlyLink> GetFriendlyLinkBySql(string sqlStr, params OleDbParameter[] paras)
         {
             IList<FriendlyLink> list = new List<FriendlyLink>();
             try
@@ -72,7 +72,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetFriendlyLinkBySql("select * from [friendlylink] where [ID]=@ID", DBHelper.Parameter("@ID", int.Parse(id)))[0];
+                return GetFriendlyLinkBySql("select * from [friendlylink] where [ID]=@ID", new OleDbParameter("@ID", int.Parse(id)))[0];
             }
             catch (Exception)
             {
@@ -107,7 +107,7 @@ namespace ValdeVio.Access
             try
             {
                 string sqlStr = "select * from [friendlylink] where [languageid]=@languageid order by [ordernumber] desc,[ID] desc";
-                return GetFriendlyLinkBySql(sqlStr, DBHelper.Parameter("@languageid", int.Parse(languageId)));
+                return GetFriendlyLinkBySql(sqlStr, new OleDbParameter("@languageid", int.Parse(languageId)));
             }
             catch (Exception)
             {
@@ -165,7 +165,7 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int DeleteFriendlyLink(int id)
         {
-            return Execute("delete from [friendlylink] where [ID]=@ID", DBHelper.Parameter("@ID", id));
+            return Execute("delete from [friendlylink] where [ID]=@ID", new OleDbParameter("@ID", id));
         }
 
         /// <summary>
@@ -186,7 +186,7 @@ namespace ValdeVio.Access
         }
         #endregion
 
-        private static int Execute(string sqlStr, params DbParameter[] paras)
+        private static int Execute(string sqlStr, params OleDbParameter[] paras)
         {
             try
             {
@@ -201,17 +201,17 @@ namespace ValdeVio.Access
         /// <summary>
         /// 友情链接各字段的参数，按SQL中占位符的顺序；withId 时最后加上 @ID
         /// </summary>
-        private static DbParameter[] Parameters(FriendlyLink friendlyLink, bool withId)
+        private static OleDbParameter[] Parameters(FriendlyLink friendlyLink, bool withId)
         {
-            List<DbParameter> paras = new List<DbParameter>();
-            paras.Add(DBHelper.Parameter("@languageid", friendlyLink.LanguageId));
-            paras.Add(DBHelper.Parameter("@name", friendlyLink.Name));
-            paras.Add(DBHelper.Parameter("@url", friendlyLink.Url));
-            paras.Add(DBHelper.Parameter("@logo", friendlyLink.Logo));
-            paras.Add(DBHelper.Parameter("@ordernumber", friendlyLink.OrderNumber));
-            paras.Add(DBHelper.Parameter("@updatatime", friendlyLink.UpdataTime));
+            List<OleDbParameter> paras = new List<OleDbParameter>();
+            paras.Add(new OleDbParameter("@languageid", friendlyLink.LanguageId));
+            paras.Add(new OleDbParameter("@name", friendlyLink.Name));
+            paras.Add(new OleDbParameter("@url", friendlyLink.Url));
+            paras.Add(new OleDbParameter("@logo", friendlyLink.Logo));
+            paras.Add(new OleDbParameter("@ordernumber", friendlyLink.OrderNumber));
+            paras.Add(new OleDbParameter("@updatatime", friendlyLink.UpdataTime));
             if (withId)
-                paras.Add(DBHelper.Parameter("@ID", friendlyLink.Id));
+                paras.Add(new OleDbParameter("@ID", friendlyLink.Id));
             return paras.ToArray();
         }
 

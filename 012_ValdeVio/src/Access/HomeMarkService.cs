@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
+using System.Data.OleDb;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 
@@ -20,7 +20,7 @@ namespace ValdeVio.Access
         /// <param name="sqlStr">SQL语句</param>
         /// <param name="paras">参数，按占位符顺序</param>
         /// <returns></returns>
-        public IList<HomeMark> GetHomeMarkBySql(string sqlStr, params DbParameter[] paras)
+        public IList<HomeMark> GetHomeMarkBySql(string sqlStr, params OleDbParameter[] paras)
         {
             IList<HomeMark> list = new List<HomeMark>();
             try
@@ -61,7 +61,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetHomeMarkBySql("select * from [homemark] where [languageid]=@languageid", DBHelper.Parameter("@languageid", int.Parse(languageId)))[0];
+                return GetHomeMarkBySql("select * from [homemark] where [languageid]=@languageid", new OleDbParameter("@languageid", int.Parse(languageId)))[0];
             }
             catch (Exception)
             {
@@ -119,11 +119,11 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int DeleteHomeMark(int id)
         {
-            return Execute("delete from [homemark] where [ID]=@ID", DBHelper.Parameter("@ID", id));
+            return Execute("delete from [homemark] where [ID]=@ID", new OleDbParameter("@ID", id));
         }
         #endregion
 
-        private static int Execute(string sqlStr, params DbParameter[] paras)
+        private static int Execute(string sqlStr, params OleDbParameter[] paras)
         {
             try
             {
@@ -138,16 +138,16 @@ namespace ValdeVio.Access
         /// <summary>
         /// 首页标识各字段的参数，按SQL中占位符的顺序；withId 时最后加上 @ID
         /// </summary>
-        private static DbParameter[] Parameters(HomeMark homeMark, bool withId)
+        private static OleDbParameter[] Parameters(HomeMark homeMark, bool withId)
         {
-            List<DbParameter> paras = new List<DbParameter>();
-            paras.Add(DBHelper.Parameter("@titlemark", homeMark.TitleMark));
-            paras.Add(DBHelper.Parameter("@keywordsmark", homeMark.KeywordsMark));
-            paras.Add(DBHelper.Parameter("@descriptionmark", homeMark.DescriptionMark));
-            paras.Add(DBHelper.Parameter("@languageid", homeMark.LanguageId));
-            paras.Add(DBHelper.Parameter("@updatatime", homeMark.UpdataTime));
+            List<OleDbParameter> paras = new List<OleDbParameter>();
+            paras.Add(new OleDbParameter("@titlemark", homeMark.TitleMark));
+            paras.Add(new OleDbParameter("@keywordsmark", homeMark.KeywordsMark));
+            paras.Add(new OleDbParameter("@descriptionmark", homeMark.DescriptionMark));
+            paras.Add(new OleDbParameter("@languageid", homeMark.LanguageId));
+            paras.Add(new OleDbParameter("@updatatime", homeMark.UpdataTime));
             if (withId)
-                paras.Add(DBHelper.Parameter("@ID", homeMark.Id));
+                paras.Add(new OleDbParameter("@ID", homeMark.Id));
             return paras.ToArray();
         }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
+using System.Data.OleDb;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 
@@ -20,7 +20,7 @@ namespace ValdeVio.Access
         /// <param name="sqlStr">SQL语句</param>
         /// <param name="paras">参数，按占位符顺序</param>
         /// <returns></returns>
-        public IList<Language> GetLanguageBySql(string sqlStr, params DbParameter[] paras)
+        public IList<Language> GetLanguageBySql(string sqlStr, params OleDbParameter[] paras)
         {
             IList<Language> list = new List<Language>();
             try
@@ -68,7 +68,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return DBHelper.GetScalar("select [ID] from [language] where [default]=@default", DBHelper.Parameter("@default", true)).ToString();
+                return DBHelper.GetScalar("select [ID] from [language] where [default]=@default", new OleDbParameter("@default", true)).ToString();
             }
             catch (Exception)
             {
@@ -84,7 +84,7 @@ namespace ValdeVio.Access
         public IList<Language> GetLanguageByState(string state)
         {
             string sqlStr = "select * from [language] where [state]=@state order by [ordernumber] desc,[ID] desc";
-            return GetLanguageBySql(sqlStr, DBHelper.Parameter("@state", state == "1"));
+            return GetLanguageBySql(sqlStr, new OleDbParameter("@state", state == "1"));
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetLanguageBySql("select * from [language] where [ID]=@ID", DBHelper.Parameter("@ID", int.Parse(id)))[0];
+                return GetLanguageBySql("select * from [language] where [ID]=@ID", new OleDbParameter("@ID", int.Parse(id)))[0];
             }
             catch (Exception)
             {
@@ -122,7 +122,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetLanguageBySql("select * from [language] where [directory]=@directory", DBHelper.Parameter("@directory", dir))[0];
+                return GetLanguageBySql("select * from [language] where [directory]=@directory", new OleDbParameter("@directory", dir))[0];
             }
             catch (Exception)
             {
@@ -180,11 +180,11 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int DeleteLanguage(int id)
         {
-            return Execute("delete from [language] where [ID]=@ID", DBHelper.Parameter("@ID", id));
+            return Execute("delete from [language] where [ID]=@ID", new OleDbParameter("@ID", id));
         }
         #endregion
 
-        private static int Execute(string sqlStr, params DbParameter[] paras)
+        private static int Execute(string sqlStr, params OleDbParameter[] paras)
         {
             try
             {
@@ -199,20 +199,20 @@ namespace ValdeVio.Access
         /// <summary>
         /// 语言各字段的参数，按SQL中占位符的顺序；withId 时最后加上 @ID
         /// </summary>
-        private static DbParameter[] Parameters(Language language, bool withId)
+        private static OleDbParameter[] Parameters(Language language, bool withId)
         {
-            List<DbParameter> paras = new List<DbParameter>();
-            paras.Add(DBHelper.Parameter("@language_name", language.LanguageName));
-            paras.Add(DBHelper.Parameter("@image", language.Image));
-            paras.Add(DBHelper.Parameter("@directory", language.Directory));
-            paras.Add(DBHelper.Parameter("@ordernumber", language.OrderNumber));
-            paras.Add(DBHelper.Parameter("@defaultvalue", language.DefaultValue));
-            paras.Add(DBHelper.Parameter("@state", language.State));
-            paras.Add(DBHelper.Parameter("@default", language._Default));
-            paras.Add(DBHelper.Parameter("@updatatime", language.UpdataTime));
-            paras.Add(DBHelper.Parameter("@externallink", language.ExternalLink));
+            List<OleDbParameter> paras = new List<OleDbParameter>();
+            paras.Add(new OleDbParameter("@language_name", language.LanguageName));
+            paras.Add(new OleDbParameter("@image", language.Image));
+            paras.Add(new OleDbParameter("@directory", language.Directory));
+            paras.Add(new OleDbParameter("@ordernumber", language.OrderNumber));
+            paras.Add(new OleDbParameter("@defaultvalue", language.DefaultValue));
+            paras.Add(new OleDbParameter("@state", language.State));
+            paras.Add(new OleDbParameter("@default", language._Default));
+            paras.Add(new OleDbParameter("@updatatime", language.UpdataTime));
+            paras.Add(new OleDbParameter("@externallink", language.ExternalLink));
             if (withId)
-                paras.Add(DBHelper.Parameter("@ID", language.Id));
+                paras.Add(new OleDbParameter("@ID", language.Id));
             return paras.ToArray();
         }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
+using System.Data.OleDb;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 
@@ -20,7 +20,7 @@ namespace ValdeVio.Access
         /// <param name="sqlStr">SQL语句</param>
         /// <param name="paras">参数，按占位符顺序</param>
         /// <returns></returns>
-        public IList<LinkMan> GetLinkManBySql(string sqlStr, params DbParameter[] paras)
+        public IList<LinkMan> GetLinkManBySql(string sqlStr, params OleDbParameter[] paras)
         {
             IList<LinkMan> list = new List<LinkMan>();
             try
@@ -96,7 +96,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetLinkManBySql("select * from [linkman] where [ID]=@ID", DBHelper.Parameter("@ID", int.Parse(id)))[0];
+                return GetLinkManBySql("select * from [linkman] where [ID]=@ID", new OleDbParameter("@ID", int.Parse(id)))[0];
             }
             catch (Exception)
             {
@@ -131,7 +131,7 @@ namespace ValdeVio.Access
             try
             {
                 string sqlStr = "select top 1 * from [linkman] where [languageid]=@languageid order by [ordernumber] desc,[ID] desc";
-                return GetLinkManBySql(sqlStr, DBHelper.Parameter("@languageid", int.Parse(languageId)))[0];
+                return GetLinkManBySql(sqlStr, new OleDbParameter("@languageid", int.Parse(languageId)))[0];
             }
             catch (Exception)
             {
@@ -149,7 +149,7 @@ namespace ValdeVio.Access
             try
             {
                 string sqlStr = "select * from [linkman] where [languageid]=@languageid order by [ordernumber] desc,[ID] desc";
-                return GetLinkManBySql(sqlStr, DBHelper.Parameter("@languageid", int.Parse(languageId)));
+                return GetLinkManBySql(sqlStr, new OleDbParameter("@languageid", int.Parse(languageId)));
             }
             catch (Exception)
             {
@@ -191,11 +191,11 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int DeleteLinkMan(int id)
         {
-            return Execute("delete from [linkman] where [ID]=@ID", DBHelper.Parameter("@ID", id));
+            return Execute("delete from [linkman] where [ID]=@ID", new OleDbParameter("@ID", id));
         }
         #endregion
 
-        private static int Execute(string sqlStr, params DbParameter[] paras)
+        private static int Execute(string sqlStr, params OleDbParameter[] paras)
         {
             try
             {
@@ -210,29 +210,29 @@ namespace ValdeVio.Access
         /// <summary>
         /// 联系人各字段的参数，按SQL中占位符的顺序；withId 时最后加上 @ID
         /// </summary>
-        private static DbParameter[] Parameters(LinkMan linkMan, bool withId)
+        private static OleDbParameter[] Parameters(LinkMan linkMan, bool withId)
         {
-            List<DbParameter> paras = new List<DbParameter>();
-            paras.Add(DBHelper.Parameter("@languageid", linkMan.LanguageId));
-            paras.Add(DBHelper.Parameter("@name", linkMan.Name));
-            paras.Add(DBHelper.Parameter("@company", linkMan.Company));
-            paras.Add(DBHelper.Parameter("@department", linkMan.Department));
-            paras.Add(DBHelper.Parameter("@address", linkMan.Address));
-            paras.Add(DBHelper.Parameter("@postcode", linkMan.PostCode));
-            paras.Add(DBHelper.Parameter("@phone", linkMan.Phone));
-            paras.Add(DBHelper.Parameter("@fox", linkMan.Fox));
-            paras.Add(DBHelper.Parameter("@email", linkMan.Email));
-            paras.Add(DBHelper.Parameter("@QQ", linkMan.QQ));
-            paras.Add(DBHelper.Parameter("@wangwang", linkMan.WangWang));
-            paras.Add(DBHelper.Parameter("@MSN", linkMan.MSN));
-            paras.Add(DBHelper.Parameter("@skype", linkMan.Skype));
-            paras.Add(DBHelper.Parameter("@yahoo", linkMan.Yahoo));
-            paras.Add(DBHelper.Parameter("@autotranspond", linkMan.AutoTransPond));
-            paras.Add(DBHelper.Parameter("@ordernumber", linkMan.OrderNumber));
-            paras.Add(DBHelper.Parameter("@addtime", linkMan.AddTime));
-            paras.Add(DBHelper.Parameter("@updatatime", linkMan.UpdataTime));
+            List<OleDbParameter> paras = new List<OleDbParameter>();
+            paras.Add(new OleDbParameter("@languageid", linkMan.LanguageId));
+            paras.Add(new OleDbParameter("@name", linkMan.Name));
+            paras.Add(new OleDbParameter("@company", linkMan.Company));
+            paras.Add(new OleDbParameter("@department", linkMan.Department));
+            paras.Add(new OleDbParameter("@address", linkMan.Address));
+            paras.Add(new OleDbParameter("@postcode", linkMan.PostCode));
+            paras.Add(new OleDbParameter("@phone", linkMan.Phone));
+            paras.Add(new OleDbParameter("@fox", linkMan.Fox));
+            paras.Add(new OleDbParameter("@email", linkMan.Email));
+            paras.Add(new OleDbParameter("@QQ", linkMan.QQ));
+            paras.Add(new OleDbParameter("@wangwang", linkMan.WangWang));
+            paras.Add(new OleDbParameter("@MSN", linkMan.MSN));
+            paras.Add(new OleDbParameter("@skype", linkMan.Skype));
+            paras.Add(new OleDbParameter("@yahoo", linkMan.Yahoo));
+            paras.Add(new OleDbParameter("@autotranspond", linkMan.AutoTransPond));
+            paras.Add(new OleDbParameter("@ordernumber", linkMan.OrderNumber));
+            paras.Add(new OleDbParameter("@addtime", linkMan.AddTime));
+            paras.Add(new OleDbParameter("@updatatime", linkMan.UpdataTime));
             if (withId)
-                paras.Add(DBHelper.Parameter("@ID", linkMan.Id));
+                paras.Add(new OleDbParameter("@ID", linkMan.Id));
             return paras.ToArray();
         }
     }
