@@ -1,0 +1,369 @@
+using System;
+using System.Collections.Generic;
+using Jaldenia_IDAL;
+using Jaldenia_Models;
+using System.Data;
+
+namespace ValdeVio.Access
+{
+    /// <summary>
+    /// 产品类别表（按 parentid 组成类别树）
+    /// </summary>
+    public class CategoryService : ICategoryService
+    {
+        #region 查询
+
+        /// <summary>
+        /// 根据SQL语句获取类别列表
+        /// </summary>
+        /// <param name="sqlStr">sql语句</param>
+        /// <returns>类别列表</returns>
+        public IList<Category> GetCategoryBySql(string sqlStr)
+        {
+            IList<Category> list = new List<Category>();
+            try
+            {
+                DataTable dt = DBHelper.GetDataSet(sqlStr);
+                foreach (DataRow row in dt.Rows)
+                {
+                    Category model = new Category();
+                    try { model.Id = Convert.ToInt32(row["ID"]); }
+                    catch { }
+                    try { model.ParentId = Convert.ToInt32(row["parentid"]); }
+                    catch { }
+                    try { model.Picture = row["picture"].ToString(); }
+                    catch { }
+                    try { model.State = Convert.ToBoolean(row["state"]); }
+                    catch { }
+                    try { model.UpdateFlag = Convert.ToBoolean(row["update_flag"]); }
+                    catch { }
+                    try { model.UpdataTime = Convert.ToDateTime(row["updatatime"]); }
+                    catch { }
+                    list.Add(model);
+                }
+                return list;
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message.ToString());
+                throw e;
+            }
+        }
+
+        /// <summary>
+        /// 根据父类别ID获得下一级类别（含不显示的），按ID排序
+        /// </summary>
+        /// <param name="parentId">父类别ID</param>
+        /// <returns></returns>
+        public IList<Category> GetCategorysByParentId(string parentId)
+        {
+            try
+            {
+                return GetCategorysByParentId(int.Parse(parentId));
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 根据父类别ID获得下一级类别（含不显示的），按ID排序
+        /// </summary>
+        /// <param name="parentId">父类别ID</param>
+        /// <returns></returns>
+        public IList<Category> GetCategorysByParentId(int parentId)
+        {
+            try
+            {
+                return GetCategoryBySql("select * from [category] where [parentid]=" + parentId + " order by [ID]");
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 根据ID获得类别
+        /// </summary>
+        /// <param name="id">类别ID</param>
+        /// <returns></returns>
+        public Category GetCategroyById(string id)
+        {
+            try
+            {
+                return GetCategoryBySql("select * from [category] where [ID]=" + int.Parse(id))[0];
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 获取最大ID（刚添加的类别）
+        /// </summary>
+        /// <returns>最大ID，-1代表失败</returns>
+        public int GetMaxId()
+        {
+            try
+            {
+                return Convert.ToInt32(DBHelper.GetScalar("select max([ID]) from [category]"));
+            }
+            catch (Exception)
+            {
+                return -1;
+            }
+        }
+
+        /// <summary>
+        /// 根据ID列表获得显示的类别
+        /// </summary>
+        /// <param name="ids">类别ID，用,隔开</param>
+        /// <returns></returns>
+        public IList<Category> GetCategoryIsShowById(string ids)
+        {
+            try
+            {
+                return GetCategoryBySql("select * from [category] where [state]=true and [ID] in (" + IdList(ids) + ") order by [ID]");
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 获得全部类别（网站地图）
+        /// </summary>
+        /// <returns></returns>
+        public IList<Category> GetAllCategory()
+        {
+            try
+            {
+                return GetCategoryBySql("select * from [category] order by [ID]");
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 根据ID列表获得类别
+        /// </summary>
+        /// <param name="ids">类别ID，用,隔开</param>
+        /// <returns></returns>
+        public IList<Category> GetCategoryByIds(string ids)
+        {
+            try
+            {
+                return GetCategoryBySql("select * from [category] where [ID] in (" + IdList(ids) + ") order by [ID]");
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 根据条件获得类别
+        /// </summary>
+        /// <param name="where">where 后面的条件，如 state=true</param>
+        /// <returns></returns>
+        public IList<Category> GetCategoryByWhere(string where)
+        {
+            string sqlStr = "select * from [category]";
+            if (!string.IsNullOrEmpty(where))
+            {
+                sqlStr += " where " + where;
+            }
+            try
+            {
+                return GetCategoryBySql(sqlStr + " order by [ID]");
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 根据ID获得该类别以及所有上级类别（自身在前，依次为父类、祖父类……）
+        /// </summary>
+        /// <param name="id">类别ID</param>
+        /// <returns></returns>
+        public IList<Category> GetFatherCategoryById(string id)
+        {
+            try
+            {
+                IList<Category> result = GetCategoryBySql("select * from [category] where [ID]=" + int.Parse(id));
+                if (result[0].ParentId != 0)
+                {
+                    IList<Category> fathers = GetFatherCategoryById(result[0].ParentId.ToString());
+                    if (fathers != null)
+                    {
+                        foreach (Category father in fathers)
+                        {
+                            result.Add(father);
+                        }
+                    }
+                }
+                return result;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+        #endregion
+
+        #region 添加
+        /// <summary>
+        /// 添加类别，返回受影响的行数
+        /// </summary>
+        /// <param name="category">类别</param>
+        /// <returns></returns>
+        public int AddCategory(Category category)
+        {
+            return AddCategory(category.ParentId, category.Picture, category.State, category.UpdateFlag, category.UpdataTime);
+        }
+
+        /// <summary>
+        /// 添加类别，返回受影响的行数
+        /// </summary>
+        /// <returns></returns>
+        public int AddCategory(int parentId, string picture, bool state, bool updateFlag, DateTime updataTime)
+        {
+            string sqlStr = string.Format("insert into [category]([parentid],[picture],[state],[update_flag],[updatatime])values({0},'{1}',{2},{3},'{4}')", parentId, SqlText(picture), state, updateFlag, updataTime);
+            int result;
+            try
+            {
+                result = DBHelper.ExecuteCommand(sqlStr);
+            }
+            catch (Exception e)
+            {
+                result = -1;
+                Console.WriteLine(e.Message.ToString());
+                throw e;
+            }
+            return result;
+        }
+        #endregion
+
+        #region 修改
+        /// <summary>
+        /// 修改类别，返回受影响的行数
+        /// </summary>
+        /// <param name="category">类别</param>
+        /// <returns></returns>
+        public int ModifyCategory(Category category)
+        {
+            return ModifyCategory(category.ParentId, category.Picture, category.State, category.UpdateFlag, category.UpdataTime, category.Id);
+        }
+
+        /// <summary>
+        /// 修改类别，返回受影响的行数
+        /// </summary>
+        /// <returns></returns>
+        public int ModifyCategory(int parentId, string picture, bool state, bool updateFlag, DateTime updataTime, int id)
+        {
+            string sqlStr = string.Format("update [category] set [parentid]={0},[picture]='{1}',[state]={2},[update_flag]={3},[updatatime]='{4}' where [ID]={5}", parentId, SqlText(picture), state, updateFlag, updataTime, id);
+            int result;
+            try
+            {
+                result = DBHelper.ExecuteCommand(sqlStr);
+            }
+            catch (Exception e)
+            {
+                result = -1;
+                Console.WriteLine(e.Message.ToString());
+                throw e;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// 批量标记类别需要更新（生成静态页）
+        /// </summary>
+        /// <param name="ids">类别ID，用,隔开</param>
+        /// <returns></returns>
+        public int ModifyCategory(string ids)
+        {
+            try
+            {
+                return DBHelper.ExecuteCommand("update [category] set [update_flag]=true where [ID] in (" + IdList(ids) + ")");
+            }
+            catch (Exception)
+            {
+                return -1;
+            }
+        }
+
+        /// <summary>
+        /// 清除所有类别的更新标识
+        /// </summary>
+        /// <returns></returns>
+        public int ModifyCategoryUpdateFlag()
+        {
+            try
+            {
+                return DBHelper.ExecuteCommand("update [category] set [update_flag]=false");
+            }
+            catch (Exception)
+            {
+                return -1;
+            }
+        }
+        #endregion
+
+        #region 删除
+        /// <summary>
+        /// 删除类别，返回受影响的行数
+        /// </summary>
+        /// <param name="category">类别</param>
+        /// <returns></returns>
+        public int DeleteCategory(Category category)
+        {
+            return DeleteCategory(category.Id);
+        }
+
+        /// <summary>
+        /// 删除类别，返回受影响的行数
+        /// </summary>
+        /// <param name="id">类别ID</param>
+        /// <returns></returns>
+        public int DeleteCategory(int id)
+        {
+            int result;
+            try
+            {
+                result = DBHelper.ExecuteCommand("delete from [category] where [ID]=" + id);
+            }
+            catch (Exception e)
+            {
+                result = -1;
+                Console.WriteLine(e.Message.ToString());
+                throw e;
+            }
+            return result;
+        }
+        #endregion
+
+        private static string SqlText(string value)
+        {
+            return value == null ? null : value.Replace("'", "''");
+        }
+
+        private static string IdList(string ids)
+        {
+            string[] parts = ids.Split(',');
+            for (int i = 0; i < parts.Length; i++)
+            {
+                parts[i] = int.Parse(parts[i].Trim()).ToString();
+            }
+            return string.Join(",", parts);
+        }
+    }
+}

@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using Jaldenia_IDAL;
+using Jaldenia_Models;
+using System.Data;
+using System.Data.SqlClient;
+
+namespace ValdeVio.Mssql
+{
+    /// <summary>
+    /// 标签表
+    /// </summary>
+    public class TagListService : ITagListService
+    {
+        #region 查询
+
+        /// <summary>
+        /// 根据SQL语句获取标签列表
+        /// </summary>
+        /// <param name="sqlStr">sql语句</param>
+        /// <returns></returns>
+        public IList<TagList> GetTagListBySql(string sqlStr)
+        {
+            return GetTagListBySql(sqlStr, new SqlParameter[0]);
+        }
+
+        /// <summary>
+        /// 根据带参数的SQL语句获取标签列表
+        /// </summary>
+        /// <param name="sqlStr">sql语句</param>
+        /// <param name="paras">参数（按占位符顺序）</param>
+        /// <returns></returns>
+        public IList<TagList> GetTagListBySql(string sqlStr, params SqlParameter[] paras)
+        {
+            IList<TagList> listTagList = new List<TagList>();
+            try
+            {
+                DataTable dtTagList = DBHelper.GetDataSet(sqlStr, paras);
+                foreach (DataRow data in dtTagList.Rows)
+                {
+                    TagList tagList = new TagList();
+                    try
+                    {
+                        tagList.Id = Convert.ToInt32(data["ID"]);
+                    }
+                    catch
+                    {
+                    }
+                    try
+                    {
+                        tagList.LanguageId = Convert.ToInt32(data["languageid"]);
+                    }
+                    catch
+                    {
+                    }
+                    try
+                    {
+                        tagList.Name = data["name"].ToString();
+                    }
+                    catch
+                    {
+                    }
+                    try
+                    {
+                        tagList.OrderNumber = Convert.ToInt32(data["ordernumber"]);
+                    }
+                    catch
+                    {
+                    }
+                    try
+                    {
+                        tagList.Url = data["url"].ToString();
+                    }
+                    catch
+                    {
+                    }
+                    listTagList.Add(tagList);
+                }
+                return listTagList;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 根据ID获取标签
+        /// </summary>
+        /// <param name="id">标签ID</param>
+        /// <returns></returns>
+        public TagList GetTagListById(string id)
+        {
+            try
+            {
+                return GetTagListBySql("select * from [taglist] where [ID]=@ID", Param("@ID", SqlDbType.Int, int.Parse(id)))[0];
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 获取全部标签，排序数大的在前
+        /// </summary>
+        /// <returns></returns>
+        public IList<TagList> GetAllTagList()
+        {
+            return GetTagListBySql("select * from [taglist] order by [ordernumber] desc,[ID] desc");
+        }
+
+        /// <summary>
+        /// 根据语言获取标签，排序数大的在前
+        /// </summary>
+        /// <param name="languageId">语言ID</param>
+        /// <returns></returns>
+        public IList<TagList> GetTagListByLanguageId(string languageId)
+        {
+            try
+            {
+                return GetTagListBySql("select * from [taglist] where [languageid]=@languageid order by [ordernumber] desc,[ID] desc", Param("@languageid", SqlDbType.Int, int.Parse(languageId)));
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 获取最大排序数，没有标签时为0
+        /// </summary>
+        /// <returns></returns>
+        public int GetMaxOrderNumber()
+        {
+            try
+            {
+                object obj = DBHelper.GetScalar("select max([ordernumber]) from [taglist]");
+                return Convert.ToInt32(obj == null ? "0" : obj);
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
+        #endregion
+
+        #region 添加
+        /// <summary>
+        /// 添加标签，返回添加后的标签（含新ID），失败返回null
+        /// </summary>
+        /// <param name="tagList">标签</param>
+        /// <returns></returns>
+        public TagList AddTagList(TagList tagList)
+        {
+            try
+            {
+                string sqlStr = "insert into [taglist]([languageid],[name],[ordernumber],[url])values(@languageid,@name,@ordernumber,@url)";
+                if (DBHelper.ExecuteCommand(sqlStr, Fields(tagList)) <= 0)
+                {
+                    return null;
+                }
+                return GetTagListById(DBHelper.GetScalar("select max([ID]) from [taglist]").ToString());
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+        #endregion
+
+        #region 修改
+        /// <summary>
+        /// 修改标签
+        /// </summary>
+        /// <param name="tagList">标签</param>
+        /// <returns></returns>
+        public int ModifyTagList(TagList tagList)
+        {
+            try
+            {
+                string sqlStr = "update [taglist] set [languageid]=@languageid,[name]=@name,[ordernumber]=@ordernumber,[url]=@url where [ID]=@ID";
+                List<SqlParameter> paras = new List<SqlParameter>(Fields(tagList));
+                paras.Add(Param("@ID", SqlDbType.Int, tagList.Id));
+                return DBHelper.ExecuteCommand(sqlStr, paras.ToArray());
+            }
+            catch (Exception)
+            {
+                return -1;
+            }
+        }
+        #endregion
+
+        #region 删除
+        /// <summary>
+        /// 删除标签
+        /// </summary>
+        /// <param name="ids">标签ID，用,隔开</param>
+        /// <returns></returns>
+        public int DeleteTagList(string ids)
+        {
+            try
+            {
+                return DBHelper.ExecuteCommand("delete from [taglist] where [ID] in (" + IdList(ids) + ")");
+            }
+            catch (Exception)
+            {
+                return -1;
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// 添加/修改共用的字段参数（按占位符顺序）
+        /// </summary>
+        private static SqlParameter[] Fields(TagList tagList)
+        {
+            return new SqlParameter[] {
+                Param("@languageid", SqlDbType.Int, tagList.LanguageId),
+                Param("@name", SqlDbType.NVarChar, tagList.Name ?? ""),
+                Param("@ordernumber", SqlDbType.Int, tagList.OrderNumber),
+                Param("@url", SqlDbType.NVarChar, tagList.Url ?? "")
+            };
+        }
+
+        private static SqlParameter Param(string name, SqlDbType type, object value)
+        {
+            SqlParameter para = new SqlParameter(name, type);
+            para.Value = value;
+            return para;
+        }
+
+        private static string IdList(string ids)
+        {
+            string[] parts = ids.Split(',');
+            for (int i = 0; i < parts.Length; i++)
+            {
+                parts[i] = int.Parse(parts[i].Trim()).ToString();
+            }
+            return string.Join(",", parts);
+        }
+    }
+}
