@@ -435,11 +435,11 @@ public class make_html
         int.TryParse((brandid ?? "").Trim(), out bid);
         if (dbtype == "mssql")
         {
-            where = "isshow=1 and brand=" + bid.ToString();
+            where = "isshow=1 and brandid=" + bid.ToString();
         }
         else if (dbtype == "access")
         {
-            where = "isshow=true and brand=" + bid.ToString();
+            where = "isshow=true and brandid=" + bid.ToString();
         }
         IList<Product> plist = ProductManager.GetProductByWhere(where);
         return plist;
