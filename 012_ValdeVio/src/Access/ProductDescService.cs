@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
+using System.Data.OleDb;
 using System.Text.RegularExpressions;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
@@ -21,7 +21,7 @@ namespace ValdeVio.Access
         /// <param name="sqlStr">查询语句</param>
         /// <param name="paras">参数</param>
         /// <returns>产品描述列表</returns>
-        public IList<ProductDesc> GetProductDescBySql(string sqlStr, params DbParameter[] paras)
+        public IList<ProductDesc> GetProductDescBySql(string sqlStr, params OleDbParameter[] paras)
         {
             return GetProductDescBySql(sqlStr, 0, 0, paras);
         }
@@ -34,7 +34,7 @@ namespace ValdeVio.Access
         /// <param name="currentPage">当前页</param>
         /// <param name="paras">参数</param>
         /// <returns>产品描述列表</returns>
-        public IList<ProductDesc> GetProductDescBySql(string sqlStr, int pageSize, int currentPage, params DbParameter[] paras)
+        public IList<ProductDesc> GetProductDescBySql(string sqlStr, int pageSize, int currentPage, params OleDbParameter[] paras)
         {
             IList<ProductDesc> list = new List<ProductDesc>();
             try
@@ -173,7 +173,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetProductDescBySql("select * from [product_desc] where [pagename]=@pagename", DBHelper.Parameter("@pagename", pagename));
+                return GetProductDescBySql("select * from [product_desc] where [pagename]=@pagename", new OleDbParameter("@pagename", pagename));
             }
             catch (Exception)
             {
@@ -189,7 +189,7 @@ namespace ValdeVio.Access
             try
             {
                 return GetProductDescBySql("select * from [product_desc] where [languageid]=@languageid and [name] like @name",
-                                           IdPara("@languageid", languageid), DBHelper.Parameter("@name", "%" + words + "%"));
+                                           IdPara("@languageid", languageid), new OleDbParameter("@name", "%" + words + "%"));
             }
             catch (Exception)
             {
@@ -253,8 +253,8 @@ namespace ValdeVio.Access
         public int ModifyProductDesc(int productId, int languageId, string name, string summary, string description, int orderNumber, string titleMark, string keywordsMark, string descriptionMark, string pagename, DateTime updataTime, string filePath, int id)
         {
             string sqlStr = "update [product_desc] set [productid]=@productid,[languageid]=@languageid,[name]=@name,[summary]=@summary,[description]=@description,[ordernumber]=@ordernumber,[titlemark]=@titlemark,[keywordsmark]=@keywordsmark,[descriptionmark]=@descriptionmark,[pagename]=@pagename,[updatatime]=@updatatime,[filepath]=@filepath where [ID]=@ID";
-            List<DbParameter> paras = new List<DbParameter>(Fields(productId, languageId, name, summary, description, orderNumber, titleMark, keywordsMark, descriptionMark, pagename, updataTime, filePath));
-            paras.Add(DBHelper.Parameter("@ID", id));
+            List<OleDbParameter> paras = new List<OleDbParameter>(Fields(productId, languageId, name, summary, description, orderNumber, titleMark, keywordsMark, descriptionMark, pagename, updataTime, filePath));
+            paras.Add(new OleDbParameter("@ID", id));
             return Execute(sqlStr, paras.ToArray());
         }
 
@@ -267,7 +267,7 @@ namespace ValdeVio.Access
         /// </summary>
         public int DeleteProductDesc(int id)
         {
-            return Execute("delete from [product_desc] where [ID]=@ID", DBHelper.Parameter("@ID", id));
+            return Execute("delete from [product_desc] where [ID]=@ID", new OleDbParameter("@ID", id));
         }
 
         /// <summary>
@@ -299,12 +299,12 @@ namespace ValdeVio.Access
                 return new List<ProductDesc>();
             }
             string sqlStr = "select d.* from [product_desc] as d inner join [product] as p on d.[productid]=p.[ID] where d.[languageid]=@languageid and d.[productid] in (" + SqlIds(productIds) + ")";
-            List<DbParameter> paras = new List<DbParameter>();
+            List<OleDbParameter> paras = new List<OleDbParameter>();
             paras.Add(IdPara("@languageid", languageId));
             if (!string.IsNullOrEmpty(name))
             {
                 sqlStr += " and d.[name] like @name";
-                paras.Add(DBHelper.Parameter("@name", "%" + name + "%"));
+                paras.Add(new OleDbParameter("@name", "%" + name + "%"));
             }
             string column = order == "model" ? "p.[type]" : order == "viewed" ? "p.[clicknum]" : "";
             if (column != "")
@@ -345,7 +345,7 @@ namespace ValdeVio.Access
         /// <summary>
         /// 执行命令，出错返回-1
         /// </summary>
-        private static int Execute(string sqlStr, params DbParameter[] paras)
+        private static int Execute(string sqlStr, params OleDbParameter[] paras)
         {
             try
             {
@@ -361,22 +361,22 @@ namespace ValdeVio.Access
         /// <summary>
         /// 添加、修改共用的字段参数（按 SQL 中占位符的顺序；时间取整秒，Jet 不收带毫秒的时间参数）
         /// </summary>
-        private static DbParameter[] Fields(int productId, int languageId, string name, string summary, string description, int orderNumber, string titleMark, string keywordsMark, string descriptionMark, string pagename, DateTime updataTime, string filePath)
+        private static OleDbParameter[] Fields(int productId, int languageId, string name, string summary, string description, int orderNumber, string titleMark, string keywordsMark, string descriptionMark, string pagename, DateTime updataTime, string filePath)
         {
             return new[]
                 {
-                    DBHelper.Parameter("@productid", productId),
-                    DBHelper.Parameter("@languageid", languageId),
-                    DBHelper.Parameter("@name", name),
-                    DBHelper.Parameter("@summary", summary),
-                    DBHelper.Parameter("@description", description),
-                    DBHelper.Parameter("@ordernumber", orderNumber),
-                    DBHelper.Parameter("@titlemark", titleMark),
-                    DBHelper.Parameter("@keywordsmark", keywordsMark),
-                    DBHelper.Parameter("@descriptionmark", descriptionMark),
-                    DBHelper.Parameter("@pagename", pagename),
-                    DBHelper.Parameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond)),
-                    DBHelper.Parameter("@filepath", filePath)
+                    new OleDbParameter("@productid", productId),
+                    new OleDbParameter("@languageid", languageId),
+                    new OleDbParameter("@name", name),
+                    new OleDbParameter("@summary", summary),
+                    new OleDbParameter("@description", description),
+                    new OleDbParameter("@ordernumber", orderNumber),
+                    new OleDbParameter("@titlemark", titleMark),
+                    new OleDbParameter("@keywordsmark", keywordsMark),
+                    new OleDbParameter("@descriptionmark", descriptionMark),
+                    new OleDbParameter("@pagename", pagename),
+                    new OleDbParameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond)),
+                    new OleDbParameter("@filepath", filePath)
                 };
         }
 
@@ -384,10 +384,10 @@ namespace ValdeVio.Access
         /// <summary>
         /// 单个ID参数，不是数字时为 NULL（查不到行）
         /// </summary>
-        private static DbParameter IdPara(string name, string id)
+        private static OleDbParameter IdPara(string name, string id)
         {
             int value;
-            return DBHelper.Parameter(name, int.TryParse(id, out value) ? (object)value : DBNull.Value);
+            return new OleDbParameter(name, int.TryParse(id, out value) ? (object)value : DBNull.Value);
         }
 
         private static string SqlIds(string value)

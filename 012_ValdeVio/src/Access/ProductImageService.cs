@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
+using System.Data.OleDb;
 using System.Text.RegularExpressions;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
@@ -21,7 +21,7 @@ namespace ValdeVio.Access
         /// <param name="sqlStr">查询语句</param>
         /// <param name="paras">参数</param>
         /// <returns>产品图片列表</returns>
-        public IList<ProductImage> GetProductImageBySql(string sqlStr, params DbParameter[] paras)
+        public IList<ProductImage> GetProductImageBySql(string sqlStr, params OleDbParameter[] paras)
         {
             IList<ProductImage> list = new List<ProductImage>();
             try
@@ -93,7 +93,7 @@ namespace ValdeVio.Access
         /// </summary>
         public ProductImage GetProductImageByImagePath(string imagePath)
         {
-            return First("select * from [product_image] where [originalimage]=@originalimage", DBHelper.Parameter("@originalimage", imagePath));
+            return First("select * from [product_image] where [originalimage]=@originalimage", new OleDbParameter("@originalimage", imagePath));
         }
 
         /// <summary>
@@ -146,8 +146,8 @@ namespace ValdeVio.Access
         /// </summary>
         public int ModifyProductImage(int productId, string smallImage, string bigImage, string originalImage, bool defultImage, DateTime updataTime, int id)
         {
-            List<DbParameter> paras = new List<DbParameter>(Fields(productId, smallImage, bigImage, originalImage, defultImage, updataTime));
-            paras.Add(DBHelper.Parameter("@ID", id));
+            List<OleDbParameter> paras = new List<OleDbParameter>(Fields(productId, smallImage, bigImage, originalImage, defultImage, updataTime));
+            paras.Add(new OleDbParameter("@ID", id));
             return Execute("update [product_image] set [productid]=@productid,[smallimage]=@smallimage,[bigimage]=@bigimage,[originalimage]=@originalimage,[defult_image]=@defult_image,[updatatime]=@updatatime where [ID]=@ID", paras.ToArray());
         }
 
@@ -191,7 +191,7 @@ namespace ValdeVio.Access
         /// </summary>
         public int DeleteProductImage(int id)
         {
-            return Execute("delete from [product_image] where [ID]=@ID", DBHelper.Parameter("@ID", id));
+            return Execute("delete from [product_image] where [ID]=@ID", new OleDbParameter("@ID", id));
         }
 
         /// <summary>
@@ -224,7 +224,7 @@ namespace ValdeVio.Access
         /// <summary>
         /// 查询，出错返回 null
         /// </summary>
-        private IList<ProductImage> List(string sqlStr, params DbParameter[] paras)
+        private IList<ProductImage> List(string sqlStr, params OleDbParameter[] paras)
         {
             try
             {
@@ -239,7 +239,7 @@ namespace ValdeVio.Access
         /// <summary>
         /// 查询第一条，没有或出错返回 null
         /// </summary>
-        private ProductImage First(string sqlStr, params DbParameter[] paras)
+        private ProductImage First(string sqlStr, params OleDbParameter[] paras)
         {
             IList<ProductImage> list = List(sqlStr, paras);
             return list != null && list.Count > 0 ? list[0] : null;
@@ -248,7 +248,7 @@ namespace ValdeVio.Access
         /// <summary>
         /// 执行命令，出错返回-1
         /// </summary>
-        private static int Execute(string sqlStr, params DbParameter[] paras)
+        private static int Execute(string sqlStr, params OleDbParameter[] paras)
         {
             try
             {
@@ -264,16 +264,16 @@ namespace ValdeVio.Access
         /// <summary>
         /// 添加、修改共用的字段参数（按 SQL 中占位符的顺序；时间取整秒，Jet 不收带毫秒的时间参数）
         /// </summary>
-        private static DbParameter[] Fields(int productId, string smallImage, string bigImage, string originalImage, bool defultImage, DateTime updataTime)
+        private static OleDbParameter[] Fields(int productId, string smallImage, string bigImage, string originalImage, bool defultImage, DateTime updataTime)
         {
             return new[]
                 {
-                    DBHelper.Parameter("@productid", productId),
-                    DBHelper.Parameter("@smallimage", smallImage),
-                    DBHelper.Parameter("@bigimage", bigImage),
-                    DBHelper.Parameter("@originalimage", originalImage),
-                    DBHelper.Parameter("@defult_image", defultImage),
-                    DBHelper.Parameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond))
+                    new OleDbParameter("@productid", productId),
+                    new OleDbParameter("@smallimage", smallImage),
+                    new OleDbParameter("@bigimage", bigImage),
+                    new OleDbParameter("@originalimage", originalImage),
+                    new OleDbParameter("@defult_image", defultImage),
+                    new OleDbParameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond))
                 };
         }
 
@@ -281,10 +281,10 @@ namespace ValdeVio.Access
         /// <summary>
         /// 单个ID参数，不是数字时为 NULL（查不到行）
         /// </summary>
-        private static DbParameter IdPara(string name, string id)
+        private static OleDbParameter IdPara(string name, string id)
         {
             int value;
-            return DBHelper.Parameter(name, int.TryParse(id, out value) ? (object)value : DBNull.Value);
+            return new OleDbParameter(name, int.TryParse(id, out value) ? (object)value : DBNull.Value);
         }
 
         private static string SqlIds(string value)

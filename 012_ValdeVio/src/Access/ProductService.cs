@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
+using System.Data.OleDb;
 using System.Text.RegularExpressions;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
@@ -26,7 +26,7 @@ namespace ValdeVio.Access
         /// <returns>产品列表</returns>
         public IList<Product> GetProductBySql(string sqlStr)
         {
-            return GetProductBySql(sqlStr, new DbParameter[0]);
+            return GetProductBySql(sqlStr, new OleDbParameter[0]);
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace ValdeVio.Access
         /// <param name="sqlStr">查询语句</param>
         /// <param name="paras">参数</param>
         /// <returns>产品列表</returns>
-        public IList<Product> GetProductBySql(string sqlStr, params DbParameter[] paras)
+        public IList<Product> GetProductBySql(string sqlStr, params OleDbParameter[] paras)
         {
             IList<Product> list = new List<Product>();
             try
@@ -121,7 +121,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetProductBySql("select * from [product] where [ID]=@ID", DBHelper.Parameter("@ID", IdValue(id)))[0];
+                return GetProductBySql("select * from [product] where [ID]=@ID", new OleDbParameter("@ID", IdValue(id)))[0];
             }
             catch (Exception)
             {
@@ -143,11 +143,11 @@ namespace ValdeVio.Access
                                                     string isShow, string order, string orderType)
         {
             string sqlStr = "select * from [product] where 1=1";
-            List<DbParameter> paras = new List<DbParameter>();
+            List<OleDbParameter> paras = new List<OleDbParameter>();
             if (categoryId != "0")
             {
                 sqlStr += " and [categoryid]=@categoryid";
-                paras.Add(DBHelper.Parameter("@categoryid", IdValue(categoryId)));
+                paras.Add(new OleDbParameter("@categoryid", IdValue(categoryId)));
             }
             if (featured != "-1" && featured != "0")
             {
@@ -211,11 +211,11 @@ namespace ValdeVio.Access
                                             string orderValue, int count)
         {
             string sqlStr = "select " + (count != 0 ? "top " + count + " " : "") + "* from [product] where [isshow]=True";
-            List<DbParameter> paras = new List<DbParameter>();
+            List<OleDbParameter> paras = new List<OleDbParameter>();
             if (categoryId != "" && categoryId != "0")
             {
                 sqlStr += " and [categoryid]=@categoryid";
-                paras.Add(DBHelper.Parameter("@categoryid", IdValue(categoryId)));
+                paras.Add(new OleDbParameter("@categoryid", IdValue(categoryId)));
             }
             if (type == "1")
             {
@@ -228,7 +228,7 @@ namespace ValdeVio.Access
             if (brandId != "" && brandId != "0")
             {
                 sqlStr += " and [brandid]=@brandid";
-                paras.Add(DBHelper.Parameter("@brandid", IdValue(brandId)));
+                paras.Add(new OleDbParameter("@brandid", IdValue(brandId)));
             }
             if (order == "type" || order == "clicknum")
             {
@@ -344,8 +344,8 @@ namespace ValdeVio.Access
         {
             int result;
             string sqlStr = "update [product] set [categoryid]=@categoryid,[type]=@type,[state]=@state,[isshow]=@isshow,[clicknum]=@clicknum,[price]=@price,[minorder]=@minorder,[update_flag]=@update_flag,[updatatime]=@updatatime,[brandid]=@brandid where [ID]=@ID";
-            List<DbParameter> paras = new List<DbParameter>(Fields(categoryId, type, state, isShow, clickNum, price, minOrder, updateFlag, updataTime, brandId));
-            paras.Add(DBHelper.Parameter("@ID", id));
+            List<OleDbParameter> paras = new List<OleDbParameter>(Fields(categoryId, type, state, isShow, clickNum, price, minOrder, updateFlag, updataTime, brandId));
+            paras.Add(new OleDbParameter("@ID", id));
             try
             {
                 result = DBHelper.ExecuteCommand(sqlStr, paras.ToArray());
@@ -369,7 +369,7 @@ namespace ValdeVio.Access
             int result;
             try
             {
-                result = DBHelper.ExecuteCommand("delete from [product] where [ID]=@ID", DBHelper.Parameter("@ID", id));
+                result = DBHelper.ExecuteCommand("delete from [product] where [ID]=@ID", new OleDbParameter("@ID", id));
             }
             catch (Exception e)
             {
@@ -445,7 +445,7 @@ namespace ValdeVio.Access
         /// <returns>-1失败 其他成功</returns>
         public int ModifyClicknum(string id)
         {
-            return Execute("update [product] set [clicknum]=[clicknum]+1 where [ID]=@ID", DBHelper.Parameter("@ID", IdValue(id)));
+            return Execute("update [product] set [clicknum]=[clicknum]+1 where [ID]=@ID", new OleDbParameter("@ID", IdValue(id)));
         }
 
         /// <summary>
@@ -478,8 +478,8 @@ namespace ValdeVio.Access
                 {
                     string state = dr["state"].ToString().Replace(flag, "").Replace(",", "");
                     result += DBHelper.ExecuteCommand("update [product] set [state]=@state where [ID]=@ID",
-                                                      DBHelper.Parameter("@state", state),
-                                                      DBHelper.Parameter("@ID", dr["ID"]));
+                                                      new OleDbParameter("@state", state),
+                                                      new OleDbParameter("@ID", dr["ID"]));
                 }
                 return result;
             }
@@ -494,7 +494,7 @@ namespace ValdeVio.Access
         /// <summary>
         ///     执行命令，出错返回-1
         /// </summary>
-        private static int Execute(string sqlStr, params DbParameter[] paras)
+        private static int Execute(string sqlStr, params OleDbParameter[] paras)
         {
             try
             {
@@ -509,22 +509,22 @@ namespace ValdeVio.Access
         /// <summary>
         ///     添加、修改共用的字段参数（按 SQL 中占位符的顺序；时间取整秒，Jet 不收带毫秒的时间参数）
         /// </summary>
-        private static DbParameter[] Fields(int categoryId, string type, string state, bool isShow, int clickNum,
+        private static OleDbParameter[] Fields(int categoryId, string type, string state, bool isShow, int clickNum,
                                             string price, string minOrder, bool updateFlag, DateTime updataTime,
                                             int brandId)
         {
             return new[]
                 {
-                    DBHelper.Parameter("@categoryid", categoryId),
-                    DBHelper.Parameter("@type", type),
-                    DBHelper.Parameter("@state", state),
-                    DBHelper.Parameter("@isshow", isShow),
-                    DBHelper.Parameter("@clicknum", clickNum),
-                    DBHelper.Parameter("@price", price),
-                    DBHelper.Parameter("@minorder", minOrder),
-                    DBHelper.Parameter("@update_flag", updateFlag),
-                    DBHelper.Parameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond)),
-                    DBHelper.Parameter("@brandid", brandId)
+                    new OleDbParameter("@categoryid", categoryId),
+                    new OleDbParameter("@type", type),
+                    new OleDbParameter("@state", state),
+                    new OleDbParameter("@isshow", isShow),
+                    new OleDbParameter("@clicknum", clickNum),
+                    new OleDbParameter("@price", price),
+                    new OleDbParameter("@minorder", minOrder),
+                    new OleDbParameter("@update_flag", updateFlag),
+                    new OleDbParameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond)),
+                    new OleDbParameter("@brandid", brandId)
                 };
         }
 
