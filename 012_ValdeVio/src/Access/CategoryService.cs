@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 using System.Data;
+using System.Data.OleDb;
 
 namespace ValdeVio.Access
 {
@@ -17,13 +18,14 @@ namespace ValdeVio.Access
         /// 根据SQL语句获取类别列表
         /// </summary>
         /// <param name="sqlStr">sql语句</param>
+        /// <param name="paras">参数，按占位符顺序</param>
         /// <returns>类别列表</returns>
-        public IList<Category> GetCategoryBySql(string sqlStr)
+        public IList<Category> GetCategoryBySql(string sqlStr, params OleDbParameter[] paras)
         {
             IList<Category> list = new List<Category>();
             try
             {
-                DataTable dt = DBHelper.GetDataSet(sqlStr);
+                DataTable dt = DBHelper.GetDataSet(sqlStr, paras);
                 foreach (DataRow row in dt.Rows)
                 {
                     Category model = new Category();
@@ -76,7 +78,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetCategoryBySql("select * from [category] where [parentid]=" + parentId + " order by [ID]");
+                return GetCategoryBySql("select * from [category] where [parentid]=@parentid order by [ID]", new OleDbParameter("@parentid", parentId));
             }
             catch (Exception)
             {
@@ -93,7 +95,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetCategoryBySql("select * from [category] where [ID]=" + int.Parse(id))[0];
+                return GetCategoryBySql("select * from [category] where [ID]=@ID", new OleDbParameter("@ID", int.Parse(id)))[0];
             }
             catch (Exception)
             {
@@ -198,7 +200,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                IList<Category> result = GetCategoryBySql("select * from [category] where [ID]=" + int.Parse(id));
+                IList<Category> result = GetCategoryBySql("select * from [category] where [ID]=@ID", new OleDbParameter("@ID", int.Parse(id)));
                 if (result[0].ParentId != 0)
                 {
                     IList<Category> fathers = GetFatherCategoryById(result[0].ParentId.ToString());
@@ -236,11 +238,11 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int AddCategory(int parentId, string picture, bool state, bool updateFlag, DateTime updataTime)
         {
-            string sqlStr = string.Format("insert into [category]([parentid],[picture],[state],[update_flag],[updatatime])values({0},'{1}',{2},{3},'{4}')", parentId, SqlText(picture), state, updateFlag, updataTime);
+            string sqlStr = "insert into [category]([parentid],[picture],[state],[update_flag],[updatatime])values(@parentid,@picture,@state,@update_flag,@updatatime)";
             int result;
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, Fields(parentId, picture, state, updateFlag, updataTime));
             }
             catch (Exception e)
             {
@@ -269,11 +271,13 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int ModifyCategory(int parentId, string picture, bool state, bool updateFlag, DateTime updataTime, int id)
         {
-            string sqlStr = string.Format("update [category] set [parentid]={0},[picture]='{1}',[state]={2},[update_flag]={3},[updatatime]='{4}' where [ID]={5}", parentId, SqlText(picture), state, updateFlag, updataTime, id);
+            string sqlStr = "update [category] set [parentid]=@parentid,[picture]=@picture,[state]=@state,[update_flag]=@update_flag,[updatatime]=@updatatime where [ID]=@ID";
+            List<OleDbParameter> paras = new List<OleDbParameter>(Fields(parentId, picture, state, updateFlag, updataTime));
+            paras.Add(new OleDbParameter("@ID", id));
             int result;
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, paras.ToArray());
             }
             catch (Exception e)
             {
@@ -339,7 +343,7 @@ namespace ValdeVio.Access
             int result;
             try
             {
-                result = DBHelper.ExecuteCommand("delete from [category] where [ID]=" + id);
+                result = DBHelper.ExecuteCommand("delete from [category] where [ID]=@ID", new OleDbParameter("@ID", id));
             }
             catch (Exception e)
             {
@@ -351,9 +355,18 @@ namespace ValdeVio.Access
         }
         #endregion
 
-        private static string SqlText(string value)
+        /// <summary>
+        /// 添加/修改共用的字段参数（按占位符顺序）
+        /// </summary>
+        private static OleDbParameter[] Fields(int parentId, string picture, bool state, bool updateFlag, DateTime updataTime)
         {
-            return value == null ? null : value.Replace("'", "''");
+            return new OleDbParameter[] {
+                new OleDbParameter("@parentid", parentId),
+                new OleDbParameter("@picture", picture ?? ""),
+                new OleDbParameter("@state", state),
+                new OleDbParameter("@update_flag", updateFlag),
+                new OleDbParameter("@updatatime", updataTime)
+            };
         }
 
         private static string IdList(string ids)

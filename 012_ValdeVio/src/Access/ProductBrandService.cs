@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 using System.Data;
+using System.Data.OleDb;
 
 namespace ValdeVio.Access
 {
@@ -17,13 +18,14 @@ namespace ValdeVio.Access
         /// 根据SQL语句获取产品品牌
         /// </summary>
         /// <param name="sqlStr">sql语句</param>
+        /// <param name="paras">参数，按占位符顺序</param>
         /// <returns></returns>
-        public IList<ProductBrand> GetProductBrandBySql(string sqlStr)
+        public IList<ProductBrand> GetProductBrandBySql(string sqlStr, params OleDbParameter[] paras)
         {
             IList<ProductBrand> listProductBrand = new List<ProductBrand>();
             try
             {
-                DataTable dtProductBrand = DBHelper.GetDataSet(sqlStr);
+                DataTable dtProductBrand = DBHelper.GetDataSet(sqlStr, paras);
                 foreach (DataRow data in dtProductBrand.Rows)
                 {
                     ProductBrand productBrand = new ProductBrand();
@@ -67,7 +69,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetProductBrandBySql("select * from [product_brand] where [ID]=" + int.Parse(id))[0];
+                return GetProductBrandBySql("select * from [product_brand] where [ID]=@ID", new OleDbParameter("@ID", int.Parse(id)))[0];
             }
             catch (Exception)
             {
@@ -110,8 +112,8 @@ namespace ValdeVio.Access
         {
             try
             {
-                string sqlStr = string.Format("insert into [product_brand]([logo],[update_flag])values('{0}',{1})", SqlText(productBrand.Logo), productBrand.UpdateFlag);
-                if (DBHelper.ExecuteCommand(sqlStr) <= 0)
+                string sqlStr = "insert into [product_brand]([logo],[update_flag])values(@logo,@update_flag)";
+                if (DBHelper.ExecuteCommand(sqlStr, new OleDbParameter("@logo", productBrand.Logo ?? ""), new OleDbParameter("@update_flag", productBrand.UpdateFlag)) <= 0)
                 {
                     return null;
                 }
@@ -146,8 +148,8 @@ namespace ValdeVio.Access
         {
             try
             {
-                string sqlStr = string.Format("update [product_brand] set [logo]='{0}',[update_flag]={1} where [ID]={2}", SqlText(productBrand.Logo), productBrand.UpdateFlag, productBrand.Id);
-                return DBHelper.ExecuteCommand(sqlStr);
+                string sqlStr = "update [product_brand] set [logo]=@logo,[update_flag]=@update_flag where [ID]=@ID";
+                return DBHelper.ExecuteCommand(sqlStr, new OleDbParameter("@logo", productBrand.Logo ?? ""), new OleDbParameter("@update_flag", productBrand.UpdateFlag), new OleDbParameter("@ID", productBrand.Id));
             }
             catch (Exception)
             {
@@ -165,7 +167,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return DBHelper.ExecuteCommand("update [product_brand] set [logo]='" + SqlText(logo) + "' where [ID]=" + id);
+                return DBHelper.ExecuteCommand("update [product_brand] set [logo]=@logo where [ID]=@ID", new OleDbParameter("@logo", logo ?? ""), new OleDbParameter("@ID", id));
             }
             catch (Exception)
             {
@@ -200,7 +202,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return DBHelper.ExecuteCommand("delete from [product_brand] where [ID]=" + int.Parse(id));
+                return DBHelper.ExecuteCommand("delete from [product_brand] where [ID]=@ID", new OleDbParameter("@ID", int.Parse(id)));
             }
             catch (Exception)
             {
@@ -208,10 +210,5 @@ namespace ValdeVio.Access
             }
         }
         #endregion
-
-        private static string SqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

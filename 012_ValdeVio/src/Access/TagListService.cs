@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 using System.Data;
+using System.Data.OleDb;
 
 namespace ValdeVio.Access
 {
@@ -17,13 +18,14 @@ namespace ValdeVio.Access
         /// 根据SQL语句获取标签列表
         /// </summary>
         /// <param name="sqlStr">sql语句</param>
+        /// <param name="paras">参数，按占位符顺序</param>
         /// <returns></returns>
-        public IList<TagList> GetTagListBySql(string sqlStr)
+        public IList<TagList> GetTagListBySql(string sqlStr, params OleDbParameter[] paras)
         {
             IList<TagList> listTagList = new List<TagList>();
             try
             {
-                DataTable dtTagList = DBHelper.GetDataSet(sqlStr);
+                DataTable dtTagList = DBHelper.GetDataSet(sqlStr, paras);
                 foreach (DataRow data in dtTagList.Rows)
                 {
                     TagList tagList = new TagList();
@@ -81,7 +83,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetTagListBySql("select * from [taglist] where [ID]=" + int.Parse(id))[0];
+                return GetTagListBySql("select * from [taglist] where [ID]=@ID", new OleDbParameter("@ID", int.Parse(id)))[0];
             }
             catch (Exception)
             {
@@ -107,7 +109,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetTagListBySql("select * from [taglist] where [languageid]=" + int.Parse(languageId) + " order by [ordernumber] desc,[ID] desc");
+                return GetTagListBySql("select * from [taglist] where [languageid]=@languageid order by [ordernumber] desc,[ID] desc", new OleDbParameter("@languageid", int.Parse(languageId)));
             }
             catch (Exception)
             {
@@ -143,8 +145,8 @@ namespace ValdeVio.Access
         {
             try
             {
-                string sqlStr = string.Format("insert into [taglist]([languageid],[name],[ordernumber],[url])values({0},'{1}',{2},'{3}')", tagList.LanguageId, SqlText(tagList.Name), tagList.OrderNumber, SqlText(tagList.Url));
-                if (DBHelper.ExecuteCommand(sqlStr) <= 0)
+                string sqlStr = "insert into [taglist]([languageid],[name],[ordernumber],[url])values(@languageid,@name,@ordernumber,@url)";
+                if (DBHelper.ExecuteCommand(sqlStr, Fields(tagList)) <= 0)
                 {
                     return null;
                 }
@@ -167,8 +169,10 @@ namespace ValdeVio.Access
         {
             try
             {
-                string sqlStr = string.Format("update [taglist] set [languageid]={0},[name]='{1}',[ordernumber]={2},[url]='{3}' where [ID]={4}", tagList.LanguageId, SqlText(tagList.Name), tagList.OrderNumber, SqlText(tagList.Url), tagList.Id);
-                return DBHelper.ExecuteCommand(sqlStr);
+                string sqlStr = "update [taglist] set [languageid]=@languageid,[name]=@name,[ordernumber]=@ordernumber,[url]=@url where [ID]=@ID";
+                List<OleDbParameter> paras = new List<OleDbParameter>(Fields(tagList));
+                paras.Add(new OleDbParameter("@ID", tagList.Id));
+                return DBHelper.ExecuteCommand(sqlStr, paras.ToArray());
             }
             catch (Exception)
             {
@@ -196,9 +200,17 @@ namespace ValdeVio.Access
         }
         #endregion
 
-        private static string SqlText(string value)
+        /// <summary>
+        /// 添加/修改共用的字段参数（按占位符顺序）
+        /// </summary>
+        private static OleDbParameter[] Fields(TagList tagList)
         {
-            return value == null ? null : value.Replace("'", "''");
+            return new OleDbParameter[] {
+                new OleDbParameter("@languageid", tagList.LanguageId),
+                new OleDbParameter("@name", tagList.Name ?? ""),
+                new OleDbParameter("@ordernumber", tagList.OrderNumber),
+                new OleDbParameter("@url", tagList.Url ?? "")
+            };
         }
 
         private static string IdList(string ids)
