@@ -131,8 +131,8 @@ namespace Jaldenia.Tests
             Db.Execute("delete from [product_brand_desc]");
             ProductBrand first = brands.AddProductBrand("upload/photo/a.gif");
             ProductBrand brand = brands.AddProductBrand("");   // brand_edit: the names use brand.Id
-            foreach (int language in new[] { 1, 2 })   // as AddProductBrandDesc does (its OleDb parameters carry no value under Mono)
-                Db.Execute("insert into [product_brand_desc]([brandid],[languageid],[name],[ordernumber]) values (" + brand.Id + "," + language + ",'Acme " + language + "',1)");
+            foreach (int language in new[] { 1, 2 })
+                names.AddProductBrandDesc(new ProductBrandDesc { BrandId = brand.Id, LanguageId = language, Name = "Acme " + language, OrderNumber = 1 });
 
             Assert.True(brand.Id > first.Id);
             Assert.Equal("upload/photo/a.gif", brands.GetProductById(first.Id.ToString()).Logo);
