@@ -1,0 +1,245 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using Jaldenia_IDAL;
+using Jaldenia_Models;
+
+namespace ValdeVio.Access
+{
+    /// <summary>
+    /// 后台管理员（[user] 表）的 Access 数据访问；密码由调用方加密后传入，这里只按原样存取和比较
+    /// </summary>
+    public class UsersService : IUsersService
+    {
+        /// <summary>
+        /// [user] 表的列（ID 除外），顺序即 values 的顺序，与 AddUsers/ModifyUsers 的参数顺序一致
+        /// </summary>
+        private static readonly string[] Columns = { "loginname", "realname", "password", "user_type", "phone", "email", "lastlogintime", "ip", "updatatime" };
+
+        #region 查询
+        /// <summary>
+        /// 根据Sql获取管理员列表
+        /// </summary>
+        /// <param name="sqlStr">sql语句</param>
+        /// <returns></returns>
+        public IList<Users> GetUsersBySql(string sqlStr)
+        {
+            IList<Users> list = new List<Users>();
+            try
+            {
+                DataTable dt = DBHelper.GetDataSet(sqlStr);
+                foreach (DataRow dr in dt.Rows)
+                {
+                    Users users = new Users();
+                    try { users.Id = Convert.ToInt32(dr["ID"]); } catch { }
+                    try { users.LoginName = dr["loginname"].ToString(); } catch { }
+                    try { users.RealName = dr["realname"].ToString(); } catch { }
+                    try { users.Password = dr["password"].ToString(); } catch { }
+                    try { users.UserType = Convert.ToInt32(dr["user_type"]); } catch { }
+                    try { users.Phone = dr["phone"].ToString(); } catch { }
+                    try { users.Email = dr["email"].ToString(); } catch { }
+                    try { users.LastLoginTime = Convert.ToDateTime(dr["lastlogintime"]); } catch { }
+                    try { users.IP = dr["ip"].ToString(); } catch { }
+                    try { users.UpdataTime = Convert.ToDateTime(dr["updatatime"]); } catch { }
+                    list.Add(users);
+                }
+                return list;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message.ToString());
+                throw ex;
+            }
+        }
+
+        /// <summary>
+        /// 登录：根据用户名和（已加密的）密码获取管理员，不匹配时返回 null
+        /// </summary>
+        /// <param name="loginName">用户名</param>
+        /// <param name="password">加密后的密码</param>
+        /// <returns></returns>
+        public Users GetUserByNameAndPwd(string loginName, string password)
+        {
+            return GetFirst("select * from [user] where [loginname]=" + SqlValue(loginName) + " and [password]=" + SqlValue(password));
+        }
+
+        /// <summary>
+        /// 找回密码：根据用户名和邮箱获取（加密的）密码，不匹配时返回 ""
+        /// </summary>
+        /// <param name="loginName">用户名</param>
+        /// <param name="email">邮箱</param>
+        /// <returns></returns>
+        public string GetPasswordByNameAdnEmail(string loginName, string email)
+        {
+            try
+            {
+                object password = DBHelper.GetScalar("select [password] from [user] where [loginname]=" + SqlValue(loginName) + " and [email]=" + SqlValue(email));
+                return password == null ? "" : password.ToString();
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+        }
+
+        /// <summary>
+        /// 获取全部管理员
+        /// </summary>
+        /// <returns></returns>
+        public IList<Users> GetAllUsers()
+        {
+            try
+            {
+                return GetUsersBySql("select * from [user] order by [ID]");
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 根据ID获取管理员，没有时返回 null
+        /// </summary>
+        /// <param name="id">ID</param>
+        /// <returns></returns>
+        public Users GetUsersById(string id)
+        {
+            int number;
+            if (!int.TryParse(id, out number))
+            {
+                return null;
+            }
+            return GetFirst("select * from [user] where [ID]=" + number);
+        }
+
+        /// <summary>
+        /// 根据用户名获取管理员，没有时返回 null
+        /// </summary>
+        /// <param name="name">用户名</param>
+        /// <returns></returns>
+        public Users GetUserByName(string name)
+        {
+            return GetFirst("select * from [user] where [loginname]=" + SqlValue(name));
+        }
+        #endregion
+
+        #region 添加
+        /// <summary>
+        /// 添加管理员
+        /// </summary>
+        /// <param name="users">管理员</param>
+        /// <returns>影响行数</returns>
+        public int AddUsers(Users users)
+        {
+            return Execute(InsertSql(users.LoginName, users.RealName, users.Password, users.UserType, users.Phone, users.Email, users.LastLoginTime, users.IP, users.UpdataTime));
+        }
+
+        /// <summary>
+        /// 根据属性添加管理员
+        /// </summary>
+        /// <returns>影响行数</returns>
+        public int AddUsers(string loginName, string realName, string password, int userType, string phone, string email, string lastLoginTime, string ip, DateTime updataTime)
+        {
+            return Execute(InsertSql(loginName, realName, password, userType, phone, email, Convert.ToDateTime(lastLoginTime), ip, updataTime));
+        }
+        #endregion
+
+        #region 修改
+        /// <summary>
+        /// 根据ID修改管理员（所有列一并写回）
+        /// </summary>
+        /// <param name="users">管理员</param>
+        /// <returns>影响行数</returns>
+        public int ModifyUsers(Users users)
+        {
+            return Execute(UpdateSql(users.Id, users.LoginName, users.RealName, users.Password, users.UserType, users.Phone, users.Email, users.LastLoginTime, users.IP, users.UpdataTime));
+        }
+
+        /// <summary>
+        /// 根据属性修改管理员
+        /// </summary>
+        /// <returns>影响行数</returns>
+        public int ModifyUsers(string loginName, string realName, string password, int userType, string phone, string email, string lastLoginTime, string ip, DateTime updataTime, int id)
+        {
+            return Execute(UpdateSql(id, loginName, realName, password, userType, phone, email, Convert.ToDateTime(lastLoginTime), ip, updataTime));
+        }
+        #endregion
+
+        #region 删除
+        /// <summary>
+        /// 根据ID删除管理员
+        /// </summary>
+        /// <param name="id">ID</param>
+        /// <returns>影响行数</returns>
+        public int DeleteUsers(int id)
+        {
+            return Execute("delete from [user] where [ID]=" + id);
+        }
+        #endregion
+
+        private Users GetFirst(string sql)
+        {
+            try
+            {
+                // 没有匹配行时 [0] 抛出异常，与出错一样返回 null
+                return GetUsersBySql(sql)[0];
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// insert 语句，values 依次对应 Columns
+        /// </summary>
+        private static string InsertSql(params object[] values)
+        {
+            return "insert into [user]([" + string.Join("],[", Columns) + "])values(" + string.Join(",", values.Select(SqlValue)) + ")";
+        }
+
+        /// <summary>
+        /// 按 ID 修改的 update 语句，values 依次对应 Columns
+        /// </summary>
+        private static string UpdateSql(int id, params object[] values)
+        {
+            return "update [user] set " + string.Join(",", Columns.Select((c, i) => "[" + c + "]=" + SqlValue(values[i]))) + " where [ID]=" + id;
+        }
+
+        /// <summary>
+        /// 把值写成 Jet 常量：文本加引号、单引号加倍（null 写作 ''），日期写作 'yyyy-MM-dd HH:mm:ss'，布尔写作 True/False。
+        /// Mono 的 OleDbParameter 不能携带值，所以与其他 Access 类一样把值写进语句
+        /// </summary>
+        private static string SqlValue(object value)
+        {
+            if (value is DateTime)
+            {
+                return "'" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'";
+            }
+            if (value is bool || value is int)
+            {
+                return value.ToString();
+            }
+            return "'" + Convert.ToString(value).Replace("'", "''") + "'";
+        }
+
+        private static int Execute(string sql)
+        {
+            int line;
+            try
+            {
+                line = DBHelper.ExecuteCommand(sql);
+            }
+            catch (Exception ex)
+            {
+                line = -1;
+                Console.WriteLine(ex.Message.ToString());
+                throw ex;
+            }
+            return line;
+        }
+    }
+}
