@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using Jaldenia_IDAL;
+using Jaldenia_Models;
+
+namespace ValdeVio.Mssql
+{
+    /// <summary>
+    /// 管理员权限（user_power 表，每行一个用户ID加一个权限名）的 SQL Server 数据访问
+    /// </summary>
+    public class UserPowerService : IUserPowerService
+    {
+        /// <summary>
+        /// user_power 表的列（ID 除外），顺序即参数顺序
+        /// </summary>
+        private static readonly string[] Columns = { "userid", "power", "updatatime" };
+        private static readonly string InsertSql = "insert into [user_power]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
+        private static readonly string UpdateSql = "update [user_power] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
+
+        #region 查询
+        /// <summary>
+        /// 根据Sql获取权限列表
+        /// </summary>
+        /// <param name="sqlStr">sql语句</param>
+        /// <returns></returns>
+        public IList<UserPower> GetUserPowerBySql(string sqlStr, params SqlParameter[] paras)
+        {
+            IList<UserPower> list = new List<UserPower>();
+            try
+            {
+                DataTable dt = DBHelper.GetDataSet(sqlStr, paras);
+                foreach (DataRow dr in dt.Rows)
+                {
+                    UserPower userPower = new UserPower();
+                    try { userPower.Id = Convert.ToInt32(dr["ID"]); } catch { }
+                    try { userPower.UserId = Convert.ToInt32(dr["userid"]); } catch { }
+                    try { userPower.Power = dr["power"].ToString(); } catch { }
+                    try { userPower.UpdataTime = Convert.ToDateTime(dr["updatatime"]); } catch { }
+                    list.Add(userPower);
+                }
+                return list;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message.ToString());
+                throw ex;
+            }
+        }
+
+        /// <summary>
+        /// 根据权限名和用户ID获取权限（注意参数顺序：权限在前），没有该权限时返回 null
+        /// </summary>
+        /// <param name="power">权限名</param>
+        /// <param name="userId">用户ID</param>
+        /// <returns></returns>
+        public UserPower GetUserPowerByUserIdAndPower(string power, int userId)
+        {
+            try
+            {
+                return GetUserPowerBySql("select * from [user_power] where [power]=@power and [userid]=@userid",
+                    new SqlParameter("@power", power), new SqlParameter("@userid", userId))[0];
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 根据用户ID获取其全部权限
+        /// </summary>
+        /// <param name="userId">用户ID</param>
+        /// <returns></returns>
+        public IList<UserPower> GetUserPowersByUserId(string userId)
+        {
+            int number;
+            if (!int.TryParse(userId, out number))
+            {
+                return null;
+            }
+            try
+            {
+                return GetUserPowerBySql("select * from [user_power] where [userid]=@userid order by [ID]", new SqlParameter("@userid", number));
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+        #endregion
+
+        #region 添加
+        /// <summary>
+        /// 添加权限
+        /// </summary>
+        /// <param name="userPower">权限</param>
+        /// <returns>影响行数</returns>
+        public int AddUserPower(UserPower userPower)
+        {
+            return AddUserPower(userPower.UserId, userPower.Power, userPower.UpdataTime);
+        }
+
+        /// <summary>
+        /// 根据属性添加权限
+        /// </summary>
+        /// <param name="userId">用户ID</param>
+        /// <param name="power">权限名</param>
+        /// <param name="updataTime">更新时间</param>
+        /// <returns>影响行数</returns>
+        public int AddUserPower(int userId, string power, DateTime updataTime)
+        {
+            return Execute(InsertSql, Parameters(userId, power, updataTime));
+        }
+        #endregion
+
+        #region 修改
+        /// <summary>
+        /// 修改权限
+        /// </summary>
+        /// <param name="userPower">权限</param>
+        /// <returns>影响行数</returns>
+        public int ModifyUserPower(UserPower userPower)
+        {
+            return ModifyUserPower(userPower.UserId, userPower.Power, userPower.UpdataTime, userPower.Id);
+        }
+
+        /// <summary>
+        /// 根据属性修改权限
+        /// </summary>
+        /// <returns>影响行数</returns>
+        public int ModifyUserPower(int userId, string power, DateTime updataTime, int id)
+        {
+            return Execute(UpdateSql, Parameters(userId, power, updataTime, id));
+        }
+        #endregion
+
+        #region 删除
+        /// <summary>
+        /// 根据ID删除一条权限
+        /// </summary>
+        /// <param name="id">ID</param>
+        /// <returns>影响行数</returns>
+        public int DeleteUserPower(int id)
+        {
+            return Execute("delete from [user_power] where [ID]=@ID", new SqlParameter("@ID", id));
+        }
+
+        /// <summary>
+        /// 根据用户ID删除其全部权限
+        /// </summary>
+        /// <param name="userId">用户ID</param>
+        /// <returns>影响行数，出错返回 -1</returns>
+        public int DeleteUserPower(string userId)
+        {
+            try
+            {
+                return DBHelper.ExecuteCommand("delete from [user_power] where [userid]=@userid", new SqlParameter("@userid", int.Parse(userId)));
+            }
+            catch (Exception)
+            {
+                return -1;
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// 按 Columns 的顺序生成参数，多出的最后一个值为 @ID；null 由 DBHelper 写作 DBNull
+        /// </summary>
+        private static SqlParameter[] Parameters(params object[] values)
+        {
+            SqlParameter[] paras = new SqlParameter[values.Length];
+            for (int i = 0; i < values.Length; i++)
+            {
+                paras[i] = new SqlParameter("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
+            }
+            return paras;
+        }
+
+        private static int Execute(string sql, params SqlParameter[] paras)
+        {
+            int line;
+            try
+            {
+                line = DBHelper.ExecuteCommand(sql, paras);
+            }
+            catch (Exception ex)
+            {
+                line = -1;
+                Console.WriteLine(ex.Message.ToString());
+                throw ex;
+            }
+            return line;
+        }
+    }
+}
