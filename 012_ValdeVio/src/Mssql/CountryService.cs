@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using Jaldenia_IDAL;
+using Jaldenia_Models;
+
+namespace ValdeVio.Mssql
+{
+    /// <summary>
+    /// 国家参数（country 表）的 SQL Server 数据访问，与 ValdeVio.Access.CountryService 结果相同
+    /// </summary>
+    public class CountryService : ICountryService
+    {
+        /// <summary>
+        /// country 表的列（ID 除外），顺序即参数顺序
+        /// </summary>
+        private static readonly string[] Columns = { "name", "countrynum", "value" };
+        private static readonly string InsertSql = "insert into [country]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
+        private static readonly string UpdateSql = "update [country] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
+
+        #region 设置/查询国家参数
+        /// <summary>
+        /// 根据Sql获取国家参数
+        /// </summary>
+        /// <param name="sqlStr"></param>
+        /// <returns></returns>
+        public IList<Country> GetCountryBySql(string sqlStr)
+        {
+            return GetCountryBySql(sqlStr, new SqlParameter[0]);
+        }
+
+        /// <summary>
+        /// 根据带参数的Sql获取国家参数
+        /// </summary>
+        public IList<Country> GetCountryBySql(string sqlStr, params SqlParameter[] paras)
+        {
+            IList<Country> list = new List<Country>();
+            try
+            {
+                DataTable dt = DBHelper.GetDataSet(sqlStr, paras);
+                foreach (DataRow dr in dt.Rows)
+                {
+                    Country countryModel = new Country();
+                    // 每个字段单独 try：查询中没有的列只让该属性保持默认值
+                    try { countryModel.Countrynum = dr["countrynum"].ToString(); } catch { }
+                    try { countryModel.Id = Convert.ToInt32(dr["ID"]); } catch { }
+                    try { countryModel.Name = dr["name"].ToString(); } catch { }
+                    try { countryModel.Value = dr["value"].ToString(); } catch { }
+                    list.Add(countryModel);//将一条国家数据添加到list队列中
+                }
+                return list;
+            }
+            catch (Exception err)
+            {
+                Console.WriteLine(err.Message.ToString());
+                throw err;
+            }
+        }
+
+        /// <summary>
+        /// 添加国家参数
+        /// </summary>
+        /// <param name="country"></param>
+        /// <returns></returns>
+        public int AddCountry(Country country)
+        {
+            return AddCountry(country.Name, country.Countrynum, country.Value);
+        }
+
+        /// <summary>
+        /// 添加国家参数
+        /// </summary>
+        /// <param name="name">国家名称</param>
+        /// <param name="countryNum">国家国际电话区号</param>
+        /// <param name="value">国家缩写</param>
+        /// <returns></returns>
+        public int AddCountry(string name, string countryNum, string value)
+        {
+            return Execute(InsertSql, Parameters(name, countryNum, value));
+        }
+
+        /// <summary>
+        /// 修改国家参数
+        /// </summary>
+        /// <param name="country">国家实体类</param>
+        /// <returns></returns>
+        public int ModifyCountry(Country country)
+        {
+            return ModifyCountry(country.Name, country.Countrynum, country.Value, country.Id);
+        }
+
+        /// <summary>
+        /// 修改国家参数
+        /// </summary>
+        /// <param name="name">国家名称</param>
+        /// <param name="countryNum">国家国际电话区号</param>
+        /// <param name="value">国家缩写</param>
+        /// <returns></returns>
+        public int ModifyCountry(string name, string countryNum, string value, int id)
+        {
+            return Execute(UpdateSql, Parameters(name, countryNum, value, id));
+        }
+
+        /// <summary>
+        /// 根据ID删除国家参数
+        /// </summary>
+        /// <param name="id">国家ID</param>
+        /// <returns></returns>
+        public int DeleteCountry(int id)
+        {
+            return Execute("delete from [country] where [ID]=@ID", new SqlParameter("@ID", id));
+        }
+
+        /// <summary>
+        /// 根据ID获取国家（与 Access 一样只取名称），没有或 id 不是整数时返回 null
+        /// </summary>
+        public Country GetCountryById(string id)
+        {
+            int numericId;
+            if (!int.TryParse(id, out numericId))
+            {
+                return null;
+            }
+            try
+            {
+                return GetCountryBySql("select [name] from [country] where [ID]=@ID", new SqlParameter("@ID", numericId))[0];
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 获取全部国家，出错时返回 null
+        /// </summary>
+        public IList<Country> GetCountry()
+        {
+            try
+            {
+                return GetCountryBySql("select * from [country]");
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// 按 Columns 的顺序生成参数，多出的最后一个值为 @ID；null 由 DBHelper 写作 DBNull
+        /// </summary>
+        private static SqlParameter[] Parameters(params object[] values)
+        {
+            SqlParameter[] paras = new SqlParameter[values.Length];
+            for (int i = 0; i < values.Length; i++)
+            {
+                paras[i] = new SqlParameter("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
+            }
+            return paras;
+        }
+
+        private static int Execute(string sql, params SqlParameter[] paras)
+        {
+            int line;
+            try
+            {
+                line = DBHelper.ExecuteCommand(sql, paras);
+            }
+            catch (Exception ex)
+            {
+                line = -1;
+                Console.WriteLine(ex.Message.ToString());
+                throw ex;
+            }
+            return line;
+        }
+    }
+}

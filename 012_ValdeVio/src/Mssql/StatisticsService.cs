@@ -1,0 +1,305 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using Jaldenia_IDAL;
+using Jaldenia_Models;
+
+namespace ValdeVio.Mssql
+{
+    /// <summary>
+    /// 访问统计（statistics 表）的 SQL Server 数据访问，与 ValdeVio.Access.StatisticsService 结果相同；
+    /// 分页在 SQL 中完成，页码从 1 开始
+    /// </summary>
+    public class StatisticsService : IStatisticsService
+    {
+        /// <summary>
+        /// statistics 表的列（ID 除外），顺序即参数顺序
+        /// </summary>
+        private static readonly string[] Columns = { "referer", "pageurl", "firsttime", "lasttime", "timezone", "ip", "search_text", "domain", "date_added" };
+        private static readonly string InsertSql = "insert into [statistics]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
+        private static readonly string UpdateSql = "update [statistics] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
+
+        #region 查询
+        /// <summary>
+        /// 统计数据sql语句 获得对象list
+        /// </summary>
+        /// <param name="sqlStr"></param>
+        /// <returns></returns>
+        public IList<Statistics> GetStatisticsBySql(string sqlStr)
+        {
+            return GetStatisticsBySql(sqlStr, new SqlParameter[0]);
+        }
+
+        /// <summary>
+        /// 带参数的统计数据sql语句 获得对象list
+        /// </summary>
+        public IList<Statistics> GetStatisticsBySql(string sqlStr, params SqlParameter[] paras)
+        {
+            IList<Statistics> list = new List<Statistics>();
+            try
+            {
+                DataTable dt = DBHelper.GetDataSet(sqlStr, paras);
+                foreach (DataRow dr in dt.Rows)
+                {
+                    Statistics item = new Statistics();
+                    // 每个字段单独 try：分组查询只取 ip 列，其余属性保持默认值
+                    try { item.DateAdded = Convert.ToDateTime(dr["date_added"]); } catch { }
+                    try { item.Domain = dr["domain"].ToString(); } catch { }
+                    try { item.FirstTime = dr["firsttime"].ToString(); } catch { }
+                    try { item.Id = Convert.ToInt32(dr["ID"]); } catch { }
+                    try { item.IP = dr["ip"].ToString(); } catch { }
+                    try { item.LastTime = dr["lasttime"].ToString(); } catch { }
+                    try { item.PageUrl = dr["pageurl"].ToString(); } catch { }
+                    try { item.Referer = dr["referer"].ToString(); } catch { }
+                    try { item.SearchText = dr["search_text"].ToString(); } catch { }
+                    try { item.TimeZone = dr["timezone"].ToString(); } catch { }
+                    list.Add(item);
+                }
+                return list;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message.ToString());
+                throw ex;
+            }
+        }
+
+        /// <summary>
+        /// 根据时间段来得到统计信息列表；group 为 "ip" 时每个 IP 一行（独立 IP 数）
+        /// </summary>
+        /// <param name="dateStart">开始时间，如 2020-01-31 10:00:00</param>
+        /// <param name="dateEnd">结束时间（含）</param>
+        /// <param name="group">"" 或分组列名</param>
+        /// <returns></returns>
+        public IList<Statistics> GetStatisticsByDateTime(string dateStart, string dateEnd, string group)
+        {
+            string s = "select * from [statistics] where [date_added] between @start and @end";
+            if (group != "")
+            {
+                // 列名直接放进语句，只允许字母、数字和下划线；分组时只能选出分组列
+                if (!IsColumnName(group))
+                {
+                    return null;
+                }
+                s = "select [" + group + "] from [statistics] where [date_added] between @start and @end group by [" + group + "]";
+            }
+            try
+            {
+                return GetStatisticsBySql(s, DateRange(dateStart, dateEnd));
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 搜索排名统计
+        /// </summary>
+        /// <param name="dateStart">开始日期</param>
+        /// <param name="dateEnd">结束日期（含当天）</param>
+        /// <param name="currentPage">当前页</param>
+        /// <param name="rowPage">每页行数</param>
+        /// <returns></returns>
+        public ArrayList GetStatisticsByGroup(string dateStart, string dateEnd, int currentPage, int rowPage)
+        {
+            try
+            {
+                ArrayList arrAll = new ArrayList();
+                SqlParameter[] paras = new SqlParameter[0];
+                // 每行一个 (search_text, domain) 及其次数，次数多的在前；取到本页末尾为止
+                string strSql = "select top " + (currentPage * rowPage) + " [search_text],[domain],count(*) as search_num from [statistics] where ";
+                if (dateStart != "" && dateEnd != "")
+                {
+                    strSql += "[date_added] between @start and @end and ";
+                    paras = DateRange(dateStart + " 00:00:00", dateEnd + " 23:59:59");
+                }
+                strSql += "[search_text]!='' group by [search_text],[domain] order by search_num desc";
+                DataTable dt = DBHelper.GetDataSet(strSql, paras);
+                // 分组没有单一的键可供 not in，前面各页的行在这里跳过
+                for (int i = (currentPage - 1) * rowPage; i < dt.Rows.Count; i++)
+                {
+                    DataRow dr = dt.Rows[i];
+                    Hashtable ht = new Hashtable();
+                    ht.Add("search_text", dr["search_text"].ToString());
+                    ht.Add("domain", dr["domain"].ToString());
+                    ht.Add("count", dr["search_num"].ToString());
+                    arrAll.Add(ht);
+                }
+                return arrAll;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 具体某条记录信息（最新的在前）
+        /// </summary>
+        /// <param name="search_text">关键词，"" 不限</param>
+        /// <param name="domain">搜索引擎域名，"" 不限</param>
+        /// <param name="start_time">开始日期</param>
+        /// <param name="end_time">结束日期（含当天）</param>
+        /// <param name="size">每页行数</param>
+        /// <param name="page">当前页</param>
+        /// <returns></returns>
+        public ArrayList Getstatisticinf(string search_text, string domain, string start_time, string end_time, int size, int page)
+        {
+            try
+            {
+                ArrayList arrAll = new ArrayList();
+                List<SqlParameter> paras = new List<SqlParameter>();
+                string where = "";
+                if (search_text != "")
+                {
+                    where += "[search_text]=@search_text and ";
+                    paras.Add(new SqlParameter("@search_text", search_text));
+                }
+                if (domain != "")
+                {
+                    where += "[domain]=@domain and ";
+                    paras.Add(new SqlParameter("@domain", domain));
+                }
+                if (start_time != "" && end_time != "")
+                {
+                    where += "[date_added] between @start and @end and ";
+                    paras.AddRange(DateRange(start_time + " 00:00:00", end_time + " 23:59:59"));
+                }
+                where += "[search_text]!=''";
+                // 前 (page-1)*size 行的 ID 排除在外，再取 size 行；ID 作为同一时间的次序
+                string order = " order by [date_added] desc,[ID] desc";
+                string strSql = "select top " + size + " * from [statistics] where " + where
+                    + " and [ID] not in (select top " + ((page - 1) * size) + " [ID] from [statistics] where " + where + order + ")" + order;
+                DataTable dt = DBHelper.GetDataSet(strSql, paras.ToArray());
+                foreach (DataRow dr in dt.Rows)
+                {
+                    Hashtable ht = new Hashtable();
+                    ht.Add("datatime", Convert.ToString(dr["date_added"]));
+                    ht.Add("IP", Convert.ToString(dr["ip"]));
+                    ht.Add("pageurl", Convert.ToString(dr["pageurl"]));
+                    arrAll.Add(ht);
+                }
+                return arrAll;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+        #endregion
+
+        #region 添加
+        /// <summary>
+        /// 添加统计
+        /// </summary>
+        /// <param name="statistics">统计对象</param>
+        /// <returns></returns>
+        public int AddStatistics(Statistics statistics)
+        {
+            return Execute(InsertSql, Parameters(statistics.Referer, statistics.PageUrl, statistics.FirstTime, statistics.LastTime, statistics.TimeZone,
+                statistics.IP, statistics.SearchText, statistics.Domain, statistics.DateAdded));
+        }
+
+        /// <summary>
+        /// 根据属性值添加统计
+        /// </summary>
+        /// <param name="dateAdded">date_added，可转换为日期的文本</param>
+        /// <returns></returns>
+        public int AddStatistics(string referer, string pageUrl, string firstTime, string lastTime, string timeZone, string ip, string searchText, string domain, string dateAdded)
+        {
+            return Execute(InsertSql, Parameters(referer, pageUrl, firstTime, lastTime, timeZone, ip, searchText, domain, Convert.ToDateTime(dateAdded)));
+        }
+        #endregion
+
+        #region 修改
+        /// <summary>
+        /// 修改统计（所有列一并写回）
+        /// </summary>
+        /// <param name="statistics">统计对象</param>
+        /// <returns></returns>
+        public int ModifyStatistics(Statistics statistics)
+        {
+            return Execute(UpdateSql, Parameters(statistics.Referer, statistics.PageUrl, statistics.FirstTime, statistics.LastTime, statistics.TimeZone,
+                statistics.IP, statistics.SearchText, statistics.Domain, statistics.DateAdded, statistics.Id));
+        }
+
+        /// <summary>
+        /// 根据属性值修改统计
+        /// </summary>
+        /// <returns></returns>
+        public int ModifyStatistics(string referer, string pageUrl, string firstTime, string lastTime, string timeZone, string ip, string searchText, string domain, string dateAdded, int id)
+        {
+            return Execute(UpdateSql, Parameters(referer, pageUrl, firstTime, lastTime, timeZone, ip, searchText, domain, Convert.ToDateTime(dateAdded), id));
+        }
+        #endregion
+
+        #region 删除
+        /// <summary>
+        /// 删除统计
+        /// </summary>
+        /// <param name="id">统计id</param>
+        /// <returns></returns>
+        public int DeleteStatistics(int id)
+        {
+            return Execute("delete from [statistics] where [ID]=@ID", new SqlParameter("@ID", id));
+        }
+        #endregion
+
+        /// <summary>
+        /// @start、@end 两个日期参数；文本不是日期时抛出异常
+        /// </summary>
+        private static SqlParameter[] DateRange(string start, string end)
+        {
+            return new SqlParameter[] { new SqlParameter("@start", Convert.ToDateTime(start)), new SqlParameter("@end", Convert.ToDateTime(end)) };
+        }
+
+        private static bool IsColumnName(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                return false;
+            }
+            foreach (char ch in name)
+            {
+                if (!char.IsLetterOrDigit(ch) && ch != '_')
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 按 Columns 的顺序生成参数，多出的最后一个值为 @ID；null 由 DBHelper 写作 DBNull
+        /// </summary>
+        private static SqlParameter[] Parameters(params object[] values)
+        {
+            SqlParameter[] paras = new SqlParameter[values.Length];
+            for (int i = 0; i < values.Length; i++)
+            {
+                paras[i] = new SqlParameter("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
+            }
+            return paras;
+        }
+
+        private static int Execute(string sql, params SqlParameter[] paras)
+        {
+            int line;
+            try
+            {
+                line = DBHelper.ExecuteCommand(sql, paras);
+            }
+            catch (Exception ex)
+            {
+                line = -1;
+                Console.WriteLine(ex.Message.ToString());
+                throw ex;
+            }
+            return line;
+        }
+    }
+}
