@@ -270,7 +270,7 @@ namespace ValdeVio.Access
                 {
                     return null;
                 }
-                s = s.Replace("select *", "select [" + group + "]") + " group by [" + group + "]";
+                s = s + " group by [" + group + "]";
             }
             try
             {
