@@ -1,0 +1,345 @@
+using System;
+using System.Collections.Generic;
+using Jaldenia_IDAL;
+using Jaldenia_Models;
+using System.Data;
+using System.Data.Common;
+
+namespace ValdeVio.Access
+{
+    /// <summary>
+    /// 栏目信息多语言表（Access）
+    /// </summary>
+    public class ColumnCategoryInfDescService : IColumnCategoryInfDescService
+    {
+        /// <summary>
+        /// 栏目信息多语言表的列（ID 除外）：添加、修改语句及其参数都按此顺序（OleDb 按位置绑定参数）
+        /// </summary>
+        private static readonly string[] Columns = { "columncategoryinfid", "title", "languageid", "summary", "description", "titlemark", "keywordsmark", "descriptionmark", "updatatime", "ordernumber" };
+        private static readonly string InsertSql = "insert into [columncategoryinf_desc]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
+        private static readonly string UpdateSql = "update [columncategoryinf_desc] set " + string.Join(",", Array.ConvertAll(Columns, c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
+
+        #region 查询
+        /// <summary>
+        /// 根据SQL语句获取栏目信息多语言
+        /// </summary>
+        /// <param name="sqlStr">sql语句</param>
+        /// <returns></returns>
+        public IList<ColumnCategoryInfDesc> GetColumnCategoryInfDescBySql(string sqlStr)
+        {
+            return GetColumnCategoryInfDescBySql(sqlStr, 0, 0);
+        }
+
+        /// <summary>
+        /// 根据SQL语句获取一页栏目信息多语言
+        /// </summary>
+        /// <param name="sqlStr">sql语句</param>
+        /// <param name="pageSize">每页条数，0 为全部</param>
+        /// <param name="currentPage">页码，从 1 开始</param>
+        /// <param name="paras">参数，按占位符顺序</param>
+        /// <returns></returns>
+        public IList<ColumnCategoryInfDesc> GetColumnCategoryInfDescBySql(string sqlStr, int pageSize, int currentPage, params DbParameter[] paras)
+        {
+            IList<ColumnCategoryInfDesc> listColumnCategoryInfDesc = new List<ColumnCategoryInfDesc>();
+            try
+            {
+                DataTable dtColumnCategoryInfDesc = DBHelper.GetDataSet(sqlStr, pageSize, currentPage, paras);
+                foreach (DataRow data in dtColumnCategoryInfDesc.Rows)
+                {
+                    ColumnCategoryInfDesc columnCategoryInfDesc = new ColumnCategoryInfDesc();
+                    try
+                    {
+                        columnCategoryInfDesc.ColumnCategoryInfId = Convert.ToInt32(data["columncategoryinfid"]);
+                    }
+                    catch { }
+                    try
+                    {
+                        columnCategoryInfDesc.Description = data["description"].ToString();
+                    }
+                    catch { }
+                    try
+                    {
+                        columnCategoryInfDesc.DescriptionMark = data["descriptionmark"].ToString();
+                    }
+                    catch { }
+                    try
+                    {
+                        columnCategoryInfDesc.Id = Convert.ToInt32(data["ID"]);
+                    }
+                    catch { }
+                    try
+                    {
+                        columnCategoryInfDesc.KeywordsMark = data["keywordsmark"].ToString();
+                    }
+                    catch { }
+                    try
+                    {
+                        columnCategoryInfDesc.LanguageId = Convert.ToInt32(data["languageid"]);
+                    }
+                    catch { }
+                    try
+                    {
+                        columnCategoryInfDesc.Summary = data["summary"].ToString();
+                    }
+                    catch { }
+                    try
+                    {
+                        columnCategoryInfDesc.Title = data["title"].ToString();
+                    }
+                    catch { }
+                    try
+                    {
+                        columnCategoryInfDesc.TitleMark = data["titlemark"].ToString();
+                    }
+                    catch { }
+                    try
+                    {
+                        columnCategoryInfDesc.UpdataTime = Convert.ToDateTime(data["updatatime"]);
+                    }
+                    catch { }
+                    try
+                    {
+                        columnCategoryInfDesc.OrderNumber = Convert.ToInt16(data["ordernumber"]);
+                    }
+                    catch { }
+                    listColumnCategoryInfDesc.Add(columnCategoryInfDesc);
+                }
+                return listColumnCategoryInfDesc;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message.ToString());
+                throw ex;
+            }
+        }
+
+        /// <summary>
+        /// 根据语言及栏目信息ID查找栏目信息多语言
+        /// </summary>
+        /// <param name="languageId">语言id</param>
+        /// <param name="infId">栏目信息id</param>
+        /// <returns></returns>
+        public ColumnCategoryInfDesc GetColumnCategoryByLanguageIdAndInfId(string languageId, string infId)
+        {
+            try
+            {
+                string sqlStr = "select * from [columncategoryinf_desc] where [columncategoryinfid]=@columncategoryinfid and [languageid]=@languageid";
+                return GetColumnCategoryInfDescBySql(sqlStr, 0, 0, Para("@columncategoryinfid", int.Parse(infId)), Para("@languageid", int.Parse(languageId)))[0];
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 按标题和语言搜索栏目信息（标题为空串时取该语言全部）
+        /// </summary>
+        /// <param name="title">标题</param>
+        /// <param name="languageId">语言id</param>
+        /// <returns></returns>
+        public IList<ColumnCategoryInfDesc> GetColumnCategoryInfDescBySearch(string title, string languageId)
+        {
+            try
+            {
+                string sqlStr = "select * from [columncategoryinf_desc] where [languageid]=@languageid";
+                List<DbParameter> paras = new List<DbParameter> { Para("@languageid", int.Parse(languageId)) };
+                if (title != "")
+                {
+                    sqlStr += " and [title] like @title";
+                    paras.Add(Para("@title", "%" + title + "%"));
+                }
+                return GetColumnCategoryInfDescBySql(sqlStr, 0, 0, paras.ToArray());
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 获得SEO描述不完整的栏目信息（只有栏目信息ID）
+        /// </summary>
+        /// <returns></returns>
+        public IList<ColumnCategoryInfDesc> GetColumnCategoryInfDescWithoutSeo()
+        {
+            string sqlStr = "select [columncategoryinfid] from [columncategoryinf_desc] where [titlemark] is null or [keywordsmark] is null or [descriptionmark] is null or [titlemark]='' or [keywordsmark]='' or [descriptionmark]='' group by [columncategoryinfid]";
+            try
+            {
+                return GetColumnCategoryInfDescBySql(sqlStr);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 根据栏目信息ids获取前 count 条栏目信息多语言（排序号大的在前）
+        /// </summary>
+        /// <param name="infIds">栏目信息id,用,隔开</param>
+        /// <param name="count">条数</param>
+        /// <param name="languageId">语言id</param>
+        /// <returns></returns>
+        public IList<ColumnCategoryInfDesc> GetColumnCategoryInfDescByInfIds(string infIds, int count, string languageId)
+        {
+            return GetPageColumnCategoryInfDescByInfIds(infIds, languageId, 1, count);
+        }
+
+        /// <summary>
+        /// 按栏目信息ids和语言分页查找栏目信息多语言（排序号大的在前）
+        /// </summary>
+        /// <param name="infIds">栏目信息id,用,隔开</param>
+        /// <param name="languageId">语言id</param>
+        /// <param name="page">页码，从 1 开始</param>
+        /// <param name="size">每页条数</param>
+        /// <returns></returns>
+        public IList<ColumnCategoryInfDesc> GetPageColumnCategoryInfDescByInfIds(string infIds, string languageId, int page, int size)
+        {
+            try
+            {
+                string sqlStr = "select * from [columncategoryinf_desc] where [languageid]=@languageid and [columncategoryinfid] in(" + IdList(infIds) + ") order by [ordernumber] desc";
+                return GetColumnCategoryInfDescBySql(sqlStr, size, page, Para("@languageid", int.Parse(languageId)));
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+        #endregion
+
+        #region 添加
+        /// <summary>
+        /// 添加栏目信息多语言
+        /// </summary>
+        /// <param name="columnCategoryInfDesc">栏目信息多语言</param>
+        /// <returns></returns>
+        public int AddColumnCategoryInfDesc(ColumnCategoryInfDesc columnCategoryInfDesc)
+        {
+            return AddColumnCategoryInfDesc(columnCategoryInfDesc.ColumnCategoryInfId, columnCategoryInfDesc.Title, columnCategoryInfDesc.LanguageId, columnCategoryInfDesc.Summary, columnCategoryInfDesc.Description, columnCategoryInfDesc.TitleMark, columnCategoryInfDesc.KeywordsMark, columnCategoryInfDesc.DescriptionMark, columnCategoryInfDesc.UpdataTime, columnCategoryInfDesc.OrderNumber);
+        }
+
+        /// <summary>
+        /// 添加栏目信息多语言
+        /// </summary>
+        /// <returns></returns>
+        public int AddColumnCategoryInfDesc(int columnCategoryInfId, string title, int languageId, string summary, string description, string titleMark, string keywordsMark, string descriptionMark, DateTime updataTime, int orderNumber)
+        {
+            return Execute(InsertSql, Paras(columnCategoryInfId, title, languageId, summary, description, titleMark, keywordsMark, descriptionMark, updataTime, orderNumber));
+        }
+        #endregion
+
+        #region 修改
+        /// <summary>
+        /// 修改栏目信息多语言
+        /// </summary>
+        /// <param name="columnCategoryInfDesc">栏目信息多语言</param>
+        /// <returns></returns>
+        public int ModifyColumnCategoryInfDesc(ColumnCategoryInfDesc columnCategoryInfDesc)
+        {
+            return ModifyColumnCategoryInfDesc(columnCategoryInfDesc.ColumnCategoryInfId, columnCategoryInfDesc.Title, columnCategoryInfDesc.LanguageId, columnCategoryInfDesc.Summary, columnCategoryInfDesc.Description, columnCategoryInfDesc.TitleMark, columnCategoryInfDesc.KeywordsMark, columnCategoryInfDesc.DescriptionMark, columnCategoryInfDesc.UpdataTime, columnCategoryInfDesc.OrderNumber, columnCategoryInfDesc.Id);
+        }
+
+        /// <summary>
+        /// 修改栏目信息多语言
+        /// </summary>
+        /// <returns></returns>
+        public int ModifyColumnCategoryInfDesc(int columnCategoryInfId, string title, int languageId, string summary, string description, string titleMark, string keywordsMark, string descriptionMark, DateTime updataTime, int orderNumber, int id)
+        {
+            return Execute(UpdateSql, Paras(columnCategoryInfId, title, languageId, summary, description, titleMark, keywordsMark, descriptionMark, updataTime, orderNumber, id));
+        }
+        #endregion
+
+        #region 删除
+        /// <summary>
+        /// 根据ID删除栏目信息多语言
+        /// </summary>
+        /// <param name="columnCategoryInfDesc">栏目信息多语言</param>
+        /// <returns></returns>
+        public int DeleteColumnCategoryInfDesc(ColumnCategoryInfDesc columnCategoryInfDesc)
+        {
+            return DeleteColumnCategoryInfDesc(columnCategoryInfDesc.Id);
+        }
+
+        /// <summary>
+        /// 根据ID删除栏目信息多语言
+        /// </summary>
+        /// <param name="id">ID</param>
+        /// <returns></returns>
+        public int DeleteColumnCategoryInfDesc(int id)
+        {
+            return Execute("delete from [columncategoryinf_desc] where [ID]=@ID", Para("@ID", id));
+        }
+
+        /// <summary>
+        /// 根据栏目信息ID删除其全部语言
+        /// </summary>
+        /// <param name="columnIds">栏目信息id,用,隔开</param>
+        /// <returns></returns>
+        public int DeleteColumnCategoryInfDesc(string columnIds)
+        {
+            try
+            {
+                return DBHelper.ExecuteCommand("delete from [columncategoryinf_desc] where [columncategoryinfid] in (" + IdList(columnIds) + ")");
+            }
+            catch (Exception)
+            {
+                return -1;
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// 执行添加、修改、删除语句，返回受影响的行数；出错时写出消息并抛出
+        /// </summary>
+        private static int Execute(string sqlStr, params DbParameter[] paras)
+        {
+            int result;
+            try
+            {
+                result = DBHelper.ExecuteCommand(sqlStr, paras);
+            }
+            catch (Exception ex)
+            {
+                result = -1;
+                Console.WriteLine(ex.Message.ToString());
+                throw ex;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// 按 Columns 的顺序建参数，多出的最后一个值为 @ID
+        /// </summary>
+        private static DbParameter[] Paras(params object[] values)
+        {
+            DbParameter[] paras = new DbParameter[values.Length];
+            for (int i = 0; i < values.Length; i++)
+            {
+                paras[i] = Para("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
+            }
+            return paras;
+        }
+
+        private static DbParameter Para(string name, object value)
+        {
+            // null 文本写成 ''（与 SQL Server 版一致）；时间截到整秒，Jet 不收带毫秒的时间参数
+            if (value is DateTime)
+            {
+                DateTime time = (DateTime)value;
+                value = new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond);
+            }
+            return DBHelper.Parameter(name, value ?? "");
+        }
+
+        private static string IdList(string ids)
+        {
+            string[] parts = ids.Split(',');
+            for (int i = 0; i < parts.Length; i++)
+            {
+                parts[i] = int.Parse(parts[i]).ToString();
+            }
+            return string.Join(",", parts);
+        }
+    }
+}
