@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 using System.Data;
-using System.Data.Common;
+using System.Data.OleDb;
 
 namespace ValdeVio.Access
 {
@@ -38,7 +38,7 @@ namespace ValdeVio.Access
         /// <param name="currentPage">页码，从 1 开始</param>
         /// <param name="paras">参数，按占位符顺序</param>
         /// <returns></returns>
-        public IList<ColumnCategoryInfDesc> GetColumnCategoryInfDescBySql(string sqlStr, int pageSize, int currentPage, params DbParameter[] paras)
+        public IList<ColumnCategoryInfDesc> GetColumnCategoryInfDescBySql(string sqlStr, int pageSize, int currentPage, params OleDbParameter[] paras)
         {
             IList<ColumnCategoryInfDesc> listColumnCategoryInfDesc = new List<ColumnCategoryInfDesc>();
             try
@@ -143,7 +143,7 @@ namespace ValdeVio.Access
             try
             {
                 string sqlStr = "select * from [columncategoryinf_desc] where [languageid]=@languageid";
-                List<DbParameter> paras = new List<DbParameter> { Para("@languageid", int.Parse(languageId)) };
+                List<OleDbParameter> paras = new List<OleDbParameter> { Para("@languageid", int.Parse(languageId)) };
                 if (title != "")
                 {
                     sqlStr += " and [title] like @title";
@@ -292,7 +292,7 @@ namespace ValdeVio.Access
         /// <summary>
         /// 执行添加、修改、删除语句，返回受影响的行数；出错时写出消息并抛出
         /// </summary>
-        private static int Execute(string sqlStr, params DbParameter[] paras)
+        private static int Execute(string sqlStr, params OleDbParameter[] paras)
         {
             int result;
             try
@@ -311,9 +311,9 @@ namespace ValdeVio.Access
         /// <summary>
         /// 按 Columns 的顺序建参数，多出的最后一个值为 @ID
         /// </summary>
-        private static DbParameter[] Paras(params object[] values)
+        private static OleDbParameter[] Paras(params object[] values)
         {
-            DbParameter[] paras = new DbParameter[values.Length];
+            OleDbParameter[] paras = new OleDbParameter[values.Length];
             for (int i = 0; i < values.Length; i++)
             {
                 paras[i] = Para("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
@@ -321,7 +321,7 @@ namespace ValdeVio.Access
             return paras;
         }
 
-        private static DbParameter Para(string name, object value)
+        private static OleDbParameter Para(string name, object value)
         {
             // null 文本写成 ''（与 SQL Server 版一致）；时间截到整秒，Jet 不收带毫秒的时间参数
             if (value is DateTime)
@@ -329,7 +329,7 @@ namespace ValdeVio.Access
                 DateTime time = (DateTime)value;
                 value = new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond);
             }
-            return DBHelper.Parameter(name, value ?? "");
+            return new OleDbParameter(name, value ?? "");
         }
 
         private static string IdList(string ids)
