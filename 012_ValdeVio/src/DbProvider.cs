@@ -88,5 +88,13 @@ namespace ValdeVio
                 return Command(conn, sql, paras).ExecuteScalar();
             }
         }
+
+        public DbParameter Parameter(string name, object value)
+        {
+            DbParameter para = Factory.CreateParameter();
+            para.ParameterName = name;
+            para.Value = value;
+            return para;
+        }
     }
 }

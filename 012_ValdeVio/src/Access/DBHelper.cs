@@ -1,5 +1,5 @@
 using System.Data;
-using System.Data.OleDb;
+using System.Data.Common;
 
 namespace ValdeVio.Access
 {
@@ -10,7 +10,7 @@ namespace ValdeVio.Access
     {
         private static readonly DbProvider provider = new DbProvider("accessprovider", "System.Data.OleDb");
 
-        public static DataTable GetDataSet(string sql, params OleDbParameter[] paras)
+        public static DataTable GetDataSet(string sql, params DbParameter[] paras)
         {
             return provider.GetDataSet(sql, 0, 0, paras);
         }
@@ -18,19 +18,28 @@ namespace ValdeVio.Access
         /// <summary>
         /// 分页查询，currentPage 从 1 开始
         /// </summary>
-        public static DataTable GetDataSet(string sql, int pageSize, int currentPage, params OleDbParameter[] paras)
+        public static DataTable GetDataSet(string sql, int pageSize, int currentPage, params DbParameter[] paras)
         {
             return provider.GetDataSet(sql, pageSize, currentPage, paras);
         }
 
-        public static int ExecuteCommand(string sql, params OleDbParameter[] paras)
+        public static int ExecuteCommand(string sql, params DbParameter[] paras)
         {
             return provider.ExecuteCommand(sql, paras);
         }
 
-        public static object GetScalar(string sql, params OleDbParameter[] paras)
+        public static object GetScalar(string sql, params DbParameter[] paras)
         {
             return provider.GetScalar(sql, paras);
+        }
+
+        /// <summary>
+        /// 新建参数（取自 accessprovider 的工厂，Windows 上即 OleDbParameter；
+        /// Mono 的 OleDbParameter 不保存值，不能在那里直接 new）
+        /// </summary>
+        public static DbParameter Parameter(string name, object value)
+        {
+            return provider.Parameter(name, value);
         }
     }
 }
