@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
+using System.Data.OleDb;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 
 namespace ValdeVio.Access
 {
     /// <summary>
-    /// 询盘（consult 表）Access 数据访问。值都以参数（DBHelper.Parameter）传入；OleDb 按位置绑定参数，
+    /// 询盘（consult 表）Access 数据访问。值都以参数传入；OleDb 按位置绑定参数，
     /// 所以每条语句里参数数组的顺序与占位符的顺序一致。
     /// </summary>
     public class ConsultService : IConsultService
@@ -26,7 +26,7 @@ namespace ValdeVio.Access
         /// <param name="sqlStr">SQL语句</param>
         /// <param name="paras">SQL语句中的参数</param>
         /// <returns>询盘列表</returns>
-        public IList<Consult> GetConsultBySql(string sqlStr, params DbParameter[] paras)
+        public IList<Consult> GetConsultBySql(string sqlStr, params OleDbParameter[] paras)
         {
             return GetConsultByTable(DBHelper.GetDataSet(sqlStr, paras));
         }
@@ -160,7 +160,7 @@ namespace ValdeVio.Access
         /// <returns>询盘列表</returns>
         public IList<Consult> GetConsultByPage(int currentPage, int rowPage, string condition, string searchtxt)
         {
-            List<DbParameter> paras = new List<DbParameter>();
+            List<OleDbParameter> paras = new List<OleDbParameter>();
             string sqlStr = "select * from [consult]" + Where(condition, searchtxt, paras) + " order by [ID] desc";
             try
             {
@@ -180,7 +180,7 @@ namespace ValdeVio.Access
         /// <returns>询盘列表</returns>
         public IList<Consult> GetCountConsult(string condition, string searchtxt)
         {
-            List<DbParameter> paras = new List<DbParameter>();
+            List<OleDbParameter> paras = new List<OleDbParameter>();
             string sqlStr = "select * from [consult]" + Where(condition, searchtxt, paras) + " order by [ID] desc";
             try
             {
@@ -336,7 +336,7 @@ namespace ValdeVio.Access
             {
                 string sqlStr = "update [consult] set [productid]=@productid,[theme]=@theme,[content]=@content,[company]=@company,[name]=@name,[sex]=@sex,[email]=@email,[phone]=@phone," +
                     "[fox]=@fox,[countryid]=@countryid,[address]=@address,[website]=@website,[ipaddress]=@ipaddress,[state]=@state,[updatatime]=@updatatime where [ID]=@ID";
-                List<DbParameter> paras = Paras(consult);
+                List<OleDbParameter> paras = Paras(consult);
                 paras.Add(Para("@ID", consult.Id));
                 return DBHelper.ExecuteCommand(sqlStr, paras.ToArray());
             }
@@ -382,7 +382,7 @@ namespace ValdeVio.Access
         /// <summary>
         /// 分页与计数共用的条件，参数按占位符顺序加入 paras
         /// </summary>
-        private static string Where(string condition, string searchtxt, List<DbParameter> paras)
+        private static string Where(string condition, string searchtxt, List<OleDbParameter> paras)
         {
             string where = " where 1=1";
             if (condition == "day")
@@ -406,9 +406,9 @@ namespace ValdeVio.Access
         /// <summary>
         /// 按 Columns 的顺序给出询盘各列的参数；空字符串属性存为 ''，未设的时间存为当前时间
         /// </summary>
-        private static List<DbParameter> Paras(Consult c)
+        private static List<OleDbParameter> Paras(Consult c)
         {
-            return new List<DbParameter> {
+            return new List<OleDbParameter> {
                 Para("@productid", c.ProductId ?? ""), Para("@theme", c.Theme ?? ""), Para("@content", c.Content ?? ""),
                 Para("@company", c.Company ?? ""), Para("@name", c.Name ?? ""), Para("@sex", c.Sex),
                 Para("@email", c.Email ?? ""), Para("@phone", c.Phone ?? ""), Para("@fox", c.Fox ?? ""),
@@ -418,7 +418,7 @@ namespace ValdeVio.Access
             };
         }
 
-        private static DbParameter Para(string name, object value)
+        private static OleDbParameter Para(string name, object value)
         {
             if (value is DateTime)
             {
@@ -426,7 +426,7 @@ namespace ValdeVio.Access
                 DateTime time = (DateTime)value;
                 value = new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond);
             }
-            return DBHelper.Parameter(name, value);
+            return new OleDbParameter(name, value);
         }
 
         private static Consult NewConsult(string productId, string theme, string content, string company, string name, int sex, string email, string phone, string fox, int countryId, string address, string website, string ipAddress, bool state, DateTime updataTime, int id)
