@@ -106,7 +106,7 @@ namespace Jaldenia.Tests
             }
         }
 
-        [MssqlFact]
+        [Fact]
         public void TableListNamesTheUserTables()
         {
             string[] tables = Db.Service<IDataBaseBackUp>("DataBaseBackUp").Getdatatable().Split(',');

@@ -22,7 +22,10 @@ namespace DbStandIn
             " SELECT name, 'U' AS xtype FROM main.sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite%'" +
             " UNION ALL SELECT name, 'V' FROM main.sqlite_master WHERE type='view'" +
             " UNION ALL SELECT name, 'S' FROM main.sqlite_master WHERE type='table' AND name LIKE 'sqlite%'" +
-            " UNION ALL SELECT 'sqlite_master', 'S';";
+            " UNION ALL SELECT 'sqlite_master', 'S';" +
+            // MSysObjects as in a Jet file: Type 1 with Flags 0 for the user tables.
+            "CREATE TEMP VIEW IF NOT EXISTS MSysObjects AS" +
+            " SELECT name AS Name, 1 AS Type, 0 AS Flags FROM main.sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite%';";
 
         internal readonly SqliteConnection Inner = new SqliteConnection();
         string connectionString = "";
