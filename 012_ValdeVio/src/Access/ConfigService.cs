@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Globalization;
+using System.Data.OleDb;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 
@@ -23,6 +23,8 @@ namespace ValdeVio.Access
             "news_pic_width", "news_pic_height", "column_pic_width", "column_pic_height", "sitemap", "update_flag",
             "skin", "online_state", "onlineservices", "flow_code", "urlrename", "urlrewrite",
             "pro_showtype", "serialnumber", "smtphost", "smtpusername", "smtppassword", "smtpemail" };
+        private static readonly string InsertSql = "insert into [config]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
+        private static readonly string UpdateSql = "update [config] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
 
         #region 查询
         /// <summary>
@@ -30,12 +32,12 @@ namespace ValdeVio.Access
         /// </summary>
         /// <param name="sqlStr">sql语句</param>
         /// <returns></returns>
-        public IList<Config> GetConfigBySql(string sqlStr)
+        public IList<Config> GetConfigBySql(string sqlStr, params OleDbParameter[] paras)
         {
             IList<Config> list = new List<Config>();
             try
             {
-                DataTable dt = DBHelper.GetDataSet(sqlStr);
+                DataTable dt = DBHelper.GetDataSet(sqlStr, paras);
                 foreach (DataRow dr in dt.Rows)
                 {
                     Config config = new Config();
@@ -113,7 +115,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int AddConfig(Config config)
         {
-            return Execute(InsertSql(Values(config)));
+            return Execute(InsertSql, Paras(Values(config)));
         }
         #endregion
 
@@ -125,7 +127,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int ModifyConfig(Config config)
         {
-            return Execute(UpdateSql(config.Id, Values(config)));
+            return Execute(UpdateSql, Paras(Values(config).Concat(new object[] { config.Id }).ToArray()));
         }
         #endregion
 
@@ -137,7 +139,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int DeleteConfgi(int id)
         {
-            return Execute("delete from [config] where [ID]=" + id);
+            return Execute("delete from [config] where [ID]=@ID", Para("@ID", id));
         }
         #endregion
 
@@ -156,44 +158,35 @@ namespace ValdeVio.Access
         }
 
         /// <summary>
-        /// insert 语句，values 依次对应 Columns
+        /// 按 Columns 的顺序建参数，多出的最后一个值为 @ID
         /// </summary>
-        private static string InsertSql(params object[] values)
+        private static OleDbParameter[] Paras(params object[] values)
         {
-            return "insert into [config]([" + string.Join("],[", Columns) + "])values(" + string.Join(",", values.Select(SqlValue)) + ")";
+            OleDbParameter[] paras = new OleDbParameter[values.Length];
+            for (int i = 0; i < values.Length; i++)
+            {
+                paras[i] = Para("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
+            }
+            return paras;
         }
 
-        /// <summary>
-        /// 按 ID 修改的 update 语句，values 依次对应 Columns
-        /// </summary>
-        private static string UpdateSql(int id, params object[] values)
+        private static OleDbParameter Para(string name, object value)
         {
-            return "update [config] set " + string.Join(",", Columns.Select((c, i) => "[" + c + "]=" + SqlValue(values[i]))) + " where [ID]=" + id;
-        }
-
-        /// <summary>
-        /// 把值写成 Jet 常量：文本加引号、单引号加倍（null 写作 ''），日期写作 'yyyy-MM-dd HH:mm:ss'，布尔写作 True/False。
-        /// Mono 的 OleDbParameter 不能携带值，所以与其他 Access 类一样把值写进语句
-        /// </summary>
-        private static string SqlValue(object value)
-        {
+            // null 文本写成 ''；时间截到整秒，Jet 不收带毫秒的时间参数
             if (value is DateTime)
             {
-                return "'" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'";
+                DateTime time = (DateTime)value;
+                value = new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond);
             }
-            if (value is bool || value is int)
-            {
-                return value.ToString();
-            }
-            return "'" + Convert.ToString(value).Replace("'", "''") + "'";
+            return new OleDbParameter(name, value ?? "");
         }
 
-        private static int Execute(string sql)
+        private static int Execute(string sql, params OleDbParameter[] paras)
         {
             int line;
             try
             {
-                line = DBHelper.ExecuteCommand(sql);
+                line = DBHelper.ExecuteCommand(sql, paras);
             }
             catch (Exception ex)
             {

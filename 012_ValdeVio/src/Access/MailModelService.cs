@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Globalization;
+using System.Data.OleDb;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 
@@ -17,6 +17,8 @@ namespace ValdeVio.Access
         /// mail_model 表的列（ID 除外），顺序即 values 的顺序
         /// </summary>
         private static readonly string[] Columns = { "typeid", "subject", "mail_type", "content", "updatatime" };
+        private static readonly string InsertSql = "insert into [mail_model]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
+        private static readonly string UpdateSql = "update [mail_model] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
 
         #region 查询
         /// <summary>
@@ -24,12 +26,12 @@ namespace ValdeVio.Access
         /// </summary>
         /// <param name="sqlStr">sql语句</param>
         /// <returns></returns>
-        public IList<MailModel> GetMailModelBySql(string sqlStr)
+        public IList<MailModel> GetMailModelBySql(string sqlStr, params OleDbParameter[] paras)
         {
             IList<MailModel> list = new List<MailModel>();
             try
             {
-                DataTable dt = DBHelper.GetDataSet(sqlStr);
+                DataTable dt = DBHelper.GetDataSet(sqlStr, paras);
                 foreach (DataRow dr in dt.Rows)
                 {
                     MailModel mailModel = new MailModel();
@@ -93,7 +95,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int AddMailModel(int typeId, string subject, int mailType, string content, DateTime updataTime)
         {
-            return Execute(InsertSql(typeId, subject, mailType, content, updataTime));
+            return Execute(InsertSql, Paras(typeId, subject, mailType, content, updataTime));
         }
         #endregion
 
@@ -114,7 +116,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int ModifyMailModel(int typeId, string subject, int mailType, string content, DateTime updataTime, int id)
         {
-            return Execute(UpdateSql(id, typeId, subject, mailType, content, updataTime));
+            return Execute(UpdateSql, Paras(typeId, subject, mailType, content, updataTime, id));
         }
         #endregion
 
@@ -126,7 +128,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int DeleteMailModel(int id)
         {
-            return Execute("delete from [mail_model] where [ID]=" + id);
+            return Execute("delete from [mail_model] where [ID]=@ID", Para("@ID", id));
         }
         #endregion
 
@@ -142,7 +144,7 @@ namespace ValdeVio.Access
             }
             try
             {
-                return GetMailModelBySql("select * from [mail_model] where [" + column + "]=" + number + " order by [ID]")[0];
+                return GetMailModelBySql("select * from [mail_model] where [" + column + "]=@value order by [ID]", Para("@value", number))[0];
             }
             catch (Exception)
             {
@@ -151,44 +153,35 @@ namespace ValdeVio.Access
         }
 
         /// <summary>
-        /// insert 语句，values 依次对应 Columns
+        /// 按 Columns 的顺序建参数，多出的最后一个值为 @ID
         /// </summary>
-        private static string InsertSql(params object[] values)
+        private static OleDbParameter[] Paras(params object[] values)
         {
-            return "insert into [mail_model]([" + string.Join("],[", Columns) + "])values(" + string.Join(",", values.Select(SqlValue)) + ")";
+            OleDbParameter[] paras = new OleDbParameter[values.Length];
+            for (int i = 0; i < values.Length; i++)
+            {
+                paras[i] = Para("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
+            }
+            return paras;
         }
 
-        /// <summary>
-        /// 按 ID 修改的 update 语句，values 依次对应 Columns
-        /// </summary>
-        private static string UpdateSql(int id, params object[] values)
+        private static OleDbParameter Para(string name, object value)
         {
-            return "update [mail_model] set " + string.Join(",", Columns.Select((c, i) => "[" + c + "]=" + SqlValue(values[i]))) + " where [ID]=" + id;
-        }
-
-        /// <summary>
-        /// 把值写成 Jet 常量：文本加引号、单引号加倍（null 写作 ''），日期写作 'yyyy-MM-dd HH:mm:ss'，布尔写作 True/False。
-        /// Mono 的 OleDbParameter 不能携带值，所以与其他 Access 类一样把值写进语句
-        /// </summary>
-        private static string SqlValue(object value)
-        {
+            // null 文本写成 ''；时间截到整秒，Jet 不收带毫秒的时间参数
             if (value is DateTime)
             {
-                return "'" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'";
+                DateTime time = (DateTime)value;
+                value = new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond);
             }
-            if (value is bool || value is int)
-            {
-                return value.ToString();
-            }
-            return "'" + Convert.ToString(value).Replace("'", "''") + "'";
+            return new OleDbParameter(name, value ?? "");
         }
 
-        private static int Execute(string sql)
+        private static int Execute(string sql, params OleDbParameter[] paras)
         {
             int line;
             try
             {
-                line = DBHelper.ExecuteCommand(sql);
+                line = DBHelper.ExecuteCommand(sql, paras);
             }
             catch (Exception ex)
             {

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Globalization;
 using System.Linq;
+using System.Data.OleDb;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 
@@ -17,6 +17,8 @@ namespace ValdeVio.Access
         /// user_power 表的列（ID 除外），顺序即 values 的顺序
         /// </summary>
         private static readonly string[] Columns = { "userid", "power", "updatatime" };
+        private static readonly string InsertSql = "insert into [user_power]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
+        private static readonly string UpdateSql = "update [user_power] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
 
         #region 查询
         /// <summary>
@@ -24,12 +26,12 @@ namespace ValdeVio.Access
         /// </summary>
         /// <param name="sqlStr">sql语句</param>
         /// <returns></returns>
-        public IList<UserPower> GetUserPowerBySql(string sqlStr)
+        public IList<UserPower> GetUserPowerBySql(string sqlStr, params OleDbParameter[] paras)
         {
             IList<UserPower> list = new List<UserPower>();
             try
             {
-                DataTable dt = DBHelper.GetDataSet(sqlStr);
+                DataTable dt = DBHelper.GetDataSet(sqlStr, paras);
                 foreach (DataRow dr in dt.Rows)
                 {
                     UserPower userPower = new UserPower();
@@ -58,7 +60,8 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetUserPowerBySql("select * from [user_power] where [power]=" + SqlValue(power) + " and [userid]=" + userId)[0];
+                return GetUserPowerBySql("select * from [user_power] where [power]=@power and [userid]=@userid",
+                    Para("@power", power), Para("@userid", userId))[0];
             }
             catch (Exception)
             {
@@ -80,7 +83,7 @@ namespace ValdeVio.Access
             }
             try
             {
-                return GetUserPowerBySql("select * from [user_power] where [userid]=" + number + " order by [ID]");
+                return GetUserPowerBySql("select * from [user_power] where [userid]=@userid order by [ID]", Para("@userid", number));
             }
             catch (Exception)
             {
@@ -109,7 +112,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int AddUserPower(int userId, string power, DateTime updataTime)
         {
-            return Execute(InsertSql(userId, power, updataTime));
+            return Execute(InsertSql, Paras(userId, power, updataTime));
         }
         #endregion
 
@@ -130,7 +133,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int ModifyUserPower(int userId, string power, DateTime updataTime, int id)
         {
-            return Execute(UpdateSql(id, userId, power, updataTime));
+            return Execute(UpdateSql, Paras(userId, power, updataTime, id));
         }
         #endregion
 
@@ -142,7 +145,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int DeleteUserPower(int id)
         {
-            return Execute("delete from [user_power] where [ID]=" + id);
+            return Execute("delete from [user_power] where [ID]=@ID", Para("@ID", id));
         }
 
         /// <summary>
@@ -154,7 +157,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return DBHelper.ExecuteCommand("delete from [user_power] where [userid]=" + int.Parse(userId));
+                return DBHelper.ExecuteCommand("delete from [user_power] where [userid]=@userid", Para("@userid", int.Parse(userId)));
             }
             catch (Exception)
             {
@@ -164,44 +167,35 @@ namespace ValdeVio.Access
         #endregion
 
         /// <summary>
-        /// insert 语句，values 依次对应 Columns
+        /// 按 Columns 的顺序建参数，多出的最后一个值为 @ID
         /// </summary>
-        private static string InsertSql(params object[] values)
+        private static OleDbParameter[] Paras(params object[] values)
         {
-            return "insert into [user_power]([" + string.Join("],[", Columns) + "])values(" + string.Join(",", values.Select(SqlValue)) + ")";
+            OleDbParameter[] paras = new OleDbParameter[values.Length];
+            for (int i = 0; i < values.Length; i++)
+            {
+                paras[i] = Para("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
+            }
+            return paras;
         }
 
-        /// <summary>
-        /// 按 ID 修改的 update 语句，values 依次对应 Columns
-        /// </summary>
-        private static string UpdateSql(int id, params object[] values)
+        private static OleDbParameter Para(string name, object value)
         {
-            return "update [user_power] set " + string.Join(",", Columns.Select((c, i) => "[" + c + "]=" + SqlValue(values[i]))) + " where [ID]=" + id;
-        }
-
-        /// <summary>
-        /// 把值写成 Jet 常量：文本加引号、单引号加倍（null 写作 ''），日期写作 'yyyy-MM-dd HH:mm:ss'，布尔写作 True/False。
-        /// Mono 的 OleDbParameter 不能携带值，所以与其他 Access 类一样把值写进语句
-        /// </summary>
-        private static string SqlValue(object value)
-        {
+            // null 文本写成 ''；时间截到整秒，Jet 不收带毫秒的时间参数
             if (value is DateTime)
             {
-                return "'" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'";
+                DateTime time = (DateTime)value;
+                value = new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond);
             }
-            if (value is bool || value is int)
-            {
-                return value.ToString();
-            }
-            return "'" + Convert.ToString(value).Replace("'", "''") + "'";
+            return new OleDbParameter(name, value ?? "");
         }
 
-        private static int Execute(string sql)
+        private static int Execute(string sql, params OleDbParameter[] paras)
         {
             int line;
             try
             {
-                line = DBHelper.ExecuteCommand(sql);
+                line = DBHelper.ExecuteCommand(sql, paras);
             }
             catch (Exception ex)
             {

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Globalization;
 using System.Linq;
+using System.Data.OleDb;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 
@@ -17,6 +17,8 @@ namespace ValdeVio.Access
         /// [user] 表的列（ID 除外），顺序即 values 的顺序，与 AddUsers/ModifyUsers 的参数顺序一致
         /// </summary>
         private static readonly string[] Columns = { "loginname", "realname", "password", "user_type", "phone", "email", "lastlogintime", "ip", "updatatime" };
+        private static readonly string InsertSql = "insert into [user]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
+        private static readonly string UpdateSql = "update [user] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
 
         #region 查询
         /// <summary>
@@ -24,12 +26,12 @@ namespace ValdeVio.Access
         /// </summary>
         /// <param name="sqlStr">sql语句</param>
         /// <returns></returns>
-        public IList<Users> GetUsersBySql(string sqlStr)
+        public IList<Users> GetUsersBySql(string sqlStr, params OleDbParameter[] paras)
         {
             IList<Users> list = new List<Users>();
             try
             {
-                DataTable dt = DBHelper.GetDataSet(sqlStr);
+                DataTable dt = DBHelper.GetDataSet(sqlStr, paras);
                 foreach (DataRow dr in dt.Rows)
                 {
                     Users users = new Users();
@@ -62,7 +64,8 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public Users GetUserByNameAndPwd(string loginName, string password)
         {
-            return GetFirst("select * from [user] where [loginname]=" + SqlValue(loginName) + " and [password]=" + SqlValue(password));
+            return GetFirst("select * from [user] where [loginname]=@loginname and [password]=@password",
+                Para("@loginname", loginName), Para("@password", password));
         }
 
         /// <summary>
@@ -75,7 +78,8 @@ namespace ValdeVio.Access
         {
             try
             {
-                object password = DBHelper.GetScalar("select [password] from [user] where [loginname]=" + SqlValue(loginName) + " and [email]=" + SqlValue(email));
+                object password = DBHelper.GetScalar("select [password] from [user] where [loginname]=@loginname and [email]=@email",
+                    Para("@loginname", loginName), Para("@email", email));
                 return password == null ? "" : password.ToString();
             }
             catch (Exception)
@@ -112,7 +116,7 @@ namespace ValdeVio.Access
             {
                 return null;
             }
-            return GetFirst("select * from [user] where [ID]=" + number);
+            return GetFirst("select * from [user] where [ID]=@ID", Para("@ID", number));
         }
 
         /// <summary>
@@ -122,7 +126,7 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public Users GetUserByName(string name)
         {
-            return GetFirst("select * from [user] where [loginname]=" + SqlValue(name));
+            return GetFirst("select * from [user] where [loginname]=@loginname", Para("@loginname", name));
         }
         #endregion
 
@@ -134,7 +138,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int AddUsers(Users users)
         {
-            return Execute(InsertSql(users.LoginName, users.RealName, users.Password, users.UserType, users.Phone, users.Email, users.LastLoginTime, users.IP, users.UpdataTime));
+            return Execute(InsertSql, Paras(users.LoginName, users.RealName, users.Password, users.UserType, users.Phone, users.Email, users.LastLoginTime, users.IP, users.UpdataTime));
         }
 
         /// <summary>
@@ -143,7 +147,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int AddUsers(string loginName, string realName, string password, int userType, string phone, string email, string lastLoginTime, string ip, DateTime updataTime)
         {
-            return Execute(InsertSql(loginName, realName, password, userType, phone, email, Convert.ToDateTime(lastLoginTime), ip, updataTime));
+            return Execute(InsertSql, Paras(loginName, realName, password, userType, phone, email, Convert.ToDateTime(lastLoginTime), ip, updataTime));
         }
         #endregion
 
@@ -155,7 +159,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int ModifyUsers(Users users)
         {
-            return Execute(UpdateSql(users.Id, users.LoginName, users.RealName, users.Password, users.UserType, users.Phone, users.Email, users.LastLoginTime, users.IP, users.UpdataTime));
+            return Execute(UpdateSql, Paras(users.LoginName, users.RealName, users.Password, users.UserType, users.Phone, users.Email, users.LastLoginTime, users.IP, users.UpdataTime, users.Id));
         }
 
         /// <summary>
@@ -164,7 +168,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int ModifyUsers(string loginName, string realName, string password, int userType, string phone, string email, string lastLoginTime, string ip, DateTime updataTime, int id)
         {
-            return Execute(UpdateSql(id, loginName, realName, password, userType, phone, email, Convert.ToDateTime(lastLoginTime), ip, updataTime));
+            return Execute(UpdateSql, Paras(loginName, realName, password, userType, phone, email, Convert.ToDateTime(lastLoginTime), ip, updataTime, id));
         }
         #endregion
 
@@ -176,16 +180,16 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int DeleteUsers(int id)
         {
-            return Execute("delete from [user] where [ID]=" + id);
+            return Execute("delete from [user] where [ID]=@ID", Para("@ID", id));
         }
         #endregion
 
-        private Users GetFirst(string sql)
+        private Users GetFirst(string sql, params OleDbParameter[] paras)
         {
             try
             {
                 // 没有匹配行时 [0] 抛出异常，与出错一样返回 null
-                return GetUsersBySql(sql)[0];
+                return GetUsersBySql(sql, paras)[0];
             }
             catch (Exception)
             {
@@ -194,44 +198,35 @@ namespace ValdeVio.Access
         }
 
         /// <summary>
-        /// insert 语句，values 依次对应 Columns
+        /// 按 Columns 的顺序建参数，多出的最后一个值为 @ID
         /// </summary>
-        private static string InsertSql(params object[] values)
+        private static OleDbParameter[] Paras(params object[] values)
         {
-            return "insert into [user]([" + string.Join("],[", Columns) + "])values(" + string.Join(",", values.Select(SqlValue)) + ")";
+            OleDbParameter[] paras = new OleDbParameter[values.Length];
+            for (int i = 0; i < values.Length; i++)
+            {
+                paras[i] = Para("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
+            }
+            return paras;
         }
 
-        /// <summary>
-        /// 按 ID 修改的 update 语句，values 依次对应 Columns
-        /// </summary>
-        private static string UpdateSql(int id, params object[] values)
+        private static OleDbParameter Para(string name, object value)
         {
-            return "update [user] set " + string.Join(",", Columns.Select((c, i) => "[" + c + "]=" + SqlValue(values[i]))) + " where [ID]=" + id;
-        }
-
-        /// <summary>
-        /// 把值写成 Jet 常量：文本加引号、单引号加倍（null 写作 ''），日期写作 'yyyy-MM-dd HH:mm:ss'，布尔写作 True/False。
-        /// Mono 的 OleDbParameter 不能携带值，所以与其他 Access 类一样把值写进语句
-        /// </summary>
-        private static string SqlValue(object value)
-        {
+            // null 文本写成 ''；时间截到整秒，Jet 不收带毫秒的时间参数
             if (value is DateTime)
             {
-                return "'" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'";
+                DateTime time = (DateTime)value;
+                value = new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond);
             }
-            if (value is bool || value is int)
-            {
-                return value.ToString();
-            }
-            return "'" + Convert.ToString(value).Replace("'", "''") + "'";
+            return new OleDbParameter(name, value ?? "");
         }
 
-        private static int Execute(string sql)
+        private static int Execute(string sql, params OleDbParameter[] paras)
         {
             int line;
             try
             {
-                line = DBHelper.ExecuteCommand(sql);
+                line = DBHelper.ExecuteCommand(sql, paras);
             }
             catch (Exception ex)
             {
