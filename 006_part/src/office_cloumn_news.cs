@@ -30,7 +30,7 @@ public class office_cloumn_news : System.Web.UI.Page
     {
         if (!this.IsPostBack)
         {
-            if (!Jaldenia_Public.Common.IsLogin(Request.Cookies["use_id"]))
+            if (!Common.IsLogin(Request.Cookies["use_id"]))
             {
                 Response.Write("<script>window.location='index.aspx'</script>");
                 return;
@@ -40,7 +40,7 @@ public class office_cloumn_news : System.Web.UI.Page
                 
                 if (Request["action"] == "del")
                 {
-                    if (!Jaldenia_Public.Common.CheckPower(Request.Cookies["use_id"], "content_del"))
+                    if (!Common.CheckPower(Request.Cookies["use_id"], "content_del"))
                     {
                         Response.Redirect("error.aspx?err=对不起，您没有操作权限！");
                         return;
@@ -49,7 +49,7 @@ public class office_cloumn_news : System.Web.UI.Page
                 }
                 else if (Request["action"] == "del_list")
                 {
-                    if (!Jaldenia_Public.Common.CheckPower(Request.Cookies["use_id"], "content_del"))
+                    if (!Common.CheckPower(Request.Cookies["use_id"], "content_del"))
                     {
                         Response.Redirect("error.aspx?err=对不起，您没有操作权限！");
                         return;
@@ -293,14 +293,14 @@ public class office_cloumn_news : System.Web.UI.Page
             pagelast_2.Enabled = false;
         }
         //设定URL
-        pagefirst.NavigateUrl = Jaldenia_Public.Common.Getpageurl(Request.Url.ToString(), "") + 1;
-        pagefirst_2.NavigateUrl = Jaldenia_Public.Common.Getpageurl(Request.Url.ToString(), "") + 1;
-        pageback.NavigateUrl = Jaldenia_Public.Common.Getpageurl(Request.Url.ToString(), "") + (CurrentPage - 1);
-        pageback_2.NavigateUrl = Jaldenia_Public.Common.Getpageurl(Request.Url.ToString(), "") + (CurrentPage - 1);
-        pagenext.NavigateUrl = Jaldenia_Public.Common.Getpageurl(Request.Url.ToString(), "") + (CurrentPage + 1);
-        pagenext_2.NavigateUrl = Jaldenia_Public.Common.Getpageurl(Request.Url.ToString(), "") + (CurrentPage + 1);
-        pagelast.NavigateUrl = Jaldenia_Public.Common.Getpageurl(Request.Url.ToString(), "") + (CountPage);
-        pagelast_2.NavigateUrl = Jaldenia_Public.Common.Getpageurl(Request.Url.ToString(), "") + (CountPage);
+        pagefirst.NavigateUrl = Common.Getpageurl(Request.Url.ToString(), "") + 1;
+        pagefirst_2.NavigateUrl = Common.Getpageurl(Request.Url.ToString(), "") + 1;
+        pageback.NavigateUrl = Common.Getpageurl(Request.Url.ToString(), "") + (CurrentPage - 1);
+        pageback_2.NavigateUrl = Common.Getpageurl(Request.Url.ToString(), "") + (CurrentPage - 1);
+        pagenext.NavigateUrl = Common.Getpageurl(Request.Url.ToString(), "") + (CurrentPage + 1);
+        pagenext_2.NavigateUrl = Common.Getpageurl(Request.Url.ToString(), "") + (CurrentPage + 1);
+        pagelast.NavigateUrl = Common.Getpageurl(Request.Url.ToString(), "") + (CountPage);
+        pagelast_2.NavigateUrl = Common.Getpageurl(Request.Url.ToString(), "") + (CountPage);
     }
     public void Delete()
     {

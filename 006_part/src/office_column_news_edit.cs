@@ -28,12 +28,12 @@ public class office_column_news_edit : System.Web.UI.Page
     {
         if (!IsPostBack)
         {
-            if (!Jaldenia_Public.Common.IsLogin(Request.Cookies["use_id"]))
+            if (!Common.IsLogin(Request.Cookies["use_id"]))
             {
                 Response.Write("<script>window.location='index.aspx'</script>");
                 return;
             }
-            if (!Jaldenia_Public.Common.CheckPower(Request.Cookies["use_id"], "news_manage"))
+            if (!Common.CheckPower(Request.Cookies["use_id"], "news_manage"))
             {
                 Response.Redirect("error.aspx?err=对不起，您没有操作权限！");
                 return;
@@ -210,7 +210,7 @@ public class office_column_news_edit : System.Web.UI.Page
                 {
                     int width = options[0] == "" ? 0 : Convert.ToInt32(options[0]);
                     int height = options[1] == "" ? 0 : Convert.ToInt32(options[1]);
-                    string path = Jaldenia_Public.Common.ImageUpload_thumbnail(file.ContentLength, file.InputStream, file.FileName, Server.MapPath("~") + "\\", "upload\\photo\\", 650, 650, width, height, true, false);
+                    string path = Common.ImageUpload_thumbnail(file.ContentLength, file.InputStream, file.FileName, Server.MapPath("~") + "\\", "upload\\photo\\", 650, 650, width, height, true, false);
                     filepath2 = path.Split(new char[] { ',' });
                     if (filepath2 != null && filepath2.Length > 0)
                     {

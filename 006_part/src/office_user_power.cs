@@ -15,12 +15,12 @@ public class office_user_power : System.Web.UI.Page
     {
         if (!this.IsPostBack)
         {
-            if (!Jaldenia_Public.Common.IsLogin(Request.Cookies["use_id"]))
+            if (!Common.IsLogin(Request.Cookies["use_id"]))
             {
                 Response.Write("<script>window.location='index.aspx'</script>");
                 return;
             }
-            if (!Jaldenia_Public.Common.CheckPower(Request.Cookies["use_id"], "user_permission"))
+            if (!Common.CheckPower(Request.Cookies["use_id"], "user_permission"))
             {
                 Response.Redirect("error.aspx?err=抱歉，您没有操作权限！");
                 return;

@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
-using Nitc_Models;
+using Jaldenia_Models;
 using PelneTro;
 using System.Xml;
 

@@ -8,7 +8,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Nitc_Models;
+using Jaldenia_Models;
 using PelneTro;
 
 public partial class office_topmenu : System.Web.UI.Page

@@ -9,7 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.IO;
 
-public partial class step_step : System.Web.UI.Page
+public partial class step_step_2 : System.Web.UI.Page
 {
 
     #region 系统安装
@@ -78,6 +78,7 @@ public partial class step_step : System.Web.UI.Page
                             PelneTro.StepManager.Adddate();
                         }
                     }
+                    else { Response.Redirect("step-err.aspx?err=创建表失败"); return; }
                     string ip = Request.UserHostAddress;
                     pwd = EncryptAndDecryption.Encrypt(pwd, publickey);
                     if (PelneTro.StepManager.CreateUser(name, pwd, ip, email))
@@ -145,7 +146,7 @@ public partial class step_step : System.Web.UI.Page
                 DirectoryInfo folder = new DirectoryInfo(Server.MapPath("~") + "/office");
                 folder.MoveTo(Server.MapPath("~") + "/" + back);
             }
-            Response.Redirect("step-2-oledb.aspx?action=step&cs_date=" + cs_date + "&name=" + name + "&pwd=" + pwd + "&email=" + email + "&language=" + language + "&back=" + back);
+            Response.Redirect("step-2.aspx?action=step&cs_date=" + Server.UrlEncode(cs_date) + "&name=" + Server.UrlEncode(name) + "&pwd=" + Server.UrlEncode(pwd) + "&email=" + Server.UrlEncode(email) + "&language=" + Server.UrlEncode(language) + "&back=" + Server.UrlEncode(back));
         }
         else { Response.Redirect("step-err.aspx?err=填写内容不全"); }
     }

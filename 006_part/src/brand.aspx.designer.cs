@@ -1,0 +1,8 @@
+//------------------------------------------------------------------------------
+// 设计器文件：代码中使用但未声明的服务器控件，ID 与 brand.aspx 中的控件一致
+//------------------------------------------------------------------------------
+
+public partial class office_brand
+{
+    protected global::System.Web.UI.WebControls.Repeater rptLanguage;
+}
