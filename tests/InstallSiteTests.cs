@@ -12,7 +12,7 @@ namespace Jaldenia.Tests
     {
         static string Installer { get { return Db.IsAccess ? "step/step-2-oledb.aspx" : "step/step-2.aspx"; } }
 
-        static Response Install(WebSite site, string user, string server = null)
+        internal static Response Install(WebSite site, string user, string server = null)
         {
             return site.Post(Installer + "?action=create",
                 "servername", server ?? (Db.IsAccess ? "App_Data/jaldenia.mdb" : "(local)"), "dbname", "site", "dbusername", "sa", "dbpassword", "",

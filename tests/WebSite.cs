@@ -29,6 +29,9 @@ namespace Jaldenia.Tests
 
         public CookieContainer Cookies { get; private set; }
 
+        /// <summary>The mail server the site sends to (set the office's SMTP host to 127.0.0.1).</summary>
+        public SmtpSink Mail { get; private set; }
+
         public WebSite()
         {
             string repo = RepoRoot();
@@ -36,6 +39,11 @@ namespace Jaldenia.Tests
             Root = Path.Combine(temp, "web");
             run = Path.Combine(temp, "run");
             CopyFolder(Path.Combine(repo, "web"), Root);
+            // mail the site sends goes to this test's own mail server (port from mailSettings)
+            Mail = new SmtpSink();
+            string config = Path.Combine(Root, "web.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("</configuration>",
+                "  <system.net><mailSettings><smtp><network port=\"" + Mail.Port + "\" /></smtp></mailSettings></system.net>\n</configuration>"));
             Directory.CreateDirectory(run);
             Cookies = new CookieContainer();
 
@@ -57,7 +65,7 @@ namespace Jaldenia.Tests
         /// <summary>GET a site-relative address, following redirects.</summary>
         public Response Get(string path)
         {
-            return Send("GET", path, null);
+            return Send("GET", path, null, null);
         }
 
         /// <summary>
@@ -71,7 +79,26 @@ namespace Jaldenia.Tests
             {
                 form.Append(form.Length == 0 ? "" : "&").Append(Uri.EscapeDataString(fields[i])).Append('=').Append(Uri.EscapeDataString(fields[i + 1] ?? ""));
             }
-            return Send("POST", path, form.ToString());
+            return Send("POST", path, Encoding.UTF8.GetBytes(form.ToString()), "application/x-www-form-urlencoded");
+        }
+
+        /// <summary>
+        /// POST a multipart form with one file (field fileField, named fileName) and the text fields
+        /// name, value, … as a browser's file upload does.
+        /// </summary>
+        public Response Upload(string path, string fileField, string fileName, byte[] content, params string[] fields)
+        {
+            string boundary = "----upload" + Guid.NewGuid().ToString("N");
+            MemoryStream body = new MemoryStream();
+            Action<string> text = delegate(string s) { byte[] b = Encoding.UTF8.GetBytes(s); body.Write(b, 0, b.Length); };
+            for (int i = 0; i + 1 < fields.Length; i += 2)
+            {
+                text("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fields[i] + "\"\r\n\r\n" + (fields[i + 1] ?? "") + "\r\n");
+            }
+            text("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+            body.Write(content, 0, content.Length);
+            text("\r\n--" + boundary + "--\r\n");
+            return Send("POST", path, body.ToArray(), "multipart/form-data; boundary=" + boundary);
         }
 
         /// <summary>Full path of a file of the running copy (site-relative, '/' separated).</summary>
@@ -95,6 +122,7 @@ namespace Jaldenia.Tests
         {
             Stop(nginx);
             Stop(fastcgi);
+            Mail.Dispose();
             try
             {
                 Directory.Delete(temp, true);
@@ -109,7 +137,7 @@ namespace Jaldenia.Tests
         /// non-ASCII characters of Location as raw UTF-8, which HttpWebRequest would read as
         /// Latin-1, so redirects are followed here and Location is read as UTF-8.
         /// </summary>
-        private Response Send(string method, string path, string form)
+        private Response Send(string method, string path, byte[] body, string contentType)
         {
             Uri url = new Uri(new Uri(BaseUrl), path);
             for (int redirects = 0; ; redirects++)
@@ -119,10 +147,9 @@ namespace Jaldenia.Tests
                 request.CookieContainer = Cookies;
                 request.AllowAutoRedirect = false;
                 request.Timeout = 120000;
-                if (form != null)
+                if (body != null)
                 {
-                    byte[] body = Encoding.UTF8.GetBytes(form);
-                    request.ContentType = "application/x-www-form-urlencoded";
+                    request.ContentType = contentType;
                     request.ContentLength = body.Length;
                     using (Stream stream = request.GetRequestStream())
                     {
@@ -151,7 +178,7 @@ namespace Jaldenia.Tests
                         location = Encoding.UTF8.GetString(Encoding.GetEncoding("ISO-8859-1").GetBytes(location));
                         url = new Uri(url, location);
                         method = "GET";
-                        form = null;
+                        body = null;
                         continue;
                     }
                     using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
