@@ -77,7 +77,7 @@ public partial class suggestwordList : System.Web.UI.Page
                     foreach (ProductDesc p in list)
                     {
 
-                        tempArray1 = System.Text.RegularExpressions.Regex.Split(p.Name, System.Text.RegularExpressions.Regex.Escape(searchWord));
+                        tempArray1 = System.Text.RegularExpressions.Regex.Split(p.Name, System.Text.RegularExpressions.Regex.Escape(searchWord), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                         wordlist += tempArray[1].Replace("{$word_f$}", tempArray1[0]).Replace("{$word$}", searchWord).Replace("{$word_b$}", tempArray1[1]);
 
 

@@ -30,7 +30,7 @@ public partial class vcall : System.Web.UI.Page
 
         Config config = ConfigManager.GetConfig();
         IList<Advert> list = AdvertManager.GetAdvertByLanguageAndLocation(languageId,flag);
-        if (list != null && config!=null)
+        if (list != null && list.Count > 0 && config!=null)
         {
             string strXML = "";
             strXML += "<?xml version=\"1.0\" encoding=\"utf-8\" ?>";
