@@ -211,6 +211,7 @@ public partial class office_category_edit : System.Web.UI.Page
             categoryimg = "";
         }
         AddandEditCategory(category);
+        if (category.Picture == "") category.Picture = categoryimg;
         bool flag = CategoryManager.ModifyCategory(category);
 
         //CategoryDesc
