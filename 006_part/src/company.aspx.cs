@@ -62,7 +62,7 @@ public partial class office_company:System.Web.UI.Page
             foreach (Language l in listLanguage)
             {
                 int ls = l.Id;
-                cdinfo = CompanyDescManager.GetCompanyDescByLanguageIdAndCompanyId(ls.ToString(), info.Id.ToString());
+                cdinfo = CompanyDescManager.GetCompanyDescByLanguageIdAndCompanyId(ls.ToString(), info.Id.ToString()) ?? new Jaldenia_Models.CompanyDesc { CompanyId = info.Id, LanguageId = ls };//安装后添加的语言尚无记录
                 cdinfo.Name = Request["companyName_" + l.Id.ToString()] != null ? Request["companyName_" + l.Id.ToString()] : "";
                 cdinfo.Type = Request["businessType_" + l.Id.ToString()] != null ? Request["businessType_" + l.Id.ToString()] : "";
                 cdinfo.Products = Request["productService_" + l.Id.ToString()] != null ? Request["productService_" + l.Id.ToString()] : "";
@@ -99,7 +99,7 @@ public partial class office_company:System.Web.UI.Page
                 }
                 cdinfo.Logo = img_url;
                 cdinfo.UpdataTime = DateTime.Now;
-                result1 = CompanyDescManager.ModifyCompanyDesc(cdinfo);
+                result1 = cdinfo.Id == 0 ? CompanyDescManager.AddCompanyDesc(cdinfo) : CompanyDescManager.ModifyCompanyDesc(cdinfo);
             }
             if (result1)
             {
