@@ -37,6 +37,8 @@ public partial class office_channel_category_edit : System.Web.UI.Page
                 Response.Redirect("error.aspx?err=您没有该操作的权限!");
                 return;
             }
+            /////加载是添加还是修改
+            LoadIsAddOrEdit();
             if (Request["action"] != null)
             {
                 if ((Request["action"] == "insert") || (Request["action"] == "update"))
@@ -45,8 +47,6 @@ public partial class office_channel_category_edit : System.Web.UI.Page
                     AddAndModify(Request["action"].ToString());
                 }
             }
-            /////加载是添加还是修改
-            LoadIsAddOrEdit();
             ///写入操作文本js
             LanguageSelect();
             Loading();

@@ -62,7 +62,8 @@ public partial class office_channel_category_seo : System.Web.UI.Page
             string flag = Request["flag"] != null ? Request["flag"].ToString() : "";
 
             //判断栏目名是否重复
-            if (ColumnCategoryManager.CheckFlag(flag, columnId))
+            ColumnCategory sameFlag = ColumnCategoryManager.GetColumnCagetoryByFlag(flag.IndexOf(".html") > 0 ? flag : flag + ".html");
+            if (sameFlag != null && sameFlag.Id.ToString() != columnId)
             {
                 Response.Redirect("error.aspx?err=栏目名已存在!");
             }

@@ -210,7 +210,7 @@ public class office_column_news_edit : System.Web.UI.Page
                 {
                     int width = options[0] == "" ? 0 : Convert.ToInt32(options[0]);
                     int height = options[1] == "" ? 0 : Convert.ToInt32(options[1]);
-                    string path = Common.ImageUpload_thumbnail(file.ContentLength, file.InputStream, file.FileName, Server.MapPath("~") + "\\", "upload\\photo\\", 650, 650, width, height, true, false);
+                    string path = Common.ImageUpload_thumbnail(file.ContentLength, file.InputStream, file.FileName, Server.MapPath("~") + "/", "upload/photo/", 650, 650, width, height, true, false);
                     filepath2 = path.Split(new char[] { ',' });
                     if (filepath2 != null && filepath2.Length > 0)
                     {
@@ -235,6 +235,8 @@ public class office_column_news_edit : System.Web.UI.Page
 
                 }
         }
+        if (filepath != "" || columnCategoryInf.Id == 0 || Request.Form.Get("delimg") == "1")//编辑时未上传新文件则保留原图
+        {
         columnCategoryInf.Picture = filepath;
         if (filepath2 != null && filepath2.Length > 0)
         {
@@ -245,6 +247,7 @@ public class office_column_news_edit : System.Web.UI.Page
         {
             columnCategoryInf.SmallPic = "";
             columnCategoryInf.BigPic = "";
+        }
         }
         columnCategoryInf.UpdataTime = DateTime.Now;
     }
