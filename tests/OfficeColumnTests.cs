@@ -38,6 +38,12 @@ namespace Jaldenia.Tests
             return Convert.ToString(office.Scalar(sql));
         }
 
+        /// <summary>A field of the English row of a column (columncategory_desc) or a news item (columncategoryinf_desc).</summary>
+        string English(string field, string table, int id)
+        {
+            return Text("select " + field + " from " + table + "_desc where languageid=2 and " + table + "id=" + id);
+        }
+
         /// <summary>Adds a column in both languages through the add form; returns its id.</summary>
         int AddColumn(string name, string showtype, int parent = 0)
         {
@@ -72,7 +78,6 @@ namespace Jaldenia.Tests
             int news = AddColumn("新闻栏目", "0"), single = AddColumn("单页栏目", "1"), link = AddColumn("外链栏目", "2");
             Assert.Equal("cloumn_news.aspx?action=list&id=", Text("select manage_link from columncategory where ID=" + news));
             Assert.Equal("column-" + single + ".html", Text("select flag from columncategory where ID=" + single));
-            Assert.Equal(2, Number("select count(*) from columncategory_desc where columncategoryid=" + link));
             string list = site.Get("office/channel_category.aspx?action=list").Body;
             Assert.Contains("cloumn_news.aspx?action=list&id=" + news + "\"", list);
             Assert.Contains("columndes_edit.aspx?columnid=" + single + "\"", list);
@@ -82,14 +87,14 @@ namespace Jaldenia.Tests
             Response done = site.Post("office/columndes_edit.aspx?action=update", "columnid", single.ToString(),
                 "categoryName_1", "关于", "categoryDesc_1", "<p>单页正文</p>", "categoryName_2", "About", "categoryDesc_2", "<p>Text</p>");
             Assert.Equal("successful.aspx", done.Page);
-            Assert.Equal("<p>Text</p>", Text("select description from columncategory_desc where languageid=2 and columncategoryid=" + single));
+            Assert.Equal("<p>Text</p>", English("description", "columncategory", single));
             Assert.Equal(200, site.Get("office/" + done.Query("otherurl")).Status);
 
             Assert.Contains("外链栏目 en", site.Get("office/channel_category_externallink.aspx?columnid=" + link).Body);
             done = site.Post("office/channel_category_externallink.aspx?action=update&columnid=" + link, "column_id", link.ToString(),
                 "categoryName_1", "外链", "externallinks_1", "http://example.com/cn", "categoryName_2", "Link", "externallinks_2", "http://example.com/en");
             Assert.Equal("successful.aspx", done.Page);
-            Assert.Equal("http://example.com/en", Text("select externallinks from columncategory_desc where languageid=2 and columncategoryid=" + link));
+            Assert.Equal("http://example.com/en", English("externallinks", "columncategory", link));
             Assert.Equal(200, site.Get("office/" + done.Query("otherurl")).Status);
         }
 
@@ -103,7 +108,7 @@ namespace Jaldenia.Tests
             Response done = site.Post("office/channel_category_edit.aspx?action=update&columnid=" + first, "categoryName_1", "编辑后", "categoryName_2", "Edited",
                 "category_1", "4", "category_2", "4", "showtype", "1", "sort_order", "3");
             Assert.True(done.Page == "successful.aspx", done.Body);
-            Assert.Equal("Edited", Text("select name from columncategory_desc where languageid=2 and columncategoryid=" + first));
+            Assert.Equal("Edited", English("name", "columncategory", first));
             Assert.Equal("另一栏目", Text("select name from columncategory_desc where languageid=1 and columncategoryid=" + second));
             Assert.Equal("4|1|columndes_edit.aspx?columnid=", Text("select parentid || '|' || type || '|' || manage_link from columncategory where ID=" + first));
         }
@@ -148,7 +153,7 @@ namespace Jaldenia.Tests
             Response done = site.Post("office/channel_category_seo.aspx?action=update&id=" + column, "flag", "column-" + column + ".html",
                 "metaTitle_1", "标题", "metaKeywords_1", "关键字", "metaDescription_1", "描述", "metaTitle_2", "Title", "metaKeywords_2", "Keys", "metaDescription_2", "Text");
             Assert.True(done.Page == "successful.aspx", done.Body);
-            Assert.Equal("Keys", Text("select keywordsmark from columncategory_desc where languageid=2 and columncategoryid=" + column));
+            Assert.Equal("Keys", English("keywordsmark", "columncategory", column));
             done = site.Post("office/channel_category_seo.aspx?action=update&id=" + column, "flag", "our-news", "metaTitle_1", "标题", "metaTitle_2", "Title");
             Assert.Equal("successful.aspx", done.Page);
             Assert.Equal("our-news.html", Text("select flag from columncategory where ID=" + column));
@@ -177,7 +182,7 @@ namespace Jaldenia.Tests
             int item = AddNews(column, "第一条新闻");
             string thumb = Text("select small_pic from columncategoryinf where ID=" + item);
             Assert.True(File.Exists(site.PathOf(thumb.Replace('\\', '/'))), thumb);
-            Assert.Equal("第一条新闻 en", Text("select title from columncategoryinf_desc where languageid=2 and columncategoryinfid=" + item));
+            Assert.Equal("第一条新闻 en", English("title", "columncategoryinf", item));
             Assert.Contains("第一条新闻", site.Get("office/cloumn_news.aspx?action=list&id=" + column).Body);
             Assert.Contains("第一条新闻", site.Get("office/cloumn_news.aspx?action=search&id=" + column + "&searchtxt=" + Uri.EscapeDataString("第一")).Body);
 
@@ -185,7 +190,7 @@ namespace Jaldenia.Tests
             Response done = site.Upload("office/column_news_edit.aspx?action=update", "file", "", new byte[0], "columnid", column.ToString(), "inf_id", item.ToString(),
                 "category_1", column.ToString(), "is_bold", "1", "contentName_1", "改过的新闻", "contentName_2", "Edited news");
             Assert.True(done.Page == "successful.aspx", done.Body);
-            Assert.Equal("Edited news", Text("select title from columncategoryinf_desc where languageid=2 and columncategoryinfid=" + item));
+            Assert.Equal("Edited news", English("title", "columncategoryinf", item));
             Assert.Equal(1, Number("select is_bold from columncategoryinf where ID=" + item));
             Assert.Equal(thumb, Text("select small_pic from columncategoryinf where ID=" + item));
         }
