@@ -101,6 +101,30 @@ namespace Jaldenia.Tests
             return Send("POST", path, body.ToArray(), "multipart/form-data; boundary=" + boundary);
         }
 
+        /// <summary>
+        /// POST a multipart form with several file inputs: files are field, file name, content, … (a null content
+        /// sends the input empty, as a browser does for one left blank); fields are name, value, ….
+        /// </summary>
+        public Response Upload(string path, object[] files, params string[] fields)
+        {
+            string boundary = "----upload" + Guid.NewGuid().ToString("N");
+            MemoryStream body = new MemoryStream();
+            Action<string> text = delegate(string s) { byte[] b = Encoding.UTF8.GetBytes(s); body.Write(b, 0, b.Length); };
+            for (int i = 0; i + 1 < fields.Length; i += 2)
+            {
+                text("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fields[i] + "\"\r\n\r\n" + (fields[i + 1] ?? "") + "\r\n");
+            }
+            for (int i = 0; i + 2 < files.Length; i += 3)
+            {
+                byte[] content = (byte[])files[i + 2] ?? new byte[0];
+                text("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + files[i] + "\"; filename=\"" + (files[i + 2] == null ? "" : files[i + 1]) + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+                body.Write(content, 0, content.Length);
+                text("\r\n");
+            }
+            text("--" + boundary + "--\r\n");
+            return Send("POST", path, body.ToArray(), "multipart/form-data; boundary=" + boundary);
+        }
+
         /// <summary>Full path of a file of the running copy (site-relative, '/' separated).</summary>
         public string PathOf(string relative)
         {

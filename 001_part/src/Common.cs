@@ -386,8 +386,9 @@ public class Common
             }
             else
             {
-                image = Image.FromFile(filename);
+                image = Image.FromFile(filename.Replace('\\', '/')); // libgdiplus 不认反斜杠路径（MONO_IOMAP 只管托管的文件操作）
             }
+            if (image.HorizontalResolution == 0) ((Bitmap)image).SetResolution(96, 96); // libgdiplus 读无 DPI 的 JPEG 得 0（GDI+ 为 96），SetResolution(0) 会失败
             string fileType = "." + filename.Split('.')[1];
             string savePath = serverpath  + uploadpath;
             int old_w = image.Width;

@@ -83,13 +83,15 @@ public partial class office_product_import : System.Web.UI.Page
         string strConn;
         strConn = "Provider=Microsoft.Jet.OLEDB.4.0;" +
                   "Data Source=" + filename + ";" + "Extended Properties=Excel 8.0;";
-        OleDbConnection conn = new OleDbConnection(strConn);
+        // OleDb 对象取自 DBHelper 所用的 DbProviderFactory（appSettings accessprovider）
+        System.Data.Common.DbProviderFactory factory = System.Data.Common.DbProviderFactories.GetFactory(System.Configuration.ConfigurationManager.AppSettings["accessprovider"] ?? "System.Data.OleDb");
+        System.Data.Common.DbConnection conn = factory.CreateConnection(); conn.ConnectionString = strConn;
         conn.Open();   //打开连接
         string strExcel = "";
-        OleDbDataAdapter myCommand = null;
+        System.Data.Common.DbDataAdapter myCommand = null;
         DataSet myDataSet = null;
         strExcel = "select * from [Table1$]";
-        myCommand = new OleDbDataAdapter(strExcel, strConn);
+        myCommand = factory.CreateDataAdapter(); myCommand.SelectCommand = conn.CreateCommand(); myCommand.SelectCommand.CommandText = strExcel;
         myDataSet = new DataSet();
         myCommand.Fill(myDataSet, "table1");
         conn.Close();
@@ -173,7 +175,7 @@ public partial class office_product_import : System.Web.UI.Page
                         int maxorderNumber = ProductDescManager.GetMaxOrderNumber() + 1;
                         int intid = ProductManager.GetMaxId();
 
-                        int language = 1;
+                        int language = 2;
                         ProductDesc productdesc7 = new ProductDesc();
                         productdesc7.LanguageId = language;
                         productdesc7.Name = name_2;
@@ -188,7 +190,7 @@ public partial class office_product_import : System.Web.UI.Page
                         IsmodifyAddproductdesc7 = ProductDescManager.AddProductDesc(productdesc7);
                         #endregion
                         #region 插入中文产品描述
-                        int lID7 = 2;
+                        int lID7 = 1;
 
                         ProductDesc productdesc1 = new ProductDesc();
                         productdesc1.LanguageId = lID7;

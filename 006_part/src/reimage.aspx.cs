@@ -144,7 +144,7 @@ public class office_reimage : System.Web.UI.Page
                     size[3] = (s[3] == "" ? 100 : Convert.ToInt32(s[3]));//小图长
                 }
 
-                string message_temp = Common.ImageUpload_thumbnail(99, null, Server.MapPath("~") + "\\" + productList[i].DefultImage, Server.MapPath("~") + "/", "upload/photo/", size[0], size[1], size[2], size[3], false, true);
+                string message_temp = Common.ImageUpload_thumbnail(99, null, Server.MapPath("~") + "\\" + productList[i].OriginalImage, Server.MapPath("~") + "/", "upload/photo/", size[0], size[1], size[2], size[3], false, true);
                 string[] paths = message_temp.Split(',');
 
                 productList[i].SmallImage = paths[1];
@@ -152,7 +152,7 @@ public class office_reimage : System.Web.UI.Page
                 productList[i].UpdataTime = System.DateTime.Now;
                 if (ProductImageManager.ModifyProductImage(productList[i]))
                 {
-                    message = "生成缩略图:" + productList[i].DefultImage;
+                    message = "生成缩略图:" + productList[i].OriginalImage;
 
                     message = "<script>document.getElementById(\"create_inf\").innerHTML=\"" + message + "\";</script>";
                     message += string.Format(passbar, Convert.ToInt32(temp_pagecount));

@@ -104,6 +104,8 @@ namespace DbStandIn
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
+            if (connection != null && connection.ExcelFile != null)
+                return ExcelWorkbook.Select(connection.ExcelFile, commandText);
             Translate();
             return Inner.ExecuteReader(behavior);
         }

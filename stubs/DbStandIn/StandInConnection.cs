@@ -11,7 +11,8 @@ namespace DbStandIn
     /// A connection over one SQLite file. A Jet connection string (one with Provider=) names the
     /// file in Data Source, which must exist, as a .mdb must for Jet. A SQL Server connection
     /// string names a catalog; each catalog is the file &lt;catalog&gt;.db in the data directory
-    /// (App_Data), made on first open.
+    /// (App_Data), made on first open. A Jet connection string whose Extended Properties name Excel
+    /// opens a workbook, read-only (ExcelWorkbook).
     /// </summary>
     public class StandInConnection : DbConnection
     {
@@ -28,6 +29,7 @@ namespace DbStandIn
             " SELECT name AS Name, 1 AS Type, 0 AS Flags FROM main.sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite%';";
 
         internal readonly SqliteConnection Inner = new SqliteConnection();
+        internal string ExcelFile;
         string connectionString = "";
         string database = "";
 
@@ -68,7 +70,7 @@ namespace DbStandIn
 
         public override ConnectionState State
         {
-            get { return Inner.State; }
+            get { return ExcelFile != null ? ConnectionState.Open : Inner.State; }
         }
 
         protected override DbProviderFactory DbProviderFactory
@@ -78,6 +80,12 @@ namespace DbStandIn
 
         public override void Open()
         {
+            ExcelFile = ExcelWorkbook.FileOf(connectionString);
+            if (ExcelFile != null)
+            {
+                if (!File.Exists(ExcelFile)) { ExcelFile = null; throw new FileNotFoundException("DbStandIn: no workbook " + connectionString); }
+                return;
+            }
             Inner.ConnectionString = MapConnectionString(connectionString, out database);
             Inner.Open();
             using (SqliteCommand cmd = Inner.CreateCommand())
@@ -89,6 +97,7 @@ namespace DbStandIn
 
         public override void Close()
         {
+            ExcelFile = null;
             Inner.Close();
         }
 

@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Jaldenia.Tests
+{
+    /// <summary>The back office's product pages: list, editor, image upload, thumbnails and Excel import.</summary>
+    public class OfficeProductTests : IClassFixture<OfficeSite>
+    {
+        private readonly OfficeSite office;
+        private readonly WebSite site;
+
+        public OfficeProductTests(OfficeSite office)
+        {
+            this.office = office;
+            site = office.Site;
+            // the list links each product through the folders of custom_folder.xml (the settings' file)
+            string folders = site.PathOf("office/custom_folder.xml");
+            if (!File.Exists(folders))
+            {
+                File.WriteAllText(folders, "<folder><item name=\"product\" value=\"\" /></folder>");
+            }
+        }
+
+        private string Q(string sql)
+        {
+            return Convert.ToString(office.Scalar(sql));
+        }
+
+        private string Leaf
+        {
+            get { return Q("select min(c.[ID]) from [category] c where not exists (select * from [category] d where d.[parentid]=c.[ID])"); }
+        }
+
+        private static byte[] Picture(Color color, ImageFormat format)
+        {
+            using (Bitmap bitmap = new Bitmap(40, 30))
+            using (MemoryStream stream = new MemoryStream())
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    g.Clear(color);
+                }
+                bitmap.Save(stream, format);
+                return stream.ToArray();
+            }
+        }
+
+        private Response Edit(string action, string name, string pageName, object[] images, params string[] more)
+        {
+            string lang = Q("select [ID] from [language] where [default]=1");
+            List<object> files = new List<object> { "file_url_1", "", null, "file_url_2", "", null };
+            files.AddRange(images);
+            List<string> fields = new List<string> { "category_" + lang, Leaf, "product_brand_id_" + lang, "0", "productName_1", name, "productName_2", name + " en",
+                "pageName_1", pageName, "pageName_2", pageName + "-en", "product_type", "M-1", "product_state", "", "minorder", "1", "price", "9", "sortOrder", "1", "imgUpMode", "1" };
+            fields.AddRange(more);
+            return site.Upload("office/product_edit.aspx?action=" + action, files.ToArray(), fields.ToArray());
+        }
+
+        /// <summary>Adds a product through the editor; returns its id.</summary>
+        private string Add(string name, object[] images = null, params string[] more)
+        {
+            Response added = Edit("insert", name, name, images ?? new object[0], more);
+            Assert.True(added.Page == "successful.aspx", added.Body + site.Logs());
+            return Q("select [productid] from [product_desc] where [name]='" + name + "'");
+        }
+
+        [Fact]
+        public void AddsAProductWithTwoImagesInTwoLanguages()
+        {
+            File.WriteAllBytes(site.PathOf("upload/watermark_photo/mark.png"), Picture(Color.Red, ImageFormat.Png));
+            office.Execute("update [config] set [watermark_location]=9, [watermarkpic]='upload/watermark_photo/mark.png'");
+            try
+            {
+                Response uploaded = site.Upload("office/upload.aspx", "Filedata", "a.jpg", Picture(Color.Blue, ImageFormat.Jpeg));
+                string paths = WebUtility.HtmlDecode(Regex.Match(uploaded.Body, "id=\"images\"[^>]*value=\"([^\"]+)\"").Groups[1].Value);
+                Assert.Equal(3, paths.Split('|').Length);
+                string id = Add("双图产品", new object[] { "image_1", "b.jpg", Picture(Color.Green, ImageFormat.Jpeg) }, "goods[images][]", paths);
+                // no public product page in this branch (themes/default/product-show.aspx): the rows it would show
+                Assert.Equal("双图产品 en", Q("select [name] from [product_desc] where [languageid]=2 and [productid]=" + id));
+                Assert.Equal("2", Q("select count(*) from [product_image] where [productid]=" + id));
+                Assert.Equal("1", Q("select count(*) from [product_image] where [defult_image]=1 and [productid]=" + id));
+                Assert.True(File.Exists(site.PathOf(Q("select max([smallimage]) from [product_image] where [productid]=" + id))));
+                Assert.True(Directory.GetFiles(site.PathOf("upload/watermark_photo"), "*.jpg").Length > 0);
+            }
+            finally
+            {
+                office.Execute("update [config] set [watermark_location]=0");
+            }
+        }
+
+        [Fact]
+        public void EditsAProductAndDropsItsImage()
+        {
+            string id = Add("修改前", new object[] { "image_1", "c.jpg", Picture(Color.Red, ImageFormat.Jpeg) });
+            Assert.Contains("value=\"修改前\"", site.Get("office/product_edit.aspx?action=edit&product_id=" + id).Body);
+            string image = Q("select min([ID]) from [product_image] where [productid]=" + id);
+            Response saved = Edit("update&product_id=" + id, "修改后", "修改前", new object[0], "is_default_img", image, "filepath_temp_1", "", "filepath_temp_2", "");
+            Assert.True(saved.Page == "successful.aspx", saved.Body);
+            Assert.Equal("修改后", Q("select [name] from [product_desc] where [languageid]=1 and [productid]=" + id));
+            Assert.Equal("product_edit.aspx", site.Get("office/product_edit.aspx?action=dorpimg&imageid=" + image + "&product_id=" + id).Page);
+            Assert.Equal("0", Q("select count(*) from [product_image] where [productid]=" + id));
+        }
+
+        [Fact]
+        public void MarksFeaturedAndNewHidesShowsAndReorders()
+        {
+            string id = Add("标记产品");
+            foreach (string action in new[] { "featured", "new", "show", "order" })
+            {
+                Assert.Equal("successful.aspx", site.Post("office/product.aspx", "productids", id, "straction", action, "sortOrder[" + id + "]", "77").Page);
+            }
+            Assert.Equal("1", Q("select count(*) from [product] where [state] like '%1%' and [state] like '%2%' and [isshow]=1 and [ID]=" + id));
+            Assert.Equal("2", Q("select count(*) from [product_desc] where [ordernumber]=77 and [productid]=" + id));
+            site.Post("office/product.aspx", "productids", id, "straction", "unfeatured");
+            site.Post("office/product.aspx", "productids", id, "straction", "hidden");
+            Assert.Equal("1", Q("select count(*) from [product] where [state] not like '%2%' and [isshow]=0 and [ID]=" + id));
+        }
+
+        [Fact]
+        public void DeletesOneAndSelectedProducts()
+        {
+            string one = Add("删除甲"), other = Add("删除乙");
+            Assert.Equal("successful.aspx", site.Get("office/product.aspx?straction=del&product_id=" + one).Page);
+            Assert.Equal("successful.aspx", site.Post("office/product.aspx", "productids", other, "straction", "del_list").Page);
+            Assert.Equal("0", Q("select count(*) from [product_desc] where [productid] in (" + one + "," + other + ")"));
+            Assert.Equal("0", Q("select count(*) from [product] where [ID] in (" + one + "," + other + ")"));
+        }
+
+        [Fact]
+        public void SearchesFiltersAndPagesTheList()
+        {
+            string id = Add("筛选甲");
+            Add("筛选乙");
+            site.Post("office/product.aspx", "productids", id, "straction", "featured");
+            string found = site.Get("office/product.aspx?actionform=search&searchText1=筛选").Body;
+            Assert.Contains("筛选乙", found);
+            Assert.DoesNotContain("索尼数码摄像机", found);
+            string featured = site.Get("office/product.aspx?actionform=where&featured_product=1&new_product=-1&state_product=-1&category_id=0&searchText=筛选").Body;
+            Assert.Contains("筛选甲", featured);
+            Assert.DoesNotContain("筛选乙", featured);
+            Assert.Contains("筛选乙", site.Get("office/product.aspx?actionform=lx&category=" + Leaf + "&pagenum=100").Body);
+            Response second = site.Get("office/product.aspx?page=2&pagenum=2");
+            Assert.Contains("第 2/", second.Body);
+            Assert.Contains("product.aspx?page=3", second.Body);
+        }
+
+        [Fact]
+        public void ImportsThreeProductsFromAnXls()
+        {
+            Assert.Equal("product.xls", site.Get("office/product_import.aspx?action=downloadexcel").Page);
+            byte[] xls = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "products.xls"));
+            Response confirm = site.Upload("office/product_import.aspx?action=importconfirm", "excelfile", "products.xls", xls, "category", Leaf);
+            Assert.True(confirm.Body.Contains("Import Projector"), confirm.Body + site.Logs());
+            List<string> form = new List<string>();
+            foreach (Match input in Regex.Matches(confirm.Body, "<input type=\"(?:hidden|text|checkbox)\" name=\"([^\"]+)\" value=\"([^\"]*)\""))
+            {
+                form.Add(input.Groups[1].Value);
+                form.Add(WebUtility.HtmlDecode(input.Groups[2].Value));
+            }
+            Assert.Equal("successful.aspx", site.Post("office/product_import.aspx?action=importinsert", form.ToArray()).Page);
+            Assert.Equal("1", Q("select [languageid] from [product_desc] where [name]='导入相机'"));
+            Assert.Equal("2", Q("select [languageid] from [product_desc] where [name]='Import Notebook'"));
+            string camera = Q("select [productid] from [product_desc] where [name]='导入相机'");
+            Assert.Equal("1", Q("select count(*) from [product_image] where [productid]=" + camera));
+            Assert.Equal("1", Q("select count(*) from [product] where [state] like '%2%' and [ID]=" + camera));
+        }
+
+        [Fact]
+        public void RegeneratesProductThumbnails()
+        {
+            string first = "select [smallimage] from [product_image] where [ID]=(select min([ID]) from [product_image])";
+            string before = Q(first);
+            string done = site.Get("office/reimage.aspx?action=product_reimage").Body;
+            Assert.True(done.Contains("重新生成缩略图成功!"), done + site.Logs());
+            Assert.NotEqual(before, Q(first));
+            Assert.True(File.Exists(site.PathOf(Q(first))));
+        }
+
+        [Fact]
+        public void ATakenPageNameAPictureThatIsNoImageAndAParentCategoryAreRefused()
+        {
+            Add("页面名称");
+            Assert.Equal("error.aspx", Edit("insert", "另一个", "页面名称", new object[0]).Page);
+            Assert.Contains("id=\"err\"", site.Upload("office/upload.aspx", "Filedata", "a.txt", Encoding.UTF8.GetBytes("text")).Body);
+            Assert.Equal("error.aspx", site.Upload("office/product_import.aspx?action=importconfirm", "excelfile", "a.xls", new byte[1], "category", "0").Page);
+        }
+    }
+}
