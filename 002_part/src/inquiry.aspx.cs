@@ -299,7 +299,7 @@ public partial class themes_default_inquiry : BasePage
                 content = content.Replace("{$email}", consult.Email);
                 content = content.Replace("{$tel}", consult.Phone);
                 content = content.Replace("{$fax}", consult.Fox);
-                content = content.Replace("{$adderss}", consult.Address);
+                content = content.Replace("{$address}", consult.Address);
                 Jaldenia_Models.Country country = CountryManager.GetCountryById(consult.CountryId.ToString());
                 content = content.Replace("{$country}", country.Name);
                 content = content.Replace("{$ip}", consult.IpAddress);

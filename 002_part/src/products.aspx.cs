@@ -249,7 +249,7 @@ public partial class themes_default_products : BasePage
         {
             if (ProductList != null && ProductList.Count > 0)
             {
-                int Num = ProductList.Count;
+                int Num = ((IList<ProductDesc>)GetProductCount("0", "0", BrandId, "ordernumber", "desc")["productDescs"]).Count;
                 int PageNum = base.config.ProductNum;
                 if (Num % PageNum == 0)
                 {

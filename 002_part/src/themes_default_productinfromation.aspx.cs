@@ -117,7 +117,7 @@ public class themes_default_productinfromation : BasePage,IRequiresSessionState
         // Only the first matching brand record is used.
         if(id != "")
         {
-            IList<ProductBrand> objBrand = ProductBrandManager.GetProductBrandByWhere(id);
+            IList<ProductBrand> objBrand = ProductBrandManager.GetProductBrandByWhere("[ID]=" + id);
             if(objBrand != null && objBrand.Count > 0 )
             {
                 ProductBrandDesc objBrandDesc = ProductBrandDescManager.GetBrandDescByBidAndLanguageId(objBrand[0].Id.ToString(), language.Id.ToString());

@@ -1,0 +1,18 @@
+<%@ Control Language="C#" Inherits="model_defult_left" %>
+<%@ Import Namespace="Jaldenia_Models" %>
+<script runat="server">
+System.Xml.XmlElement x;
+string T(string n) { if (x == null) { string f = Server.MapPath("~/language/" + language.Directory + "/language.xml"); System.Xml.XmlDocument d = new System.Xml.XmlDocument(); d.Load(System.IO.File.Exists(f) ? f : Server.MapPath("~/language/en/language.xml")); x = d.DocumentElement; } return x[n].GetAttribute("value"); }
+</script>
+<div id="left">
+<% if (columnCategoryDesc != null) { %><h3><%= Server.HtmlEncode(columnCategoryDesc.Name) %></h3><% } %>
+<% if (!string.IsNullOrEmpty(column_list)) { %><ul class="sub"><%= column_list %></ul><% } %>
+<h3><%= T("categories") %></h3><%= category_list %>
+<h3><%= T("search") %></h3>
+<form method="get" action="<%= ResolveUrl("~/search.aspx") %>"><input type="hidden" name="languageid" value="<%= language.Id %>" />
+<input type="text" name="searchtxt" /> <select name="category"><option value="0"><%= T("all") %></option><% foreach (CategoryDesc c in search) { %><option value="<%= c.CategoryId %>"><%= Server.HtmlEncode(c.Name) %></option><% } %></select>
+<select name="brand"><option value="0"><%= T("all") %></option><% for (int i = 0; brand != null && i < brand.Count; i++) { %><option value="<%= brand[i].Id %>"><%= Server.HtmlEncode(branddesc[i].Name) %></option><% } %></select> <input type="submit" value="<%= T("search") %>" /></form>
+<% if (brand != null && brand.Count > 0) { %><h3><%= T("brands") %></h3><ul><% for (int i = 0; i < brand.Count; i++) { %><li><a href="<%= baseurl %>/brand-<%= brand[i].Id %>-1.html"><%= Server.HtmlEncode(branddesc[i].Name) %></a></li><% } %></ul><% } %>
+<h3><%= T("contact") %></h3><ul class="contact"><li><p>&nbsp;</p><span><%= Linkman.Phone %></span></li><li><%= Server.HtmlEncode(Linkman.Email ?? "") %></li></ul>
+<% if (tag_list != null && tag_list.Count > 0) { %><h3><%= T("tags") %></h3><p class="tags"><% foreach (TagList t in tag_list) { %><a href="<%= t.Url %>"><%= Server.HtmlEncode(t.Name) %></a> <% } %></p><% } %>
+</div>

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="themes_default_navigation" %>
+<ul id="nav"><%= ColumnCategorys %></ul>
