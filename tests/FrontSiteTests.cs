@@ -42,19 +42,16 @@ namespace Jaldenia.Tests
         /// <summary>Two brands (once); the first two products belong to the second. Its id.</summary>
         private long SecondBrand()
         {
-            lock (office)
+            if (Id("select count(*) from product_brand") == 0)
             {
-                if (Id("select count(*) from product_brand") == 0)
+                foreach (string name in new[] { "品牌一", "品牌二" })
                 {
-                    foreach (string name in new[] { "品牌一", "品牌二" })
-                    {
-                        office.Execute("insert into product_brand(logo) values('')");
-                        office.Execute("insert into product_brand_desc(brandid,languageid,name,ordernumber) values((select max(ID) from product_brand),1,'" + name + "',1)");
-                    }
-                    office.Execute("update product set brandid=(select max(ID) from product_brand) where ID in (select ID from product order by ID limit 2)");
+                    office.Execute("insert into product_brand(logo) values('')");
+                    office.Execute("insert into product_brand_desc(brandid,languageid,name,ordernumber) values((select max(ID) from product_brand),1,'" + name + "',1)");
                 }
-                return Id("select max(ID) from product_brand");
+                office.Execute("update product set brandid=(select max(ID) from product_brand) where ID in (select ID from product order by ID limit 2)");
             }
+            return Id("select max(ID) from product_brand");
         }
 
         [Fact]
