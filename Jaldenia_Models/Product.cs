@@ -7,6 +7,12 @@ namespace Jaldenia_Models
     /// </summary>
     public class Product
     {
+        /// <summary>新产品默认显示（与 product.isshow 的默认值一致）</summary>
+        public Product()
+        {
+            IsShow = true;
+        }
+
         public int BrandId { get; set; }
         public int CategoryId { get; set; }
         public int ClickNum { get; set; }
