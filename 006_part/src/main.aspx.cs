@@ -64,11 +64,11 @@ public class office_main : System.Web.UI.Page
     {
         if (Request.Cookies["use_id"] != null)
         {
-            Response.Cookies.Remove("use_id");
+            Response.Cookies["use_id"].Expires = DateTime.Now.AddDays(-1);
         }
         if (Request.Cookies["username"] != null)
         {
-            Response.Cookies.Remove("username");
+            Response.Cookies["username"].Expires = DateTime.Now.AddDays(-1);
         }
         Response.Redirect("index.aspx");
     }
