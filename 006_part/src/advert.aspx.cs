@@ -57,7 +57,7 @@ public partial class office_advert : System.Web.UI.Page
             Response.Redirect("successful.aspx?success=广告信息删除成功!&backurl=advert.aspx?action=list&otherurl=advert_edit.aspx?action=add&action=delete&title=广告");
         }
         else
-            Response.Redirect("errmsg.aspx?err=广告信息删除失败!");
+            Response.Redirect("error.aspx?err=广告信息删除失败!");
     }
 
     /// <summary>

@@ -182,7 +182,7 @@ public partial class office_brand_edit : System.Web.UI.Page
             }
             else
             {
-                Response.Redirect("errmsg.aspx?err=品牌信息修改失败!");
+                Response.Redirect("error.aspx?err=品牌信息修改失败!");
             }
         }
     }

@@ -146,7 +146,7 @@ public partial class office_category_edit : System.Web.UI.Page
             Response.Redirect("successful.aspx?success=分类信息添加成功!&backurl=category.aspx?action=list&otherurl=category_edit.aspx?action=add&action=add&title=分类");
         }
         else
-            Response.Redirect("errmsg.aspx?err=分类信息添加失败!");
+            Response.Redirect("error.aspx?err=分类信息添加失败!");
     }
 
     /// <summary>

@@ -307,7 +307,7 @@ public class office_cloumn_news : System.Web.UI.Page
         string content_id = (Request["content_id"] != null) ? Request["content_id"].ToString() : "0";
         if (PelneTro.ColumnCategoryInfManager.Delete(content_id) && PelneTro.ColumnCategoryInfDescManager.DeleteColumnCategoryInfDesc(content_id))
         {
-            Response.Redirect("successful.aspx?success=栏目信息删除成功!&backurl=" + GetBackUrl() + "&otherurl=columninf_edit.aspx?action=add|columnid=" + this.column_id + "&action=delete&title=栏目信息");
+            Response.Redirect("successful.aspx?success=栏目信息删除成功!&backurl=" + GetBackUrl() + "&otherurl=column_news_edit.aspx?action=add|columnid=" + this.column_id + "&action=delete&title=栏目信息");
             return;
         }
         else
@@ -325,7 +325,7 @@ public class office_cloumn_news : System.Web.UI.Page
             ids = ids.TrimEnd(new char[] { ',' });
             if (PelneTro.ColumnCategoryInfManager.DeleteAll(ids) && PelneTro.ColumnCategoryInfDescManager.DeleteColumnCategoryInfDesc(ids))
             {
-                Response.Redirect("successful.aspx?success=栏目信息删除成功!&backurl=" + GetBackUrl() + "&otherurl=columninf_edit.aspx?action=add|columnid=" + this.column_id + "&action=delete&title=栏目信息");
+                Response.Redirect("successful.aspx?success=栏目信息删除成功!&backurl=" + GetBackUrl() + "&otherurl=column_news_edit.aspx?action=add|columnid=" + this.column_id + "&action=delete&title=栏目信息");
                 return;
             }
         }
