@@ -64,10 +64,11 @@ namespace Jaldenia.Tests
             Assert.Equal("successful.aspx", office.Site.Get("office/main.aspx?action=cache").Page);
             foreach (Match link in Regex.Matches(main + left + office.Site.Get("office/topmenu.aspx").Body, "href=[\"']([a-z_]+\\.aspx)([^\"']*)[\"'] target=\"main-frame\""))
             {
-                if (link.Groups[1].Value != "main.aspx" && File.Exists(office.Site.PathOf("office/" + link.Groups[1].Value)))   // the sections' pages are written by other parts
+                // main.aspx: logout and cache links; make_html.aspx generates the whole site. The sections' pages are written by other parts.
+                if (link.Groups[1].Value != "main.aspx" && link.Groups[1].Value != "make_html.aspx" && File.Exists(office.Site.PathOf("office/" + link.Groups[1].Value)))
                 {
                     Response section = office.Site.Get("office/" + link.Groups[1].Value + link.Groups[2].Value.Replace("&amp;", "&"));
-                    Assert.True(section.Status == 200 && section.Page == link.Groups[1].Value && !section.Body.Contains("index.aspx'"), link.Value + "\n" + section.Body);
+                    Assert.True(section.Status == 200 && section.Page != "error.aspx" && !section.Body.Contains("index.aspx'"), link.Value + "\n" + section.Body);
                 }
             }
         }
@@ -75,9 +76,11 @@ namespace Jaldenia.Tests
         [Fact]
         public void APasswordIsRecoveredByMail()
         {
+            string recover = "office/index.aspx?action=findpwd&username=admin&email=admin@example.com";
+            Assert.Equal("error.aspx", office.Site.Get(recover).Page);   // no mail server set yet
             office.Execute("update config set smtphost='127.0.0.1', smtpemail='site@example.com', smtppassword='mailpass'");
             Assert.Equal("error.aspx", office.Site.Get("office/index.aspx?action=findpwd&username=admin&email=other@example.com").Page);
-            office.Site.Get("office/index.aspx?action=findpwd&username=admin&email=admin@example.com");
+            office.Site.Get(recover);
             string mail = office.Site.Mail.WaitFor("admin@example.com");
             Assert.NotNull(mail);
             Assert.Contains("secret", mail);

@@ -14,7 +14,7 @@
 <h3>客户咨询</h3>
 <ul><li><a href="inquiry.aspx" target="main-frame">询盘管理</a></li><li><a href="inquiry_statistics.aspx" target="main-frame">询盘统计</a></li><li><a href="statistics.aspx?action=list" target="main-frame">关键词统计</a></li></ul>
 <h3>系统设置</h3>
-<ul><li><a href="setting.aspx" target="main-frame">网站设置</a></li><li><a href="template.aspx" target="main-frame">模板管理</a></li><li><a href="custom_folder.aspx" target="main-frame">自定义目录</a></li><li><a href="mail_template.aspx" target="main-frame">邮件模板</a></li><li><a href="make_html.aspx" target="main-frame">生成页面</a></li><li><a href="database_backup.aspx" target="main-frame">数据库备份</a></li><li><a href="services.aspx?action=online" target="main-frame">增值服务</a></li><li><a href="sms.aspx" target="main-frame">短信服务</a></li><li><a href="help_document.aspx" target="main-frame">帮助文档</a></li></ul>
+<ul><li><a href="setting.aspx" target="main-frame">网站设置</a></li><li><a href="template.aspx" target="main-frame">模板管理</a></li><li><a href="custom_folder.aspx" target="main-frame">自定义目录</a></li><li><a href="mail_template.aspx" target="main-frame">邮件模板</a></li><li><a href="make_html.aspx?action=start" target="main-frame">生成页面</a></li><li><a href="database_backup.aspx" target="main-frame">数据库备份</a></li><li><a href="services.aspx?action=online" target="main-frame">增值服务</a></li><li><a href="sms.aspx" target="main-frame">短信服务</a></li><li><a href="help_document.aspx" target="main-frame">帮助文档</a></li></ul>
 <h3>管理员与语言</h3>
 <ul><li><a href="user.aspx?action=list" target="main-frame">管理员</a></li><li><a href="language.aspx?action=list" target="main-frame">语言管理</a></li></ul>
 </body>
