@@ -26,6 +26,7 @@ namespace Jaldenia.Tests
         [Fact]
         public void TheBeaconStoresAVisitWithTheSearchWord()
         {
+            Assert.Contains("src=\"/js/statistics.js\"", office.Site.Get("themes/default/index.aspx").Body);
             Assert.Contains("statistic.aspx", office.Site.Get("js/statistics.js").Body);
             office.Site.Get("statistic.aspx?referer=" + Uri.EscapeDataString("http://www.google.com/search?q=camera&hl=en")
                 + "&pageurl=" + Uri.EscapeDataString(office.Site.BaseUrl + "index.html") + "&firsttime=a&lasttime=b&timezone=8");

@@ -4,3 +4,4 @@ string T(string n) { string f = Server.MapPath("~/language/" + language.Director
 </script>
 <div id="footer">&copy; <%= companyDesc == null ? "" : Server.HtmlEncode(companyDesc.Name) + " " + Server.HtmlEncode(companyDesc.Address ?? "") %>
  | <a href="<%= baseurl %>/sitemap.html"><%= T("sitemap") %></a></div>
+<% Jaldenia_Models.Config flow = PelneTro.ConfigManager.GetConfig(); %><%= flow == null ? "" : (flow.FlowCode ?? "").Replace("$weburl$", (string.IsNullOrEmpty(flow.WebSite) ? Request.ApplicationPath : flow.WebSite).TrimEnd('/')) %>
