@@ -78,7 +78,7 @@ public partial class office_inquiry_content : System.Web.UI.Page
             {
                 lblProductName.Text = pd.Name;//获取单个产品名称
             }            
-            Country coun = CountryManager.GetCountryById(cuo.Id.ToString());
+            Country coun = CountryManager.GetCountryById(cuo.CountryId.ToString());
             if (coun != null)
             {
                 lblCountry.Text= coun.Name; //获得国家名称                

@@ -104,7 +104,7 @@ public partial class office_inquiry_transpond : System.Web.UI.Page
 
             if (string.IsNullOrEmpty(receivelist))
             {
-                Response.Redirect("errmsg.aspx?err=请选择邮箱地址!");
+                Response.Redirect("error.aspx?err=请选择邮箱地址!");
                 return;
             }
 

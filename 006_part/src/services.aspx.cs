@@ -45,7 +45,7 @@ public partial class office_services : System.Web.UI.Page
         string str;
         StreamReader rd = null;
         Encoding encoding = Encoding.GetEncoding("utf-8");  
-        string url = "http://im.service.example/cimls/service/HttpService?function=importShop&siteId=YOUR_SITE_ID&siteKey=YOUR_SITE_KEY&op=add&userId=0&userLoginId=&shopId=0&&shopState=true&shopName="+HttpUtility.UrlEncode(company_name);
+        string url = System.Configuration.ConfigurationManager.AppSettings["imservice"] + "service/HttpService?function=importShop&siteId=YOUR_SITE_ID&siteKey=YOUR_SITE_KEY&op=add&userId=0&userLoginId=&shopId=0&&shopState=true&shopName="+HttpUtility.UrlEncode(company_name);
 
         HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
         request.CookieContainer = new CookieContainer();

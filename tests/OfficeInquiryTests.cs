@@ -1,0 +1,200 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Jaldenia.Tests
+{
+    /// <summary>
+    /// The office's inquiries (list, filters, paging, reading, forwarding, deleting, statistics), the
+    /// visit and keyword statistics and the mail templates, through HTTP on an installed site.
+    /// </summary>
+    public class OfficeInquiryTests : IClassFixture<OfficeSite>
+    {
+        private readonly OfficeSite office;
+
+        public OfficeInquiryTests(OfficeSite office)
+        {
+            this.office = office;
+            // inquiry_content.aspx reads the product folder from custom_folder.xml (the settings' file)
+            string folders = office.Site.PathOf("office/custom_folder.xml");
+            if (!File.Exists(folders))
+            {
+                File.WriteAllText(folders, "<folder><item name=\"product\" value=\"\" /></folder>");
+            }
+        }
+
+        /// <summary>An inquiry as the public inquiry form stores it; returns its id.</summary>
+        private int AddInquiry(string theme, string country, DateTime time, bool read = false)
+        {
+            office.Execute("insert into [consult]([productid],[theme],[content],[company],[name],[sex],[email],[countryid],[ipaddress],[state],[updatatime]) values ('"
+                + office.Scalar("select min([ID]) from [product]") + "','" + theme + "','Please quote 100 pcs.','Acme Ltd','Smith',1,'smith@example.com',"
+                + office.Scalar("select [ID] from [country] where [name]='" + country + "'") + ",'10.0.0.9'," + (read ? 1 : 0) + ",'" + time.ToString("yyyy-MM-dd HH:mm:ss") + "')");
+            return Convert.ToInt32(office.Scalar("select max([ID]) from [consult]"));
+        }
+
+        /// <summary>
+        /// One GET with only the given use_id cookie (null: not logged in), redirects not followed:
+        /// the Location header, or else the body.
+        /// </summary>
+        internal static string Raw(WebSite site, string path, string userId)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(site.BaseUrl + path);
+            request.AllowAutoRedirect = false;
+            if (userId != null)
+            {
+                request.Headers.Add("Cookie", "use_id=" + userId);
+            }
+            using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                return response.Headers["Location"] ?? reader.ReadToEnd();
+            }
+        }
+
+        [Fact]
+        public void ListFiltersTodayAndUnread()
+        {
+            AddInquiry("Today unread pumps", "Germany", DateTime.Now);
+            AddInquiry("Old read valves", "Germany", DateTime.Now.AddYears(-1), true);
+            string all = office.Site.Get("office/inquiry.aspx").Body;
+            Assert.Contains("<strong>Today unread pumps</strong>", all);
+            Assert.Contains("Old read valves", all);
+            Assert.Contains("Germany", all);
+            string today = office.Site.Get("office/inquiry.aspx?condition=day").Body;
+            Assert.Contains("Today unread pumps", today);
+            Assert.DoesNotContain("Old read valves", today);
+            string unread = office.Site.Get("office/inquiry.aspx?condition=none").Body;
+            Assert.Contains("Today unread pumps", unread);
+            Assert.DoesNotContain("Old read valves", unread);
+        }
+
+        [Fact]
+        public void ListPagesByTwenty()
+        {
+            for (int i = 1; i <= 21; i++)
+            {
+                AddInquiry("Paged inquiry " + i + ".", "Germany", DateTime.Now.AddMinutes(-i));
+            }
+            string first = office.Site.Get("office/inquiry.aspx?searchtext=Paged+inquiry").Body;
+            Assert.Equal(20, Regex.Matches(first, "Paged inquiry \\d+\\.").Count);
+            Assert.Contains("href=\"inquiry.aspx?page=2\"", first);
+            string second = office.Site.Get("office/inquiry.aspx?searchtext=Paged+inquiry&page=2").Body;
+            Assert.Equal(1, Regex.Matches(second, "Paged inquiry \\d+\\.").Count);
+            Assert.Contains("Paged inquiry 1.", second);
+        }
+
+        [Fact]
+        public void OpeningAnInquiryShowsItAndMarksItRead()
+        {
+            int id = AddInquiry("Read me crane", "Japan", DateTime.Now);
+            Response page = office.Site.Get("office/inquiry_content.aspx?inquiry_id=" + id);
+            Assert.Contains("Read me crane", page.Body);
+            Assert.Contains("Please quote 100 pcs.", page.Body);
+            Assert.Contains("mailto:smith@example.com", page.Body);
+            Assert.Contains(">Japan<", page.Body);
+            Assert.Equal(1, Convert.ToInt32(office.Scalar("select [state] from [consult] where [ID]=" + id)));
+            Assert.DoesNotContain("Read me crane", office.Site.Get("office/inquiry.aspx?condition=none").Body);
+        }
+
+        [Fact]
+        public void InquiriesAreDeletedFromTheListAndFromTheirPage()
+        {
+            int one = AddInquiry("Delete from list", "Germany", DateTime.Now);
+            int two = AddInquiry("Delete from page", "Germany", DateTime.Now);
+            Assert.Equal("successful.aspx", office.Site.Get("office/inquiry.aspx?action=del&inquiry_id=" + one).Page);
+            Assert.Equal("successful.aspx", office.Site.Get("office/inquiry_content.aspx?action=del&inquiry_id=" + two).Page);
+            Assert.Equal(0, Convert.ToInt32(office.Scalar("select count(*) from [consult] where [ID] in (" + one + "," + two + ")")));
+        }
+
+        [Fact]
+        public void PagesCheckTheLoginAndThePowers()
+        {
+            foreach (string page in new[] { "inquiry", "inquiry_content", "inquiry_transpond", "inquiry_statistics", "statistics", "mail_template" })
+            {
+                Assert.Contains("window.location='index.aspx'", Raw(office.Site, "office/" + page + ".aspx", null));
+            }
+            int id = AddInquiry("Not for clerks", "Germany", DateTime.Now);
+            Assert.Contains("error.aspx", Raw(office.Site, "office/inquiry.aspx?action=del&inquiry_id=" + id, "999999"));
+            Assert.Contains("error.aspx", Raw(office.Site, "office/inquiry_content.aspx?inquiry_id=" + id, "999999"));
+            Assert.Contains("error.aspx", Raw(office.Site, "office/mail_template.aspx", "999999"));
+            Assert.Equal(1, Convert.ToInt32(office.Scalar("select count(*) from [consult] where [ID]=" + id)));
+        }
+
+        [Fact]
+        public void AnInquiryIsForwardedByMail()
+        {
+            office.Execute("update [config] set [smtphost]='127.0.0.1',[smtpemail]='office@example.com',[smtppassword]='secret'");
+            int id = AddInquiry("Forward me boiler", "Germany", DateTime.Now);
+            string form = office.Site.Get("office/inquiry_transpond.aspx?inquiry_id=" + id).Body;
+            Assert.Contains("<option value='service@demo-site.example'>", form);
+            Assert.Contains("Forward me boiler", form);
+            Response sent = office.Site.Post("office/inquiry_transpond.aspx?action=send&inquiry_id=" + id,
+                "contact[]", "service@demo-site.example", "mail_subject", "Inquiry " + id, "mail_body", "Forwarded: Forward me boiler");
+            Assert.Equal("successful.aspx", sent.Page);
+            string mail = office.Site.Mail.WaitFor("service@demo-site.example");
+            Assert.NotNull(mail);
+            Assert.Contains("office@example.com", mail);
+            Response none = office.Site.Post("office/inquiry_transpond.aspx?action=send&inquiry_id=" + id, "mail_subject", "x", "mail_body", "x");
+            Assert.Equal("error.aspx", none.Page);
+            Assert.Equal("请选择邮箱地址!", none.Query("err"));
+        }
+
+        [Fact]
+        public void AnEditedMailTemplateFillsTheForwardForm()
+        {
+            string form = office.Site.Get("office/mail_template.aspx?template_id=2").Body;
+            Assert.Contains("{$subject}", form);
+            string id = Regex.Match(form, "name=\"id\" value=\"(\\d+)\"").Groups[1].Value;
+            Response saved = office.Site.Post("office/mail_template.aspx?action=update", "id", id, "selTemplate", "2", "mail_type", "1",
+                "subject", "询盘转发", "content", "New inquiry: {$subject} from {$country}");
+            Assert.Equal("successful.aspx", saved.Page);
+            Assert.Contains("New inquiry: {$subject} from {$country}", office.Site.Get("office/mail_template.aspx?template_id=2").Body);
+            int inquiry = AddInquiry("Template boiler", "Germany", DateTime.Now);
+            Assert.Contains("New inquiry: Template boiler from Germany", office.Site.Get("office/inquiry_transpond.aspx?inquiry_id=" + inquiry).Body);
+        }
+
+        [Fact]
+        public void InquiryStatisticsChartByMonthAndByCountry()
+        {
+            int year = DateTime.Now.Year + 3;
+            AddInquiry("Stat 1", "Brazil", new DateTime(year, 2, 3, 10, 0, 0));
+            AddInquiry("Stat 2", "Brazil", new DateTime(year, 2, 3, 11, 0, 0));
+            AddInquiry("Stat 3", "Chile", new DateTime(year, 3, 9, 10, 0, 0));
+            string byYear = office.Site.Get("office/inquiry_statistics.aspx?year=" + year + "&month=0").Body;
+            Assert.Contains(year + "年咨询信息统计(总数:3)", byYear);
+            Assert.Contains("<tr><td>2</td><td>2</td>", byYear);
+            Assert.Contains("<tr><td>3</td><td>1</td>", byYear);
+            Assert.Contains("<tr><td>Brazil</td><td>2</td>", byYear);
+            Assert.Contains("<tr><td>Chile</td><td>1</td>", byYear);
+            string byMonth = office.Site.Get("office/inquiry_statistics.aspx?year=" + year + "&month=2").Body;
+            Assert.Contains(year + "年2月咨询信息统计(总数:2)", byMonth);
+            Assert.Contains("<tr><td>3</td><td>2</td>", byMonth);
+            Assert.DoesNotContain("Chile", byMonth);
+        }
+
+        [Fact]
+        public void KeywordAndVisitStatisticsByDateRange()
+        {
+            string[] rows = { "pumps|google.com|1.1.1.1|2030-06-10", "pumps|google.com|2.2.2.2|2030-06-20", "valves|bing.com|3.3.3.3|2030-06-11", "pumps|google.com|4.4.4.4|2030-07-01",
+                "|||" + DateTime.Today.ToString("yyyy-MM-dd"), "|||" + DateTime.Today.ToString("yyyy-MM-dd"), "||5.5.5.5|" + DateTime.Today.ToString("yyyy-MM-dd") };
+            foreach (string row in rows)
+            {
+                string[] f = row.Split('|');
+                office.Execute("insert into [statistics]([referer],[pageurl],[ip],[search_text],[domain],[date_added]) values ('','/index.html','" + f[2] + "','" + f[0] + "','" + f[1] + "','" + f[3] + " 00:30:00')");
+            }
+            string range = "start_time=2030-06-01&end_time=2030-06-30";
+            string keywords = office.Site.Get("office/statistics.aspx?" + range).Body;
+            Assert.Contains("pumps</a></td><td>google.com</td><td>2</td>", keywords);
+            Assert.Contains("valves</a></td><td>bing.com</td><td>1</td>", keywords);
+            string hits = office.Site.Get("office/statistics.aspx?search_text=pumps&domain=google.com&" + range).Body;
+            Assert.Contains("2.2.2.2", hits);
+            Assert.DoesNotContain("4.4.4.4", hits);
+            string[] visits = office.Site.Get("office/statistics_show.aspx?range=month").Body.Split(new[] { "\"d2\"" }, StringSplitOptions.None);
+            Assert.Contains("[" + DateTime.Today.Day + ",3]", visits[0]);
+            Assert.Contains("[" + DateTime.Today.Day + ",2]", visits[1]);
+        }
+    }
+}

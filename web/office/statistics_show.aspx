@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="office_statistics_show" ContentType="application/json" %><%= statistics_info %>
