@@ -38,7 +38,9 @@ namespace Jaldenia.Tests
                 {
                     string url = im.StandardOutput.ReadLine().Split(' ')[2];
                     string config = office.Site.PathOf("web.config");
-                    File.WriteAllText(config, File.ReadAllText(config).Replace("http://127.0.0.1:8090/cimls/", url));
+                    // written aside and renamed over, so the running site never reads half a file
+                    File.WriteAllText(config + ".new", File.ReadAllText(config).Replace("http://127.0.0.1:8090/cimls/", url));
+                    File.Replace(config + ".new", config, null);
                     string form = office.Site.Get("office/services.aspx").Body; Assert.True(form.Contains("name=\"company_name\""), form + office.Site.Logs());
                     Response applied = office.Site.Post("office/services.aspx?action=promiss", "company_name", "Acme Ltd");
                     Assert.True(applied.Page == "services_content.aspx", applied.Body + office.Site.Logs());
