@@ -56,7 +56,7 @@ public partial class office_database_download : System.Web.UI.Page
                     }
                     else
                     {
-                        Response.Redirect("errmsg.aspx?err=备份文件不存在!");
+                        Response.Redirect("error.aspx?err=备份文件不存在!");
                     }
                 }
             }

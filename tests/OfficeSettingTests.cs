@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Jaldenia.Tests
+{
+    /// <summary>
+    /// The office's site settings, custom URL folders, static HTML generation and database backups
+    /// (setting.aspx, custom_folder.aspx, make_html.aspx, database_backup.aspx, database_download.aspx).
+    /// </summary>
+    public class OfficeSettingTests : IClassFixture<OfficeSite>
+    {
+        private readonly OfficeSite office;
+        private readonly WebSite site;
+
+        public OfficeSettingTests(OfficeSite office)
+        {
+            this.office = office;
+            site = office.Site;
+        }
+
+        static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
+
+        /// <summary>Saves the settings form (multipart, as the page posts it) with the current database type.</summary>
+        Response Save(string file, byte[] content, params string[] fields)
+        {
+            string[] all = new string[fields.Length + 4];
+            all[0] = "action"; all[1] = "update"; all[2] = "dbtype"; all[3] = Db.IsAccess ? "access" : "mssql";
+            fields.CopyTo(all, 4);
+            return site.Upload("office/setting.aspx", "watermark_value", file, content, all);
+        }
+
+        object Config(string column)
+        {
+            return office.Scalar("select " + column + " from config");
+        }
+
+        [Fact]
+        public void SettingsAndTheWatermarkAreStored()
+        {
+            Assert.Contains("name=\"small_img_thumb_width\"", site.Get("office/setting.aspx").Body);
+            Response saved = Save("mark.png", Png, "company_name", "Acme", "product_num", "12", "news_num", "7", "list_num", "9",
+                "small_img_thumb_width", "120", "small_img_thumb_height", "90", "watermark_location", "9", "watermark_transparency", "60",
+                "pseudo_static", "0", "pro_freq", "monthly");
+            Assert.True(saved.Page == "successful.aspx", saved.Body + site.Logs());
+            Assert.Equal("12|7|9|120|90|9|60", string.Join("|", Config("product_num"), Config("news_num"), Config("list_num"),
+                Config("smallimg_width"), Config("smallimg_height"), Config("watermark_location"), Config("transparency")));
+            Assert.Contains("|monthly|", (string)Config("sitemap"));
+            string mark = (string)Config("watermarkpic");
+            Assert.StartsWith("upload/watermark_photo/", mark);
+            Assert.True(File.Exists(site.PathOf(mark)));
+            Assert.Contains("value=\"Acme\"", site.Get("office/setting.aspx").Body);
+
+            Assert.Equal("successful.aspx", Save("", new byte[0], "delimg1", "1", "pseudo_static", "0").Page);
+            Assert.Equal("", Config("watermarkpic"));
+            Assert.False(File.Exists(site.PathOf(mark)));
+        }
+
+        [Fact]
+        public void CustomFoldersAndUrlRewritingChangeTheRules()
+        {
+            Assert.Contains("name=\"product_folder\"", site.Get("office/custom_folder.aspx").Body);
+            Response changed = site.Post("office/custom_folder.aspx", "action", "update", "product_folder", "goods",
+                "category_folder", "kinds", "columninf_folder", "", "column_folder", "");
+            Assert.Equal("successful.aspx", changed.Page);
+            Assert.Contains("<item name=\"product\" value=\"goods\" />", File.ReadAllText(site.PathOf("office/custom_folder.xml")));
+
+            Assert.Equal("successful.aspx", Save("", new byte[0], "pseudo_static", "1", "custom_url", "1").Page);
+            string config = File.ReadAllText(site.PathOf("web.config"));
+            Assert.Contains("<LookFor>~/goods/Product-([0-9]{1,}).html</LookFor>", config);
+            Assert.Contains("<LookFor>~/([a-zA-Z]{2})/kinds/Category-([0-9]{1,})-([0-9]{1,}).html</LookFor>", config);
+            Assert.Contains("伪静态不需要生成营销页面", site.Get("office/make_html.aspx?action=start").Body);
+
+            site.Post("office/custom_folder.aspx", "action", "update", "product_folder", "", "category_folder", "", "columninf_folder", "", "column_folder", "");
+            Assert.Equal("successful.aspx", Save("", new byte[0], "pseudo_static", "0").Page);
+            Assert.DoesNotContain("<RewriterRule>", File.ReadAllText(site.PathOf("web.config")));
+        }
+
+        [Fact]
+        public void StaticPagesSitemapAndFeedAreGenerated()
+        {
+            office.Execute("update config set website='" + site.BaseUrl + "', urlrewrite=0, product_num=8, news_num=5, list_num=20");
+            Response made = site.Get("office/make_html.aspx?action=start");
+            Assert.True(made.Body.Contains("营销页面生成完成"), made.Body + site.Logs());
+            string sitemap = site.Get("sitemap.xml").Body;
+            Assert.Contains(":" + new Uri(site.BaseUrl).Port + "/Product-1.html</loc>", sitemap);
+            Assert.Contains("/en/Product-", site.Get("en/sitemap.xml").Body);
+            Assert.Contains("<link>" + site.BaseUrl + "Product-", site.Get("feed.xml").Body);
+
+            Assert.Equal("successful.aspx", site.Get("office/make_html.aspx?action=sitemap").Page);
+        }
+
+        [Fact]
+        public void TheDatabaseIsBackedUpListedDownloadedAndDeleted()
+        {
+            string name = Regex.Match(site.Get("office/database_backup.aspx").Body, "name=\"path\" value=\"([^\"]+)\"").Groups[1].Value;
+            Assert.EndsWith(Db.IsAccess ? ".mdb" : ".bak", name);
+            Response done = site.Post("office/database_backup.aspx", "action", "dobackup", "path", name);
+            Assert.True(done.Page == "successful.aspx", done.Body + site.Logs());
+            Assert.Equal("error.aspx", site.Post("office/database_backup.aspx", "action", "dobackup", "path", "").Page);
+
+            Assert.Contains(name, site.Get("office/database_download.aspx").Body);
+            Assert.StartsWith("SQLite format 3", site.Get("office/database_download.aspx?action=download&file=" + name).Body);
+            Assert.Equal("successful.aspx", site.Get("office/database_download.aspx?action=delete&file=" + name).Page);
+            Assert.False(File.Exists(site.PathOf("backup/" + name)));
+            Assert.Equal("error.aspx", site.Get("office/database_download.aspx?action=delete&file=" + name).Page);
+        }
+    }
+}

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="office_make_html" %>
