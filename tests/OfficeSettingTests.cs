@@ -83,6 +83,10 @@ namespace Jaldenia.Tests
             office.Execute("update config set website='" + site.BaseUrl + "', urlrewrite=0, product_num=8, news_num=5, list_num=20");
             Response made = site.Get("office/make_html.aspx?action=start");
             Assert.True(made.Body.Contains("营销页面生成完成"), made.Body + site.Logs());
+            foreach (Match bar in Regex.Matches(made.Body, "setPgb\\('pgbMain','(\\d+)'"))
+            {
+                Assert.InRange(int.Parse(bar.Groups[1].Value), 1, 100);
+            }
             string sitemap = site.Get("sitemap.xml").Body;
             Assert.Contains(":" + new Uri(site.BaseUrl).Port + "/Product-1.html</loc>", sitemap);
             Assert.Contains("/en/Product-", site.Get("en/sitemap.xml").Body);

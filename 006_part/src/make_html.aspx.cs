@@ -254,14 +254,12 @@ public partial class office_make_html : System.Web.UI.Page
                                 //列表页
                                 if (columncategory.Type.ToString() == "0")
                                 {
-                                    // In this counting pass type 0 takes ListNum and type 3 takes
-                                    // NewsNum. The generation pass below pairs them the other way
-                                    // round, so the estimate and the real count can differ.
-                                    num = config_model.ListNum;
+                                    // As in the generation pass below: type 0 takes NewsNum, type 3 ListNum.
+                                    num = config_model.NewsNum;
                                 }
                                 else if (columncategory.Type.ToString() == "3")
                                 {
-                                    num = config_model.NewsNum;
+                                    num = config_model.ListNum;
                                 }
 
                                 //计算页数
