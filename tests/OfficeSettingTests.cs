@@ -89,8 +89,12 @@ namespace Jaldenia.Tests
             }
             string sitemap = site.Get("sitemap.xml").Body;
             Assert.Contains(":" + new Uri(site.BaseUrl).Port + "/Product-1.html</loc>", sitemap);
+            Assert.DoesNotContain("<url />", sitemap);
+            Assert.DoesNotContain("xmlns=\"\"", sitemap);
             Assert.Contains("/en/Product-", site.Get("en/sitemap.xml").Body);
-            Assert.Contains("<link>" + site.BaseUrl + "Product-", site.Get("feed.xml").Body);
+            string feed = site.Get("feed.xml").Body;
+            Assert.Contains("<title>" + site.BaseUrl.TrimEnd('/') + "</title>", feed);
+            Assert.Contains("<link>" + site.BaseUrl + "Product-", feed);
 
             Assert.Equal("successful.aspx", site.Get("office/make_html.aspx?action=sitemap").Page);
         }

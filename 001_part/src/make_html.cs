@@ -484,13 +484,10 @@ public class make_html
 					System.IO.File.Delete(path);
 				}
 				// Writes an empty urlset skeleton first, then reopens it as a DOM for appending.
-				// The empty <url> it contains remains in the final file.
 				System.Xml.XmlTextWriter textWriter = new System.Xml.XmlTextWriter(path, System.Text.Encoding.UTF8);
 				textWriter.WriteStartDocument();
 				textWriter.WriteStartElement("urlset");
 				textWriter.WriteAttributeString("xmlns", "http://www.sitemaps.org/schemas/sitemap/0.9");
-				textWriter.WriteStartElement("url");
-				textWriter.WriteEndElement();
 				textWriter.WriteEndElement();
 				textWriter.WriteEndDocument();
 				textWriter.Close();
@@ -504,19 +501,19 @@ public class make_html
 				docu.Load(path);
 				System.Xml.XmlElement root = docu.DocumentElement;
 				//首页
-				System.Xml.XmlElement self = docu.CreateElement("url");
-				System.Xml.XmlElement first = docu.CreateElement("loc");
+				System.Xml.XmlElement self = docu.CreateElement("url", root.NamespaceURI);
+				System.Xml.XmlElement first = docu.CreateElement("loc", root.NamespaceURI);
 				// items is positional: [0] is the base URL, [1]/[2] are home priority/changefreq,
 				// [3]/[4] are for products, [5]/[6] for categories.
 				first.InnerText = items[0];
 				self.AppendChild(first);
-				System.Xml.XmlElement lastmod = docu.CreateElement("lastmod");
+				System.Xml.XmlElement lastmod = docu.CreateElement("lastmod", root.NamespaceURI);
 				lastmod.InnerText = System.DateTime.Now.ToString("yyyy-MM-dd");
 				self.AppendChild(lastmod);
-				System.Xml.XmlElement changefreq = docu.CreateElement("changefreq");
+				System.Xml.XmlElement changefreq = docu.CreateElement("changefreq", root.NamespaceURI);
 				changefreq.InnerText = items[2];
 				self.AppendChild(changefreq);
-				System.Xml.XmlElement priority = docu.CreateElement("priority");
+				System.Xml.XmlElement priority = docu.CreateElement("priority", root.NamespaceURI);
 				priority.InnerText = items[1];
 				self.AppendChild(priority);
 				root.AppendChild(self);
@@ -532,17 +529,17 @@ public class make_html
 						// "Product-{id}" is used.
 						if (!config.Urlrename) { Productpagename = ""; }
 						Productpagename = Productpagename == "" ? "Product-" + pro.Id.ToString() : Productpagename;
-						System.Xml.XmlElement url = docu.CreateElement("url");
-						System.Xml.XmlElement loc = docu.CreateElement("loc");
+						System.Xml.XmlElement url = docu.CreateElement("url", root.NamespaceURI);
+						System.Xml.XmlElement loc = docu.CreateElement("loc", root.NamespaceURI);
 						loc.InnerText = items[0] + _prodir + Productpagename + ".html";
 						url.AppendChild(loc);
-						System.Xml.XmlElement lst = docu.CreateElement("lastmod");
+						System.Xml.XmlElement lst = docu.CreateElement("lastmod", root.NamespaceURI);
 						lst.InnerText = System.DateTime.Now.ToString("yyyy-MM-dd");
 						url.AppendChild(lst);
-						System.Xml.XmlElement cf = docu.CreateElement("changefreq");
+						System.Xml.XmlElement cf = docu.CreateElement("changefreq", root.NamespaceURI);
 						cf.InnerText = items[4];
 						url.AppendChild(cf);
-						System.Xml.XmlElement pri = docu.CreateElement("priority");
+						System.Xml.XmlElement pri = docu.CreateElement("priority", root.NamespaceURI);
 						pri.InnerText = items[3];
 						url.AppendChild(pri);
 						root.AppendChild(url);
@@ -582,17 +579,17 @@ public class make_html
 								totalpage = totalpage == 0 ? 1 : totalpage;
 								for (int i = 1; i <= totalpage; i++)
 								{
-									System.Xml.XmlElement url = docu.CreateElement("url");
-									System.Xml.XmlElement loc = docu.CreateElement("loc");
+									System.Xml.XmlElement url = docu.CreateElement("url", root.NamespaceURI);
+									System.Xml.XmlElement loc = docu.CreateElement("loc", root.NamespaceURI);
 									loc.InnerText = items[0] + _catedir + Categorypagename + "-" + i.ToString() + ".html";
 									url.AppendChild(loc);
-									System.Xml.XmlElement lst = docu.CreateElement("lastmod");
+									System.Xml.XmlElement lst = docu.CreateElement("lastmod", root.NamespaceURI);
 									lst.InnerText = System.DateTime.Now.ToString("yyyy-MM-dd");
 									url.AppendChild(lst);
-									System.Xml.XmlElement cf = docu.CreateElement("changefreq");
+									System.Xml.XmlElement cf = docu.CreateElement("changefreq", root.NamespaceURI);
 									cf.InnerText = items[6];
 									url.AppendChild(cf);
-									System.Xml.XmlElement pri = docu.CreateElement("priority");
+									System.Xml.XmlElement pri = docu.CreateElement("priority", root.NamespaceURI);
 									pri.InnerText = items[5];
 									url.AppendChild(pri);
 									root.AppendChild(url);
@@ -656,7 +653,7 @@ public class make_html
                 System.Xml.XmlDocument docu = new System.Xml.XmlDocument();
                 docu.Load(path);
                 System.Xml.XmlNode channel = docu.GetElementsByTagName("channel")[0];
-                System.Xml.XmlElement title = docu.CreateElement("docs");
+                System.Xml.XmlElement title = docu.CreateElement("title");
                 // Trailing slashes are stripped for the channel fields only; item links below use
                 // the untrimmed WebSite.
                 string DomainName = config.WebSite.TrimEnd('/');
