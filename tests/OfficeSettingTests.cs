@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -22,13 +23,19 @@ namespace Jaldenia.Tests
 
         static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 
-        /// <summary>Saves the settings form (multipart, as the page posts it) with the current database type.</summary>
+        /// <summary>
+        /// Saves the settings form (multipart, as the page posts it) with the current database type and,
+        /// unless given, page sizes of 8 (the site divides by them).
+        /// </summary>
         Response Save(string file, byte[] content, params string[] fields)
         {
-            string[] all = new string[fields.Length + 4];
-            all[0] = "action"; all[1] = "update"; all[2] = "dbtype"; all[3] = Db.IsAccess ? "access" : "mssql";
-            fields.CopyTo(all, 4);
-            return site.Upload("office/setting.aspx", "watermark_value", file, content, all);
+            List<string> form = new List<string> { "action", "update", "dbtype", Db.IsAccess ? "access" : "mssql" };
+            foreach (string size in new[] { "product_num", "news_num", "list_num" })
+            {
+                if (Array.IndexOf(fields, size) < 0) form.AddRange(new[] { size, "8" });
+            }
+            form.AddRange(fields);
+            return site.Upload("office/setting.aspx", "watermark_value", file, content, form.ToArray());
         }
 
         object Config(string column)
@@ -122,9 +129,28 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void WithoutTheirPowersTheSettingAndBackupPagesAreRefused()
+        {
+            office.Execute("update user_power set power='x' + power where power in ('site_manage','database_manage')");
+            try
+            {
+                foreach (string page in new[] { "setting.aspx", "database_backup.aspx", "database_download.aspx" })
+                {
+                    Assert.Equal("error.aspx", site.Get("office/" + page).Page);
+                }
+            }
+            finally
+            {
+                office.Execute("update user_power set power=substr(power, 2) where power in ('xsite_manage','xdatabase_manage')");
+            }
+        }
+
+        [Fact]
         public void TheDatabaseIsBackedUpListedDownloadedAndDeleted()
         {
-            string name = Regex.Match(site.Get("office/database_backup.aspx").Body, "name=\"path\" value=\"([^\"]+)\"").Groups[1].Value;
+            string page = site.Get("office/database_backup.aspx").Body;
+            Assert.True(Db.IsAccess || page.Contains("product_desc"), page);
+            string name = Regex.Match(page, "name=\"path\" value=\"([^\"]+)\"").Groups[1].Value;
             Assert.EndsWith(Db.IsAccess ? ".mdb" : ".bak", name);
             Response done = site.Post("office/database_backup.aspx", "action", "dobackup", "path", name);
             Assert.True(done.Page == "successful.aspx", done.Body + site.Logs());
