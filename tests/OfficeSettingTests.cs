@@ -58,13 +58,15 @@ namespace Jaldenia.Tests
         public void SettingsAndTheWatermarkAreStored()
         {
             Assert.Contains("name=\"small_img_thumb_width\"", site.Get("office/setting.aspx").Body);
-            Response saved = Save("mark.png", Png, "company_name", "Acme", "product_num", "12", "news_num", "7", "list_num", "9",
+            Response saved = Save("mark.png", Png, "company_name", "Acme", "weburl", site.BaseUrl, "product_num", "12", "news_num", "7", "list_num", "9",
                 "small_img_thumb_width", "120", "small_img_thumb_height", "90", "watermark_location", "9", "watermark_transparency", "60",
                 "pseudo_static", "0", "pro_freq", "monthly");
             Assert.True(saved.Page == "successful.aspx", saved.Body + site.Logs());
             Assert.Equal("12|7|9|120|90|9|60", string.Join("|", Config("product_num"), Config("news_num"), Config("list_num"),
                 Config("smallimg_width"), Config("smallimg_height"), Config("watermark_location"), Config("transparency")));
             Assert.Contains("|monthly|", (string)Config("sitemap"));
+            Assert.Equal(site.BaseUrl, Config("website"));
+            Assert.Contains("@@@" + site.BaseUrl + "@@@", File.ReadAllText(site.PathOf("js/statistics.js")));
             string mark = (string)Config("watermarkpic");
             Assert.StartsWith("upload/watermark_photo/", mark);
             Assert.True(File.Exists(site.PathOf(mark)));
