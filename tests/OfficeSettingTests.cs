@@ -43,12 +43,6 @@ namespace Jaldenia.Tests
             return office.Scalar("select " + column + " from config");
         }
 
-        /// <summary>The public theme pages (another part of the project) are there, so the site's own pages can be checked.</summary>
-        bool ThemePages
-        {
-            get { return File.Exists(site.PathOf("themes/default/product-show.aspx")); }
-        }
-
         string ProductName
         {
             get { return (string)office.Scalar("select [name] from product_desc where productid=1 and languageid=2"); }
@@ -91,11 +85,8 @@ namespace Jaldenia.Tests
             Assert.Contains("<LookFor>~/goods/Product-([0-9]{1,}).html</LookFor>", config);
             Assert.Contains("<LookFor>~/([a-zA-Z]{2})/kinds/Category-([0-9]{1,})-([0-9]{1,}).html</LookFor>", config);
             Assert.Contains("伪静态不需要生成营销页面", site.Get("office/make_html.aspx?action=start").Body);
-            if (ThemePages)
-            {
-                Assert.Equal(File.ReadAllText(site.PathOf("themes/default/search.aspx")), File.ReadAllText(site.PathOf("search.aspx")));
-                Assert.Contains(ProductName, site.Get("en/goods/Product-1.html").Body);
-            }
+            Assert.Equal(File.ReadAllText(site.PathOf("themes/default/search.aspx")), File.ReadAllText(site.PathOf("search.aspx")));
+            Assert.Contains(ProductName, site.Get("en/goods/Product-1.html").Body);
 
             site.Post("office/custom_folder.aspx", "action", "update", "product_folder", "", "category_folder", "", "columninf_folder", "", "column_folder", "");
             Assert.Equal("successful.aspx", Save("", new byte[0], "pseudo_static", "0").Page);
@@ -122,12 +113,9 @@ namespace Jaldenia.Tests
             Assert.Contains("<link>" + site.BaseUrl + "Product-", feed);
 
             Assert.Equal("successful.aspx", site.Get("office/make_html.aspx?action=sitemap").Page);
-            if (ThemePages)
-            {
-                Assert.DoesNotContain("生成失败", made.Body);
-                Assert.Equal(200, site.Get("index.html").Status);
-                Assert.Contains(ProductName, site.Get("en/Product-1.html").Body);
-            }
+            Assert.DoesNotContain("生成失败", made.Body);
+            Assert.Equal(200, site.Get("index.html").Status);
+            Assert.Contains(ProductName, site.Get("en/Product-1.html").Body);
         }
 
         [Fact]
