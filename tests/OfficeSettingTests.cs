@@ -59,6 +59,7 @@ namespace Jaldenia.Tests
             Assert.Equal("12|7|9|120|90|9|60", string.Join("|", Config("product_num"), Config("news_num"), Config("list_num"),
                 Config("smallimg_width"), Config("smallimg_height"), Config("watermark_location"), Config("transparency")));
             Assert.Contains("|monthly|", (string)Config("sitemap"));
+            Assert.Contains("1 / 1</p>", site.Get("themes/default/products.aspx?languageid=2").Body); // 10 products, 12 a page
             Assert.Equal(site.BaseUrl, Config("website"));
             Assert.Contains("@@@" + site.BaseUrl + "@@@", File.ReadAllText(site.PathOf("js/statistics.js")));
             string mark = (string)Config("watermarkpic");
