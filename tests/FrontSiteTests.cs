@@ -191,10 +191,6 @@ namespace Jaldenia.Tests
         public void AppliedThemeServesHtmlAddressesInBothLanguages()
         {
             office.Execute("update config set urlrewrite=1");
-            if (!File.Exists(Site.PathOf("office/custom_folder.xml")))
-            {
-                File.WriteAllText(Site.PathOf("office/custom_folder.xml"), "<folder><item name=\"product\" value=\"\" /><item name=\"category\" value=\"\" /><item name=\"columncategoryinf\" value=\"\" /><item name=\"columncategory\" value=\"\" /></folder>");
-            }
             Assert.Contains("/themes/default/screenshot.jpg", Page("office/template.aspx"));
             Assert.Equal("successful.aspx", Site.Get("office/template.aspx?action=model&dir=default").Page);
             long product = Id("select min(ID) from product");
@@ -210,6 +206,13 @@ namespace Jaldenia.Tests
             Assert.Contains(">Home</a>", en);
             Assert.Contains("<h2>Canon Digital Camera</h2>", Page("en/Product-" + product + ".html"));
             Assert.Contains("Mr.Wang", Page("en/contact-us.html"));
+            // addresses no rule names go through the root index.aspx: a column flag, a product's page name
+            Assert.Equal(5, Count(Page("news-1.html"), "/column_inf-"));
+            office.Execute("update product_desc set pagename='epson' where languageid=1 and productid=" + Id("select max(ID) from product"));
+            Assert.Contains("<h2>爱普生投影机</h2>", Page("epson.html"));
+            long last = Id("select max(ID) from category");
+            office.Execute("update category_desc set pagename='last' where languageid=1 and categoryid=" + last);
+            Assert.Contains("<h2>" + office.Scalar("select name from category_desc where languageid=1 and categoryid=" + last) + "</h2>", Page("last-1.html"));
         }
     }
 }

@@ -22,10 +22,6 @@ namespace Jaldenia.Tests
         {
             this.office = office;
             site = office.Site;
-            // cloumn_news.aspx reads the output folders from the office's custom_folder.xml
-            string folders = site.PathOf("office/custom_folder.xml");
-            if (!File.Exists(folders))
-                File.WriteAllText(folders, "<folder><item name=\"product\" value=\"\" /><item name=\"category\" value=\"\" /><item name=\"columncategoryinf\" value=\"\" /><item name=\"columncategory\" value=\"\" /></folder>");
         }
 
         int Number(string sql)

@@ -18,12 +18,6 @@ namespace Jaldenia.Tests
         public OfficeInquiryTests(OfficeSite office)
         {
             this.office = office;
-            // inquiry_content.aspx reads the product folder from custom_folder.xml (the settings' file)
-            string folders = office.Site.PathOf("office/custom_folder.xml");
-            if (!File.Exists(folders))
-            {
-                File.WriteAllText(folders, "<folder><item name=\"product\" value=\"\" /></folder>");
-            }
         }
 
         /// <summary>An inquiry as the public inquiry form stores it; returns its id.</summary>

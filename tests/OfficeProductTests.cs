@@ -20,12 +20,6 @@ namespace Jaldenia.Tests
         {
             this.office = office;
             site = office.Site;
-            // the list links each product through the folders of custom_folder.xml (the settings' file)
-            string folders = site.PathOf("office/custom_folder.xml");
-            if (!File.Exists(folders))
-            {
-                File.WriteAllText(folders, "<folder><item name=\"product\" value=\"\" /></folder>");
-            }
         }
 
         private string Q(string sql)

@@ -61,7 +61,7 @@ namespace Jaldenia.Tests
             Assert.Contains("|monthly|", (string)Config("sitemap"));
             Assert.Contains("1 / 1</p>", site.Get("themes/default/products.aspx?languageid=2").Body); // 10 products, 12 a page
             Assert.Equal(site.BaseUrl, Config("website"));
-            Assert.Contains("@@@" + site.BaseUrl + "@@@", File.ReadAllText(site.PathOf("js/statistics.js")));
+            Assert.Contains("\"@@@" + site.BaseUrl + "@@@\".replace(", File.ReadAllText(site.PathOf("js/statistics.js")));
             string mark = (string)Config("watermarkpic");
             Assert.StartsWith("upload/watermark_photo/", mark);
             Assert.True(File.Exists(site.PathOf(mark)));

@@ -514,10 +514,9 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                 categoryText = categoryText == "" ? "" : categoryText + "/";
                 cateinfoText = cateinfoText == "" ? "" : cateinfoText + "/";
                 #region 旧版本静态文件清理
-                // The product branch needs the folder text past position 0, while the other
-                // branches accept position 0. IndexOf with an empty string returns 0, so an empty
-                // category folder matches every address that reaches that branch.
-                if(dir.IndexOf(productText) > 0) {
+                // Each branch that finds no page falls through to the next, so empty folders
+                // (IndexOf("") is 0) reach all three.
+                if(dir.IndexOf(productText) >= 0) {
                     string[] dirs = dir.Split('/');
                     if(dirs != null && dirs.Length >= 0) {
                         // The last path segment is looked up as a product page name. The first
@@ -529,12 +528,13 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                             WriterHtml(models.WebSite + "themes/"
                                 + models.Template + "/product-show.aspx?languageid="
                                 + descModels[0].LanguageId.ToString() + "&id="
-                                + descModels[0].Id.ToString());
+                                + descModels[0].ProductId.ToString());
                             // 输出静态文件
                             return;
                         }
                     } // end if
-                } else if(dir.IndexOf(categoryText) >= 0) {
+                }
+                if(dir.IndexOf(categoryText) >= 0) {
                     string[] dirs = dir.Split('/');
                     if(dirs != null && dirs.Length > 0) {
                         string directory = dirs[dirs.Length - 1];
@@ -551,14 +551,15 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                                     + models.Template
                                     + "/category.aspx?languageid="
                                     + descModels[0].LanguageId.ToString() + "&category="
-                                    + descModels[0].Id.ToString() + "&page="
+                                    + descModels[0].CategoryId.ToString() + "&page="
                                     + System.Uri.EscapeDataString(dirdata[1]));
                                 // 输出静态文件
                                 return;
                             }  // end if
                         } // end if
                     } // end if
-                } else if(dir.IndexOf(cateinfoText) >= 0) {
+                }
+                if(dir.IndexOf(cateinfoText) >= 0) {
                     string[] dirs = dir.Split('/');
                     string language = "";
                     // A language folder is only taken when the path has more than three segments.

@@ -1,7 +1,7 @@
 // Visit beacon: included on every public page through config.flow_code; reports the page view to
 // statistic.aspx. The site address between the @@@ marks is rewritten by the office settings page.
 (function () {
-    var site = "@@@/@@@".replace(/@@@/g, "");
+    var site = "@@@/@@@".replace(/@{3}/g, "");
     if (site.charAt(site.length - 1) != "/") site += "/";
     function cookie(name) {
         var m = document.cookie.match(new RegExp("(?:^|; )" + name + "=([^;]*)"));
