@@ -38,6 +38,7 @@ namespace Jaldenia.Tests
         {
             object id = office.Scalar("select min(productid) from product_desc");
             long before = Convert.ToInt64(office.Scalar("select clicknum from product where ID=" + id));
+            Assert.Contains("/product_clicknum.aspx?id=" + id + "\"", office.Site.Get("themes/default/product-show.aspx?id=" + id).Body);
             office.Site.Get("product_clicknum.aspx?id=" + id);
             Assert.Equal(before + 1, Convert.ToInt64(office.Scalar("select clicknum from product where ID=" + id)));
         }
@@ -45,6 +46,7 @@ namespace Jaldenia.Tests
         [Fact]
         public void SuggestionsMarkTheWordInAnyCase()
         {
+            Assert.Contains("/suggestwordList.aspx?language=2&amp;searchWord=", office.Site.Get("themes/default/index.aspx?dir=en").Body);
             Assert.Contains("Canon Digital <b>camera</b>", office.Site.Get("suggestwordList.aspx?language=2&searchWord=camera").Body);
         }
     }

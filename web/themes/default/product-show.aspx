@@ -23,7 +23,8 @@
 <p class="pics"><% if (ProductImageInfo != null) foreach (ProductImage i in ProductImageInfo) { %><a href="<%= ResolveUrl("~/" + i.BigImage) %>"><img src="<%= ResolveUrl("~/" + i.SmallImage) %>" alt="" /></a> <% } %></p>
 <p><%= T("model") %>: <%= Server.HtmlEncode(ProductInfo.Type ?? "") %><br /><%= T("price") %>: <%= Server.HtmlEncode(ProductInfo.Price ?? "") %><br /><%= T("minorder") %>: <%= Server.HtmlEncode(ProductInfo.Minorder ?? "") %><br /><%= T("brand") %>: <span class="brand"><%= brandInfo %></span></p>
 <div class="intro"><%= ProductDescInfo.Description %></div>
-<p><a href="<%= ResolveUrl("~/inquiry.aspx") %>?languageid=<%= language.Id %>&amp;id=<%= ProductId %>"><%= T("addinquiry") %></a></p><% } %>
+<p><a href="<%= ResolveUrl("~/inquiry.aspx") %>?languageid=<%= language.Id %>&amp;id=<%= ProductId %>"><%= T("addinquiry") %></a></p>
+<script type="text/javascript" src="<%= ResolveUrl("~/product_clicknum.aspx") %>?id=<%= ProductId %>"></script><% } %>
 <h3><%= T("inquiry") %></h3>
 <form class="inquiry" method="get" action="<%= ResolveUrl("~/inquiry.aspx") %>"><input type="hidden" name="action" value="inf" /><input type="hidden" name="languageid" value="<%= language.Id %>" />
 <label><%= T("subject") %> <input type="text" name="subject" required title="<%= errmsg[0] %>" /></label>
