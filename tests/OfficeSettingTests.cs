@@ -54,8 +54,10 @@ namespace Jaldenia.Tests
             Assert.Contains("name=\"small_img_thumb_width\"", site.Get("office/setting.aspx").Body);
             Response saved = Save("mark.png", Png, "company_name", "Acme", "weburl", site.BaseUrl, "product_num", "12", "news_num", "7", "list_num", "9",
                 "small_img_thumb_width", "120", "small_img_thumb_height", "90", "watermark_location", "9", "watermark_transparency", "60",
-                "pseudo_static", "0", "pro_freq", "monthly");
+                "pseudo_static", "0", "pro_freq", "monthly", "smtp_host", "127.0.0.1", "smtp_email", "office@example.com", "smtp_password", "secret");
             Assert.True(saved.Page == "successful.aspx", saved.Body + site.Logs());
+            site.Get("office/index.aspx?action=findpwd&username=admin&email=admin@example.com");
+            Assert.Contains("From: office@example.com", site.Mail.WaitFor("To: admin@example.com"));
             Assert.Equal("12|7|9|120|90|9|60", string.Join("|", Config("product_num"), Config("news_num"), Config("list_num"),
                 Config("smallimg_width"), Config("smallimg_height"), Config("watermark_location"), Config("transparency")));
             Assert.Contains("|monthly|", (string)Config("sitemap"));
