@@ -76,9 +76,10 @@ namespace Jaldenia.Tests
                 string paths = WebUtility.HtmlDecode(Regex.Match(uploaded.Body, "id=\"images\"[^>]*value=\"([^\"]+)\"").Groups[1].Value);
                 Assert.Equal(3, paths.Split('|').Length);
                 string id = Add("双图产品", new object[] { "image_1", "b.jpg", Picture(Color.Green, ImageFormat.Jpeg) }, "goods[images][]", paths);
-                // no public product page in this branch (themes/default/product-show.aspx): the rows it would show
-                Assert.Equal("双图产品 en", Q("select [name] from [product_desc] where [languageid]=2 and [productid]=" + id));
-                Assert.Equal("2", Q("select count(*) from [product_image] where [productid]=" + id));
+                Assert.Contains("<h2>双图产品 en</h2>", site.Get("themes/default/product-show.aspx?dir=en&id=" + id).Body);
+                string pictures = Regex.Match(site.Get("themes/default/product-show.aspx?id=" + id).Body, "<p class=\"pics\">.*?</p>").Value;
+                Assert.Equal(2, Regex.Matches(pictures, "<img src=\"[^\"]*/upload/photo/").Count);
+                Assert.Contains("<br />双图产品</a>", site.Get("search.aspx?languageid=1&searchtxt=" + Uri.EscapeDataString("双图产品")).Body);
                 Assert.Equal("1", Q("select count(*) from [product_image] where [defult_image]=1 and [productid]=" + id));
                 Assert.True(File.Exists(site.PathOf(Q("select max([smallimage]) from [product_image] where [productid]=" + id))));
                 Assert.True(Directory.GetFiles(site.PathOf("upload/watermark_photo"), "*.jpg").Length > 0);
