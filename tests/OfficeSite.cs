@@ -13,7 +13,13 @@ namespace Jaldenia.Tests
         public OfficeSite()
         {
             Site = new WebSite();
-            InstallSiteTests.Install(Site, "admin");
+            Response installed = InstallSiteTests.Install(Site, "admin");
+            if (installed.Page != "step-3.aspx")
+            {
+                string logs = Site.Logs();
+                Site.Dispose();
+                throw new InvalidOperationException("The install ended at " + installed.Url + "\n" + installed.Body + "\n" + logs);
+            }
             Login("admin", "secret");
         }
 

@@ -164,6 +164,7 @@ namespace Jaldenia.Tests
         private Response Send(string method, string path, byte[] body, string contentType)
         {
             Uri url = new Uri(new Uri(BaseUrl), path);
+            int retries = 0;
             for (int redirects = 0; ; redirects++)
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
@@ -197,6 +198,14 @@ namespace Jaldenia.Tests
                 {
                     int status = (int)response.StatusCode;
                     string location = response.Headers["Location"];
+                    // 502-504 come from nginx: the application was restarting (after the installer
+                    // changed dbtype, see stubs/ConfigChange) and did not take the request; send it again
+                    if (status >= 502 && status <= 504 && retries++ < 30)
+                    {
+                        Thread.Sleep(1000);
+                        redirects--;
+                        continue;
+                    }
                     if (status >= 300 && status < 400 && location != null && redirects < 10)
                     {
                         location = Encoding.UTF8.GetString(Encoding.GetEncoding("ISO-8859-1").GetBytes(location));
