@@ -180,6 +180,7 @@ namespace Jaldenia.Tests
             Assert.True(File.Exists(site.PathOf(thumb.Replace('\\', '/'))), thumb);
             Assert.Equal("第一条新闻 en", English("title", "columncategoryinf", item));
             Assert.Contains("第一条新闻", site.Get("office/cloumn_news.aspx?action=list&id=" + column).Body);
+            Assert.Contains("第一条新闻", site.Get("themes/default/channel.aspx?columnid=" + column).Body);
             Assert.Contains("第一条新闻", site.Get("office/cloumn_news.aspx?action=search&id=" + column + "&searchtxt=" + Uri.EscapeDataString("第一")).Body);
 
             Assert.Contains("value=\"第一条新闻 en\"", site.Get("office/column_news_edit.aspx?action=edit&content_id=" + item + "&columnid=" + column).Body);

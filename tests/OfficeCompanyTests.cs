@@ -50,6 +50,7 @@ namespace Jaldenia.Tests
             string page = site.Get("office/company.aspx").Body;
             Assert.Contains("East Co", page);
             Assert.Contains("../" + logo, page);
+            Assert.Contains("East Co", site.Get("themes/default/about-us.aspx?dir=en").Body);
         }
 
         [Fact]
@@ -105,6 +106,7 @@ namespace Jaldenia.Tests
             Assert.StartsWith("upload/adfile/", file);
             Assert.True(File.Exists(site.PathOf(file)));
             Assert.Contains("../" + file, site.Get("office/advert.aspx?action=list").Body);
+            Assert.Contains(file + "\" alt=\"Spring sale", site.Get("vcall.aspx?languageid=1&flag=top").Body);
             Assert.Contains("Spring sale", site.Get("office/advert_edit.aspx?action=edit&ad_id=" + id).Body);
             Ok(site.Upload("office/advert_edit.aspx", "ad_file", "", new byte[0], "action", "update", "ad_id", id, "name", "Summer sale", "language", "1",
                 "location", "top", "type", "0", "link", "http://example.com/", "state", "1", "sort_order", "7"));
