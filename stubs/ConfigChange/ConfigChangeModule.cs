@@ -42,6 +42,13 @@ namespace WebHost
                     if (disable != null && typeof(WebConfigurationManager).GetField("configurations", PrivateStatic) != null)
                     {
                         disable.Invoke(null, null);
+                        // the web.config watcher may be set up after this (on a worker thread): with
+                        // the reload suppressed, its change event does not restart the application
+                        MethodInfo suppress = typeof(WebConfigurationManager).GetMethod("SuppressAppReload", PrivateStatic);
+                        if (suppress != null)
+                        {
+                            suppress.Invoke(null, new object[] { true });
+                        }
                         configFile = Path.Combine(HttpRuntime.AppDomainAppPath, "web.config");
                         configTime = File.GetLastWriteTimeUtc(configFile);
                         dbtype = ConfigurationManager.AppSettings["dbtype"];
