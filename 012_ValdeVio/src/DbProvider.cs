@@ -71,7 +71,7 @@ namespace ValdeVio
             }
         }
 
-        public int ExecuteCommand(string sql, DbParameter[] paras)
+        public int ExecuteCommand(string sql, params DbParameter[] paras)
         {
             if (string.IsNullOrWhiteSpace(sql))
                 return 0;
@@ -81,7 +81,18 @@ namespace ValdeVio
             }
         }
 
-        public object GetScalar(string sql, DbParameter[] paras)
+        /// <summary>
+        /// 所用提供程序的参数（两种数据库共用的数据类用它传值）
+        /// </summary>
+        public DbParameter Parameter(string name, object value)
+        {
+            DbParameter para = Factory.CreateParameter();
+            para.ParameterName = name;
+            para.Value = value ?? DBNull.Value;
+            return para;
+        }
+
+        public object GetScalar(string sql, params DbParameter[] paras)
         {
             using (DbConnection conn = Open())
             {

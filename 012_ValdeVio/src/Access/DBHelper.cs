@@ -8,6 +8,14 @@ namespace ValdeVio.Access
     /// </summary>
     public static class DBHelper
     {
+        /// <summary>
+        /// 本数据库的操作对象（供 ValdeVio 中两种数据库共用的数据类使用）
+        /// </summary>
+        internal static DbProvider Provider
+        {
+            get { return provider; }
+        }
+
         private static readonly DbProvider provider = new DbProvider("accessprovider", "System.Data.OleDb");
 
         public static DataTable GetDataSet(string sql, params OleDbParameter[] paras)
