@@ -91,9 +91,18 @@ public class BasePage : System.Web.UI.Page
     /// </summary>
     protected XmlDocument Language_xml
     {
-        get
+        get { return LanguageXml(); }
+    }
+
+    /// <summary>
+    /// 当前语言的提示信息：文件内容按目录缓存，本次请求只解析一次（页面与用户控件共用）
+    /// </summary>
+    internal static XmlDocument LanguageXml()
+    {
+        string dir = CurrentLanguage.Directory;
+        XmlDocument doc = HttpContext.Current.Items["language_xml_" + dir] as XmlDocument;
+        if (doc == null)
         {
-            string dir = language.Directory;
             string xml = languageXmlCache[dir] as string;
             if (xml == null)
             {
@@ -105,10 +114,11 @@ public class BasePage : System.Web.UI.Page
                 xml = File.ReadAllText(path, Encoding.UTF8);
                 languageXmlCache[dir] = xml;
             }
-            XmlDocument doc = new XmlDocument();
+            doc = new XmlDocument();
             doc.LoadXml(xml);
-            return doc;
+            HttpContext.Current.Items["language_xml_" + dir] = doc;
         }
+        return doc;
     }
 
     internal static Config CurrentConfig

@@ -1,4 +1,5 @@
 using System;
+using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -24,6 +25,30 @@ public class BaseUserControl : System.Web.UI.UserControl
     protected string Baseurl
     {
         get { return BasePage.GetBaseurl(); }
+    }
+
+    /// <summary>
+    /// 网站配置（与页面的 config 相同，每次请求只读一次）
+    /// </summary>
+    protected Config config
+    {
+        get { return BasePage.CurrentConfig; }
+    }
+
+    /// <summary>
+    /// 网站根地址（末尾没有 /）
+    /// </summary>
+    protected string SiteRoot
+    {
+        get { return BasePage.SiteRoot; }
+    }
+
+    /// <summary>
+    /// 当前语言的提示信息（与页面的 Language_xml 相同）
+    /// </summary>
+    protected XmlDocument Language_xml
+    {
+        get { return BasePage.LanguageXml(); }
     }
 
     /// <summary>

@@ -1,9 +1,6 @@
 <%@ Control Language="C#" Inherits="model_defult_left" %>
 <%@ Import Namespace="Jaldenia_Models" %>
-<script runat="server">
-System.Xml.XmlElement x;
-string T(string n) { if (x == null) { string f = Server.MapPath("~/language/" + language.Directory + "/language.xml"); System.Xml.XmlDocument d = new System.Xml.XmlDocument(); d.Load(System.IO.File.Exists(f) ? f : Server.MapPath("~/language/en/language.xml")); x = d.DocumentElement; } return x[n].GetAttribute("value"); }
-</script>
+<script runat="server">string T(string n) { return Language_xml.DocumentElement[n].GetAttribute("value"); }</script>
 <div id="left">
 <% if (columnCategoryDesc != null) { %><h3><%= Server.HtmlEncode(columnCategoryDesc.Name) %></h3><% } %>
 <% if (!string.IsNullOrEmpty(column_list)) { %><ul class="sub"><%= column_list %></ul><% } %>
