@@ -83,8 +83,8 @@ public partial class office_product_import : System.Web.UI.Page
         string strConn;
         strConn = "Provider=Microsoft.Jet.OLEDB.4.0;" +
                   "Data Source=" + filename + ";" + "Extended Properties=Excel 8.0;";
-        // OleDb 对象取自 DBHelper 所用的 DbProviderFactory（appSettings accessprovider）
-        System.Data.Common.DbProviderFactory factory = System.Data.Common.DbProviderFactories.GetFactory(System.Configuration.ConfigurationManager.AppSettings["accessprovider"] ?? "System.Data.OleDb");
+        // OleDb 对象取自 Access DBHelper 所用的 DbProviderFactory（appSettings accessprovider）
+        System.Data.Common.DbProviderFactory factory = ValdeVio.Access.DBHelper.Provider.Factory;
         System.Data.Common.DbConnection conn = factory.CreateConnection(); conn.ConnectionString = strConn;
         conn.Open();   //打开连接
         string strExcel = "";

@@ -20,7 +20,10 @@ namespace ValdeVio
             this.defaultProvider = defaultProvider;
         }
 
-        private DbProviderFactory Factory
+        /// <summary>
+        /// 所用的 ADO.NET 提供程序（产品导入读 Excel 时也用 Access 的这一个）
+        /// </summary>
+        internal DbProviderFactory Factory
         {
             get { return DbProviderFactories.GetFactory(ConfigurationManager.AppSettings[providerSetting] ?? defaultProvider); }
         }
