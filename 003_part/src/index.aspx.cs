@@ -636,6 +636,8 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
             s = sr.ReadToEnd();
             Response.Write(s);
         } catch(System.Exception) {
+        } finally {
+            if(sr != null) { sr.Close(); }
         }// end try
     }// end method
 }
