@@ -146,8 +146,25 @@ namespace Jaldenia.Tests
             Assert.Contains("Search: o (9)", first);
             Assert.Equal(8, Count(first, "/Product-"));
             string next = WebUtility.HtmlDecode(Regex.Match(first, "id=\"pagenext\" href=\"([^\"]*)\"").Groups[1].Value);
-            Assert.Contains("/search.aspx?language=2&searchtxt=o&category=0&page=2", next);
+            Assert.Contains("/search.aspx?language=2&searchtxt=o&category=0&brand=0&page=2", next);
             Assert.Equal(1, Count(Page(next), "/Product-"));
+        }
+
+        [Fact]
+        public void SearchPagerKeepsTheBrand()
+        {
+            long brand = SecondBrand();
+            office.Execute("update config set website='" + Site.BaseUrl + "', product_num=1");
+            try
+            {
+                string first = Page("search.aspx?languageid=1&searchtxt=&category=0&brand=" + brand);
+                string next = WebUtility.HtmlDecode(Regex.Match(first, "id=\"pagenext\" href=\"([^\"]*)\"").Groups[1].Value);
+                Assert.Contains(" (2)</h2>", Page(next));
+            }
+            finally
+            {
+                office.Execute("update config set product_num=8");
+            }
         }
 
         [Fact]
@@ -185,6 +202,16 @@ namespace Jaldenia.Tests
             Assert.Equal("3", office.Scalar("select number from consult_product where productid=" + product));
             string mail = Site.Mail.WaitFor("service@demo-site.example");
             Assert.True(mail != null && mail.Contains("8 Harbour Road"), mail);
+        }
+
+        [Fact]
+        public void QuickInquiryWithoutACountryIsMailed()
+        {
+            office.Execute("update config set smtphost='127.0.0.1', smtpemail='site@demo-site.example', smtppassword=''");
+            Site.Get("securitycode.aspx");
+            string code = Site.Cookies.GetCookies(new Uri(Site.BaseUrl))["CheckCode"].Value;
+            Assert.Contains("您的询盘已提交成功", Page("inquiry.aspx?action=inf&languageid=1&subject=Quick&content=Call&tel=555&email=quick@buyer.example&confirm=" + code));
+            Assert.NotNull(Site.Mail.WaitFor("quick@buyer.example"));
         }
 
         [Fact]

@@ -301,7 +301,7 @@ public partial class themes_default_inquiry : BasePage
                 content = content.Replace("{$fax}", consult.Fox);
                 content = content.Replace("{$address}", consult.Address);
                 Jaldenia_Models.Country country = CountryManager.GetCountryById(consult.CountryId.ToString());
-                content = content.Replace("{$country}", country.Name);
+                content = content.Replace("{$country}", country == null ? "" : country.Name);
                 content = content.Replace("{$ip}", consult.IpAddress);
                 content = content.Replace("{$website}", consult.WebSite);
             }

@@ -107,10 +107,11 @@ public class themes_default_search : BasePage,IRequiresSessionState
         // built query string.
         string searchtxt = (Request["searchtxt"] != null) ? HttpUtility.UrlEncode(Request["searchtxt"].ToString()) : "";
         string category = (Request["category"] != null) ? HttpUtility.UrlEncode(Request["category"].ToString()) : "0";
-        // Only the language, search text, category and page are carried into the pager links.
-        pagefirst.NavigateUrl = url + "/search.aspx?language=" + language.Id + "&searchtxt=" + searchtxt + "&category=" + category + "&page=1";
-        pageback.NavigateUrl = url + "/search.aspx?language=" + language.Id + "&searchtxt=" + searchtxt + "&category=" + category + "&page=" + (CurrentPage - 1).ToString();
-        pagenext.NavigateUrl = url + "/search.aspx?language=" + language.Id + "&searchtxt=" + searchtxt + "&category=" + category + "&page=" + (CurrentPage + 1).ToString();
-        pagelast.NavigateUrl = url + "/search.aspx?language=" + language.Id + "&searchtxt=" + searchtxt + "&category=" + category + "&page=" + CountPage.ToString();
+        string brand = (Request["brand"] != null) ? HttpUtility.UrlEncode(Request["brand"].ToString()) : "0";
+        // The language, search text, category, brand and page are carried into the pager links.
+        pagefirst.NavigateUrl = url + "/search.aspx?language=" + language.Id + "&searchtxt=" + searchtxt + "&category=" + category + "&brand=" + brand + "&page=1";
+        pageback.NavigateUrl = url + "/search.aspx?language=" + language.Id + "&searchtxt=" + searchtxt + "&category=" + category + "&brand=" + brand + "&page=" + (CurrentPage - 1).ToString();
+        pagenext.NavigateUrl = url + "/search.aspx?language=" + language.Id + "&searchtxt=" + searchtxt + "&category=" + category + "&brand=" + brand + "&page=" + (CurrentPage + 1).ToString();
+        pagelast.NavigateUrl = url + "/search.aspx?language=" + language.Id + "&searchtxt=" + searchtxt + "&category=" + category + "&brand=" + brand + "&page=" + CountPage.ToString();
     }
 }
