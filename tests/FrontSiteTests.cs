@@ -168,6 +168,17 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void ProductPageWritesItsSeoTitleKeywordsAndDescription()
+        {
+            long product = Id("select max(ID) from product");
+            office.Execute("update product_desc set titlemark='投影机特价', keywordsmark='投影机,爱普生', descriptionmark='爱普生投影机介绍' where languageid=1 and productid=" + product);
+            string page = Page(Theme + "product-show.aspx?id=" + product);
+            Assert.Contains("<title>投影机特价</title>", page);
+            Assert.Contains("<meta name=\"keywords\" content=\"投影机,爱普生\" />", page);
+            Assert.Contains("<meta name=\"description\" content=\"爱普生投影机介绍\" />", page);
+        }
+
+        [Fact]
         public void NewsColumnListsArticlesAndShowsOne()
         {
             long column = Id("select ID from columncategory where flag='news.html'");

@@ -9,7 +9,9 @@
 <html>
 <head>
 <meta charset="utf-8" />
-<title><%= categorydesc == null ? "" : Server.HtmlEncode(categorydesc.Name) %></title>
+<title><%= categorydesc == null ? "" : Server.HtmlEncode(string.IsNullOrEmpty(categorydesc.TitleMark) ? categorydesc.Name : categorydesc.TitleMark) %></title>
+<meta name="keywords" content="<%= categorydesc == null ? "" : Server.HtmlEncode(categorydesc.KeyWordsMark ?? "") %>" />
+<meta name="description" content="<%= categorydesc == null ? "" : Server.HtmlEncode(categorydesc.DescriptionMark ?? "") %>" />
 <link rel="stylesheet" href="<%= ResolveUrl("~/themes/default/css/style.css") %>" />
 </head>
 <body>

@@ -9,7 +9,9 @@
 <html>
 <head>
 <meta charset="utf-8" />
-<title><%= columncategorydesc == null ? "" : Server.HtmlEncode(columncategorydesc.Name) %></title>
+<title><%= columncategorydesc == null ? "" : Server.HtmlEncode(string.IsNullOrEmpty(columncategorydesc.TitleMark) ? columncategorydesc.Name : columncategorydesc.TitleMark) %></title>
+<meta name="keywords" content="<%= columncategorydesc == null ? "" : Server.HtmlEncode(columncategorydesc.KeyWordsMark ?? "") %>" />
+<meta name="description" content="<%= columncategorydesc == null ? "" : Server.HtmlEncode(columncategorydesc.DescriptionMark ?? "") %>" />
 <link rel="stylesheet" href="<%= ResolveUrl("~/themes/default/css/style.css") %>" />
 </head>
 <body>
@@ -20,8 +22,8 @@
 <div id="content">
 <p class="path"><%= _columnCategoryNavigation %></p>
 <% if (columncategorydesc != null) { %><h2><%= Server.HtmlEncode(columncategorydesc.Name) %></h2><div class="intro"><%= columncategorydesc.Description %></div><% } %>
-<% if (columninf_desc != null) { %><ul class="news"><% foreach (ColumnCategoryInfDesc d in columninf_desc) { %>
-<li><a href="<%= newsurl %>/column_inf-<%= d.ColumnCategoryInfId %>.html"><%= Server.HtmlEncode(d.Title) %></a> <%= d.UpdataTime.ToString("yyyy-MM-dd") %><br /><%= Server.HtmlEncode(d.Summary ?? "") %></li><% } %></ul>
+<% if (columninf_desc != null) { %><ul class="news"><% for (int i = 0; i < columninf_desc.Count; i++) { ColumnCategoryInfDesc d = columninf_desc[i]; %>
+<li><a href="<%= newsurl %>/column_inf-<%= d.ColumnCategoryInfId %>.html"><% if (!string.IsNullOrEmpty(columninf[i].SmallPic)) { %><img src="<%= ResolveUrl("~/" + columninf[i].SmallPic) %>" alt="" /><br /><% } %><%= Server.HtmlEncode(d.Title) %></a> <%= d.UpdataTime.ToString("yyyy-MM-dd") %><br /><%= Server.HtmlEncode(d.Summary ?? "") %></li><% } %></ul>
 <p class="pager"><asp:HyperLink ID="pagefirst" runat="server">&laquo;</asp:HyperLink><asp:HyperLink ID="pageback" runat="server">&lsaquo;</asp:HyperLink><asp:HyperLink ID="pagenext" runat="server">&rsaquo;</asp:HyperLink><asp:HyperLink ID="pagelast" runat="server">&raquo;</asp:HyperLink>
 <%= pageindex %> / <%= pagecount %></p><% } %>
 </div>

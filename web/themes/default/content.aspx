@@ -9,7 +9,9 @@
 <html>
 <head>
 <meta charset="utf-8" />
-<title><%= columninfdesc == null ? "" : Server.HtmlEncode(columninfdesc.Title) %></title>
+<title><%= columninfdesc == null ? "" : Server.HtmlEncode(string.IsNullOrEmpty(columninfdesc.TitleMark) ? columninfdesc.Title : columninfdesc.TitleMark) %></title>
+<meta name="keywords" content="<%= columninfdesc == null ? "" : Server.HtmlEncode(columninfdesc.KeywordsMark ?? "") %>" />
+<meta name="description" content="<%= columninfdesc == null ? "" : Server.HtmlEncode(columninfdesc.DescriptionMark ?? "") %>" />
 <link rel="stylesheet" href="<%= ResolveUrl("~/themes/default/css/style.css") %>" />
 </head>
 <body>
@@ -20,6 +22,7 @@
 <div id="content">
 <p class="path"><%= _contentNavigation %></p>
 <% if (columninfdesc != null) { %><h2><%= Server.HtmlEncode(columninfdesc.Title) %></h2><p class="path"><%= columndesc == null ? "" : Server.HtmlEncode(columndesc.Name) %> <%= columninfdesc.UpdataTime.ToString("yyyy-MM-dd") %></p>
+<% if (columninf != null && !string.IsNullOrEmpty(columninf.BigPic)) { %><p class="pics"><img src="<%= ResolveUrl("~/" + columninf.BigPic) %>" alt="" /></p><% } %>
 <div class="article"><%= columninfdesc.Description %></div><% } %>
 <p><% foreach (string k in new string[] { "back", "next" }) { ColumnCategoryInfDesc d = backandnextnews[k] as ColumnCategoryInfDesc; if (d != null) { %><%= T(k) %>: <a href="<%= newsurl %>/column_inf-<%= d.ColumnCategoryInfId %>.html"><%= Server.HtmlEncode(d.Title) %></a><br /><% } } %></p>
 <h3><%= T("related") %></h3>

@@ -9,7 +9,9 @@
 <html>
 <head>
 <meta charset="utf-8" />
-<title><%= ProductDescInfo == null ? "" : Server.HtmlEncode(ProductDescInfo.Name) %></title>
+<title><%= ProductDescInfo == null ? "" : Server.HtmlEncode(string.IsNullOrEmpty(ProductDescInfo.TitleMark) ? ProductDescInfo.Name : ProductDescInfo.TitleMark) %></title>
+<meta name="keywords" content="<%= ProductDescInfo == null ? "" : Server.HtmlEncode(ProductDescInfo.KeywordsMark ?? "") %>" />
+<meta name="description" content="<%= ProductDescInfo == null ? "" : Server.HtmlEncode(ProductDescInfo.DescriptionMark ?? "") %>" />
 <link rel="stylesheet" href="<%= ResolveUrl("~/themes/default/css/style.css") %>" />
 </head>
 <body>
