@@ -96,6 +96,28 @@ namespace Jaldenia.Tests
             Assert.DoesNotContain("<RewriterRule>", File.ReadAllText(site.PathOf("web.config")));
         }
 
+        /// <summary>Turns URL rewriting on in the settings and applies the theme, as a user does.</summary>
+        void RewriteAndApplyTheTheme()
+        {
+            Assert.Equal("successful.aspx", Save("", new byte[0], "weburl", site.BaseUrl, "pseudo_static", "1").Page);
+            Assert.Equal("successful.aspx", site.Get("office/template.aspx?action=model&dir=default").Page);
+        }
+
+        [Fact]
+        public void RewrittenColumnAddressesKeepTheLanguageFolder()
+        {
+            RewriteAndApplyTheTheme();
+            Assert.Contains("<h2>News</h2>", site.Get("en/news-1.html").Body);
+        }
+
+        [Fact]
+        public void RewrittenCategoryPageNamesMayHoldDashes()
+        {
+            office.Execute("update category_desc set pagename='digital-cameras' where languageid=2 and categoryid=(select min(ID) from category)");
+            RewriteAndApplyTheTheme();
+            Assert.Contains("<h2>Digital Cameras</h2>", site.Get("digital-cameras-1.html").Body);
+        }
+
         [Fact]
         public void StaticPagesSitemapAndFeedAreGenerated()
         {

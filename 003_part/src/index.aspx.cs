@@ -538,9 +538,9 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                     string[] dirs = dir.Split('/');
                     if(dirs != null && dirs.Length > 0) {
                         string directory = dirs[dirs.Length - 1];
-                        // A category address is split on '-', e.g. "shoes-2" looks up page name
-                        // "shoes" with page "2".
-                        string[] dirdata = directory.Split('-');
+                        // A category address is split at its last '-', e.g. "digital-cameras-2"
+                        // looks up page name "digital-cameras" with page "2".
+                        string[] dirdata = System.Text.RegularExpressions.Regex.Split(directory, "-(?=[^-]*$)");
                         if(dirdata != null && dirdata.Length > 1) {
                             System.Collections.Generic.IList<Jaldenia_Models.CategoryDesc>
                                 descModels = PelneTro.CategoryDescManager
@@ -562,9 +562,9 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                 if(dir.IndexOf(cateinfoText) >= 0) {
                     string[] dirs = dir.Split('/');
                     string language = "";
-                    // A language folder is only taken when the path has more than three segments.
-                    // It is then the second segment.
-                    if(dirs.Length > 3) { language = dirs[1]; }
+                    // A leading language folder is the first segment, e.g. "en/news-1"; a custom
+                    // folder there names no language and the page falls back to the default one.
+                    if(dirs.Length > 1) { language = dirs[0]; }
                     if(dirs != null && dirs.Length > 0) {
                         string directory = dirs[dirs.Length - 1];
                         string[] dirdata = directory.Split('-');
