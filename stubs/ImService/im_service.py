@@ -26,7 +26,7 @@ class Handler(BaseHTTPRequestHandler):
         # result, message, function, op, siteId, userId, shopId, shopState, userLoginId, date, expiry
         fields = ["1", "success", "importShop", q.get("op", ""), q.get("siteId", ""), q.get("userId", "0"),
                   str(next(shop_ids)), q.get("shopState", ""), q.get("userLoginId", ""),
-                  datetime.now().strftime("%Y-%m-%d"), ""]
+                  datetime.now().strftime("%Y-%m-%d"), "2099-12-31"]
         body = ",".join('"%s"' % f.replace('"', "").replace(",", "") for f in fields).encode("utf-8")
         self.send_response(200)
         self.send_header("Content-Type", "text/plain; charset=utf-8")

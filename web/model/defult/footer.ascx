@@ -3,3 +3,4 @@
 <div id="footer">&copy; <%= companyDesc == null ? "" : Server.HtmlEncode(companyDesc.Name) + " " + Server.HtmlEncode(companyDesc.Address ?? "") %>
  | <a href="<%= baseurl %>/sitemap.html"><%= T("sitemap") %></a></div>
 <%= config == null ? "" : (config.FlowCode ?? "").Replace("$weburl$", SiteRoot) %>
+<%= onlineservice %>
