@@ -116,9 +116,12 @@ public class office_category_seo : System.Web.UI.Page
         {
             string pagename = Request["pagename_" + lan.Id.ToString()] != null ? Request["pagename_" + lan.Id.ToString()].ToString() : "";
             IList<CategoryDesc> listCategoty = CategoryDescManager.GetCategoryDescByPagename(pagename);
-            if (listCategoty != null && listCategoty.Count > 0)
+            for (int i = 0; listCategoty != null && i < listCategoty.Count; i++)
             {
-                Response.Redirect("error.aspx?err=自定义页面已存在!");
+                if (listCategoty[i].CategoryId.ToString() != Request["category_id"])
+                {
+                    Response.Redirect("error.aspx?err=自定义页面已存在!");
+                }
             }
         }
     }
