@@ -125,6 +125,14 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void DeletingACategoryDeletesEachOfItsSubcategories()
+        {
+            string parent = AddCategory("TwoKids"), a = AddCategory("KidA", parent), b = AddCategory("KidB", parent);
+            Done(Site.Get("office/category.aspx?action=del&category_id=" + parent));
+            Assert.Equal("0", Value("select count(*) from category where id in (" + parent + "," + a + "," + b + ")"));
+        }
+
+        [Fact]
         public void CategorySeoIsSavedAndADuplicatePageNameRefused()
         {
             string a = AddCategory("SeoA"), b = AddCategory("SeoB");

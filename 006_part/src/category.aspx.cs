@@ -32,7 +32,15 @@ public partial class office_category : System.Web.UI.Page
                     if (Common.CheckPower(Request.Cookies["use_id"], "category_del"))
                     {
                         int category_id = Request["category_id"] == null ? 0 : Convert.ToInt16(Request["category_id"]);
-                        DeleteCategory(category_id);
+                        if (DeleteCategory(category_id))
+                        {
+                            WebConfig.ModiyfConfig();
+                            Response.Redirect("successful.aspx?success=分类信息删除成功!&backurl=category.aspx?action=list&otherurl=category_edit.aspx?action=add&action=delete&title=分类");
+                        }
+                        else
+                        {
+                            Response.Redirect("error.aspx?err=分类信息删除失败!");
+                        }
                     }
                     else
                     {
@@ -107,7 +115,7 @@ public partial class office_category : System.Web.UI.Page
         return true;
     }
 
-    private void DeleteCategory(int categoryId)
+    private bool DeleteCategory(int categoryId)
     {
         bool allResult = false;//标识三种删除的最终结果
         //1.删除该栏目
@@ -142,19 +150,10 @@ public partial class office_category : System.Web.UI.Page
         {
             foreach (Category category in listCategory)
             {
-                DeleteCategory(category.Id);
+                allResult = DeleteCategory(category.Id) && allResult;
             }
         }
-
-        if (allResult)
-        {
-            WebConfig.ModiyfConfig();
-            Response.Redirect("successful.aspx?success=分类信息删除成功!&backurl=category.aspx?action=list&otherurl=category_edit.aspx?action=add&action=delete&title=分类");
-        }
-        else
-        {
-            Response.Redirect("error.aspx?err=分类信息删除失败!");
-        }
+        return allResult;
     }
 
     /// <summary>
