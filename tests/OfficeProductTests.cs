@@ -168,6 +168,16 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void ImportedProductGetsTheBrandOfItsRow()
+        {
+            office.Execute("insert into [product_brand]([logo]) values ('')");
+            string brand = Q("select max([ID]) from [product_brand]");
+            Assert.Equal("successful.aspx", site.Post("office/product_import.aspx?action=importinsert", "category_id", Leaf, "productids", "0",
+                "name_1[0]", "导入品牌", "name_2[0]", "Import Brand", "product_brand_id[0]", brand).Page);
+            Assert.Equal(brand, Q("select [brandid] from [product] where [ID]=(select [productid] from [product_desc] where [name]='导入品牌')"));
+        }
+
+        [Fact]
         public void RegeneratesProductThumbnails()
         {
             string first = "select [smallimage] from [product_image] where [ID]=(select min([ID]) from [product_image])";

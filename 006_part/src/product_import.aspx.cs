@@ -146,6 +146,7 @@ public partial class office_product_import : System.Web.UI.Page
                     #region 插入产品
                     Product product = new Product();
                     product.Type = model;
+                    product.BrandId = product_brand_id != "" ? Convert.ToInt32(product_brand_id) : 0;
                     product.Minorder = minorder;
                     product.Price = price;
                     string state = "";
