@@ -301,7 +301,7 @@ public partial class office_product : System.Web.UI.Page
         }
         productId = productId.TrimEnd(',');
         IList<ProductDesc> listProductDesc = ProductDescManager.GetProductDescByPage(languageId.ToString(), PageRow, CurrentPage, searchText, productId, order, orderType);
-        ViewState["CountPage"] = ProductDescManager.GetProductDescByWhere(languageId.ToString(), searchText, productId, order, orderType) != null ? ProductDescManager.GetProductDescByWhere(languageId.ToString(), searchText, productId, order, orderType).Count : 0;
+        ViewState["CountPage"] = Math.Max(Count, ProductDescManager.GetProductDescByWhere(languageId.ToString(), searchText, productId, order, orderType) != null ? ProductDescManager.GetProductDescByWhere(languageId.ToString(), searchText, productId, order, orderType).Count : 0);
         return listProductDesc;
     }
     /// <summary>
@@ -508,15 +508,15 @@ public partial class office_product : System.Web.UI.Page
             this.btnPageback.Enabled = true;
             this.btnPagefirst.Enabled = true;
         }
-        pagefirst.NavigateUrl = "product.aspx?page=1" + Param;
-        pageback.NavigateUrl = "product.aspx?page=" + (CurrentPage - 1) + Param;
-        pagenext.NavigateUrl = "product.aspx?page=" + (CurrentPage + 1) + Param;
-        pagelast.NavigateUrl = "product.aspx?page=" + CountPage + Param;
+        pagefirst.NavigateUrl = "product.aspx?page=1&pagenum=" + PageRow + Param;
+        pageback.NavigateUrl = "product.aspx?page=" + (CurrentPage - 1) + "&pagenum=" + PageRow + Param;
+        pagenext.NavigateUrl = "product.aspx?page=" + (CurrentPage + 1) + "&pagenum=" + PageRow + Param;
+        pagelast.NavigateUrl = "product.aspx?page=" + CountPage + "&pagenum=" + PageRow + Param;
 
-        btnPagefirst.NavigateUrl = "product.aspx?page=1" + Param;
-        btnPageback.NavigateUrl = "product.aspx?page=" + (CurrentPage - 1) + Param;
-        btnPagenext.NavigateUrl = "product.aspx?page=" + (CurrentPage + 1) + Param;
-        btnPagelast.NavigateUrl = "product.aspx?page=" + CountPage + Param;
+        btnPagefirst.NavigateUrl = "product.aspx?page=1&pagenum=" + PageRow + Param;
+        btnPageback.NavigateUrl = "product.aspx?page=" + (CurrentPage - 1) + "&pagenum=" + PageRow + Param;
+        btnPagenext.NavigateUrl = "product.aspx?page=" + (CurrentPage + 1) + "&pagenum=" + PageRow + Param;
+        btnPagelast.NavigateUrl = "product.aspx?page=" + CountPage + "&pagenum=" + PageRow + Param;
     }
     /// <summary>
     /// 页面切换跳到至
@@ -526,7 +526,7 @@ public partial class office_product : System.Web.UI.Page
     {
         string _strField = Param.TrimStart('&');
 
-        return "product.aspx?" + _strField + "&page=";
+        return "product.aspx?" + _strField + "&pagenum=" + PageRow + "&page=";
     }
     #endregion
 

@@ -51,6 +51,6 @@
 <p><asp:HyperLink ID="btnPagefirst" runat="server" Text="首页" /> <asp:HyperLink ID="btnPageback" runat="server" Text="上一页" />
 <asp:HyperLink ID="btnPagenext" runat="server" Text="下一页" /> <asp:HyperLink ID="btnPagelast" runat="server" Text="末页" />
 页码：<% for (int i = 1; i <= CountPage; i++) { %><a href="<%= GetUrl() + i %>"><%= i %></a> <% } %>
-每页：<a href="<%= GetUrl() %>1&amp;pagenum=20">20</a> <a href="<%= GetUrl() %>1&amp;pagenum=50">50</a></p>
+每页：<a href="product.aspx?page=1&amp;pagenum=20<%= Param %>">20</a> <a href="product.aspx?page=1&amp;pagenum=50<%= Param %>">50</a></p>
 </body>
 </html>

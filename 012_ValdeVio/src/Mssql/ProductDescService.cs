@@ -277,7 +277,7 @@ namespace ValdeVio.Mssql
         #endregion
 
         /// <summary>
-        /// 按语言、名称和产品ID列表查询，排序同 ProductService.GetProductByCondition（型号、点击量取自产品表），pageRow 为 0 时不分页
+        /// 按语言、名称和产品ID列表查询，排序同 ProductService.GetProductByCondition（型号、点击量取自产品表，名称、排序号取自描述表），pageRow 为 0 时不分页
         /// </summary>
         private IList<ProductDesc> GetProductDescByCondition(string languageId, string name, string productIds, string order, string orderType, int pageRow, int currentPage)
         {
@@ -293,7 +293,7 @@ namespace ValdeVio.Mssql
                 fromWhere += " and d.name like @name";
                 paras.Add(Para("@name", SqlDbType.NVarChar, "%" + name + "%"));
             }
-            string column = order == "model" ? "p.type" : order == "viewed" ? "p.clicknum" : "";
+            string column = order == "model" ? "p.type" : order == "viewed" ? "p.clicknum" : order == "name" ? "d.name" : order == "sort_order" ? "d.ordernumber" : "";
             string orderBy = column != ""
                                  ? " order by " + column + (orderType == "up" ? " asc" : orderType == "down" ? " desc" : "") + ",d.productid desc"
                                  : " order by d.productid desc";
