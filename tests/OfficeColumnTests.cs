@@ -193,6 +193,16 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void NewsAndPictureThumbnailsAreRegenerated()
+        {
+            foreach (string action in new[] { "news_reimage", "column_reimage" })
+            {
+                string done = site.Get("office/reimage.aspx?action=" + action).Body;
+                Assert.True(done.Contains("重新生成缩略图成功!"), done);
+            }
+        }
+
+        [Fact]
         public void NewsIsReordered()
         {
             int column = AddColumn("排序新闻", "0");

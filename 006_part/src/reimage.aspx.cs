@@ -216,7 +216,7 @@ public class office_reimage : System.Web.UI.Page
             columnIdStr = columnIdStr.TrimEnd(',');
 
             //获取新闻图片信息
-            columninfList = ColumnCategoryInfManager.GetColumnInf(columnIdStr);
+            columninfList = ColumnCategoryInfManager.GetColumnInf(columnIdStr) ?? new List<ColumnCategoryInf>();
 
             temp_num = 100d / (columninfList.Count == 0 ? 1 : columninfList.Count);
             temp_pagecount = temp_num;
@@ -272,6 +272,7 @@ public class office_reimage : System.Web.UI.Page
                 }
 
                 string message_temp = Common.ImageUpload_thumbnail(99, null, Server.MapPath("~") + "\\" + columninfList[i].Picture, Server.MapPath("~") + "/", "upload/photo/", 650, 650, size[0], size[1], true, true);
+                if (message_temp == "") { continue; }
                 string[] paths = message_temp.Split(',');
 
                 columninfList[i].SmallPic = paths[1];
@@ -342,7 +343,7 @@ public class office_reimage : System.Web.UI.Page
             columnIdStr = columnIdStr.TrimEnd(',');
 
             //获取资讯图片信息
-            columninfList = ColumnCategoryInfManager.GetColumnInf(columnIdStr);
+            columninfList = ColumnCategoryInfManager.GetColumnInf(columnIdStr) ?? new List<ColumnCategoryInf>();
 
             temp_num = 100d / (columninfList.Count == 0 ? 1 : columninfList.Count);
             temp_pagecount = temp_num;
@@ -398,6 +399,7 @@ public class office_reimage : System.Web.UI.Page
                 }
 
                 string message_temp = Common.ImageUpload_thumbnail(99, null, Server.MapPath("~") + "\\" + columninfList[i].Picture, Server.MapPath("~") + "/", "upload/photo/", 650, 650, size[0], size[1], true, true);
+                if (message_temp == "") { continue; }
                 string[] paths = message_temp.Split(',');
 
                 columninfList[i].SmallPic = paths[1];
