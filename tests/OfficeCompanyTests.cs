@@ -54,6 +54,13 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void LogosOfBothLanguagesSavedInOnePostKeepTheirOwnFiles()
+        {
+            Ok(site.Upload("office/company.aspx?action=update", new object[] { "image_1", "a.gif", Gif, "image_2", "b.gif", Gif }, "companyName_1", "华东公司", "companyName_2", "East Co"));
+            Assert.NotEqual(office.Scalar("select logo from company_desc where languageid=1"), office.Scalar("select logo from company_desc where languageid=2"));
+        }
+
+        [Fact]
         public void ProfileAndHomeMetaAreSavedForALanguageAddedAfterInstall()
         {
             office.Execute("insert into language(language_name,directory,state) values('Deutsch','de',1)");

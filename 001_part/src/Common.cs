@@ -127,7 +127,7 @@ public class Common
            
             string fileType = "." + fileName.Split('.')[1];
 
-            string newFileName = DateTime.Now.ToString("yyyyMMddhhssmm") + fileType;
+            string newFileName = DateTime.Now.ToString("yyyyMMddHHmmssfff") + fileType;
             string savePath = serverPath + upLoadPath + newFileName;
           
 
