@@ -1024,6 +1024,7 @@ public partial class office_make_html : System.Web.UI.Page
             string TempStr = sr.ReadToEnd();
 
             //写入文件
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(fna));
             sw = new System.IO.StreamWriter(fna, false, encoding);
             sw.Write(TempStr);
             sw.Flush();
