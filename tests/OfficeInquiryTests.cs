@@ -190,5 +190,16 @@ namespace Jaldenia.Tests
             Assert.Contains("[" + DateTime.Today.Day + ",3]", visits[0]);
             Assert.Contains("[" + DateTime.Today.Day + ",2]", visits[1]);
         }
+
+        [Fact]
+        public void KeywordListLinksTheNextPageWhenThereAreMoreKeywordsThanAPageHolds()
+        {
+            foreach (string word in new[] { "gears", "belts" })
+            {
+                office.Execute("insert into [statistics]([referer],[pageurl],[ip],[search_text],[domain],[date_added]) values ('','/','1.1.1.1','" + word + "','bing.com','2031-03-03 10:00:00')");
+            }
+            string first = office.Site.Get("office/statistics.aspx?start_time=2031-03-01&end_time=2031-03-31&pagenum=1").Body;
+            Assert.Contains("&amp;page=2\">下一页</a>", first);
+        }
     }
 }

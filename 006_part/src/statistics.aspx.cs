@@ -21,6 +21,7 @@ public partial class office_statistics : System.Web.UI.Page
     protected static string count;
     protected static string pagelist;
     protected static ArrayList statistic_inf;
+    private ArrayList statistic_all;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -36,8 +37,8 @@ public partial class office_statistics : System.Web.UI.Page
             pagenum = Convert.ToInt32(pnum);          
 
             LoadInfo();
-            Pagelist();
             Datapage();
+            Pagelist();
             Pagebutton();
         }
 
@@ -60,9 +61,13 @@ public partial class office_statistics : System.Web.UI.Page
         if (search_text != "" && domain != "")
         {
             statistic_inf = StatisticsManager.Getstatisticinf(search_text, domain, date_start, date_end, pagenum, pageindex);
+            statistic_all = StatisticsManager.Getstatisticinf(search_text, domain, date_start, date_end, int.MaxValue, 1);
         }
         else
+        {
             statistic_inf = StatisticsManager.GetStatisticsByGroup(date_start, date_end, pageindex, pagenum);
+            statistic_all = StatisticsManager.GetStatisticsByGroup(date_start, date_end, 1, int.MaxValue);
+        }
     }
 
     private void Pagelist()
@@ -73,10 +78,11 @@ public partial class office_statistics : System.Web.UI.Page
     private void Datapage()
     {
         count = statistic_inf!=null?statistic_inf.Count.ToString():"0";
-        if ((Convert.ToInt32(count)% pagenum) > 0)
-            pagecount = (Convert.ToInt32(count) / pagenum) + 1;
+        int total = statistic_all != null ? statistic_all.Count : 0;
+        if ((total % pagenum) > 0)
+            pagecount = (total / pagenum) + 1;
         else
-            pagecount = (Convert.ToInt32(count) / pagenum);
+            pagecount = (total / pagenum);
     }
   
     /// <summary>
