@@ -251,7 +251,7 @@ namespace DbStandIn
             }
         }
 
-        // BACKUP DATABASE [db] TO DISK='path' [WITH ..] -> VACUUM INTO 'path'
+        // BACKUP DATABASE [db] TO DISK='path' [WITH ..] -> VACUUM INTO 'path' (an existing file is replaced)
         static void Backup(List<Tok> t)
         {
             for (int i = 0; i < t.Count; i++)
@@ -266,6 +266,7 @@ namespace DbStandIn
                 }
                 if (path < 0) continue;
                 string target = t[path].Text.Replace('\\', '/');
+                System.IO.File.Delete(target.Substring(1, target.Length - 2).Replace("''", "'"));
                 Drop(t, i + 1, end);
                 t[i].Text = "VACUUM INTO " + target;
             }
