@@ -12,13 +12,6 @@ namespace ValdeVio.Access
     /// </summary>
     public class AdvertService : IAdvertService
     {
-        /// <summary>
-        /// 广告表的列（ID 除外）：添加、修改语句及其参数都按此顺序（OleDb 按位置绑定参数）
-        /// </summary>
-        private static readonly string[] Columns = { "name", "location", "filepath", "languageid", "ordernumber", "updatatime", "state", "type", "link" };
-        private static readonly string InsertSql = "insert into [advert]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
-        private static readonly string UpdateSql = "update [advert] set " + string.Join(",", Array.ConvertAll(Columns, c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
-
         #region 查询
         /// <summary>
         /// 根据SQL 查询语句 得到广告资讯对象列表
@@ -221,7 +214,11 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int AddAdvert(string name, string location, string filePath, int languageId, int orderNumber, DateTime updataTime, bool state, int type, string link)
         {
-            return Execute(InsertSql, Paras(name, location, filePath, languageId, orderNumber, updataTime, state, type, link));
+            return Execute("insert into [advert]([name],[location],[filepath],[languageid],[ordernumber],[updatatime],[state],[type],[link])" +
+                "values(@name,@location,@filepath,@languageid,@ordernumber,@updatatime,@state,@type,@link)",
+                Para("@name", name), Para("@location", location), Para("@filepath", filePath), Para("@languageid", languageId),
+                Para("@ordernumber", orderNumber), Para("@updatatime", updataTime), Para("@state", state), Para("@type", type),
+                Para("@link", link));
         }
         #endregion
 
@@ -252,7 +249,11 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int ModifyAdvert(string name, string location, string filePath, int languageId, int orderNumber, DateTime updataTime, bool state, int type, string link, int id)
         {
-            return Execute(UpdateSql, Paras(name, location, filePath, languageId, orderNumber, updataTime, state, type, link, id));
+            return Execute("update [advert] set [name]=@name,[location]=@location,[filepath]=@filepath,[languageid]=@languageid," +
+                "[ordernumber]=@ordernumber,[updatatime]=@updatatime,[state]=@state,[type]=@type,[link]=@link where [ID]=@ID",
+                Para("@name", name), Para("@location", location), Para("@filepath", filePath), Para("@languageid", languageId),
+                Para("@ordernumber", orderNumber), Para("@updatatime", updataTime), Para("@state", state), Para("@type", type),
+                Para("@link", link), Para("@ID", id));
         }
         #endregion
 
@@ -295,19 +296,6 @@ namespace ValdeVio.Access
                 throw ex;
             }
             return line;
-        }
-
-        /// <summary>
-        /// 按 Columns 的顺序建参数，多出的最后一个值为 @ID
-        /// </summary>
-        private static OleDbParameter[] Paras(params object[] values)
-        {
-            OleDbParameter[] paras = new OleDbParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                paras[i] = Para("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
-            }
-            return paras;
         }
 
         private static OleDbParameter Para(string name, object value)

@@ -12,13 +12,6 @@ namespace ValdeVio.Access
     /// </summary>
     public class ColumnCategoryDescService : IColumnCategoryDescService
     {
-        /// <summary>
-        /// 栏目描述表的列（ID 除外）：添加、修改语句及其参数都按此顺序（OleDb 按位置绑定参数）
-        /// </summary>
-        private static readonly string[] Columns = { "columncategoryid", "languageid", "externallinks", "name", "description", "ordernumber", "titlemark", "keywordsmark", "descriptionmark", "updatatime" };
-        private static readonly string InsertSql = "insert into [columncategory_desc]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
-        private static readonly string UpdateSql = "update [columncategory_desc] set " + string.Join(",", Array.ConvertAll(Columns, c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
-
         #region 查询
         /// <summary>
         /// 获得栏目描述列表
@@ -223,7 +216,14 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int AddColumnCategoryDesc(int columnCategoryId, int languageId, string externalLinks, string name, string description, double orderNumber, string titleMark, string keywordsMark, string descriptionMark, DateTime updataTime)
         {
-            return Execute(InsertSql, Paras(columnCategoryId, languageId, externalLinks, name, description, orderNumber, titleMark, keywordsMark, descriptionMark, updataTime));
+            return Execute("insert into [columncategory_desc]([columncategoryid],[languageid],[externallinks],[name]," +
+                "[description],[ordernumber],[titlemark],[keywordsmark],[descriptionmark],[updatatime])" +
+                "values(@columncategoryid,@languageid,@externallinks,@name,@description," +
+                "@ordernumber,@titlemark,@keywordsmark,@descriptionmark,@updatatime)",
+                Para("@columncategoryid", columnCategoryId), Para("@languageid", languageId),
+                Para("@externallinks", externalLinks), Para("@name", name), Para("@description", description),
+                Para("@ordernumber", orderNumber), Para("@titlemark", titleMark), Para("@keywordsmark", keywordsMark),
+                Para("@descriptionmark", descriptionMark), Para("@updatatime", updataTime));
         }
         #endregion
 
@@ -244,7 +244,13 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int ModifyColumnCategoryDesc(int columnCategoryId, int languageId, string externalLinks, string name, string description, double orderNumber, string titleMark, string keywordsMark, string descriptionMark, DateTime updataTime, int id)
         {
-            return Execute(UpdateSql, Paras(columnCategoryId, languageId, externalLinks, name, description, orderNumber, titleMark, keywordsMark, descriptionMark, updataTime, id));
+            return Execute("update [columncategory_desc] set [columncategoryid]=@columncategoryid,[languageid]=@languageid," +
+                "[externallinks]=@externallinks,[name]=@name,[description]=@description,[ordernumber]=@ordernumber,[titlemark]=@titlemark," +
+                "[keywordsmark]=@keywordsmark,[descriptionmark]=@descriptionmark,[updatatime]=@updatatime where [ID]=@ID",
+                Para("@columncategoryid", columnCategoryId), Para("@languageid", languageId),
+                Para("@externallinks", externalLinks), Para("@name", name), Para("@description", description),
+                Para("@ordernumber", orderNumber), Para("@titlemark", titleMark), Para("@keywordsmark", keywordsMark),
+                Para("@descriptionmark", descriptionMark), Para("@updatatime", updataTime), Para("@ID", id));
         }
         #endregion
 
@@ -304,19 +310,6 @@ namespace ValdeVio.Access
                 throw e;
             }
             return result;
-        }
-
-        /// <summary>
-        /// 按 Columns 的顺序建参数，多出的最后一个值为 @ID
-        /// </summary>
-        private static OleDbParameter[] Paras(params object[] values)
-        {
-            OleDbParameter[] paras = new OleDbParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                paras[i] = Para("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
-            }
-            return paras;
         }
 
         private static OleDbParameter Para(string name, object value)

@@ -12,13 +12,6 @@ namespace ValdeVio.Access
     /// </summary>
     public class ColumnCategoryInfDescService : IColumnCategoryInfDescService
     {
-        /// <summary>
-        /// 栏目信息多语言表的列（ID 除外）：添加、修改语句及其参数都按此顺序（OleDb 按位置绑定参数）
-        /// </summary>
-        private static readonly string[] Columns = { "columncategoryinfid", "title", "languageid", "summary", "description", "titlemark", "keywordsmark", "descriptionmark", "updatatime", "ordernumber" };
-        private static readonly string InsertSql = "insert into [columncategoryinf_desc]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
-        private static readonly string UpdateSql = "update [columncategoryinf_desc] set " + string.Join(",", Array.ConvertAll(Columns, c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
-
         #region 查询
         /// <summary>
         /// 根据SQL语句获取栏目信息多语言
@@ -225,7 +218,14 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int AddColumnCategoryInfDesc(int columnCategoryInfId, string title, int languageId, string summary, string description, string titleMark, string keywordsMark, string descriptionMark, DateTime updataTime, int orderNumber)
         {
-            return Execute(InsertSql, Paras(columnCategoryInfId, title, languageId, summary, description, titleMark, keywordsMark, descriptionMark, updataTime, orderNumber));
+            return Execute("insert into [columncategoryinf_desc]([columncategoryinfid],[title],[languageid],[summary]," +
+                "[description],[titlemark],[keywordsmark],[descriptionmark],[updatatime],[ordernumber])" +
+                "values(@columncategoryinfid,@title,@languageid,@summary,@description," +
+                "@titlemark,@keywordsmark,@descriptionmark,@updatatime,@ordernumber)",
+                Para("@columncategoryinfid", columnCategoryInfId), Para("@title", title), Para("@languageid", languageId),
+                Para("@summary", summary), Para("@description", description), Para("@titlemark", titleMark),
+                Para("@keywordsmark", keywordsMark), Para("@descriptionmark", descriptionMark), Para("@updatatime", updataTime),
+                Para("@ordernumber", orderNumber));
         }
         #endregion
 
@@ -246,7 +246,13 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int ModifyColumnCategoryInfDesc(int columnCategoryInfId, string title, int languageId, string summary, string description, string titleMark, string keywordsMark, string descriptionMark, DateTime updataTime, int orderNumber, int id)
         {
-            return Execute(UpdateSql, Paras(columnCategoryInfId, title, languageId, summary, description, titleMark, keywordsMark, descriptionMark, updataTime, orderNumber, id));
+            return Execute("update [columncategoryinf_desc] set [columncategoryinfid]=@columncategoryinfid,[title]=@title,[languageid]=@languageid," +
+                "[summary]=@summary,[description]=@description,[titlemark]=@titlemark,[keywordsmark]=@keywordsmark," +
+                "[descriptionmark]=@descriptionmark,[updatatime]=@updatatime,[ordernumber]=@ordernumber where [ID]=@ID",
+                Para("@columncategoryinfid", columnCategoryInfId), Para("@title", title), Para("@languageid", languageId),
+                Para("@summary", summary), Para("@description", description), Para("@titlemark", titleMark),
+                Para("@keywordsmark", keywordsMark), Para("@descriptionmark", descriptionMark), Para("@updatatime", updataTime),
+                Para("@ordernumber", orderNumber), Para("@ID", id));
         }
         #endregion
 
@@ -306,19 +312,6 @@ namespace ValdeVio.Access
                 throw ex;
             }
             return result;
-        }
-
-        /// <summary>
-        /// 按 Columns 的顺序建参数，多出的最后一个值为 @ID
-        /// </summary>
-        private static OleDbParameter[] Paras(params object[] values)
-        {
-            OleDbParameter[] paras = new OleDbParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                paras[i] = Para("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
-            }
-            return paras;
         }
 
         private static OleDbParameter Para(string name, object value)

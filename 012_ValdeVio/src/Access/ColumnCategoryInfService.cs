@@ -12,13 +12,6 @@ namespace ValdeVio.Access
     /// </summary>
     public class ColumnCategoryInfService : IColumnCategoryInfService
     {
-        /// <summary>
-        /// 栏目信息表的列（ID 除外）：添加、修改语句及其参数都按此顺序（OleDb 按位置绑定参数）
-        /// </summary>
-        private static readonly string[] Columns = { "columncategoryid", "picture", "small_pic", "big_pic", "is_color", "color", "is_underline", "is_bold", "is_itclic", "update_flag", "updatatime" };
-        private static readonly string InsertSql = "insert into [columncategoryinf]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
-        private static readonly string UpdateSql = "update [columncategoryinf] set " + string.Join(",", Array.ConvertAll(Columns, c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
-
         #region 查询
         /// <summary>
         /// 根据SQL语句获取栏目信息
@@ -285,7 +278,14 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int AddColumnCategoryInf(int columnCategoryId, string picture, string smallPic, string bigPic, bool isColor, string color, bool isUnderLine, bool isBold, bool isItclic, bool updateFlag, DateTime updataTime)
         {
-            return Execute(InsertSql, Paras(columnCategoryId, picture, smallPic, bigPic, isColor, color, isUnderLine, isBold, isItclic, updateFlag, updataTime));
+            return Execute("insert into [columncategoryinf]([columncategoryid],[picture],[small_pic],[big_pic]," +
+                "[is_color],[color],[is_underline],[is_bold],[is_itclic],[update_flag],[updatatime])" +
+                "values(@columncategoryid,@picture,@small_pic,@big_pic,@is_color," +
+                "@color,@is_underline,@is_bold,@is_itclic,@update_flag,@updatatime)",
+                Para("@columncategoryid", columnCategoryId), Para("@picture", picture), Para("@small_pic", smallPic),
+                Para("@big_pic", bigPic), Para("@is_color", isColor), Para("@color", color), Para("@is_underline", isUnderLine),
+                Para("@is_bold", isBold), Para("@is_itclic", isItclic), Para("@update_flag", updateFlag),
+                Para("@updatatime", updataTime));
         }
         #endregion
 
@@ -306,7 +306,13 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int ModifyColumnCategoryInf(int columnCategoryId, string picture, string smallPic, string bigPic, bool isColor, string color, bool isUnderLine, bool isBold, bool isItclic, bool updateFlag, DateTime updataTime, int id)
         {
-            return Execute(UpdateSql, Paras(columnCategoryId, picture, smallPic, bigPic, isColor, color, isUnderLine, isBold, isItclic, updateFlag, updataTime, id));
+            return Execute("update [columncategoryinf] set [columncategoryid]=@columncategoryid,[picture]=@picture," +
+                "[small_pic]=@small_pic,[big_pic]=@big_pic,[is_color]=@is_color,[color]=@color,[is_underline]=@is_underline," +
+                "[is_bold]=@is_bold,[is_itclic]=@is_itclic,[update_flag]=@update_flag,[updatatime]=@updatatime where [ID]=@ID",
+                Para("@columncategoryid", columnCategoryId), Para("@picture", picture), Para("@small_pic", smallPic),
+                Para("@big_pic", bigPic), Para("@is_color", isColor), Para("@color", color), Para("@is_underline", isUnderLine),
+                Para("@is_bold", isBold), Para("@is_itclic", isItclic), Para("@update_flag", updateFlag),
+                Para("@updatatime", updataTime), Para("@ID", id));
         }
 
         /// <summary>
@@ -399,19 +405,6 @@ namespace ValdeVio.Access
                 throw ex;
             }
             return result;
-        }
-
-        /// <summary>
-        /// 按 Columns 的顺序建参数，多出的最后一个值为 @ID
-        /// </summary>
-        private static OleDbParameter[] Paras(params object[] values)
-        {
-            OleDbParameter[] paras = new OleDbParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                paras[i] = Para("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
-            }
-            return paras;
         }
 
         private static OleDbParameter Para(string name, object value)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 using System.Data.OleDb;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
@@ -13,19 +12,6 @@ namespace ValdeVio.Access
     /// </summary>
     public class ConfigService : IConfigService
     {
-        /// <summary>
-        /// config 表的列（ID 除外），顺序即 values 的顺序，与 Values() 一致
-        /// </summary>
-        private static readonly string[] Columns = {
-            "website", "companyname", "fea_productnum", "new_productnum", "other_productnum", "viewstyle",
-            "bigimg_width", "bigimg_height", "smallimg_width", "smallimg_height", "watermark_location", "watermarkpic",
-            "transparency", "template", "news_num", "list_num", "product_num", "copyright_time",
-            "news_pic_width", "news_pic_height", "column_pic_width", "column_pic_height", "sitemap", "update_flag",
-            "skin", "online_state", "onlineservices", "flow_code", "urlrename", "urlrewrite",
-            "pro_showtype", "serialnumber", "smtphost", "smtpusername", "smtppassword", "smtpemail" };
-        private static readonly string InsertSql = "insert into [config]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
-        private static readonly string UpdateSql = "update [config] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
-
         #region 查询
         /// <summary>
         /// 根据Sql获取网站配置列表
@@ -115,7 +101,16 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int AddConfig(Config config)
         {
-            return Execute(InsertSql, Paras(Values(config)));
+            return Execute("insert into [config]([website],[companyname],[fea_productnum],[new_productnum],[other_productnum],[viewstyle]," +
+                "[bigimg_width],[bigimg_height],[smallimg_width],[smallimg_height],[watermark_location],[watermarkpic],[transparency]," +
+                "[template],[news_num],[list_num],[product_num],[copyright_time],[news_pic_width],[news_pic_height],[column_pic_width]," +
+                "[column_pic_height],[sitemap],[update_flag],[skin],[online_state],[onlineservices],[flow_code],[urlrename]," +
+                "[urlrewrite],[pro_showtype],[serialnumber],[smtphost],[smtpusername],[smtppassword],[smtpemail])" +
+                "values(@website,@companyname,@fea_productnum,@new_productnum,@other_productnum,@viewstyle,@bigimg_width," +
+                "@bigimg_height,@smallimg_width,@smallimg_height,@watermark_location,@watermarkpic,@transparency,@template,@news_num," +
+                "@list_num,@product_num,@copyright_time,@news_pic_width,@news_pic_height,@column_pic_width,@column_pic_height,@sitemap," +
+                "@update_flag,@skin,@online_state,@onlineservices,@flow_code,@urlrename,@urlrewrite,@pro_showtype,@serialnumber," +
+                "@smtphost,@smtpusername,@smtppassword,@smtpemail)", Paras(config));
         }
         #endregion
 
@@ -127,7 +122,19 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int ModifyConfig(Config config)
         {
-            return Execute(UpdateSql, Paras(Values(config).Concat(new object[] { config.Id }).ToArray()));
+            List<OleDbParameter> paras = new List<OleDbParameter>(Paras(config));
+            paras.Add(Para("@ID", config.Id));
+            return Execute("update [config] set [website]=@website,[companyname]=@companyname,[fea_productnum]=@fea_productnum," +
+                "[new_productnum]=@new_productnum,[other_productnum]=@other_productnum,[viewstyle]=@viewstyle," +
+                "[bigimg_width]=@bigimg_width,[bigimg_height]=@bigimg_height,[smallimg_width]=@smallimg_width," +
+                "[smallimg_height]=@smallimg_height,[watermark_location]=@watermark_location,[watermarkpic]=@watermarkpic," +
+                "[transparency]=@transparency,[template]=@template,[news_num]=@news_num,[list_num]=@list_num," +
+                "[product_num]=@product_num,[copyright_time]=@copyright_time,[news_pic_width]=@news_pic_width," +
+                "[news_pic_height]=@news_pic_height,[column_pic_width]=@column_pic_width,[column_pic_height]=@column_pic_height," +
+                "[sitemap]=@sitemap,[update_flag]=@update_flag,[skin]=@skin,[online_state]=@online_state," +
+                "[onlineservices]=@onlineservices,[flow_code]=@flow_code,[urlrename]=@urlrename,[urlrewrite]=@urlrewrite," +
+                "[pro_showtype]=@pro_showtype,[serialnumber]=@serialnumber,[smtphost]=@smtphost,[smtpusername]=@smtpusername," +
+                "[smtppassword]=@smtppassword,[smtpemail]=@smtpemail where [ID]=@ID", paras.ToArray());
         }
         #endregion
 
@@ -144,30 +151,25 @@ namespace ValdeVio.Access
         #endregion
 
         /// <summary>
-        /// 各列的值，顺序与 Columns 一致
+        /// 各列的参数，顺序与添加、修改语句中的列一致
         /// </summary>
-        private static object[] Values(Config c)
+        private static OleDbParameter[] Paras(Config c)
         {
-            return new object[] {
-                c.WebSite, c.CompanyName, c.FeaProductNum, c.NewProductNum, c.OtherProductNum, c.ViewsStyle,
-                c.BigimgWidth, c.BigimgHeight, c.SmallImgWidth, c.SmallImgHeight, c.WaterMarkLocation, c.WaterMarkPic,
-                c.Transparency, c.Template, c.NewsNum, c.ListNum, c.ProductNum, c.CopyrightTime,
-                c.NewsPicWidth, c.NewsPicHeight, c.ColumnPicWidth, c.ColumnPicHeight, c.SiteMap, c.UpdateFlag,
-                c.Skin, c.OnlineState, c.OnlineServices, c.FlowCode, c.Urlrename, c.Urlrewrite,
-                c.Pro_showtype, c.SerialNumber, c.SmtpHost, c.SmtpUserName, c.SmtpPassword, c.SmtpEmail };
-        }
-
-        /// <summary>
-        /// 按 Columns 的顺序建参数，多出的最后一个值为 @ID
-        /// </summary>
-        private static OleDbParameter[] Paras(params object[] values)
-        {
-            OleDbParameter[] paras = new OleDbParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                paras[i] = Para("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
-            }
-            return paras;
+            return new OleDbParameter[] {
+                Para("@website", c.WebSite), Para("@companyname", c.CompanyName), Para("@fea_productnum", c.FeaProductNum),
+                Para("@new_productnum", c.NewProductNum), Para("@other_productnum", c.OtherProductNum),
+                Para("@viewstyle", c.ViewsStyle), Para("@bigimg_width", c.BigimgWidth), Para("@bigimg_height", c.BigimgHeight),
+                Para("@smallimg_width", c.SmallImgWidth), Para("@smallimg_height", c.SmallImgHeight),
+                Para("@watermark_location", c.WaterMarkLocation), Para("@watermarkpic", c.WaterMarkPic),
+                Para("@transparency", c.Transparency), Para("@template", c.Template), Para("@news_num", c.NewsNum),
+                Para("@list_num", c.ListNum), Para("@product_num", c.ProductNum), Para("@copyright_time", c.CopyrightTime),
+                Para("@news_pic_width", c.NewsPicWidth), Para("@news_pic_height", c.NewsPicHeight),
+                Para("@column_pic_width", c.ColumnPicWidth), Para("@column_pic_height", c.ColumnPicHeight),
+                Para("@sitemap", c.SiteMap), Para("@update_flag", c.UpdateFlag), Para("@skin", c.Skin),
+                Para("@online_state", c.OnlineState), Para("@onlineservices", c.OnlineServices), Para("@flow_code", c.FlowCode),
+                Para("@urlrename", c.Urlrename), Para("@urlrewrite", c.Urlrewrite), Para("@pro_showtype", c.Pro_showtype),
+                Para("@serialnumber", c.SerialNumber), Para("@smtphost", c.SmtpHost), Para("@smtpusername", c.SmtpUserName),
+                Para("@smtppassword", c.SmtpPassword), Para("@smtpemail", c.SmtpEmail) };
         }
 
         private static OleDbParameter Para(string name, object value)

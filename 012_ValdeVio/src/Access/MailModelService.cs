@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 using System.Data.OleDb;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
@@ -13,13 +12,6 @@ namespace ValdeVio.Access
     /// </summary>
     public class MailModelService : IMailModelService
     {
-        /// <summary>
-        /// mail_model 表的列（ID 除外），顺序即 values 的顺序
-        /// </summary>
-        private static readonly string[] Columns = { "typeid", "subject", "mail_type", "content", "updatatime" };
-        private static readonly string InsertSql = "insert into [mail_model]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
-        private static readonly string UpdateSql = "update [mail_model] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
-
         #region 查询
         /// <summary>
         /// 根据Sql获取邮件模板列表
@@ -95,7 +87,10 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int AddMailModel(int typeId, string subject, int mailType, string content, DateTime updataTime)
         {
-            return Execute(InsertSql, Paras(typeId, subject, mailType, content, updataTime));
+            return Execute("insert into [mail_model]([typeid],[subject],[mail_type],[content],[updatatime])" +
+                "values(@typeid,@subject,@mail_type,@content,@updatatime)",
+                Para("@typeid", typeId), Para("@subject", subject), Para("@mail_type", mailType), Para("@content", content),
+                Para("@updatatime", updataTime));
         }
         #endregion
 
@@ -116,7 +111,10 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int ModifyMailModel(int typeId, string subject, int mailType, string content, DateTime updataTime, int id)
         {
-            return Execute(UpdateSql, Paras(typeId, subject, mailType, content, updataTime, id));
+            return Execute("update [mail_model] set [typeid]=@typeid,[subject]=@subject," +
+                "[mail_type]=@mail_type,[content]=@content,[updatatime]=@updatatime where [ID]=@ID",
+                Para("@typeid", typeId), Para("@subject", subject), Para("@mail_type", mailType), Para("@content", content),
+                Para("@updatatime", updataTime), Para("@ID", id));
         }
         #endregion
 
@@ -150,19 +148,6 @@ namespace ValdeVio.Access
             {
                 return null;
             }
-        }
-
-        /// <summary>
-        /// 按 Columns 的顺序建参数，多出的最后一个值为 @ID
-        /// </summary>
-        private static OleDbParameter[] Paras(params object[] values)
-        {
-            OleDbParameter[] paras = new OleDbParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                paras[i] = Para("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
-            }
-            return paras;
         }
 
         private static OleDbParameter Para(string name, object value)

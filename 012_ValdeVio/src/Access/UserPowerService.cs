@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 using System.Data.OleDb;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
@@ -13,13 +12,6 @@ namespace ValdeVio.Access
     /// </summary>
     public class UserPowerService : IUserPowerService
     {
-        /// <summary>
-        /// user_power 表的列（ID 除外），顺序即 values 的顺序
-        /// </summary>
-        private static readonly string[] Columns = { "userid", "power", "updatatime" };
-        private static readonly string InsertSql = "insert into [user_power]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
-        private static readonly string UpdateSql = "update [user_power] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
-
         #region 查询
         /// <summary>
         /// 根据Sql获取权限列表
@@ -112,7 +104,9 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int AddUserPower(int userId, string power, DateTime updataTime)
         {
-            return Execute(InsertSql, Paras(userId, power, updataTime));
+            return Execute("insert into [user_power]([userid],[power],[updatatime])" +
+                "values(@userid,@power,@updatatime)",
+                Para("@userid", userId), Para("@power", power), Para("@updatatime", updataTime));
         }
         #endregion
 
@@ -133,7 +127,8 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int ModifyUserPower(int userId, string power, DateTime updataTime, int id)
         {
-            return Execute(UpdateSql, Paras(userId, power, updataTime, id));
+            return Execute("update [user_power] set [userid]=@userid,[power]=@power,[updatatime]=@updatatime where [ID]=@ID",
+                Para("@userid", userId), Para("@power", power), Para("@updatatime", updataTime), Para("@ID", id));
         }
         #endregion
 
@@ -165,19 +160,6 @@ namespace ValdeVio.Access
             }
         }
         #endregion
-
-        /// <summary>
-        /// 按 Columns 的顺序建参数，多出的最后一个值为 @ID
-        /// </summary>
-        private static OleDbParameter[] Paras(params object[] values)
-        {
-            OleDbParameter[] paras = new OleDbParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                paras[i] = Para("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
-            }
-            return paras;
-        }
 
         private static OleDbParameter Para(string name, object value)
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 using System.Data.OleDb;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
@@ -13,13 +12,6 @@ namespace ValdeVio.Access
     /// </summary>
     public class UsersService : IUsersService
     {
-        /// <summary>
-        /// [user] 表的列（ID 除外），顺序即 values 的顺序，与 AddUsers/ModifyUsers 的参数顺序一致
-        /// </summary>
-        private static readonly string[] Columns = { "loginname", "realname", "password", "user_type", "phone", "email", "lastlogintime", "ip", "updatatime" };
-        private static readonly string InsertSql = "insert into [user]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
-        private static readonly string UpdateSql = "update [user] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
-
         #region 查询
         /// <summary>
         /// 根据Sql获取管理员列表
@@ -138,7 +130,11 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int AddUsers(Users users)
         {
-            return Execute(InsertSql, Paras(users.LoginName, users.RealName, users.Password, users.UserType, users.Phone, users.Email, users.LastLoginTime, users.IP, users.UpdataTime));
+            return Execute("insert into [user]([loginname],[realname],[password],[user_type],[phone],[email],[lastlogintime],[ip],[updatatime])" +
+                "values(@loginname,@realname,@password,@user_type,@phone,@email,@lastlogintime,@ip,@updatatime)",
+                Para("@loginname", users.LoginName), Para("@realname", users.RealName), Para("@password", users.Password),
+                Para("@user_type", users.UserType), Para("@phone", users.Phone), Para("@email", users.Email),
+                Para("@lastlogintime", users.LastLoginTime), Para("@ip", users.IP), Para("@updatatime", users.UpdataTime));
         }
 
         /// <summary>
@@ -147,7 +143,11 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int AddUsers(string loginName, string realName, string password, int userType, string phone, string email, string lastLoginTime, string ip, DateTime updataTime)
         {
-            return Execute(InsertSql, Paras(loginName, realName, password, userType, phone, email, Convert.ToDateTime(lastLoginTime), ip, updataTime));
+            return Execute("insert into [user]([loginname],[realname],[password],[user_type],[phone],[email],[lastlogintime],[ip],[updatatime])" +
+                "values(@loginname,@realname,@password,@user_type,@phone,@email,@lastlogintime,@ip,@updatatime)",
+                Para("@loginname", loginName), Para("@realname", realName), Para("@password", password),
+                Para("@user_type", userType), Para("@phone", phone), Para("@email", email),
+                Para("@lastlogintime", Convert.ToDateTime(lastLoginTime)), Para("@ip", ip), Para("@updatatime", updataTime));
         }
         #endregion
 
@@ -159,7 +159,12 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int ModifyUsers(Users users)
         {
-            return Execute(UpdateSql, Paras(users.LoginName, users.RealName, users.Password, users.UserType, users.Phone, users.Email, users.LastLoginTime, users.IP, users.UpdataTime, users.Id));
+            return Execute("update [user] set [loginname]=@loginname,[realname]=@realname,[password]=@password,[user_type]=@user_type," +
+                "[phone]=@phone,[email]=@email,[lastlogintime]=@lastlogintime,[ip]=@ip,[updatatime]=@updatatime where [ID]=@ID",
+                Para("@loginname", users.LoginName), Para("@realname", users.RealName), Para("@password", users.Password),
+                Para("@user_type", users.UserType), Para("@phone", users.Phone), Para("@email", users.Email),
+                Para("@lastlogintime", users.LastLoginTime), Para("@ip", users.IP), Para("@updatatime", users.UpdataTime),
+                Para("@ID", users.Id));
         }
 
         /// <summary>
@@ -168,7 +173,12 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int ModifyUsers(string loginName, string realName, string password, int userType, string phone, string email, string lastLoginTime, string ip, DateTime updataTime, int id)
         {
-            return Execute(UpdateSql, Paras(loginName, realName, password, userType, phone, email, Convert.ToDateTime(lastLoginTime), ip, updataTime, id));
+            return Execute("update [user] set [loginname]=@loginname,[realname]=@realname,[password]=@password,[user_type]=@user_type," +
+                "[phone]=@phone,[email]=@email,[lastlogintime]=@lastlogintime,[ip]=@ip,[updatatime]=@updatatime where [ID]=@ID",
+                Para("@loginname", loginName), Para("@realname", realName), Para("@password", password),
+                Para("@user_type", userType), Para("@phone", phone), Para("@email", email),
+                Para("@lastlogintime", Convert.ToDateTime(lastLoginTime)), Para("@ip", ip), Para("@updatatime", updataTime),
+                Para("@ID", id));
         }
         #endregion
 
@@ -195,19 +205,6 @@ namespace ValdeVio.Access
             {
                 return null;
             }
-        }
-
-        /// <summary>
-        /// 按 Columns 的顺序建参数，多出的最后一个值为 @ID
-        /// </summary>
-        private static OleDbParameter[] Paras(params object[] values)
-        {
-            OleDbParameter[] paras = new OleDbParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                paras[i] = Para("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
-            }
-            return paras;
         }
 
         private static OleDbParameter Para(string name, object value)

@@ -13,13 +13,6 @@ namespace ValdeVio.Mssql
     public class ColumnCategoryService : IColumnCategoryService
     {
         /// <summary>
-        /// 栏目表的列（ID 除外）：添加、修改语句及其参数都按此顺序
-        /// </summary>
-        private static readonly string[] Columns = { "parentid", "cate_type", "state", "type", "manage_link", "flag", "update_flag", "updatatime" };
-        private static readonly string InsertSql = "insert into [columncategory]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
-        private static readonly string UpdateSql = "update [columncategory] set " + string.Join(",", Array.ConvertAll(Columns, c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
-
-        /// <summary>
         /// 前台导航不列出的栏目
         /// </summary>
         private const string NotInMenu = "[flag] not in('index.html','products-1.html','inquiry.aspx')";
@@ -317,7 +310,11 @@ namespace ValdeVio.Mssql
         /// <returns></returns>
         public int AddColumnCategory(int parentId, int cateType, bool state, int type, string manageLink, string flag, bool updateFlag, DateTime updataTime)
         {
-            return Execute(InsertSql, Paras(parentId, cateType, state, type, manageLink, flag, updateFlag, updataTime));
+            return Execute("insert into [columncategory]([parentid],[cate_type],[state],[type],[manage_link],[flag],[update_flag],[updatatime])" +
+                "values(@parentid,@cate_type,@state,@type,@manage_link,@flag,@update_flag,@updatatime)",
+                Para("@parentid", parentId), Para("@cate_type", cateType), Para("@state", state), Para("@type", type),
+                Para("@manage_link", manageLink), Para("@flag", flag), Para("@update_flag", updateFlag),
+                Para("@updatatime", updataTime));
         }
         #endregion
 
@@ -338,7 +335,11 @@ namespace ValdeVio.Mssql
         /// <returns></returns>
         public int ModifyColumnCategory(int parentId, int cateType, bool state, int type, string manageLink, string flag, bool updateFlag, DateTime updataTime, int id)
         {
-            return Execute(UpdateSql, Paras(parentId, cateType, state, type, manageLink, flag, updateFlag, updataTime, id));
+            return Execute("update [columncategory] set [parentid]=@parentid,[cate_type]=@cate_type,[state]=@state,[type]=@type," +
+                "[manage_link]=@manage_link,[flag]=@flag,[update_flag]=@update_flag,[updatatime]=@updatatime where [ID]=@ID",
+                Para("@parentid", parentId), Para("@cate_type", cateType), Para("@state", state), Para("@type", type),
+                Para("@manage_link", manageLink), Para("@flag", flag), Para("@update_flag", updateFlag),
+                Para("@updatatime", updataTime), Para("@ID", id));
         }
 
         /// <summary>
@@ -414,19 +415,6 @@ namespace ValdeVio.Mssql
                 throw e;
             }
             return result;
-        }
-
-        /// <summary>
-        /// 按 Columns 的顺序建参数，多出的最后一个值为 @ID
-        /// </summary>
-        private static SqlParameter[] Paras(params object[] values)
-        {
-            SqlParameter[] paras = new SqlParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                paras[i] = Para("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
-            }
-            return paras;
         }
 
         private static SqlParameter Para(string name, object value)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 using System.Data.SqlClient;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
@@ -13,19 +12,6 @@ namespace ValdeVio.Mssql
     /// </summary>
     public class ConfigService : IConfigService
     {
-        /// <summary>
-        /// config 表的列（ID 除外），顺序即参数顺序，与 Values() 一致
-        /// </summary>
-        private static readonly string[] Columns = {
-            "website", "companyname", "fea_productnum", "new_productnum", "other_productnum", "viewstyle",
-            "bigimg_width", "bigimg_height", "smallimg_width", "smallimg_height", "watermark_location", "watermarkpic",
-            "transparency", "template", "news_num", "list_num", "product_num", "copyright_time",
-            "news_pic_width", "news_pic_height", "column_pic_width", "column_pic_height", "sitemap", "update_flag",
-            "skin", "online_state", "onlineservices", "flow_code", "urlrename", "urlrewrite",
-            "pro_showtype", "serialnumber", "smtphost", "smtpusername", "smtppassword", "smtpemail" };
-        private static readonly string InsertSql = "insert into [config]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
-        private static readonly string UpdateSql = "update [config] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
-
         #region 查询
         /// <summary>
         /// 根据Sql获取网站配置列表
@@ -115,7 +101,16 @@ namespace ValdeVio.Mssql
         /// <returns>影响行数</returns>
         public int AddConfig(Config config)
         {
-            return Execute(InsertSql, Parameters(Values(config)));
+            return Execute("insert into [config]([website],[companyname],[fea_productnum],[new_productnum],[other_productnum],[viewstyle]," +
+                "[bigimg_width],[bigimg_height],[smallimg_width],[smallimg_height],[watermark_location],[watermarkpic],[transparency]," +
+                "[template],[news_num],[list_num],[product_num],[copyright_time],[news_pic_width],[news_pic_height],[column_pic_width]," +
+                "[column_pic_height],[sitemap],[update_flag],[skin],[online_state],[onlineservices],[flow_code],[urlrename]," +
+                "[urlrewrite],[pro_showtype],[serialnumber],[smtphost],[smtpusername],[smtppassword],[smtpemail])" +
+                "values(@website,@companyname,@fea_productnum,@new_productnum,@other_productnum,@viewstyle,@bigimg_width," +
+                "@bigimg_height,@smallimg_width,@smallimg_height,@watermark_location,@watermarkpic,@transparency,@template,@news_num," +
+                "@list_num,@product_num,@copyright_time,@news_pic_width,@news_pic_height,@column_pic_width,@column_pic_height,@sitemap," +
+                "@update_flag,@skin,@online_state,@onlineservices,@flow_code,@urlrename,@urlrewrite,@pro_showtype,@serialnumber," +
+                "@smtphost,@smtpusername,@smtppassword,@smtpemail)", Paras(config));
         }
         #endregion
 
@@ -127,7 +122,19 @@ namespace ValdeVio.Mssql
         /// <returns>影响行数</returns>
         public int ModifyConfig(Config config)
         {
-            return Execute(UpdateSql, Parameters(Values(config).Concat(new object[] { config.Id }).ToArray()));
+            List<SqlParameter> paras = new List<SqlParameter>(Paras(config));
+            paras.Add(new SqlParameter("@ID", config.Id));
+            return Execute("update [config] set [website]=@website,[companyname]=@companyname,[fea_productnum]=@fea_productnum," +
+                "[new_productnum]=@new_productnum,[other_productnum]=@other_productnum,[viewstyle]=@viewstyle," +
+                "[bigimg_width]=@bigimg_width,[bigimg_height]=@bigimg_height,[smallimg_width]=@smallimg_width," +
+                "[smallimg_height]=@smallimg_height,[watermark_location]=@watermark_location,[watermarkpic]=@watermarkpic," +
+                "[transparency]=@transparency,[template]=@template,[news_num]=@news_num,[list_num]=@list_num," +
+                "[product_num]=@product_num,[copyright_time]=@copyright_time,[news_pic_width]=@news_pic_width," +
+                "[news_pic_height]=@news_pic_height,[column_pic_width]=@column_pic_width,[column_pic_height]=@column_pic_height," +
+                "[sitemap]=@sitemap,[update_flag]=@update_flag,[skin]=@skin,[online_state]=@online_state," +
+                "[onlineservices]=@onlineservices,[flow_code]=@flow_code,[urlrename]=@urlrename,[urlrewrite]=@urlrewrite," +
+                "[pro_showtype]=@pro_showtype,[serialnumber]=@serialnumber,[smtphost]=@smtphost,[smtpusername]=@smtpusername," +
+                "[smtppassword]=@smtppassword,[smtpemail]=@smtpemail where [ID]=@ID", paras.ToArray());
         }
         #endregion
 
@@ -144,30 +151,30 @@ namespace ValdeVio.Mssql
         #endregion
 
         /// <summary>
-        /// 各列的值，顺序与 Columns 一致
+        /// 各列的参数，顺序与添加、修改语句中的列一致
         /// </summary>
-        private static object[] Values(Config c)
+        private static SqlParameter[] Paras(Config c)
         {
-            return new object[] {
-                c.WebSite, c.CompanyName, c.FeaProductNum, c.NewProductNum, c.OtherProductNum, c.ViewsStyle,
-                c.BigimgWidth, c.BigimgHeight, c.SmallImgWidth, c.SmallImgHeight, c.WaterMarkLocation, c.WaterMarkPic,
-                c.Transparency, c.Template, c.NewsNum, c.ListNum, c.ProductNum, c.CopyrightTime,
-                c.NewsPicWidth, c.NewsPicHeight, c.ColumnPicWidth, c.ColumnPicHeight, c.SiteMap, c.UpdateFlag,
-                c.Skin, c.OnlineState, c.OnlineServices, c.FlowCode, c.Urlrename, c.Urlrewrite,
-                c.Pro_showtype, c.SerialNumber, c.SmtpHost, c.SmtpUserName, c.SmtpPassword, c.SmtpEmail };
-        }
-
-        /// <summary>
-        /// 按 Columns 的顺序生成参数，多出的最后一个值为 @ID；null 由 DBHelper 写作 DBNull
-        /// </summary>
-        private static SqlParameter[] Parameters(params object[] values)
-        {
-            SqlParameter[] paras = new SqlParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                paras[i] = new SqlParameter("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
-            }
-            return paras;
+            return new SqlParameter[] {
+                new SqlParameter("@website", c.WebSite), new SqlParameter("@companyname", c.CompanyName),
+                new SqlParameter("@fea_productnum", c.FeaProductNum), new SqlParameter("@new_productnum", c.NewProductNum),
+                new SqlParameter("@other_productnum", c.OtherProductNum), new SqlParameter("@viewstyle", c.ViewsStyle),
+                new SqlParameter("@bigimg_width", c.BigimgWidth), new SqlParameter("@bigimg_height", c.BigimgHeight),
+                new SqlParameter("@smallimg_width", c.SmallImgWidth), new SqlParameter("@smallimg_height", c.SmallImgHeight),
+                new SqlParameter("@watermark_location", c.WaterMarkLocation), new SqlParameter("@watermarkpic", c.WaterMarkPic),
+                new SqlParameter("@transparency", c.Transparency), new SqlParameter("@template", c.Template),
+                new SqlParameter("@news_num", c.NewsNum), new SqlParameter("@list_num", c.ListNum),
+                new SqlParameter("@product_num", c.ProductNum), new SqlParameter("@copyright_time", c.CopyrightTime),
+                new SqlParameter("@news_pic_width", c.NewsPicWidth), new SqlParameter("@news_pic_height", c.NewsPicHeight),
+                new SqlParameter("@column_pic_width", c.ColumnPicWidth),
+                new SqlParameter("@column_pic_height", c.ColumnPicHeight), new SqlParameter("@sitemap", c.SiteMap),
+                new SqlParameter("@update_flag", c.UpdateFlag), new SqlParameter("@skin", c.Skin),
+                new SqlParameter("@online_state", c.OnlineState), new SqlParameter("@onlineservices", c.OnlineServices),
+                new SqlParameter("@flow_code", c.FlowCode), new SqlParameter("@urlrename", c.Urlrename),
+                new SqlParameter("@urlrewrite", c.Urlrewrite), new SqlParameter("@pro_showtype", c.Pro_showtype),
+                new SqlParameter("@serialnumber", c.SerialNumber), new SqlParameter("@smtphost", c.SmtpHost),
+                new SqlParameter("@smtpusername", c.SmtpUserName), new SqlParameter("@smtppassword", c.SmtpPassword),
+                new SqlParameter("@smtpemail", c.SmtpEmail) };
         }
 
         private static int Execute(string sql, params SqlParameter[] paras)

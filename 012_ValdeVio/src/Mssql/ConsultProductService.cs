@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Linq;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 
@@ -14,13 +13,6 @@ namespace ValdeVio.Mssql
     /// </summary>
     public class ConsultProductService : IConsultProductService
     {
-        /// <summary>
-        /// consult_product 表的列（ID 除外），顺序即参数顺序
-        /// </summary>
-        private static readonly string[] Columns = { "productid", "inquiryid", "number", "updatatime" };
-        private static readonly string InsertSql = "insert into [consult_product]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
-        private static readonly string UpdateSql = "update [consult_product] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
-
         #region 查询
         /// <summary>
         /// 从sql语句获得询价产品列表
@@ -105,7 +97,11 @@ namespace ValdeVio.Mssql
         public int AddConsultProduct(int productId, int inquiryId, string number, DateTime updataTime)
         {
             // SQL Server 的 datetime 不接受 0001-01-01
-            return Execute(InsertSql, Parameters(productId, inquiryId, number, updataTime == DateTime.MinValue ? DateTime.Now : updataTime));
+            return Execute("insert into [consult_product]([productid],[inquiryid],[number],[updatatime])" +
+                "values(@productid,@inquiryid,@number,@updatatime)",
+                new SqlParameter("@productid", productId), new SqlParameter("@inquiryid", inquiryId),
+                new SqlParameter("@number", number),
+                new SqlParameter("@updatatime", updataTime == DateTime.MinValue ? DateTime.Now : updataTime));
         }
         #endregion
 
@@ -126,7 +122,10 @@ namespace ValdeVio.Mssql
         /// <returns></returns>
         public int ModifyConsultProduct(int productId, int inquiryId, string number, DateTime updataTime, int id)
         {
-            return Execute(UpdateSql, Parameters(productId, inquiryId, number, updataTime, id));
+            return Execute("update [consult_product] set [productid]=@productid,[inquiryid]=@inquiryid," +
+                "[number]=@number,[updatatime]=@updatatime where [ID]=@ID",
+                new SqlParameter("@productid", productId), new SqlParameter("@inquiryid", inquiryId),
+                new SqlParameter("@number", number), new SqlParameter("@updatatime", updataTime), new SqlParameter("@ID", id));
         }
         #endregion
 
@@ -141,19 +140,6 @@ namespace ValdeVio.Mssql
             return Execute("delete from [consult_product] where [ID]=@ID", new SqlParameter("@ID", id));
         }
         #endregion
-
-        /// <summary>
-        /// 按 Columns 的顺序生成参数，多出的最后一个值为 @ID；null 由 DBHelper 写作 DBNull
-        /// </summary>
-        private static SqlParameter[] Parameters(params object[] values)
-        {
-            SqlParameter[] paras = new SqlParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                paras[i] = new SqlParameter("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
-            }
-            return paras;
-        }
 
         private static int Execute(string sql, params SqlParameter[] paras)
         {

@@ -12,11 +12,6 @@ namespace ValdeVio.Mssql
     /// </summary>
     public class ConsultService : IConsultService
     {
-        /// <summary>
-        /// consult 表中除 ID 外的列，顺序即 Paras 返回的参数顺序
-        /// </summary>
-        private const string Columns = "[productid],[theme],[content],[company],[name],[sex],[email],[phone],[fox],[countryid],[address],[website],[ipaddress],[state],[updatatime]";
-
         #region 查询
 
         /// <summary>
@@ -306,7 +301,8 @@ namespace ValdeVio.Mssql
         {
             try
             {
-                string sqlStr = "insert into [consult](" + Columns + ") values(@productid,@theme,@content,@company,@name,@sex,@email,@phone,@fox,@countryid,@address,@website,@ipaddress,@state,@updatatime)";
+                string sqlStr = "insert into [consult]([productid],[theme],[content],[company],[name],[sex],[email],[phone],[fox],[countryid],[address],[website],[ipaddress],[state],[updatatime])" +
+                    " values(@productid,@theme,@content,@company,@name,@sex,@email,@phone,@fox,@countryid,@address,@website,@ipaddress,@state,@updatatime)";
                 return DBHelper.ExecuteCommand(sqlStr, Paras(consult).ToArray());
             }
             catch (Exception)
@@ -406,7 +402,7 @@ namespace ValdeVio.Mssql
         }
 
         /// <summary>
-        /// 按 Columns 的顺序给出询盘各列的参数；空字符串属性存为 ''，未设的时间存为当前时间
+        /// 按添加语句中列的顺序给出询盘各列的参数；空字符串属性存为 ''，未设的时间存为当前时间
         /// </summary>
         private static List<SqlParameter> Paras(Consult c)
         {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Linq;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 
@@ -13,13 +12,6 @@ namespace ValdeVio.Mssql
     /// </summary>
     public class CountryService : ICountryService
     {
-        /// <summary>
-        /// country 表的列（ID 除外），顺序即参数顺序
-        /// </summary>
-        private static readonly string[] Columns = { "name", "countrynum", "value" };
-        private static readonly string InsertSql = "insert into [country]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
-        private static readonly string UpdateSql = "update [country] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
-
         #region 设置/查询国家参数
         /// <summary>
         /// 根据Sql获取国家参数
@@ -78,7 +70,9 @@ namespace ValdeVio.Mssql
         /// <returns></returns>
         public int AddCountry(string name, string countryNum, string value)
         {
-            return Execute(InsertSql, Parameters(name, countryNum, value));
+            return Execute("insert into [country]([name],[countrynum],[value])" +
+                "values(@name,@countrynum,@value)",
+                new SqlParameter("@name", name), new SqlParameter("@countrynum", countryNum), new SqlParameter("@value", value));
         }
 
         /// <summary>
@@ -100,7 +94,9 @@ namespace ValdeVio.Mssql
         /// <returns></returns>
         public int ModifyCountry(string name, string countryNum, string value, int id)
         {
-            return Execute(UpdateSql, Parameters(name, countryNum, value, id));
+            return Execute("update [country] set [name]=@name,[countrynum]=@countrynum,[value]=@value where [ID]=@ID",
+                new SqlParameter("@name", name), new SqlParameter("@countrynum", countryNum), new SqlParameter("@value", value),
+                new SqlParameter("@ID", id));
         }
 
         /// <summary>
@@ -148,19 +144,6 @@ namespace ValdeVio.Mssql
             }
         }
         #endregion
-
-        /// <summary>
-        /// 按 Columns 的顺序生成参数，多出的最后一个值为 @ID；null 由 DBHelper 写作 DBNull
-        /// </summary>
-        private static SqlParameter[] Parameters(params object[] values)
-        {
-            SqlParameter[] paras = new SqlParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                paras[i] = new SqlParameter("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
-            }
-            return paras;
-        }
 
         private static int Execute(string sql, params SqlParameter[] paras)
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 using System.Data.SqlClient;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
@@ -13,13 +12,6 @@ namespace ValdeVio.Mssql
     /// </summary>
     public class MailModelService : IMailModelService
     {
-        /// <summary>
-        /// mail_model 表的列（ID 除外），顺序即参数顺序
-        /// </summary>
-        private static readonly string[] Columns = { "typeid", "subject", "mail_type", "content", "updatatime" };
-        private static readonly string InsertSql = "insert into [mail_model]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
-        private static readonly string UpdateSql = "update [mail_model] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
-
         #region 查询
         /// <summary>
         /// 根据Sql获取邮件模板列表
@@ -95,7 +87,11 @@ namespace ValdeVio.Mssql
         /// <returns>影响行数</returns>
         public int AddMailModel(int typeId, string subject, int mailType, string content, DateTime updataTime)
         {
-            return Execute(InsertSql, Parameters(typeId, subject, mailType, content, updataTime));
+            return Execute("insert into [mail_model]([typeid],[subject],[mail_type],[content],[updatatime])" +
+                "values(@typeid,@subject,@mail_type,@content,@updatatime)",
+                new SqlParameter("@typeid", typeId), new SqlParameter("@subject", subject),
+                new SqlParameter("@mail_type", mailType), new SqlParameter("@content", content),
+                new SqlParameter("@updatatime", updataTime));
         }
         #endregion
 
@@ -116,7 +112,11 @@ namespace ValdeVio.Mssql
         /// <returns>影响行数</returns>
         public int ModifyMailModel(int typeId, string subject, int mailType, string content, DateTime updataTime, int id)
         {
-            return Execute(UpdateSql, Parameters(typeId, subject, mailType, content, updataTime, id));
+            return Execute("update [mail_model] set [typeid]=@typeid,[subject]=@subject," +
+                "[mail_type]=@mail_type,[content]=@content,[updatatime]=@updatatime where [ID]=@ID",
+                new SqlParameter("@typeid", typeId), new SqlParameter("@subject", subject),
+                new SqlParameter("@mail_type", mailType), new SqlParameter("@content", content),
+                new SqlParameter("@updatatime", updataTime), new SqlParameter("@ID", id));
         }
         #endregion
 
@@ -150,19 +150,6 @@ namespace ValdeVio.Mssql
             {
                 return null;
             }
-        }
-
-        /// <summary>
-        /// 按 Columns 的顺序生成参数，多出的最后一个值为 @ID；null 由 DBHelper 写作 DBNull
-        /// </summary>
-        private static SqlParameter[] Parameters(params object[] values)
-        {
-            SqlParameter[] paras = new SqlParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                paras[i] = new SqlParameter("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
-            }
-            return paras;
         }
 
         private static int Execute(string sql, params SqlParameter[] paras)

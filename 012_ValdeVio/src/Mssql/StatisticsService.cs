@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Linq;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 
@@ -15,13 +14,6 @@ namespace ValdeVio.Mssql
     /// </summary>
     public class StatisticsService : IStatisticsService
     {
-        /// <summary>
-        /// statistics 表的列（ID 除外），顺序即参数顺序
-        /// </summary>
-        private static readonly string[] Columns = { "referer", "pageurl", "firsttime", "lasttime", "timezone", "ip", "search_text", "domain", "date_added" };
-        private static readonly string InsertSql = "insert into [statistics]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
-        private static readonly string UpdateSql = "update [statistics] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
-
         #region 查询
         /// <summary>
         /// 统计数据sql语句 获得对象list
@@ -200,8 +192,13 @@ namespace ValdeVio.Mssql
         /// <returns></returns>
         public int AddStatistics(Statistics statistics)
         {
-            return Execute(InsertSql, Parameters(statistics.Referer, statistics.PageUrl, statistics.FirstTime, statistics.LastTime, statistics.TimeZone,
-                statistics.IP, statistics.SearchText, statistics.Domain, statistics.DateAdded));
+            return Execute("insert into [statistics]([referer],[pageurl],[firsttime],[lasttime],[timezone],[ip],[search_text],[domain],[date_added])" +
+                "values(@referer,@pageurl,@firsttime,@lasttime,@timezone,@ip,@search_text,@domain,@date_added)",
+                new SqlParameter("@referer", statistics.Referer), new SqlParameter("@pageurl", statistics.PageUrl),
+                new SqlParameter("@firsttime", statistics.FirstTime), new SqlParameter("@lasttime", statistics.LastTime),
+                new SqlParameter("@timezone", statistics.TimeZone), new SqlParameter("@ip", statistics.IP),
+                new SqlParameter("@search_text", statistics.SearchText), new SqlParameter("@domain", statistics.Domain),
+                new SqlParameter("@date_added", statistics.DateAdded));
         }
 
         /// <summary>
@@ -211,7 +208,13 @@ namespace ValdeVio.Mssql
         /// <returns></returns>
         public int AddStatistics(string referer, string pageUrl, string firstTime, string lastTime, string timeZone, string ip, string searchText, string domain, string dateAdded)
         {
-            return Execute(InsertSql, Parameters(referer, pageUrl, firstTime, lastTime, timeZone, ip, searchText, domain, Convert.ToDateTime(dateAdded)));
+            return Execute("insert into [statistics]([referer],[pageurl],[firsttime],[lasttime],[timezone],[ip],[search_text],[domain],[date_added])" +
+                "values(@referer,@pageurl,@firsttime,@lasttime,@timezone,@ip,@search_text,@domain,@date_added)",
+                new SqlParameter("@referer", referer), new SqlParameter("@pageurl", pageUrl),
+                new SqlParameter("@firsttime", firstTime), new SqlParameter("@lasttime", lastTime),
+                new SqlParameter("@timezone", timeZone), new SqlParameter("@ip", ip),
+                new SqlParameter("@search_text", searchText), new SqlParameter("@domain", domain),
+                new SqlParameter("@date_added", Convert.ToDateTime(dateAdded)));
         }
         #endregion
 
@@ -223,8 +226,13 @@ namespace ValdeVio.Mssql
         /// <returns></returns>
         public int ModifyStatistics(Statistics statistics)
         {
-            return Execute(UpdateSql, Parameters(statistics.Referer, statistics.PageUrl, statistics.FirstTime, statistics.LastTime, statistics.TimeZone,
-                statistics.IP, statistics.SearchText, statistics.Domain, statistics.DateAdded, statistics.Id));
+            return Execute("update [statistics] set [referer]=@referer,[pageurl]=@pageurl,[firsttime]=@firsttime,[lasttime]=@lasttime," +
+                "[timezone]=@timezone,[ip]=@ip,[search_text]=@search_text,[domain]=@domain,[date_added]=@date_added where [ID]=@ID",
+                new SqlParameter("@referer", statistics.Referer), new SqlParameter("@pageurl", statistics.PageUrl),
+                new SqlParameter("@firsttime", statistics.FirstTime), new SqlParameter("@lasttime", statistics.LastTime),
+                new SqlParameter("@timezone", statistics.TimeZone), new SqlParameter("@ip", statistics.IP),
+                new SqlParameter("@search_text", statistics.SearchText), new SqlParameter("@domain", statistics.Domain),
+                new SqlParameter("@date_added", statistics.DateAdded), new SqlParameter("@ID", statistics.Id));
         }
 
         /// <summary>
@@ -233,7 +241,13 @@ namespace ValdeVio.Mssql
         /// <returns></returns>
         public int ModifyStatistics(string referer, string pageUrl, string firstTime, string lastTime, string timeZone, string ip, string searchText, string domain, string dateAdded, int id)
         {
-            return Execute(UpdateSql, Parameters(referer, pageUrl, firstTime, lastTime, timeZone, ip, searchText, domain, Convert.ToDateTime(dateAdded), id));
+            return Execute("update [statistics] set [referer]=@referer,[pageurl]=@pageurl,[firsttime]=@firsttime,[lasttime]=@lasttime," +
+                "[timezone]=@timezone,[ip]=@ip,[search_text]=@search_text,[domain]=@domain,[date_added]=@date_added where [ID]=@ID",
+                new SqlParameter("@referer", referer), new SqlParameter("@pageurl", pageUrl),
+                new SqlParameter("@firsttime", firstTime), new SqlParameter("@lasttime", lastTime),
+                new SqlParameter("@timezone", timeZone), new SqlParameter("@ip", ip),
+                new SqlParameter("@search_text", searchText), new SqlParameter("@domain", domain),
+                new SqlParameter("@date_added", Convert.ToDateTime(dateAdded)), new SqlParameter("@ID", id));
         }
         #endregion
 
@@ -271,19 +285,6 @@ namespace ValdeVio.Mssql
                 }
             }
             return true;
-        }
-
-        /// <summary>
-        /// 按 Columns 的顺序生成参数，多出的最后一个值为 @ID；null 由 DBHelper 写作 DBNull
-        /// </summary>
-        private static SqlParameter[] Parameters(params object[] values)
-        {
-            SqlParameter[] paras = new SqlParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                paras[i] = new SqlParameter("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
-            }
-            return paras;
         }
 
         private static int Execute(string sql, params SqlParameter[] paras)

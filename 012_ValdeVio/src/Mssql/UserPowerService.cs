@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Linq;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 
@@ -13,13 +12,6 @@ namespace ValdeVio.Mssql
     /// </summary>
     public class UserPowerService : IUserPowerService
     {
-        /// <summary>
-        /// user_power 表的列（ID 除外），顺序即参数顺序
-        /// </summary>
-        private static readonly string[] Columns = { "userid", "power", "updatatime" };
-        private static readonly string InsertSql = "insert into [user_power]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
-        private static readonly string UpdateSql = "update [user_power] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
-
         #region 查询
         /// <summary>
         /// 根据Sql获取权限列表
@@ -112,7 +104,10 @@ namespace ValdeVio.Mssql
         /// <returns>影响行数</returns>
         public int AddUserPower(int userId, string power, DateTime updataTime)
         {
-            return Execute(InsertSql, Parameters(userId, power, updataTime));
+            return Execute("insert into [user_power]([userid],[power],[updatatime])" +
+                "values(@userid,@power,@updatatime)",
+                new SqlParameter("@userid", userId), new SqlParameter("@power", power),
+                new SqlParameter("@updatatime", updataTime));
         }
         #endregion
 
@@ -133,7 +128,9 @@ namespace ValdeVio.Mssql
         /// <returns>影响行数</returns>
         public int ModifyUserPower(int userId, string power, DateTime updataTime, int id)
         {
-            return Execute(UpdateSql, Parameters(userId, power, updataTime, id));
+            return Execute("update [user_power] set [userid]=@userid,[power]=@power,[updatatime]=@updatatime where [ID]=@ID",
+                new SqlParameter("@userid", userId), new SqlParameter("@power", power),
+                new SqlParameter("@updatatime", updataTime), new SqlParameter("@ID", id));
         }
         #endregion
 
@@ -165,19 +162,6 @@ namespace ValdeVio.Mssql
             }
         }
         #endregion
-
-        /// <summary>
-        /// 按 Columns 的顺序生成参数，多出的最后一个值为 @ID；null 由 DBHelper 写作 DBNull
-        /// </summary>
-        private static SqlParameter[] Parameters(params object[] values)
-        {
-            SqlParameter[] paras = new SqlParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                paras[i] = new SqlParameter("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
-            }
-            return paras;
-        }
 
         private static int Execute(string sql, params SqlParameter[] paras)
         {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Linq;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 
@@ -13,13 +12,6 @@ namespace ValdeVio.Mssql
     /// </summary>
     public class UsersService : IUsersService
     {
-        /// <summary>
-        /// [user] 表的列（ID 除外），顺序即参数顺序，与 AddUsers/ModifyUsers 的参数顺序一致
-        /// </summary>
-        private static readonly string[] Columns = { "loginname", "realname", "password", "user_type", "phone", "email", "lastlogintime", "ip", "updatatime" };
-        private static readonly string InsertSql = "insert into [user]([" + string.Join("],[", Columns) + "])values(@" + string.Join(",@", Columns) + ")";
-        private static readonly string UpdateSql = "update [user] set " + string.Join(",", Columns.Select(c => "[" + c + "]=@" + c)) + " where [ID]=@ID";
-
         #region 查询
         /// <summary>
         /// 根据Sql获取管理员列表
@@ -138,7 +130,13 @@ namespace ValdeVio.Mssql
         /// <returns>影响行数</returns>
         public int AddUsers(Users users)
         {
-            return Execute(InsertSql, Parameters(users.LoginName, users.RealName, users.Password, users.UserType, users.Phone, users.Email, users.LastLoginTime, users.IP, users.UpdataTime));
+            return Execute("insert into [user]([loginname],[realname],[password],[user_type],[phone],[email],[lastlogintime],[ip],[updatatime])" +
+                "values(@loginname,@realname,@password,@user_type,@phone,@email,@lastlogintime,@ip,@updatatime)",
+                new SqlParameter("@loginname", users.LoginName), new SqlParameter("@realname", users.RealName),
+                new SqlParameter("@password", users.Password), new SqlParameter("@user_type", users.UserType),
+                new SqlParameter("@phone", users.Phone), new SqlParameter("@email", users.Email),
+                new SqlParameter("@lastlogintime", users.LastLoginTime), new SqlParameter("@ip", users.IP),
+                new SqlParameter("@updatatime", users.UpdataTime));
         }
 
         /// <summary>
@@ -147,7 +145,13 @@ namespace ValdeVio.Mssql
         /// <returns>影响行数</returns>
         public int AddUsers(string loginName, string realName, string password, int userType, string phone, string email, string lastLoginTime, string ip, DateTime updataTime)
         {
-            return Execute(InsertSql, Parameters(loginName, realName, password, userType, phone, email, Convert.ToDateTime(lastLoginTime), ip, updataTime));
+            return Execute("insert into [user]([loginname],[realname],[password],[user_type],[phone],[email],[lastlogintime],[ip],[updatatime])" +
+                "values(@loginname,@realname,@password,@user_type,@phone,@email,@lastlogintime,@ip,@updatatime)",
+                new SqlParameter("@loginname", loginName), new SqlParameter("@realname", realName),
+                new SqlParameter("@password", password), new SqlParameter("@user_type", userType),
+                new SqlParameter("@phone", phone), new SqlParameter("@email", email),
+                new SqlParameter("@lastlogintime", Convert.ToDateTime(lastLoginTime)), new SqlParameter("@ip", ip),
+                new SqlParameter("@updatatime", updataTime));
         }
         #endregion
 
@@ -159,7 +163,13 @@ namespace ValdeVio.Mssql
         /// <returns>影响行数</returns>
         public int ModifyUsers(Users users)
         {
-            return Execute(UpdateSql, Parameters(users.LoginName, users.RealName, users.Password, users.UserType, users.Phone, users.Email, users.LastLoginTime, users.IP, users.UpdataTime, users.Id));
+            return Execute("update [user] set [loginname]=@loginname,[realname]=@realname,[password]=@password,[user_type]=@user_type," +
+                "[phone]=@phone,[email]=@email,[lastlogintime]=@lastlogintime,[ip]=@ip,[updatatime]=@updatatime where [ID]=@ID",
+                new SqlParameter("@loginname", users.LoginName), new SqlParameter("@realname", users.RealName),
+                new SqlParameter("@password", users.Password), new SqlParameter("@user_type", users.UserType),
+                new SqlParameter("@phone", users.Phone), new SqlParameter("@email", users.Email),
+                new SqlParameter("@lastlogintime", users.LastLoginTime), new SqlParameter("@ip", users.IP),
+                new SqlParameter("@updatatime", users.UpdataTime), new SqlParameter("@ID", users.Id));
         }
 
         /// <summary>
@@ -168,7 +178,13 @@ namespace ValdeVio.Mssql
         /// <returns>影响行数</returns>
         public int ModifyUsers(string loginName, string realName, string password, int userType, string phone, string email, string lastLoginTime, string ip, DateTime updataTime, int id)
         {
-            return Execute(UpdateSql, Parameters(loginName, realName, password, userType, phone, email, Convert.ToDateTime(lastLoginTime), ip, updataTime, id));
+            return Execute("update [user] set [loginname]=@loginname,[realname]=@realname,[password]=@password,[user_type]=@user_type," +
+                "[phone]=@phone,[email]=@email,[lastlogintime]=@lastlogintime,[ip]=@ip,[updatatime]=@updatatime where [ID]=@ID",
+                new SqlParameter("@loginname", loginName), new SqlParameter("@realname", realName),
+                new SqlParameter("@password", password), new SqlParameter("@user_type", userType),
+                new SqlParameter("@phone", phone), new SqlParameter("@email", email),
+                new SqlParameter("@lastlogintime", Convert.ToDateTime(lastLoginTime)), new SqlParameter("@ip", ip),
+                new SqlParameter("@updatatime", updataTime), new SqlParameter("@ID", id));
         }
         #endregion
 
@@ -195,19 +211,6 @@ namespace ValdeVio.Mssql
             {
                 return null;
             }
-        }
-
-        /// <summary>
-        /// 按 Columns 的顺序生成参数，多出的最后一个值为 @ID；null 由 DBHelper 写作 DBNull
-        /// </summary>
-        private static SqlParameter[] Parameters(params object[] values)
-        {
-            SqlParameter[] paras = new SqlParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-            {
-                paras[i] = new SqlParameter("@" + (i < Columns.Length ? Columns[i] : "ID"), values[i]);
-            }
-            return paras;
         }
 
         private static int Execute(string sql, params SqlParameter[] paras)
