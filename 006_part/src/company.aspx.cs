@@ -62,7 +62,13 @@ public partial class office_company:System.Web.UI.Page
             foreach (Language l in listLanguage)
             {
                 int ls = l.Id;
-                cdinfo = CompanyDescManager.GetCompanyDescByLanguageIdAndCompanyId(ls.ToString(), info.Id.ToString()) ?? new Jaldenia_Models.CompanyDesc { CompanyId = info.Id, LanguageId = ls };//安装后添加的语言尚无记录
+                cdinfo = CompanyDescManager.GetCompanyDescByLanguageIdAndCompanyId(ls.ToString(), info.Id.ToString());
+                if (cdinfo == null)//安装后添加的语言尚无记录
+                {
+                    cdinfo = new Jaldenia_Models.CompanyDesc();
+                    cdinfo.CompanyId = info.Id;
+                    cdinfo.LanguageId = ls;
+                }
                 cdinfo.Name = Request["companyName_" + l.Id.ToString()] != null ? Request["companyName_" + l.Id.ToString()] : "";
                 cdinfo.Type = Request["businessType_" + l.Id.ToString()] != null ? Request["businessType_" + l.Id.ToString()] : "";
                 cdinfo.Products = Request["productService_" + l.Id.ToString()] != null ? Request["productService_" + l.Id.ToString()] : "";

@@ -163,9 +163,15 @@ public partial class office_product_edit : System.Web.UI.Page
             ProductDescAddAndEdit(language, productDesc);
 
             productdescList = ProductDescManager.GetProductDescByPagename(productDesc.Pagename);
-            if (productdescList != null && System.Linq.Enumerable.Any(productdescList, d => d.ProductId.ToString() != Request["product_id"]))
+            if (productdescList != null)
             {
-                Response.Redirect("error.aspx?err=产品信息添加失败!");
+                foreach (ProductDesc item in productdescList)
+                {
+                    if (item.ProductId.ToString() != Request["product_id"])
+                    {
+                        Response.Redirect("error.aspx?err=产品信息添加失败!");
+                    }
+                }
             }
         }
         #endregion
