@@ -61,7 +61,12 @@ public partial class office_home_meta:System.Web.UI.Page
         {
             //修改网页标题
             int ls = l.Id;
-            info = HomeMarkManager.GetHomeMarkByLanguageId(ls.ToString()) ?? new Jaldenia_Models.HomeMark { LanguageId = ls };//安装后添加的语言尚无记录
+            info = HomeMarkManager.GetHomeMarkByLanguageId(ls.ToString());
+            if (info == null)//安装后添加的语言尚无记录
+            {
+                info = new Jaldenia_Models.HomeMark();
+                info.LanguageId = ls;
+            }
             info.TitleMark = Request["metaTitle_" + l.Id.ToString()] != null ? Request["metaTitle_" + l.Id.ToString()] : "";
             info.KeywordsMark = Request["metaKeywords_" + l.Id.ToString()] != null ? Request["metaKeywords_" + l.Id.ToString()] : "";
             info.DescriptionMark = Request["metaDescription_" + l.Id.ToString()] != null ? Request["metaDescription_" + l.Id.ToString()] : "";
