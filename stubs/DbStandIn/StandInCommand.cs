@@ -20,12 +20,6 @@ namespace DbStandIn
         {
         }
 
-        public StandInCommand(string commandText, StandInConnection connection)
-        {
-            CommandText = commandText;
-            Connection = connection;
-        }
-
         public override string CommandText
         {
             get { return commandText; }

@@ -42,11 +42,6 @@ namespace DbStandIn
         {
         }
 
-        public StandInConnection(string connectionString)
-        {
-            ConnectionString = connectionString;
-        }
-
         public override string ConnectionString
         {
             get { return connectionString; }

@@ -9,10 +9,5 @@ namespace DbStandIn
         public StandInDataAdapter()
         {
         }
-
-        public StandInDataAdapter(DbCommand selectCommand)
-        {
-            SelectCommand = selectCommand;
-        }
     }
 }
