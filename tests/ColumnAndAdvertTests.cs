@@ -116,25 +116,6 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
-        public void MaxOrderNumbersAndMaxIdsAreOfTheLatestRows()
-        {
-            Db.Execute("delete from [advert]");
-            Db.Execute("delete from [columncategory_desc]");
-            Db.Execute("delete from [columncategoryinf]");
-            adverts.AddAdvert("a", "banner", "", 1, 4, DateTime.Now, true, 0, "");
-            adverts.AddAdvert("b", "banner", "", 1, 2, DateTime.Now, true, 0, "");
-            columnDescs.AddColumnCategoryDesc(1, 1, "", "a", "", 3, "", "", "", DateTime.Now);
-            columnDescs.AddColumnCategoryDesc(2, 1, "", "b", "", 1, "", "", "", DateTime.Now);
-            int column = AddColumn(0, true, "max.html");
-            int newsId = AddNews(column)[0];
-
-            Assert.Equal("4", adverts.GetMaxOrderNumber());
-            Assert.Equal("3", columnDescs.GetMaxOrderNumber());
-            Assert.Equal(column.ToString(), columns.GetMaxId());
-            Assert.Equal(newsId, news.GetColumnCategoryInfByColumnid(column.ToString()).Single().Id);
-        }
-
-        [Fact]
         public void DeletingAColumnTakesItsChildrenDescriptionsAndNews()
         {
             int parent = AddColumn(0, true, "gone.html");

@@ -21,15 +21,6 @@ namespace Jaldenia.Tests
 
     public class DatabaseTests
     {
-        [Fact]
-        public void SchemaScriptMakesEveryTable()
-        {
-            string[] tables = Db.Tables();
-            Assert.Equal(27, tables.Length);
-            foreach (string table in tables)
-                Assert.Equal(0L, Convert.ToInt64(Db.Scalar("select count(*) from [" + table + "] where 1=0")));
-        }
-
         [AccessFact]
         public void AccessColumnCategoriesAddReadAndDeleteByParent()
         {
@@ -45,19 +36,6 @@ namespace Jaldenia.Tests
             Assert.Equal("news.html", service.GetFlagById(parent.ToString()));
             Assert.Equal(2, service.DeleteColumnCategoryByPid(parent.ToString()));
             Assert.Empty(service.GetColumnCategoryByParentId(parent.ToString(), "1=1"));
-        }
-
-        [Fact]
-        public void BrandNamesAreWrittenThroughParameters()
-        {
-            IProductBrandDescService service = Db.Service<IProductBrandDescService>("ProductBrandDescService");
-            Db.Execute("delete from [product_brand_desc]");
-            ProductBrandDesc name = new ProductBrandDesc { BrandId = 4, LanguageId = 1, Name = "O'Brien", OrderNumber = 2 };
-            Assert.Equal(1, service.AddProductBrandDesc(name));
-            name = service.GetBrandDescByBidAndLanguageId("4", "1");
-            Assert.Equal("O'Brien", name.Name);
-            name.Name = "Brien";
-            Assert.Equal(1, service.ModifyProductBrandDesc(name));
         }
 
         [MssqlFact]

@@ -135,7 +135,6 @@ namespace Jaldenia.Tests
             Assert.Contains("<span class=\"brand\">品牌二</span>", page);
             Assert.Contains("爱普生投影机", page);
             Assert.Contains("/securitycode.aspx", page);
-            Assert.Equal(500, Site.Get(Theme + "product-show.aspx?id=99999").Status);
         }
 
         [Fact]

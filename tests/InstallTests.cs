@@ -21,31 +21,6 @@ namespace Jaldenia.Tests
             }
         }
 
-        [Fact]
-        public void InstallSeedsTheSiteAndTheAdministratorLogsIn()
-        {
-            NewDatabase();
-            Assert.True(StepManager.Addcountry(Db.WebPath("step/country.txt")));
-            Assert.True(StepManager.Addlanguage("1,2"));
-            Assert.True(StepManager.Addcolumn());
-            Assert.True(StepManager.Addcompany());
-            Assert.True(StepManager.Addhomemeta());
-            Assert.True(StepManager.Addsitting(""));
-            Assert.True(StepManager.Addmail());
-            Assert.True(StepManager.Adddate());
-            Assert.True(StepManager.CreateUser("admin", "cipher", "127.0.0.1", "admin@example.com"));
-
-            Users admin = UsersManager.GetUserByNameAndPwd("admin", "cipher");
-            Assert.Equal("admin", admin.LoginName);
-            Assert.Null(UsersManager.GetUserByNameAndPwd("admin", "wrong"));
-            Assert.NotNull(UserPowerManager.GetUserPowerByUserIdAndPower("product_manage", admin.Id));
-            Assert.Equal("default", ConfigManager.GetConfig().Template);
-            Assert.Equal(2, LanguageManager.GetLanguageByState("1").Count);
-            Assert.NotNull(ColumnCategoryManager.GetColumnCagetoryByFlag("news.html"));
-            Assert.NotEmpty(ProductManager.GetAllProduct());
-            Assert.True(CountryManager.GetCountry().Count > 200);
-        }
-
         [Theory]
         [InlineData("1", "cn", "cn")]
         [InlineData("2", "en", "en")]

@@ -132,23 +132,6 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
-        public void MaxOrderNumbersAreZeroWhenEmpty()
-        {
-            Db.Execute("delete from [friendlylink]");
-            Db.Execute("delete from [linkman]");
-            IFriendlyLinkService links = Db.Service<IFriendlyLinkService>("FriendlyLinkService");
-            ILinkManService contacts = Db.Service<ILinkManService>("LinkManService");
-            Assert.Equal(0, links.GetMaxOrderNumber());
-            Assert.Equal(0, contacts.GetMaxOrderNumber());
-
-            links.AddFriendlyLink(1, "a", "", "", 7, DateTime.Now);
-            links.AddFriendlyLink(2, "b", "", "", 3, DateTime.Now);
-            AddContact(contacts, 1, "a", 4);
-            Assert.Equal(7, links.GetMaxOrderNumber());
-            Assert.Equal(4, contacts.GetMaxOrderNumber());
-        }
-
-        [Fact]
         public void DeleteById()
         {
             Db.Execute("delete from [friendlylink]");

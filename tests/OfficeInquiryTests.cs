@@ -157,16 +157,23 @@ namespace Jaldenia.Tests
             AddInquiry("Stat 1", "Brazil", new DateTime(year, 2, 3, 10, 0, 0));
             AddInquiry("Stat 2", "Brazil", new DateTime(year, 2, 3, 11, 0, 0));
             AddInquiry("Stat 3", "Chile", new DateTime(year, 3, 9, 10, 0, 0));
-            string byYear = office.Site.Get("office/inquiry_statistics.aspx?year=" + year + "&month=0").Body;
+            office.Site.Get("office/inquiry_statistics.aspx?year=" + year + "&month=0");
+            string byYear = ChartData("Data.xml");
             Assert.Contains(year + "年咨询信息统计(总数:3)", byYear);
-            Assert.Contains("<tr><td>2</td><td>2</td>", byYear);
-            Assert.Contains("<tr><td>3</td><td>1</td>", byYear);
-            Assert.Contains("<tr><td>Brazil</td><td>2</td>", byYear);
-            Assert.Contains("<tr><td>Chile</td><td>1</td>", byYear);
-            string byMonth = office.Site.Get("office/inquiry_statistics.aspx?year=" + year + "&month=2").Body;
-            Assert.Contains(year + "年2月咨询信息统计(总数:2)", byMonth);
-            Assert.Contains("<tr><td>3</td><td>2</td>", byMonth);
-            Assert.DoesNotContain("Chile", byMonth);
+            Assert.Contains("label=\"2\" value=\"2\"", byYear);
+            Assert.Contains("label=\"3\" value=\"1\"", byYear);
+            Assert.Contains("label=\"Brazil\" value=\"2\"", ChartData("Data2.xml"));
+            Assert.Contains("label=\"Chile\" value=\"1\"", ChartData("Data2.xml"));
+            office.Site.Get("office/inquiry_statistics.aspx?year=" + year + "&month=2");
+            Assert.Contains(year + "年2月咨询信息统计(总数:2)", ChartData("Data.xml"));
+            Assert.Contains("label=\"3\" value=\"2\"", ChartData("Data.xml"));
+            Assert.DoesNotContain("Chile", ChartData("Data2.xml"));
+        }
+
+        /// <summary>A chart's data file as the statistics page wrote it (office/Data/).</summary>
+        string ChartData(string file)
+        {
+            return File.ReadAllText(office.Site.PathOf("office/Data/" + file));
         }
 
         [Fact]

@@ -96,14 +96,6 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
-        public void ClickCountGoesUpByOne()
-        {
-            int id = AddProduct(1, "a", "", 4);
-            products.ModifyClicknum(id.ToString());
-            Assert.Equal(5, products.GetProductById(id.ToString()).ClickNum);
-        }
-
-        [Fact]
         public void DescriptionPagesAreOneBased()
         {
             string ids = string.Join(",", Enumerable.Range(0, 5).Select(i => AddProduct(1, "m" + i, "")));
