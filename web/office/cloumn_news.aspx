@@ -30,7 +30,7 @@
 <tr><td><input type="checkbox" name="columnids" value="<%= inf.Id %>" /><input type="hidden" name="column_id" value="<%= inf.Id %>" /></td>
 <td><input type="text" name="sort_order[<%= inf.Id %>]" value="<%= d.OrderNumber %>" size="4" /></td>
 <td><%= inf.Id %></td>
-<td><a href="../<%= l.Directory %>/<%= newsfolder %>column_inf-<%= inf.Id %>.html"><%= Server.HtmlEncode(d.Title) %></a><%= string.IsNullOrEmpty(inf.Picture) ? "" : " [图]" %></td>
+<td><a href="../<%= l._Default ? "" : l.Directory + "/" %><%= newsfolder %>column_inf-<%= inf.Id %>.html"><%= Server.HtmlEncode(d.Title) %></a><%= string.IsNullOrEmpty(inf.Picture) ? "" : " [图]" %></td>
 <td><%= c == null ? "" : Server.HtmlEncode(c.Name) %></td>
 <td><a href="column_news_edit.aspx?action=edit&amp;content_id=<%= inf.Id %>&amp;columnid=<%= column_id %>">编辑</a>
 <a href="cloumn_news.aspx?action=del&amp;content_id=<%= inf.Id %>&amp;<%= q %>" onclick="return confirm('确认删除?')">删除</a></td></tr>
