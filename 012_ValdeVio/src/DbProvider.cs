@@ -85,6 +85,21 @@ namespace ValdeVio
         }
 
         /// <summary>
+        /// 执行命令，出错时返回 -1（两种数据库共用的数据类的添加、修改、删除用它）
+        /// </summary>
+        public int TryExecuteCommand(string sql, params DbParameter[] paras)
+        {
+            try
+            {
+                return ExecuteCommand(sql, paras);
+            }
+            catch (Exception)
+            {
+                return -1;
+            }
+        }
+
+        /// <summary>
         /// 所用提供程序的参数（两种数据库共用的数据类用它传值）
         /// </summary>
         public DbParameter Parameter(string name, object value)

@@ -144,7 +144,7 @@ namespace ValdeVio
         {
             string sqlStr = "insert into [company_desc]([companyid],[languageid],[name],[type],[products],[peoples],[brand],[certificate],[annualsales],[marketplace],[exportscale],[milladdress],[millsize],[summary],[introduce],[logo],[address],[website],[updatatime])"
                 + "values(@companyid,@languageid,@name,@type,@products,@peoples,@brand,@certificate,@annualsales,@marketplace,@exportscale,@milladdress,@millsize,@summary,@introduce,@logo,@address,@website,@updatatime)";
-            return Execute(sqlStr, Parameters(companyDesc, false));
+            return db.TryExecuteCommand(sqlStr, Parameters(companyDesc, false));
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace ValdeVio
         {
             string sqlStr = "update [company_desc] set [companyid]=@companyid,[languageid]=@languageid,[name]=@name,[type]=@type,[products]=@products,[peoples]=@peoples,[brand]=@brand,[certificate]=@certificate,[annualsales]=@annualsales,[marketplace]=@marketplace,"
                 + "[exportscale]=@exportscale,[milladdress]=@milladdress,[millsize]=@millsize,[summary]=@summary,[introduce]=@introduce,[logo]=@logo,[address]=@address,[website]=@website,[updatatime]=@updatatime where [ID]=@ID";
-            return Execute(sqlStr, Parameters(companyDesc, true));
+            return db.TryExecuteCommand(sqlStr, Parameters(companyDesc, true));
         }
 
         /// <summary>
@@ -166,21 +166,9 @@ namespace ValdeVio
         /// <returns></returns>
         public int DeleteCompanyDesc(int id)
         {
-            return Execute("delete from [company_desc] where [ID]=@ID", db.Parameter("@ID", id));
+            return db.TryExecuteCommand("delete from [company_desc] where [ID]=@ID", db.Parameter("@ID", id));
         }
         #endregion
-
-        private int Execute(string sqlStr, params DbParameter[] paras)
-        {
-            try
-            {
-                return db.ExecuteCommand(sqlStr, paras);
-            }
-            catch (Exception)
-            {
-                return -1;
-            }
-        }
 
         /// <summary>
         /// 公司描述各字段的参数，按SQL中占位符的顺序；withId 时最后加上 @ID

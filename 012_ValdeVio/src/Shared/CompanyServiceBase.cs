@@ -85,7 +85,7 @@ namespace ValdeVio
         public int AddCompany(Company company)
         {
             string sqlStr = "insert into [company]([postcode],[googlemapname],[googlemapkey],[updatatime])values(@postcode,@googlemapname,@googlemapkey,@updatatime)";
-            return Execute(sqlStr, Parameters(company, false));
+            return db.TryExecuteCommand(sqlStr, Parameters(company, false));
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace ValdeVio
         public int ModifyCompany(Company company)
         {
             string sqlStr = "update [company] set [postcode]=@postcode,[googlemapname]=@googlemapname,[googlemapkey]=@googlemapkey,[updatatime]=@updatatime where [ID]=@ID";
-            return Execute(sqlStr, Parameters(company, true));
+            return db.TryExecuteCommand(sqlStr, Parameters(company, true));
         }
 
         /// <summary>
@@ -124,21 +124,9 @@ namespace ValdeVio
         /// <returns></returns>
         public int DeleteCompany(int id)
         {
-            return Execute("delete from [company] where [ID]=@ID", db.Parameter("@ID", id));
+            return db.TryExecuteCommand("delete from [company] where [ID]=@ID", db.Parameter("@ID", id));
         }
         #endregion
-
-        private int Execute(string sqlStr, params DbParameter[] paras)
-        {
-            try
-            {
-                return db.ExecuteCommand(sqlStr, paras);
-            }
-            catch (Exception)
-            {
-                return -1;
-            }
-        }
 
         /// <summary>
         /// 公司信息各字段的参数，按SQL中占位符的顺序；withId 时最后加上 @ID

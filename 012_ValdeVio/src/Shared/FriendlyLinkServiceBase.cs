@@ -133,7 +133,7 @@ namespace ValdeVio
         public int AddFriendlyLink(FriendlyLink friendlyLink)
         {
             string sqlStr = "insert into [friendlylink]([languageid],[name],[url],[logo],[ordernumber],[updatatime])values(@languageid,@name,@url,@logo,@ordernumber,@updatatime)";
-            return Execute(sqlStr, Parameters(friendlyLink, false));
+            return db.TryExecuteCommand(sqlStr, Parameters(friendlyLink, false));
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace ValdeVio
         public int ModifyFriendlyLink(FriendlyLink friendlyLink)
         {
             string sqlStr = "update [friendlylink] set [languageid]=@languageid,[name]=@name,[url]=@url,[logo]=@logo,[ordernumber]=@ordernumber,[updatatime]=@updatatime where [ID]=@ID";
-            return Execute(sqlStr, Parameters(friendlyLink, true));
+            return db.TryExecuteCommand(sqlStr, Parameters(friendlyLink, true));
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace ValdeVio
         /// <returns></returns>
         public int DeleteFriendlyLink(int id)
         {
-            return Execute("delete from [friendlylink] where [ID]=@ID", db.Parameter("@ID", id));
+            return db.TryExecuteCommand("delete from [friendlylink] where [ID]=@ID", db.Parameter("@ID", id));
         }
 
         /// <summary>
@@ -184,7 +184,7 @@ namespace ValdeVio
         {
             try
             {
-                return Execute("delete from [friendlylink] where [ID] in (" + IdList(ids) + ")");
+                return db.TryExecuteCommand("delete from [friendlylink] where [ID] in (" + IdList(ids) + ")");
             }
             catch (Exception)
             {
@@ -192,18 +192,6 @@ namespace ValdeVio
             }
         }
         #endregion
-
-        private int Execute(string sqlStr, params DbParameter[] paras)
-        {
-            try
-            {
-                return db.ExecuteCommand(sqlStr, paras);
-            }
-            catch (Exception)
-            {
-                return -1;
-            }
-        }
 
         /// <summary>
         /// 友情链接各字段的参数，按SQL中占位符的顺序；withId 时最后加上 @ID

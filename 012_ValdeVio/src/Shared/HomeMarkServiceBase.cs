@@ -87,7 +87,7 @@ namespace ValdeVio
         public int AddHomeMark(HomeMark homeMark)
         {
             string sqlStr = "insert into [homemark]([titlemark],[keywordsmark],[descriptionmark],[languageid],[updatatime])values(@titlemark,@keywordsmark,@descriptionmark,@languageid,@updatatime)";
-            return Execute(sqlStr, Parameters(homeMark, false));
+            return db.TryExecuteCommand(sqlStr, Parameters(homeMark, false));
         }
 
         /// <summary>
@@ -107,7 +107,7 @@ namespace ValdeVio
         public int ModifyHomeMark(HomeMark homeMark)
         {
             string sqlStr = "update [homemark] set [titlemark]=@titlemark,[keywordsmark]=@keywordsmark,[descriptionmark]=@descriptionmark,[languageid]=@languageid,[updatatime]=@updatatime where [ID]=@ID";
-            return Execute(sqlStr, Parameters(homeMark, true));
+            return db.TryExecuteCommand(sqlStr, Parameters(homeMark, true));
         }
 
         /// <summary>
@@ -126,21 +126,9 @@ namespace ValdeVio
         /// <returns></returns>
         public int DeleteHomeMark(int id)
         {
-            return Execute("delete from [homemark] where [ID]=@ID", db.Parameter("@ID", id));
+            return db.TryExecuteCommand("delete from [homemark] where [ID]=@ID", db.Parameter("@ID", id));
         }
         #endregion
-
-        private int Execute(string sqlStr, params DbParameter[] paras)
-        {
-            try
-            {
-                return db.ExecuteCommand(sqlStr, paras);
-            }
-            catch (Exception)
-            {
-                return -1;
-            }
-        }
 
         /// <summary>
         /// 首页标识各字段的参数，按SQL中占位符的顺序；withId 时最后加上 @ID

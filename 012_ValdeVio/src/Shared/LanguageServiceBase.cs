@@ -148,7 +148,7 @@ namespace ValdeVio
         public int AddLanguage(Language language)
         {
             string sqlStr = "insert into [language]([language_name],[image],[directory],[ordernumber],[defaultvalue],[state],[default],[updatatime],[externallink])values(@language_name,@image,@directory,@ordernumber,@defaultvalue,@state,@default,@updatatime,@externallink)";
-            return Execute(sqlStr, Parameters(language, false));
+            return db.TryExecuteCommand(sqlStr, Parameters(language, false));
         }
 
         /// <summary>
@@ -168,7 +168,7 @@ namespace ValdeVio
         public int ModifyLanguage(Language language)
         {
             string sqlStr = "update [language] set [language_name]=@language_name,[image]=@image,[directory]=@directory,[ordernumber]=@ordernumber,[defaultvalue]=@defaultvalue,[state]=@state,[default]=@default,[updatatime]=@updatatime,[externallink]=@externallink where [ID]=@ID";
-            return Execute(sqlStr, Parameters(language, true));
+            return db.TryExecuteCommand(sqlStr, Parameters(language, true));
         }
 
         /// <summary>
@@ -187,21 +187,9 @@ namespace ValdeVio
         /// <returns></returns>
         public int DeleteLanguage(int id)
         {
-            return Execute("delete from [language] where [ID]=@ID", db.Parameter("@ID", id));
+            return db.TryExecuteCommand("delete from [language] where [ID]=@ID", db.Parameter("@ID", id));
         }
         #endregion
-
-        private int Execute(string sqlStr, params DbParameter[] paras)
-        {
-            try
-            {
-                return db.ExecuteCommand(sqlStr, paras);
-            }
-            catch (Exception)
-            {
-                return -1;
-            }
-        }
 
         /// <summary>
         /// 语言各字段的参数，按SQL中占位符的顺序；withId 时最后加上 @ID

@@ -176,7 +176,7 @@ namespace ValdeVio
         {
             string sqlStr = "insert into [linkman]([languageid],[name],[company],[department],[address],[postcode],[phone],[fox],[email],[QQ],[wangwang],[MSN],[skype],[yahoo],[autotranspond],[ordernumber],[addtime],[updatatime])"
                 + "values(@languageid,@name,@company,@department,@address,@postcode,@phone,@fox,@email,@QQ,@wangwang,@MSN,@skype,@yahoo,@autotranspond,@ordernumber,@addtime,@updatatime)";
-            return Execute(sqlStr, Parameters(linkMan, false));
+            return db.TryExecuteCommand(sqlStr, Parameters(linkMan, false));
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace ValdeVio
         {
             string sqlStr = "update [linkman] set [languageid]=@languageid,[name]=@name,[company]=@company,[department]=@department,[address]=@address,[postcode]=@postcode,[phone]=@phone,[fox]=@fox,[email]=@email,"
                 + "[QQ]=@QQ,[wangwang]=@wangwang,[MSN]=@MSN,[skype]=@skype,[yahoo]=@yahoo,[autotranspond]=@autotranspond,[ordernumber]=@ordernumber,[addtime]=@addtime,[updatatime]=@updatatime where [ID]=@ID";
-            return Execute(sqlStr, Parameters(linkMan, true));
+            return db.TryExecuteCommand(sqlStr, Parameters(linkMan, true));
         }
 
         /// <summary>
@@ -198,21 +198,9 @@ namespace ValdeVio
         /// <returns></returns>
         public int DeleteLinkMan(int id)
         {
-            return Execute("delete from [linkman] where [ID]=@ID", db.Parameter("@ID", id));
+            return db.TryExecuteCommand("delete from [linkman] where [ID]=@ID", db.Parameter("@ID", id));
         }
         #endregion
-
-        private int Execute(string sqlStr, params DbParameter[] paras)
-        {
-            try
-            {
-                return db.ExecuteCommand(sqlStr, paras);
-            }
-            catch (Exception)
-            {
-                return -1;
-            }
-        }
 
         /// <summary>
         /// 联系人各字段的参数，按SQL中占位符的顺序；withId 时最后加上 @ID
