@@ -21,6 +21,9 @@ namespace Jaldenia.Tests
             Response login = office.Login("admin", "secret");
             Assert.Contains("main.aspx", login.Body);
             Assert.Equal("error.aspx", office.Login("admin", "wrong").Page);
+            // a cookie made by hand with the administrator's id is no login
+            string adminId = office.Scalar("select [ID] from [user] where [loginname]='admin'").ToString();
+            Assert.Contains("window.location='index.aspx'", OfficeInquiryTests.Raw(office.Site, "office/user_edit.aspx?action=add", adminId));
         }
 
         [Fact]

@@ -32,7 +32,36 @@ public class Common
         {
             return false;
         }
-        return true;
+        return LoginUserId(user) != "";
+    }
+    /// <summary>
+    /// 登录 cookie 的值：用户 id 加上以该用户密码为键的签名，不知密码无法伪造
+    /// </summary>
+    public static string LoginValue(Users users)
+    {
+        return users.Id + "." + LoginSign(users);
+    }
+    /// <summary>
+    /// 登录 cookie 中签名无误的用户 id，否则为 ""
+    /// </summary>
+    public static string LoginUserId(HttpCookie user)
+    {
+        string[] value = user == null ? new string[0] : user.Value.Split('.');
+        int id;
+        if (value.Length != 2 || !int.TryParse(value[0], out id))
+        {
+            return "";
+        }
+        Users users = UsersManager.GetUsersById(id.ToString());
+        return users != null && users.Id == id && value[1] == LoginSign(users) ? id.ToString() : "";
+    }
+    private static string LoginSign(Users users)
+    {
+        string key = System.Configuration.ConfigurationManager.ConnectionStrings["passwordkey"].ToString() + users.Password;
+        using (System.Security.Cryptography.HMACSHA256 hmac = new System.Security.Cryptography.HMACSHA256(Encoding.UTF8.GetBytes(key)))
+        {
+            return BitConverter.ToString(hmac.ComputeHash(Encoding.UTF8.GetBytes(users.Id + "|" + users.LoginName))).Replace("-", "");
+        }
     }
     /// <summary>
     /// 检查权限
@@ -42,7 +71,7 @@ public class Common
     /// <returns></returns>
     public static bool CheckPower(HttpCookie user, string power)
     {
-        string userId = user.Value; //用户id
+        string userId = LoginUserId(user); //用户id（签名无误时）
         bool flag=false;
         if (userId != "")
         {

@@ -81,7 +81,7 @@ public partial class office_index : System.Web.UI.Page
             if (users.LoginName != "" && users.Password != "" && UsersManager.ModifyUsers(users))
             {
                 HttpCookie cookie = new HttpCookie("use_id");
-                cookie.Value = users.Id.ToString();
+                cookie.Value = Common.LoginValue(users);
                 cookie.Expires = System.DateTime.Now.AddMinutes(30);
                 HttpCookie cookie2 = new HttpCookie("username");
                 cookie2.Value = users.LoginName;

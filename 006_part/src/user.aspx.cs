@@ -34,7 +34,7 @@ public class office_user : System.Web.UI.Page
     //绑定管理员列表
     public void BindUsers()
     {
-        Users user = Request.Cookies["use_id"] == null ? null : UsersManager.GetUsersById(Request.Cookies["use_id"].Value);
+        Users user = Request.Cookies["use_id"] == null ? null : UsersManager.GetUsersById(Common.LoginUserId(Request.Cookies["use_id"]));
         if (user != null)
         {
             IList<Users> users = UsersManager.GetUserByType(user.UserType.ToString());
