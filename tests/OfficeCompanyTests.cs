@@ -130,14 +130,21 @@ namespace Jaldenia.Tests
         {
             Response r = site.Upload("office/advert_edit.aspx", "ad_file", "", new byte[0], "action", "insert", "name", "No file", "language", "1", "type", "0", "state", "1", "sort_order", "1");
             Assert.Equal("error.aspx", r.Page);
+            // only pictures and Flash files are taken, by the name's last extension
+            foreach (string name in new[] { "ad.config", "ad" })
+            {
+                Assert.Equal("error.aspx", site.Upload("office/advert_edit.aspx", "ad_file", name, Gif, "action", "insert", "name", "No file", "language", "1", "type", "0", "state", "1", "sort_order", "1").Page);
+            }
             Assert.Equal(0L, Convert.ToInt64(office.Scalar("select count(*) from advert where name='No file'")));
+            Ok(site.Upload("office/advert_edit.aspx", "ad_file", "spring.sale.gif", Gif, "action", "insert", "name", "Two dots", "language", "1", "type", "0", "state", "1", "sort_order", "1"));
+            Assert.EndsWith(".gif", (string)office.Scalar("select filepath from advert where name='Two dots'"));
         }
 
         [Fact]
         public void FriendlyLinksAreAddedEditedReorderedAndDeleted()
         {
             Assert.Contains("name=\"url_logo\"", site.Get("office/firendlink_edit.aspx?action=add").Body);
-            Ok(site.Upload("office/firendlink_edit.aspx", "link_img", "", new byte[0], "action", "insert", "language", "1", "link_name", "ByUrl",
+            Ok(site.Upload("office/firendlink_edit.aspx", "link_img", "", new byte[0], "action", "insert", "language", "1", "link_name", "By'Url",
                 "link_url", "http://a.example/", "url_logo", "http://a.example/logo.gif", "sort_order", "1"));
             string byUrl = Last("friendlylink");
             Ok(site.Upload("office/firendlink_edit.aspx", "link_img", "logo.gif", Gif, "action", "insert", "language", "2", "link_name", "ByUpload",
@@ -148,7 +155,7 @@ namespace Jaldenia.Tests
             string list = site.Get("office/firendlink.aspx?action=list").Body;
             Assert.Contains("src='http://a.example/logo.gif'", list);
             Assert.Contains("src='../" + logo + "'", list);
-            Assert.Contains("ByUrl", site.Get("office/firendlink_edit.aspx?action=edit&link_id=" + byUrl).Body);
+            Assert.Contains("value=\"By&#39;Url\"", site.Get("office/firendlink_edit.aspx?action=edit&link_id=" + byUrl).Body);
             Ok(site.Upload("office/firendlink_edit.aspx", "link_img", "", new byte[0], "action", "update", "link_id", byUrl, "language", "1", "link_name", "Renamed",
                 "link_url", "http://a.example/", "url_logo", "", "sort_order", "1"));
             Assert.Equal("Renamed|http://a.example/logo.gif", office.Scalar("select name || '|' || logo from friendlylink where ID=" + byUrl));

@@ -91,6 +91,35 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void AWidePictureIsShrunkWholeAndKeepsItsLastExtension()
+        {
+            byte[] wide;
+            using (Bitmap bitmap = new Bitmap(2000, 100))
+            using (MemoryStream stream = new MemoryStream())
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    g.Clear(Color.Red);
+                    g.FillRectangle(Brushes.Blue, 1000, 0, 1000, 100);
+                }
+                bitmap.Save(stream, ImageFormat.Png);
+                wide = stream.ToArray();
+            }
+            string body = site.Upload("office/upload.aspx", "Filedata", "wide.photo.png", wide).Body;
+            string[] paths = WebUtility.HtmlDecode(Regex.Match(body, "id=\"images\"[^>]*value=\"([^\"]+)\"").Groups[1].Value).Split('|');
+            Assert.True(paths.Length == 3, body);
+            foreach (string path in paths)
+            {
+                Assert.EndsWith(".png", path);
+            }
+            using (Bitmap small = new Bitmap(site.PathOf(paths[1])))
+            {
+                Color right = small.GetPixel(small.Width - 2, small.Height / 2);
+                Assert.True(right.B > 200 && right.R < 50, right.ToString());
+            }
+        }
+
+        [Fact]
         public void EditsAProductAndDropsItsImage()
         {
             string id = Add("修改前", new object[] { "image_1", "c.jpg", Picture(Color.Red, ImageFormat.Jpeg) });

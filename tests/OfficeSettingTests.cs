@@ -144,6 +144,24 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void AFlaggedProductOfAHiddenCategoryIsGeneratedWithoutItsCategory()
+        {
+            office.Execute("update config set website='" + site.BaseUrl + "', urlrewrite=0, update_flag=0");
+            office.Execute("update product set update_flag=1 where ID=(select min(ID) from product)");
+            string hidden = office.Scalar("select categoryid from product where ID=(select min(ID) from product)").ToString();
+            office.Execute("update category set state=0 where ID=" + hidden);
+            try
+            {
+                Response made = site.Get("office/make_html.aspx?action=start");
+                Assert.True(made.Body.Contains("营销页面生成完成"), made.Body + site.Logs());
+            }
+            finally
+            {
+                office.Execute("update category set state=1 where ID=" + hidden);
+            }
+        }
+
+        [Fact]
         public void WithoutTheirPowersTheSettingAndBackupPagesAreRefused()
         {
             office.Execute("update user_power set power='x' + power where power in ('site_manage','database_manage')");

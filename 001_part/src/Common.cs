@@ -119,7 +119,7 @@ public class Common
         theString = theString.Replace(" ", "&nbsp;");
         theString = theString.Replace(" ", "&nbsp;");
         theString = theString.Replace("\"", "&quot;");
-        theString = theString.Replace("'", "'");
+        theString = theString.Replace("'", "&#39;");
         theString = theString.Replace(" ", "<br/> ");
         return theString;
     }
@@ -137,7 +137,7 @@ public class Common
         try
         {
             //判断文件格式
-            if (fileName.IndexOf("jpg") < 0 && fileName.IndexOf("gif") < 0 && fileName.IndexOf("png") < 0)
+            if (Array.IndexOf(new string[] { ".jpg", ".gif", ".png" }, Path.GetExtension(fileName)) < 0)
             {
                 return "";
             }
@@ -154,7 +154,7 @@ public class Common
                 image = Image.FromFile(fileName);
             }
            
-            string fileType = "." + fileName.Split('.')[1];
+            string fileType = Path.GetExtension(fileName);
 
             string newFileName = DateTime.Now.ToString("yyyyMMddHHmmssfff") + fileType;
             string savePath = serverPath + upLoadPath + newFileName;
@@ -220,14 +220,15 @@ public class Common
         {
             if (file.FileName != "")
             {
-                if (file.FileName.ToLower().IndexOf(".php") > 0 || file.FileName.ToLower().IndexOf(".asp") > 0 || file.FileName.ToLower().IndexOf(".aspx") > 0 || file.FileName.ToLower().IndexOf(".html") > 0 || file.FileName.ToLower().IndexOf(".htm") > 0)
+                // 只收广告用的图片和 Flash 文件
+                string type = Path.GetExtension(file.FileName).ToLower();
+                if (Array.IndexOf(new string[] { ".jpg", ".jpeg", ".gif", ".png", ".bmp", ".swf" }, type) < 0)
                 {
                     fileName = "";
                 }
                 else
                 {
-                    string[] type = file.FileName.Split('.');
-                    fileName = "/upload/adfile/" + DateTime.Now.ToString("yyyyMMddhhmmss") + "." + type[1];
+                    fileName = "/upload/adfile/" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + type;
                     file.SaveAs(path + fileName);
                 }
             }
@@ -401,7 +402,7 @@ public class Common
         try
         {
             //判断文件格式
-            if (filename.IndexOf("jpg") < 0 && filename.IndexOf("gif") < 0 && filename.IndexOf("png") < 0)
+            if (Array.IndexOf(new string[] { ".jpg", ".gif", ".png" }, Path.GetExtension(filename)) < 0)
             {
                 return "";
             }
@@ -418,7 +419,7 @@ public class Common
                 image = Image.FromFile(filename.Replace('\\', '/')); // libgdiplus 不认反斜杠路径（MONO_IOMAP 只管托管的文件操作）
             }
             if (image.HorizontalResolution == 0) ((Bitmap)image).SetResolution(96, 96); // libgdiplus 读无 DPI 的 JPEG 得 0（GDI+ 为 96），SetResolution(0) 会失败
-            string fileType = "." + filename.Split('.')[1];
+            string fileType = Path.GetExtension(filename);
             string savePath = serverpath  + uploadpath;
             int old_w = image.Width;
             int old_h = image.Height;
@@ -456,6 +457,8 @@ public class Common
               gs.DrawImage(image, new Rectangle(0, 0, final_width, final_height), new Rectangle(0, 0, old_w, old_h), GraphicsUnit.Pixel);
               
               image = bitmap;
+              old_w = final_width; // 下面从缩小后的图取源区域
+              old_h = final_height;
           }
 
             Bitmap my_small_image = new Bitmap(sma_width, sma_height);
@@ -476,9 +479,9 @@ public class Common
             g2.DrawImage(image, new Rectangle(0, 0, big_width, big_height), new Rectangle(0, 0, old_w, old_h),GraphicsUnit.Pixel);
 
 
-            string oldfileName =  "o" + DateTime.Now.ToString("yyyyMMddhhmmss") +  DateTime.Now.Millisecond + fileType;
-            string tfileName = "t" + DateTime.Now.ToString("yyyyMMddhhmmss") + DateTime.Now.Millisecond + fileType;
-            string bfileName = "b" + DateTime.Now.ToString("yyyyMMddhhmmss") + DateTime.Now.Millisecond + fileType;
+            string oldfileName =  "o" + DateTime.Now.ToString("yyyyMMddHHmmss") +  DateTime.Now.Millisecond + fileType;
+            string tfileName = "t" + DateTime.Now.ToString("yyyyMMddHHmmss") + DateTime.Now.Millisecond + fileType;
+            string bfileName = "b" + DateTime.Now.ToString("yyyyMMddHHmmss") + DateTime.Now.Millisecond + fileType;
 
 
             string oldSavePath = savePath + oldfileName;

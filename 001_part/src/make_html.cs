@@ -153,17 +153,19 @@ public class make_html
 				//得到该产品的品牌
 				if (!CheckReValue("brand", brandlist, pro.BrandId.ToString()))
 				{
-					// One brand lookup per product whose brand is not yet listed; the result is
-					// added as returned.
-					brandlist.Add(ProductBrandManager.GetProductById(pro.BrandId.ToString()));
+					// One brand lookup per product whose brand is not yet listed; a product without
+					// a brand (no row) adds none.
+					ProductBrand productBrand = ProductBrandManager.GetProductById(pro.BrandId.ToString());
+					if (productBrand != null) brandlist.Add(productBrand);
 				}
 				//得到该产品的类别
 				if (!CheckReValue("category", categorylist, pro.CategoryId.ToString()))
 				{
 					int cateid = pro.CategoryId;
-					// Takes the first row; an empty result throws here, and the catch-free method
-					// then fails as a whole.
-					Category newCategory = CategoryManager.GetCategoryIsShowById(cateid.ToString())[0];
+					// A hidden category has no row: its pages are not made, the product's own still are.
+					IList<Category> shown = CategoryManager.GetCategoryIsShowById(cateid.ToString());
+					if (shown == null || shown.Count == 0) continue;
+					Category newCategory = shown[0];
 					categorylist.Add(newCategory);
 					//得到该类别下的产品
 					if (dbtype == "mssql")
