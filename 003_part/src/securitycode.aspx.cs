@@ -14,8 +14,7 @@ public partial class securitycode : System.Web.UI.Page
     {
 
         string checkCode = CreateRandomCode(4);
-        System.Web.HttpCookie mycookie = new HttpCookie("CheckCode", checkCode);//实例化一个HttpCookie对象mycookie，并且用下边的代码将它加载到HttpResponse中
-        Response.Cookies.Add(mycookie);//用HttpResponse.Cookies的add方法将cookie添加
+        Session["CheckCode"] = checkCode;//验证码只存在服务器端的 Session 里，客户端只得到图片
 
         CreateCheckCodeImage(checkCode);
 
