@@ -20,15 +20,15 @@ public partial class themes_default_inquiry : BasePage
     /// <summary>
     /// 产品id
     /// </summary>
-    private static string productid;
+    private string productid;
     /// <summary>
     /// 返回信息
     /// </summary>
-    protected static string msg;
+    protected string msg;
     /// <summary>
     /// 提交错误信息
     /// </summary>
-    protected static string[] errmsg;
+    protected string[] errmsg;
     /// <summary>
     /// 主路径
     /// </summary>
@@ -53,6 +53,14 @@ public partial class themes_default_inquiry : BasePage
     /// 国家
     /// </summary>
     protected IList<Country> country;
+    /// <summary>
+    /// 本次添加的询盘id
+    /// </summary>
+    private int consultid;
+    /// <summary>
+    /// 添加询盘与取其id之间不许插入别的询盘
+    /// </summary>
+    private static readonly object consultlock = new object();
 
     /// <summary>
     /// 页面加载事件
@@ -173,7 +181,7 @@ public partial class themes_default_inquiry : BasePage
             consult.Email = email;
             consult.Phone = phone;
             consult.IpAddress = Request.UserHostAddress;
-            if (ConsultManager.AddConsult(consult))
+            if (AddConsult(consult))
             {
                 Insertproduct();
                 msg = "<div class='successA'>" + (base.Language_xml.GetElementsByTagName("success") == null ? "" : base.Language_xml.GetElementsByTagName("success")[0].Attributes[0].Value) + "</div>";
@@ -216,7 +224,7 @@ public partial class themes_default_inquiry : BasePage
             consult.Address = Request.Form.Get("address") == null ? "" : Request.Form.Get("address");
             consult.WebSite = Request.Form.Get("website") == null ? "" : Request.Form.Get("website");
             consult.IpAddress = Request.UserHostAddress;
-            if (ConsultManager.AddConsult(consult))
+            if (AddConsult(consult))
             {
                 Insertproduct();
                 msg = "<div class='successA'>" + (base.Language_xml.GetElementsByTagName("success") == null ? "" : base.Language_xml.GetElementsByTagName("success")[0].Attributes[0].Value) + "</div>";
@@ -229,13 +237,28 @@ public partial class themes_default_inquiry : BasePage
         }
     }
     /// <summary>
+    /// 添加询盘并记下其id（加锁，取到的最大id即本次添加的询盘）
+    /// </summary>
+    private bool AddConsult(Consult consult)
+    {
+        lock (consultlock)
+        {
+            if (!ConsultManager.AddConsult(consult))
+            {
+                return false;
+            }
+            consultid = ConsultManager.GetMaxId();
+            return true;
+        }
+    }
+    /// <summary>
     /// 送询产品添加
     /// </summary>
     private void Insertproduct()
     {
         string pids = Session["inquiry_product"] == null ? "" : Session["inquiry_product"].ToString();
 
-        int maxid = ConsultManager.GetMaxId();
+        int maxid = consultid;
         if (!string.IsNullOrEmpty(pids))
         {
 
@@ -272,7 +295,7 @@ public partial class themes_default_inquiry : BasePage
         Jaldenia_Models.LinkMan linkman = base.GetLinkMan();
         if (base.config.SmtpEmail != "" && base.config.SmtpHost != "" && linkman.Email != "")
         {
-            int maxid = ConsultManager.GetMaxId();
+            int maxid = consultid;
             Jaldenia_Models.Consult consult = ConsultManager.GetConsultById(maxid.ToString());
             string content = "";
             if (consult != null)
@@ -326,8 +349,8 @@ public partial class themes_default_inquiry : BasePage
     /// <returns>验证通过返回true,否则返回false</returns>
     private Boolean CheckSecurityCode(String input)
     {
-        String code = ((Request.Cookies["CheckCode"] != null) ? Request.Cookies["CheckCode"].Value : "").ToLower();
-        if (input.ToLower() == code)
+        String code = ((Session["CheckCode"] != null) ? Session["CheckCode"].ToString() : "").ToLower();
+        if (code != "" && input.ToLower() == code)
         {
             msg = "";
             return true;
@@ -344,13 +367,15 @@ public partial class themes_default_inquiry : BasePage
         {
             string temp_getkey = "";
             string strredirecturl = "/index.html";
+            //询盘的文字项按参数存入，其中的 and、select 等是普通的词，不查
+            string textkeys = ",subject,content,companyName,name,email,tel,fax,address,website,";
 
             if (HttpContext.Current.Request.QueryString != null)
             {
                 for (int i = 0; i < HttpContext.Current.Request.QueryString.Count; i++)
                 {
                     temp_getkey = HttpContext.Current.Request.QueryString.Keys[i];
-                    if (!ProcessSqlStr(HttpContext.Current.Request.QueryString[temp_getkey]))
+                    if (textkeys.IndexOf("," + temp_getkey + ",") < 0 && !ProcessSqlStr(HttpContext.Current.Request.QueryString[temp_getkey]))
                     {
                         HttpContext.Current.Response.Write("<script>alert('URL中包含违规信息!)'</script>");
                         HttpContext.Current.Response.Redirect(strredirecturl);
@@ -366,7 +391,7 @@ public partial class themes_default_inquiry : BasePage
                 {
                     temp_getkey = HttpContext.Current.Request.Form.Keys[i];
 
-                    if (temp_getkey != "__VIEWSTATE")
+                    if (temp_getkey != "__VIEWSTATE" && textkeys.IndexOf("," + temp_getkey + ",") < 0)
                     {
                         if (!ProcessSqlStr(HttpContext.Current.Request.Form[temp_getkey]))
                         {
