@@ -18,7 +18,7 @@ using System.Web.SessionState;
 /// </summary>
 public class themes_default_category : BasePage,IRequiresSessionState
 {
-    protected static string categoryid;
+    protected string categoryid;
     protected string baseurl;
     protected string categoryurl;
     protected string producturl;
@@ -156,11 +156,11 @@ public class themes_default_category : BasePage,IRequiresSessionState
         if (CurrentPage > 1 && CurrentPage < CountPage) { pagefirst.Enabled = true; pageback.Enabled = true; pagenext.Enabled = true; pagelast.Enabled = true; }
         if (CurrentPage == CountPage && CurrentPage > 1) { pagefirst.Enabled = true; pageback.Enabled = true; }
 
-        string Pagename = categorydesc.Pagename;
-        // With URL renaming off, the links fall back to "Category-<id>", for example
-        // "Category-12-3.html" for page 3 of category 12.
+        string Pagename = categorydesc == null ? "" : categorydesc.Pagename;
+        // With URL renaming off, or no description in this language, the links fall back to
+        // "Category-<id>", for example "Category-12-3.html" for page 3 of category 12.
         if (config.Urlrename == false) { Pagename = ""; }
-        Pagename = Pagename != "" ? Pagename : "Category-" + categorydesc.CategoryId.ToString();
+        Pagename = Pagename != "" ? Pagename : "Category-" + categoryid;
         pagefirst.NavigateUrl = categoryurl + "/" + Pagename + "-1.html";
         // The back and next URLs are always built, even when their buttons are disabled. On the
         // edges they can name page 0 or CountPage + 1.
