@@ -22,10 +22,7 @@ public class themes_default_column_inf : BasePage,IRequiresSessionState
     protected themes_default_navigation navigation;
     protected model_defult_left left;
     protected model_defult_footer foot;
-    /// <summary>
-    /// This field is static, so its value is shared by every request to this page type.
-    /// </summary>
-    protected static string columninfid;
+    protected string columninfid;
     protected string _contentNavigation;
     protected string baseurl;
     protected string newsurl;
@@ -49,18 +46,17 @@ public class themes_default_column_inf : BasePage,IRequiresSessionState
         {
             baseurl = Baseurl;
             newsurl = Newsurl;
-            // When "id" is absent or empty, the article id is not replaced and the shared static
-            // value is used.
+            // When "id" is absent or empty, the article id stays null and no article is shown.
             if (!string.IsNullOrEmpty(Request.QueryString["id"])) { columninfid = Request.QueryString["id"]; }
             GetColumnInf();
         }
     }
     private void GetColumnInf()
     {
-        columninf = ColumnCategoryInfManager.GetColumnCategoryInfByID(columninfid);
+        columninf = ColumnCategoryInfManager.GetColumnCategoryInfByID(columninfid) ?? new ColumnCategoryInf();
         columninfdesc = ColumnCategoryInfDescManager.GetColumnCategoryByLanguageIdAndInfId(base.language.Id.ToString(), columninfid);
-        // The code reads columninf.ColumnCategoryId without a null check, so the article record
-        // has to exist. The next lines rely on it as well.
+        // A missing article record reads as a blank one (column 0), so the lines below run
+        // and the page shows no article.
         columndesc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columninf.ColumnCategoryId.ToString(), base.language.Id.ToString());
 
         _contentNavigation = base.GetColumnCategoryNavigationByColumnId(columninf.ColumnCategoryId.ToString());

@@ -13,14 +13,13 @@ using System.Collections.Generic;
 using System.Web.SessionState;
 
 /// <summary>
-/// News column page with a paged article list. pagecount, columnid and pageindex are static and
-/// shared by every request to this page type.
+/// News column page with a paged article list.
 /// </summary>
 public class themes_default_coulmn : BasePage,IRequiresSessionState
 {
-    protected static int pagecount;
-    protected static string columnid;
-    protected static int pageindex = 1;
+    protected int pagecount;
+    protected string columnid;
+    protected int pageindex = 1;
     protected string _columnCategoryNavigation;
     protected string baseurl;
     protected string columnurl;
@@ -52,8 +51,7 @@ public class themes_default_coulmn : BasePage,IRequiresSessionState
             baseurl = Baseurl;
             columnurl = Columnurl;
             newsurl = Newsurl;
-            // When "page" is absent, pageindex is reset to 1 explicitly. Without the reset, the
-            // static field would keep a value from an earlier request.
+            // When "page" is absent, pageindex is 1.
             if (!string.IsNullOrEmpty(Request.QueryString["page"])) { pageindex = Convert.ToInt32(Request.QueryString["page"]); }
             else { pageindex = 1; }
             if (!string.IsNullOrEmpty(Request.QueryString["columnid"]))
@@ -74,8 +72,9 @@ public class themes_default_coulmn : BasePage,IRequiresSessionState
     {
         columncategory = ColumnCategoryManager.GetColumnCategoryByID(Convert.ToInt32(columnid));
         columncategorydesc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnid, base.language.Id.ToString());
-        // Columns of type 1 or 2 load no article list, so columninf stays null for them.
-        if (columncategory.Type != 1 && columncategory.Type != 2) { GetColumninf(); }
+        // Columns of type 1 or 2, and a column that does not exist, load no article list, so
+        // columninf stays null for them.
+        if (columncategory != null && columncategory.Type != 1 && columncategory.Type != 2) { GetColumninf(); }
     }
     private void GetColumninf()
     {
@@ -128,7 +127,7 @@ public class themes_default_coulmn : BasePage,IRequiresSessionState
         // The column Flag is assumed to end in ".html". For example, "news.html" becomes
         // "news-2.html" for page 2. Replace rewrites every ".html" occurrence in the Flag, not
         // only the last one.
-        string url = columncategory.Flag;
+        string url = columncategory == null ? "" : columncategory.Flag;
         pagefirst.NavigateUrl = columnurl + "/" + url.Replace(".html", "-1.html");
         pageback.NavigateUrl = columnurl + "/" + url.Replace(".html", "-" + (pageindex - 1).ToString() + ".html");
         pagenext.NavigateUrl = columnurl + "/" + url.Replace(".html", "-" + (pageindex + 1).ToString() + ".html");
