@@ -56,8 +56,8 @@ public class themes_default_productinfromation : BasePage,IRequiresSessionState
             // A missing "id" parameter falls back to "0".
             ProductId = (Request["id"] != null) ? Request["id"].ToString() : "0";
             // The order matters here. GetproductInfo must run before GetotherProduct, which reads
-            // ProductInfo.CategoryId. GetotherProduct must run before the three list getters,
-            // which index into OtherProduct.
+            // ProductInfo.CategoryId (category 0 when there is no such product). GetotherProduct
+            // must run before the three list getters, which index into OtherProduct.
             Getproductinf();
             Getnavigation();
             Getcompany();
@@ -93,8 +93,8 @@ public class themes_default_productinfromation : BasePage,IRequiresSessionState
     }
     private void GetotherProduct()
     {
-        // A null ProductInfo makes this line throw.
-        OtherProduct = GetOtherProduct(ProductInfo.CategoryId.ToString(),"ordernumber","desc");
+        // Without a product record the other products are taken from all categories (category 0).
+        OtherProduct = GetOtherProduct(ProductInfo == null ? "0" : ProductInfo.CategoryId.ToString(),"ordernumber","desc");
     }
     private void GetproductList()
     {
