@@ -39,6 +39,14 @@ namespace Jaldenia.Tests
             return Regex.Matches(body, Regex.Escape(text)).Count;
         }
 
+        /// <summary>Loads a captcha image; its code, read from the session by a page put into the running copy.</summary>
+        private string Captcha()
+        {
+            Assert.Equal("image/gif", Site.Get("securitycode.aspx").ContentType.ToLower());
+            File.WriteAllText(Site.PathOf("captcha-code.aspx"), "<%@ Page Language=\"C#\" %><%= Session[\"CheckCode\"] %>");
+            return Page("captcha-code.aspx").Trim();
+        }
+
         /// <summary>Two brands (once); the first two products belong to the second. Its id.</summary>
         private long SecondBrand()
         {
@@ -116,6 +124,7 @@ namespace Jaldenia.Tests
             office.Execute("insert into category_desc(categoryid,languageid,name,ordernumber) values(" + child + ",1,'单反相机',1)");
             string parentPage = Page(Theme + "category.aspx?category=" + parent);
             Assert.Contains("/Category-" + child + "-1.html\">单反相机</a>", parentPage);
+            Page(Theme + "category.aspx?category=" + child + "&languageid=2");
             Assert.Equal(0, Count(parentPage, "/Product-"));
             long leaf = Id("select min(ID) from category");
             string second = Page(Theme + "category.aspx?category=" + leaf + "&page=2");
@@ -135,6 +144,7 @@ namespace Jaldenia.Tests
             Assert.Contains("<span class=\"brand\">品牌二</span>", page);
             Assert.Contains("爱普生投影机", page);
             Assert.Contains("/securitycode.aspx", page);
+            Assert.Equal(200, Site.Get(Theme + "product-show.aspx?id=99999").Status);
         }
 
         [Fact]
@@ -189,6 +199,8 @@ namespace Jaldenia.Tests
             Assert.Contains("<h2>为什么NITC中心会研发NITC效益型网站系统？</h2>", page);
             Assert.Contains("NITC组建前一直从事网站建设服务", page);
             Assert.Contains("上一篇: <a href=", page);
+            Assert.DoesNotContain("NITC组建前一直从事网站建设服务", Page(Theme + "content.aspx"));
+            Page(Theme + "channel.aspx?columnid=99999");
         }
 
         [Fact]
@@ -199,13 +211,15 @@ namespace Jaldenia.Tests
             string basket = Page("inquiry.aspx?languageid=1&id=" + product);
             Assert.Contains("佳能数码相机", basket);
             Assert.Contains("name=\"subject\" required title=\"请输入主题！\"", basket);
-            Assert.Equal("image/gif", Site.Get("securitycode.aspx").ContentType.ToLower());
-            string code = Site.Cookies.GetCookies(new Uri(Site.BaseUrl))["CheckCode"].Value;
+            string code = Captcha();
+            Assert.Null(Site.Cookies.GetCookies(new Uri(Site.BaseUrl))["CheckCode"]);
             long count = Id("select count(*) from consult");
-            Func<string, string> post = confirm => Site.Post("inquiry.aspx?action=insert&languageid=1", "subject", "Price list", "content", "Please send prices",
+            Func<string, string> post = confirm => Site.Post("inquiry.aspx?action=insert&languageid=1", "subject", "Price list", "content", "Please send prices and sizes",
                 "companyName", "Buyer Ltd", "name", "Li Lei", "sex", "1", "email", "li@buyer.example", "tel", "12345", "fax", "",
                 "country", Id("select min(ID) from country").ToString(), "address", "8 Harbour Road", "website", "", "quantity_" + product, "3", "confirmText", confirm).Body;
             Assert.Contains("验证码错误！", post(code + "X"));
+            Site.Cookies.Add(new Uri(Site.BaseUrl), new Cookie("CheckCode", "ABCD"));
+            Assert.Contains("验证码错误！", post("ABCD"));
             Assert.Equal(count, Id("select count(*) from consult"));
             Assert.Contains("您的询盘已提交成功", post(code));
             Assert.Equal(count + 1, Id("select count(*) from consult"));
@@ -218,9 +232,8 @@ namespace Jaldenia.Tests
         public void QuickInquiryWithoutACountryIsMailed()
         {
             office.Execute("update config set smtphost='127.0.0.1', smtpemail='site@demo-site.example', smtppassword=''");
-            Site.Get("securitycode.aspx");
-            string code = Site.Cookies.GetCookies(new Uri(Site.BaseUrl))["CheckCode"].Value;
-            Assert.Contains("您的询盘已提交成功", Page("inquiry.aspx?action=inf&languageid=1&subject=Quick&content=Call&tel=555&email=quick@buyer.example&confirm=" + code));
+            string code = Captcha();
+            Assert.Contains("您的询盘已提交成功", Page("inquiry.aspx?action=inf&languageid=1&subject=Quick&content=Call%20and%20ask&tel=555&email=quick@buyer.example&confirm=" + code));
             Assert.NotNull(Site.Mail.WaitFor("quick@buyer.example"));
         }
 
