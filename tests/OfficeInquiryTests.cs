@@ -193,6 +193,7 @@ namespace Jaldenia.Tests
             string hits = office.Site.Get("office/statistics.aspx?search_text=pumps&domain=google.com&" + range).Body;
             Assert.Contains("2.2.2.2", hits);
             Assert.DoesNotContain("4.4.4.4", hits);
+            Assert.DoesNotContain("2.2.2.2", new WebClient().DownloadString(office.Site.BaseUrl + "office/statistics.aspx")); // another request's results
             string[] visits = office.Site.Get("office/statistics_show.aspx?range=month").Body.Split(new[] { "\"d2\"" }, StringSplitOptions.None);
             Assert.Contains("[" + DateTime.Today.Day + ",3]", visits[0]);
             Assert.Contains("[" + DateTime.Today.Day + ",2]", visits[1]);

@@ -72,6 +72,10 @@ namespace Jaldenia.Tests
             Assert.Contains("<script>/* english */</script>", Convert.ToString(office.Scalar("select [onlineservices] from [config]")));
             Assert.Equal(0, Convert.ToInt32(office.Scalar("select [online_state] from [config]")));
             Assert.Contains("/* english */", office.Site.Get("office/services_content.aspx").Body);
+            // a save edits the stored codes, not those an earlier page load read
+            office.Execute("update [config] set [onlineservices]=replace([onlineservices], ',success,', ',renewed,')");
+            office.Site.Post("office/services_content.aspx?action=info", "online_state", "1", "code_2", code2, "code_1", "<script>/* english */</script>");
+            Assert.Contains(",renewed,", Convert.ToString(office.Scalar("select [onlineservices] from [config]")));
         }
 
         [Fact]

@@ -21,7 +21,7 @@ public partial class office_channel_category_edit : System.Web.UI.Page
     protected string _jsls = "";//use languageLinkSelect
     protected string _jscc = "";//categoryChange
     protected string _jsch = "";//categoryNameCheck
-    protected static string columnid = "";
+    protected string columnid = "";
 
     protected void Page_Load(object sender, EventArgs e)
     {

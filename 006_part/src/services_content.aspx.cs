@@ -10,9 +10,9 @@ using Jaldenia_Models;
 
 public partial class office_services_content : System.Web.UI.Page
 {
-    protected static string[] servicesinf;
-    protected static string state;
-    protected static string str_temp; 
+    protected string[] servicesinf;
+    protected string state;
+    protected string str_temp; 
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)
@@ -36,6 +36,7 @@ public partial class office_services_content : System.Web.UI.Page
     }
     private void UpdateState()
     {
+        GetServicesinf();
         string state = Request.Form.Get("online_state");
         string code_2 = Request.Form.Get("code_2");
         string code_1 = Request.Form.Get("code_1");

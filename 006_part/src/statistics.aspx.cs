@@ -12,15 +12,15 @@ using Jaldenia_Models;
 
 public partial class office_statistics : System.Web.UI.Page
 {
-    protected static int pageindex = 1;
-    protected static int pagenum=20;
-    protected static string date_start;
-    protected static string date_end;
-    protected static string search_text;
-    protected static int pagecount;
-    protected static string count;
-    protected static string pagelist;
-    protected static ArrayList statistic_inf;
+    protected int pageindex = 1;
+    protected int pagenum=20;
+    protected string date_start;
+    protected string date_end;
+    protected string search_text;
+    protected int pagecount;
+    protected string count;
+    protected string pagelist;
+    protected ArrayList statistic_inf;
     private ArrayList statistic_all;
 
     protected void Page_Load(object sender, EventArgs e)
