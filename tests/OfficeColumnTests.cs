@@ -132,6 +132,12 @@ namespace Jaldenia.Tests
             Assert.Equal("排序成功!", done.Query("success"));
             Assert.Equal(2, Number("select count(*) from columncategory_desc where ordernumber=21 and columncategoryid=" + a));
             Assert.Equal(2, Number("select count(*) from columncategory_desc where ordernumber=20 and columncategoryid=" + b));
+            // a sort field without a number keeps its column's order; a column without its English row is sorted in the other language
+            office.Execute("delete from columncategory_desc where languageid=2 and columncategoryid=" + b);
+            done = site.Post("office/channel_category.aspx?action=order", "columnids", a.ToString(), "sortOrder[" + a + "]", "x", "columnids", b.ToString(), "sortOrder[" + b + "]", "22");
+            Assert.Equal("排序成功!", done.Query("success"));
+            Assert.Equal(2, Number("select count(*) from columncategory_desc where ordernumber=21 and columncategoryid=" + a));
+            Assert.Equal(1, Number("select count(*) from columncategory_desc where ordernumber=22 and columncategoryid=" + b));
 
             Assert.Equal("successful.aspx", site.Get("office/channel_category.aspx?action=state&columnid=" + a + "&state=0").Page);
             Assert.Equal(0, Number("select state from columncategory where ID=" + a));

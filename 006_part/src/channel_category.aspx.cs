@@ -333,12 +333,17 @@ public partial class office_channel_category : System.Web.UI.Page
                         if (!string.IsNullOrEmpty(order))
                         {
                             string[] orders = order.Split(',');
+                            double orderNumber;
                             IList<Language> language = LanguageManager.GetLanguageByState("1");
                             foreach (Language entity in language)
                             {
                                 ColumnCategoryDesc columnCategoryDesc = PelneTro.ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(sort[i], entity.Id.ToString());
-                                columnCategoryDesc.OrderNumber = Convert.ToDouble(orders[0]);
+                                ///没有该语言的栏目或排序不是数字时保留原排序
+                                if (columnCategoryDesc != null && double.TryParse(orders[0], out orderNumber))
+                                {
+                                columnCategoryDesc.OrderNumber = orderNumber;
                                 PelneTro.ColumnCategoryDescManager.ModifyColumnCategoryDesc(columnCategoryDesc);
+                                }
 
                             }
                         }
