@@ -170,6 +170,21 @@ namespace Jaldenia.Tests
             Assert.DoesNotContain("Chile", ChartData("Data2.xml"));
         }
 
+        [Fact]
+        public void InquirySourceChartCountsEachCountryOnceWithinThePeriod()
+        {
+            int year = DateTime.Now.Year + 2;
+            AddInquiry("Source 1", "Peru", new DateTime(year, 4, 1, 10, 0, 0));
+            AddInquiry("Source 2", "Peru", new DateTime(year, 5, 1, 10, 0, 0));
+            AddInquiry("Source 3", "Peru", new DateTime(year - 5, 5, 1, 10, 0, 0));
+            office.Site.Get("office/inquiry_statistics.aspx?year=" + year + "&month=0");
+            string byYear = ChartData("Data2.xml");
+            Assert.Equal(1, Regex.Matches(byYear, "label=\"Peru\"").Count);
+            Assert.Contains("label=\"Peru\" value=\"2\"", byYear);
+            office.Site.Get("office/inquiry_statistics.aspx?year=" + year + "&month=5");
+            Assert.Contains("label=\"Peru\" value=\"1\"", ChartData("Data2.xml"));
+        }
+
         /// <summary>A chart's data file as the statistics page wrote it (office/Data/).</summary>
         string ChartData(string file)
         {

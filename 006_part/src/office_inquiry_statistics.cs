@@ -187,20 +187,16 @@ using System.Xml;
                         chart.SetAttribute("formatNumberScale", "0");
                         chart.SetAttribute("showBorder", "1");
 
-                        // In whole-year mode, the grouped country list for each of the twelve
-                        // months is appended in turn. A country active in several months gets
-                        // several sets.
+                        // In whole-year mode the countries are grouped over the whole year, so
+                        // each country gets one set.
                         if (month == "0")
                         {
-                            for (int i = 1; i < 13; i++)
+                            startdate = year + "-" + "1" + "-" + "1";
+                            enddate = year + "-" + "12" + "-" + "31";
+                            IList<Jaldenia_Models.Consult> countryids = PelneTro.ConsultManager.GetConsultGroupCountryid(startdate, enddate);
+                            if (countryids != null)
                             {
-                                startdate = year + "-" + i.ToString() + "-" + "1";
-                                enddate = year + "-" + i.ToString() + "-" + "31";
-                                IList<Jaldenia_Models.Consult> countryids = PelneTro.ConsultManager.GetConsultGroupCountryid(startdate, enddate);
-                                if (countryids != null)
-                                {
-                                    AddXml(xmlDoc, countryids, chart);
-                                }
+                                AddXml(xmlDoc, countryids, chart, startdate, enddate);
                             }
                         }
                         else
@@ -210,7 +206,7 @@ using System.Xml;
                             IList<Jaldenia_Models.Consult> countryids = PelneTro.ConsultManager.GetConsultGroupCountryid(startdate, enddate);
                             if (countryids != null)
                             {
-                                AddXml(xmlDoc, countryids, chart);
+                                AddXml(xmlDoc, countryids, chart, startdate, enddate);
                             }
                         }
                     }
@@ -232,10 +228,12 @@ using System.Xml;
 
         /// <summary>
         /// Adds one set per grouped row, labelled with the country name. An unknown country gives
-        /// an empty label, and a null name gives the literal "null".
+        /// an empty label, and a null name gives the literal "null". The value counts the country's
+        /// inquiries from startdate to enddate.
         /// </summary>
-        private static void AddXml(XmlDocument xmlDoc, IList<Jaldenia_Models.Consult> countryids, System.Xml.XmlElement chart)
+        private static void AddXml(XmlDocument xmlDoc, IList<Jaldenia_Models.Consult> countryids, System.Xml.XmlElement chart, string startdate, string enddate)
         {
+            IList<Jaldenia_Models.Consult> consultlist = PelneTro.ConsultManager.GetConsultByYearAndMonth(startdate, enddate);
             for (int i = 0; i < countryids.Count; i++)
             {
                 XmlElement xm = xmlDoc.CreateElement("set");
@@ -243,11 +241,18 @@ using System.Xml;
                 Jaldenia_Models.Country country = PelneTro.CountryManager.GetCountryById(countryid);
                 string countryname = (country != null ? country.Name : "");
                 xm.SetAttribute("label", (countryname == null ? "null" : countryname));
-                // The value is this country's count across all dates, not limited to the start and
-                // end range used for grouping.
-                IList<Jaldenia_Models.Consult> consultlist = PelneTro.ConsultManager.GetConsultByCountryid(countryid);
-                string databasenum = (consultlist != null ? consultlist.Count.ToString() : "0");
-                xm.SetAttribute("value", databasenum);
+                int databasenum = 0;
+                if (consultlist != null)
+                {
+                    foreach (Jaldenia_Models.Consult consult in consultlist)
+                    {
+                        if (consult.CountryId.ToString() == countryid)
+                        {
+                            databasenum++;
+                        }
+                    }
+                }
+                xm.SetAttribute("value", databasenum.ToString());
                 chart.AppendChild(xm);
             }
         }
