@@ -72,6 +72,9 @@ namespace Jaldenia.Tests
             Assert.Equal("successful.aspx", Save("", new byte[0], "delimg1", "1", "pseudo_static", "0").Page);
             Assert.Equal("", Config("watermarkpic"));
             Assert.False(File.Exists(site.PathOf(mark)));
+
+            Assert.Equal("successful.aspx", Save("", new byte[0], "pseudo_static", "0", "news_num", "").Page); // an empty number keeps the stored one
+            Assert.Equal(8, Convert.ToInt32(Config("news_num")));
         }
 
         [Fact]

@@ -96,22 +96,22 @@ public partial class office_setting : System.Web.UI.Page
 		string weburl=Request["weburl"] != null ? Request["weburl"].ToString() : "";
 		config.WebSite = weburl;
 		//推荐产品数
-        config.FeaProductNum = Request["featured_product_cnt"] == null ? (short)5 : Convert.ToInt16(Request["featured_product_cnt"]); //推荐产品设置
-        config.NewProductNum = Request["new_product_cnt"] == null ? (short)5 : Convert.ToInt16(Request["new_product_cnt"]); //最新产品
-        config.OtherProductNum = Request["other_product_cnt"] == null ? (short)8 : Convert.ToInt16(Request["other_product_cnt"]); //公司其他产品
-        config.ViewsStyle = Request["view_style"] == null ? (short)1 : Convert.ToInt16(Request["view_style"]);//浏览方式
-        config.ProductNum = Request["product_num"] == null ? (short)0 : Convert.ToInt16(Request["product_num"]);//产品个数
-        config.NewsNum = Request["news_num"] == null ? (short)0 : Convert.ToInt16(Request["news_num"]);//新闻个数
-        config.ListNum = Request["list_num"] == null ? (short)0 : Convert.ToInt16(Request["list_num"]);//栏目新闻个数
+        config.FeaProductNum = Request["featured_product_cnt"] == null ? (short)5 : Number(Request["featured_product_cnt"], config.FeaProductNum); //推荐产品设置
+        config.NewProductNum = Request["new_product_cnt"] == null ? (short)5 : Number(Request["new_product_cnt"], config.NewProductNum); //最新产品
+        config.OtherProductNum = Request["other_product_cnt"] == null ? (short)8 : Number(Request["other_product_cnt"], config.OtherProductNum); //公司其他产品
+        config.ViewsStyle = Request["view_style"] == null ? (short)1 : Number(Request["view_style"], config.ViewsStyle);//浏览方式
+        config.ProductNum = Request["product_num"] == null ? (short)0 : Number(Request["product_num"], config.ProductNum);//产品个数
+        config.NewsNum = Request["news_num"] == null ? (short)0 : Number(Request["news_num"], config.NewsNum);//新闻个数
+        config.ListNum = Request["list_num"] == null ? (short)0 : Number(Request["list_num"], config.ListNum);//栏目新闻个数
 
         // 初始化其他配置
         config.FlowCode = Request["flow_code"] != null ? Request["flow_code"].ToString() : ""; //流量统计
         config.CopyrightTime = Request["banquan"] != null ? Request["banquan"].ToString() : ""; //版权时间
         config.SerialNumber = Request["beian"] != null ? Request["beian"].ToString() : ""; //备案号码
-        config.SmallImgWidth = Request["small_img_thumb_width"] == null ? (short)0 : Convert.ToInt16(Request["small_img_thumb_width"]);
-        config.SmallImgHeight = Request["small_img_thumb_height"] == null ? (short)0 : Convert.ToInt16(Request["small_img_thumb_height"]);
-        config.BigimgWidth = Request["middle_img_thumb_width"] == null ? (short)0 : Convert.ToInt16(Request["middle_img_thumb_width"]);
-        config.BigimgHeight = Request["middle_img_thumb_height"] == null ? (short)0 : Convert.ToInt16(Request["middle_img_thumb_height"]);
+        config.SmallImgWidth = Request["small_img_thumb_width"] == null ? (short)0 : Number(Request["small_img_thumb_width"], config.SmallImgWidth);
+        config.SmallImgHeight = Request["small_img_thumb_height"] == null ? (short)0 : Number(Request["small_img_thumb_height"], config.SmallImgHeight);
+        config.BigimgWidth = Request["middle_img_thumb_width"] == null ? (short)0 : Number(Request["middle_img_thumb_width"], config.BigimgWidth);
+        config.BigimgHeight = Request["middle_img_thumb_height"] == null ? (short)0 : Number(Request["middle_img_thumb_height"], config.BigimgHeight);
         config.WaterMarkLocation = Request["watermark_location"] == null ? (short)0 : Convert.ToInt16(Request["watermark_location"]);//水印位置
         // 处理图片上传
         HttpPostedFile upfile = Request.Files.Get("watermark_value");
@@ -133,11 +133,11 @@ public partial class office_setting : System.Web.UI.Page
                 config.WaterMarkPic = "";
             }
         }
-        config.Transparency = Request["watermark_transparency"] == null ? (short)50 : Convert.ToInt16(Request["watermark_transparency"]); //不透明度
-        config.NewsPicWidth = Request["news_img_thumb_width"] == null ? (short)0 : Convert.ToInt16(Request["news_img_thumb_width"]);
-        config.NewsPicHeight = Request["news_img_thumb_height"] == null ? (short)0 : Convert.ToInt16(Request["news_img_thumb_height"]);
-        config.ColumnPicWidth = Request["channel_img_thumb_width"] == null ? (short)0 : Convert.ToInt16(Request["channel_img_thumb_width"]);
-        config.ColumnPicHeight = Request["channel_img_thumb_height"] == null ? (short)0 : Convert.ToInt16(Request["channel_img_thumb_height"]);
+        config.Transparency = Request["watermark_transparency"] == null ? (short)50 : Number(Request["watermark_transparency"], config.Transparency); //不透明度
+        config.NewsPicWidth = Request["news_img_thumb_width"] == null ? (short)0 : Number(Request["news_img_thumb_width"], config.NewsPicWidth);
+        config.NewsPicHeight = Request["news_img_thumb_height"] == null ? (short)0 : Number(Request["news_img_thumb_height"], config.NewsPicHeight);
+        config.ColumnPicWidth = Request["channel_img_thumb_width"] == null ? (short)0 : Number(Request["channel_img_thumb_width"], config.ColumnPicWidth);
+        config.ColumnPicHeight = Request["channel_img_thumb_height"] == null ? (short)0 : Number(Request["channel_img_thumb_height"], config.ColumnPicHeight);
         // 初始化SMTP
         config.SmtpHost = Request["smtp_host"] != null ? Request["smtp_host"].ToString() : ""; //主机
         config.SmtpUserName = Request["smtp_user_name"] != null ? Request["smtp_user_name"].ToString() : ""; //用户名
@@ -184,6 +184,14 @@ public partial class office_setting : System.Web.UI.Page
         }
     }
     #endregion
+
+    /// <summary>
+    /// 数字设置项：留空时保留原有设置
+    /// </summary>
+    private static int Number(string value, int stored)
+    {
+        return value == "" ? stored : Convert.ToInt16(value);
+    }
 
     private void Updatejs(string url)
     {
