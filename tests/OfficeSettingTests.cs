@@ -172,6 +172,7 @@ namespace Jaldenia.Tests
             Assert.EndsWith(Db.IsAccess ? ".mdb" : ".bak", name);
             Response done = site.Post("office/database_backup.aspx", "action", "dobackup", "path", name);
             Assert.True(done.Page == "successful.aspx", done.Body + site.Logs());
+            Assert.Equal("successful.aspx", site.Post("office/database_backup.aspx", "action", "dobackup", "path", name).Page); // again the same day
             Assert.Equal("error.aspx", site.Post("office/database_backup.aspx", "action", "dobackup", "path", "").Page);
 
             Assert.Contains(name, site.Get("office/database_download.aspx").Body);

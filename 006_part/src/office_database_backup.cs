@@ -130,9 +130,9 @@ public class office_database_backup : System.Web.UI.Page, System.Web.SessionStat
                     return;
                 }
 
-                // File.Copy does not overwrite, so a second backup with the same name throws
-                // instead of reporting failure.
-                File.Copy(database_name, target);
+                // A second backup with the same name replaces the earlier file, as the SQL Server
+                // backup does.
+                File.Copy(database_name, target, true);
 
                 if (File.Exists(target))
                 {
