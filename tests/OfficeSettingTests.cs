@@ -72,6 +72,9 @@ namespace Jaldenia.Tests
             Assert.Equal("successful.aspx", Save("", new byte[0], "delimg1", "1", "pseudo_static", "0").Page);
             Assert.Equal("", Config("watermarkpic"));
             Assert.False(File.Exists(site.PathOf(mark)));
+
+            Assert.Equal("successful.aspx", Save("", new byte[0], "pseudo_static", "0", "news_num", "").Page); // an empty number keeps the stored one
+            Assert.Equal(8, Convert.ToInt32(Config("news_num")));
         }
 
         [Fact]
@@ -187,6 +190,7 @@ namespace Jaldenia.Tests
             Assert.EndsWith(Db.IsAccess ? ".mdb" : ".bak", name);
             Response done = site.Post("office/database_backup.aspx", "action", "dobackup", "path", name);
             Assert.True(done.Page == "successful.aspx", done.Body + site.Logs());
+            Assert.Equal("successful.aspx", site.Post("office/database_backup.aspx", "action", "dobackup", "path", name).Page); // again the same day
             Assert.Equal("error.aspx", site.Post("office/database_backup.aspx", "action", "dobackup", "path", "").Page);
 
             Assert.Contains(name, site.Get("office/database_download.aspx").Body);
