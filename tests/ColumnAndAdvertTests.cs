@@ -66,6 +66,8 @@ namespace Jaldenia.Tests
             Assert.Equal(new[] { "n1", "n3" }, newsDescs.GetColumnCategoryInfDescByInfIds(all, 2, "1").Select(d => d.Title));
             Assert.Equal(new[] { "n0", "n4" }, newsDescs.GetPageColumnCategoryInfDescByInfIds(all, "1", 2, 2).Select(d => d.Title));
             Assert.Equal(new[] { "n2" }, newsDescs.GetPageColumnCategoryInfDescByInfIds(all, "1", 3, 2).Select(d => d.Title));
+            Assert.Equal(new[] { ids[1], ids[4] }, news.GetPageColumnCategoryInfByColumnId("2", 1, 5).Select(n => n.Id));
+            Assert.Equal(new[] { ids[2] }, news.GetPageColumnCategoryInfByColumnId("1", 2, 1).Select(n => n.Id));
         }
 
         [Fact]

@@ -242,9 +242,9 @@ namespace ValdeVio.Access
         }
 
         /// <summary>
-        /// 分页获取栏目信息（不按栏目筛选）
+        /// 分页获取某栏目的栏目信息
         /// </summary>
-        /// <param name="columnId">未用</param>
+        /// <param name="columnId">栏目id</param>
         /// <param name="page">页码，从 1 开始</param>
         /// <param name="size">每页条数</param>
         /// <returns></returns>
@@ -252,7 +252,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetColumnCategoryInfBySql("select * from [columncategoryinf]", size, page);
+                return GetColumnCategoryInfBySql("select * from [columncategoryinf] where [columncategoryid]=@columncategoryid", size, page, Para("@columncategoryid", int.Parse(columnId)));
             }
             catch (Exception)
             {

@@ -573,10 +573,10 @@ namespace ValdeVio.Mssql
         }
         public IList<ColumnCategoryInf> GetPageColumnCategoryInfByColumnId(string columnId, int page, int size)
         {
-            // columnId is not used in the query; pages run over the whole table. Example: page 2
-            // with size 5 skips the first 5 ids and takes the next 5. Neither the inner nor the
-            // outer query has an order by, so the database decides the row order.
-            string sqlStr = "select top " + size.ToString() + " * from columncategoryinf where [ID] not in (select top " + ((page - 1) * size) + " [ID] from columncategoryinf)";
+            // Pages run over the items of the column columnId. Example: page 2 with size 5 skips
+            // the column's first 5 ids and takes the next 5. Neither the inner nor the outer query
+            // has an order by, so the database decides the row order.
+            string sqlStr = "select top " + size.ToString() + " * from columncategoryinf where columncategoryid=" + int.Parse(columnId) + " and [ID] not in (select top " + ((page - 1) * size) + " [ID] from columncategoryinf where columncategoryid=" + int.Parse(columnId) + ")";
 
             try
             {
