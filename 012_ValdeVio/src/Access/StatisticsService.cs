@@ -265,12 +265,12 @@ namespace ValdeVio.Access
             {
                 // The group name is placed into the SQL bracketed but unescaped, so only letters,
                 // digits and underscore are allowed. Anything else returns null. An empty group
-                // means no grouping.
+                // means no grouping; a grouped query selects only the group column, one row a value.
                 if (!IsColumnName(group))
                 {
                     return null;
                 }
-                s = s + " group by [" + group + "]";
+                s = "select [" + group + "] from [statistics] where [date_added] between  CDate('" + SqlText(dateStart) + "') and  CDate('" + SqlText(dateEnd) + "') group by [" + group + "]";
             }
             try
             {
