@@ -111,6 +111,20 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void CategoryDescriptionDatesKeepDayAndMonthUnderADayFirstCulture()
+        {
+            ICategoryDescService service = Descs();
+            DateTime added = new DateTime(2020, 3, 5, 10, 30, 0);
+            Db.Execute("delete from [category_desc]");
+            Db.DayFirst(() => service.AddCategoryDesc(new CategoryDesc { CategoryId = 5, LanguageId = 1, Name = "Pumps", UpdataTime = added }));
+            CategoryDesc desc = service.GetCategoryDescByLanguageIdAndCategoryId("1", "5");
+            Assert.Equal(added, desc.UpdataTime);
+            desc.UpdataTime = added.AddMonths(1);
+            Db.DayFirst(() => service.ModifyCategoryDesc(desc));
+            Assert.Equal(added.AddMonths(1), service.GetCategoryDescByLanguageIdAndCategoryId("1", "5").UpdataTime);
+        }
+
+        [Fact]
         public void CategoriesWithoutSeoAreListedOnce()
         {
             Db.Execute("delete from [category_desc]");

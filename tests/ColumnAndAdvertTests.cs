@@ -71,6 +71,45 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void DatesKeepDayAndMonthUnderADayFirstCulture()
+        {
+            DateTime added = new DateTime(2020, 3, 5, 10, 30, 0), changed = new DateTime(2020, 4, 6, 11, 0, 0);
+            Db.Execute("delete from [advert]");
+            Db.Execute("delete from [columncategory_desc]");
+            Db.Execute("delete from [columncategoryinf_desc]");
+            int[] ids = null;
+            Db.DayFirst(() =>
+            {
+                adverts.AddAdvert(new Advert { Name = "a", Location = "banner", LanguageId = 1, UpdataTime = added });
+                newsDescs.AddColumnCategoryInfDesc(new ColumnCategoryInfDesc { ColumnCategoryInfId = 5, Title = "o", LanguageId = 1, UpdataTime = added });
+                newsDescs.AddColumnCategoryInfDesc(6, "p", 1, "", "", "", "", "", added, 1);
+                ids = AddNews(9);
+                news.ModifyColumnCategoryInf(9, "", "", "", false, "", false, false, false, false, added, ids[0]);
+                columns.AddColumnCategory(0, 1, true, 0, "", "dated.html", false, added);
+                columnDescs.AddColumnCategoryDesc(7, 1, "", "n", "", 1, "", "", "", added);
+            });
+            Advert advert = adverts.GetAllAdvert("")[0];
+            ColumnCategoryInfDesc desc = newsDescs.GetColumnCategoryByLanguageIdAndInfId("1", "5");
+            Assert.Equal(added, advert.UpdataTime);
+            Assert.Equal(added, desc.UpdataTime);
+            Assert.Equal(added, newsDescs.GetColumnCategoryByLanguageIdAndInfId("1", "6").UpdataTime);
+            Assert.Equal(added, news.GetColumnCategoryInfByID(ids[0].ToString()).UpdataTime);
+            Assert.Equal(added, columns.GetColumnCagetoryByFlag("dated.html").UpdataTime);
+            Assert.Equal(added, columnDescs.GetColumnCateoryDescByColumnCategoryId("7", "1").UpdataTime);
+
+            Db.DayFirst(() =>
+            {
+                advert.UpdataTime = desc.UpdataTime = changed;
+                adverts.ModifyAdvert(advert);
+                newsDescs.ModifyColumnCategoryInfDesc(desc);
+                newsDescs.ModifyColumnCategoryInfDesc(6, "p", 1, "", "", "", "", "", changed, 1, newsDescs.GetColumnCategoryByLanguageIdAndInfId("1", "6").Id);
+            });
+            Assert.Equal(changed, adverts.GetAdvertById(advert.Id.ToString()).UpdataTime);
+            Assert.Equal(changed, newsDescs.GetColumnCategoryByLanguageIdAndInfId("1", "5").UpdataTime);
+            Assert.Equal(changed, newsDescs.GetColumnCategoryByLanguageIdAndInfId("1", "6").UpdataTime);
+        }
+
+        [Fact]
         public void NewsDescriptionsByLanguageAndTitleSearch()
         {
             Db.Execute("delete from [columncategoryinf_desc]");

@@ -1,7 +1,9 @@
 using System;
 using System.Configuration;
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -47,6 +49,15 @@ namespace Jaldenia.Tests
         public static object Scalar(string sql)
         {
             return IsAccess ? ValdeVio.Access.DBHelper.GetScalar(sql) : ValdeVio.Mssql.DBHelper.GetScalar(sql);
+        }
+
+        /// <summary>Runs the action under a day-first culture (en-GB), as a server set to one runs the site, then restores the culture.</summary>
+        public static void DayFirst(Action action)
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+            try { action(); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         public static string[] Tables()

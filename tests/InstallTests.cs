@@ -32,5 +32,19 @@ namespace Jaldenia.Tests
             Assert.Equal(enabled, string.Join(",", LanguageManager.GetLanguageByState("1").Select(l => l.Directory).OrderBy(d => d)));
             Assert.Equal(defaultDirectory, LanguageManager.GetLanguageById(LanguageManager.GetDefaultLanguage()).Directory);
         }
+
+        [Fact]
+        public void AdministratorAndColumnsAreAddedWithTodayUnderADayFirstCulture()
+        {
+            NewDatabase();
+            Db.DayFirst(() =>
+            {
+                Assert.True(StepManager.Addlanguage("1,2"));
+                Assert.True(StepManager.CreateUser("admin", "x", "127.0.0.1", "a@b.example"));
+                Assert.True(StepManager.Addcolumn());
+            });
+            foreach (string table in new[] { "user", "columncategory", "columncategory_desc" })
+                Assert.Equal(System.DateTime.Today, System.Convert.ToDateTime(Db.Scalar("select [updatatime] from [" + table + "] where [ID]=(select max([ID]) from [" + table + "])")).Date);
+        }
     }
 }

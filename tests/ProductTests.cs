@@ -179,5 +179,17 @@ namespace Jaldenia.Tests
             images.CheckDefaultImage("1");
             Assert.Equal(ids[0], images.GetProductImageByProductId("1").Id);
         }
+
+        [Fact]
+        public void ProductDatesKeepDayAndMonthUnderADayFirstCulture()
+        {
+            DateTime added = new DateTime(2020, 3, 5, 10, 30, 0), changed = new DateTime(2020, 4, 6, 11, 0, 0);
+            Db.DayFirst(() => products.AddProduct(1, "a", "", true, 0, "", "", false, added, 0));
+            Product product = products.GetProductById(products.GetMaxId().ToString());
+            Assert.Equal(added, product.UpdataTime);
+            product.UpdataTime = changed;
+            Db.DayFirst(() => products.ModifyProduct(product));
+            Assert.Equal(changed, products.GetProductById(product.Id.ToString()).UpdataTime);
+        }
     }
 }

@@ -131,6 +131,24 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void VisitAndInquiryProductDatesKeepDayAndMonthUnderADayFirstCulture()
+        {
+            IStatisticsService visits = Db.Service<IStatisticsService>("StatisticsService");
+            IConsultProductService products = Db.Service<IConsultProductService>("ConsultProductService");
+            DateTime added = new DateTime(2020, 3, 5, 10, 30, 0);
+            Db.Execute("delete from [statistics]");
+            Db.Execute("delete from [consult_product]");
+            Db.DayFirst(() =>
+            {
+                visits.AddStatistics(new Statistics { IP = "1.1.1.1", PageUrl = "/", DateAdded = added });
+                products.AddConsultProduct(13, 8, "1", added);
+            });
+
+            Assert.Single(visits.GetStatisticsByDateTime("2020-03-05 10:00:00", "2020-03-05 10:59:59", ""));
+            Assert.Equal(added, products.GetConsultProductByInquiryid("8")[0].UpdataTime);
+        }
+
+        [Fact]
         public void SearchKeywordsRankedAndPaged()
         {
             IStatisticsService service = Db.Service<IStatisticsService>("StatisticsService");

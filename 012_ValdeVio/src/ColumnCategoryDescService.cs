@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 using System.Data;
+using System.Data.SqlClient;
 
 
 namespace ValdeVio
@@ -103,11 +104,11 @@ namespace ValdeVio
             /// <returns></returns>
             public  int AddColumnCategoryDesc(Jaldenia_Models.ColumnCategoryDesc columnCategoryDesc)
             {
-                string sqlStr = string.Format("insert into columncategory_desc(columncategoryid,languageid,externallinks,[name],description,ordernumber,titlemark,keywordsmark,descriptionmark,updatatime)values({0},{1},'{2}','{3}','{4}',{5},'{6}','{7}','{8}','{9}')", columnCategoryDesc.ColumnCategoryId, columnCategoryDesc.LanguageId, EscapeSql(columnCategoryDesc.ExternalLinks), EscapeSql(columnCategoryDesc.Name), EscapeSql(columnCategoryDesc.Description), columnCategoryDesc.OrderNumber,EscapeSql(columnCategoryDesc.TitleMark),EscapeSql(columnCategoryDesc.KeyWordsMark),EscapeSql(columnCategoryDesc.DescriptionMark), columnCategoryDesc.UpdataTime);
+                string sqlStr = string.Format("insert into columncategory_desc(columncategoryid,languageid,externallinks,[name],description,ordernumber,titlemark,keywordsmark,descriptionmark,updatatime)values({0},{1},'{2}','{3}','{4}',{5},'{6}','{7}','{8}',@updatatime)", columnCategoryDesc.ColumnCategoryId, columnCategoryDesc.LanguageId, EscapeSql(columnCategoryDesc.ExternalLinks), EscapeSql(columnCategoryDesc.Name), EscapeSql(columnCategoryDesc.Description), columnCategoryDesc.OrderNumber,EscapeSql(columnCategoryDesc.TitleMark),EscapeSql(columnCategoryDesc.KeyWordsMark),EscapeSql(columnCategoryDesc.DescriptionMark));
                 int  result;
                 try
                 {
-                    result=DBHelper.ExecuteCommand(sqlStr);
+                    result=DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", columnCategoryDesc.UpdataTime));
                 }
                 catch (Exception e)
                 {
@@ -127,11 +128,11 @@ namespace ValdeVio
             /// <returns></returns>
           public  int AddColumnCategoryDesc(int  columnCategoryId, int languageId, string externalLinks, string name, string description, double orderNumber, string titleMark, string keywordsMark, string descriptionMark, DateTime updataTime)
             {
-                string sqlStr = string.Format("insert into columncategory_desc(columncategoryid,languageid,externallinks,[name],description,ordernumber,titlemark,keywordsmark,descriptionmark,updatatime)values({0},{1},'{2}','{3}','{4}',{5},'{6}','{7}','{8}','{9}')", columnCategoryId, languageId, EscapeSql(externalLinks), EscapeSql(name), EscapeSql(description), orderNumber, EscapeSql(titleMark), EscapeSql(keywordsMark), EscapeSql(descriptionMark), updataTime);
+                string sqlStr = string.Format("insert into columncategory_desc(columncategoryid,languageid,externallinks,[name],description,ordernumber,titlemark,keywordsmark,descriptionmark,updatatime)values({0},{1},'{2}','{3}','{4}',{5},'{6}','{7}','{8}',@updatatime)", columnCategoryId, languageId, EscapeSql(externalLinks), EscapeSql(name), EscapeSql(description), orderNumber, EscapeSql(titleMark), EscapeSql(keywordsMark), EscapeSql(descriptionMark));
                 int result;
                 try
                 {
-                    result = DBHelper.ExecuteCommand(sqlStr);
+                    result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", updataTime));
                 }
                 catch (Exception e)
                 {
@@ -149,11 +150,11 @@ namespace ValdeVio
             /// <returns></returns>
             public  int ModifyColumnCategoryDesc(Jaldenia_Models.ColumnCategoryDesc columnCategoryDesc)
             {
-                string sqlStr = string.Format("update columncategory_desc set columncategoryid={0},languageid={1},externallinks='{2}',[name]='{3}',description='{4}',ordernumber={5},titlemark='{6}',keywordsmark='{7}',descriptionmark='{8}',updatatime='{9}' where ID={10}", columnCategoryDesc.ColumnCategoryId, columnCategoryDesc.LanguageId, EscapeSql(columnCategoryDesc.ExternalLinks), EscapeSql(columnCategoryDesc.Name), EscapeSql(columnCategoryDesc.Description), columnCategoryDesc.OrderNumber, EscapeSql(columnCategoryDesc.TitleMark), EscapeSql(columnCategoryDesc.KeyWordsMark), EscapeSql(columnCategoryDesc.DescriptionMark), columnCategoryDesc.UpdataTime, columnCategoryDesc.Id);
+                string sqlStr = string.Format("update columncategory_desc set columncategoryid={0},languageid={1},externallinks='{2}',[name]='{3}',description='{4}',ordernumber={5},titlemark='{6}',keywordsmark='{7}',descriptionmark='{8}',updatatime=@updatatime where ID={9}", columnCategoryDesc.ColumnCategoryId, columnCategoryDesc.LanguageId, EscapeSql(columnCategoryDesc.ExternalLinks), EscapeSql(columnCategoryDesc.Name), EscapeSql(columnCategoryDesc.Description), columnCategoryDesc.OrderNumber, EscapeSql(columnCategoryDesc.TitleMark), EscapeSql(columnCategoryDesc.KeyWordsMark), EscapeSql(columnCategoryDesc.DescriptionMark), columnCategoryDesc.Id);
                 int result;
                 try
                 {
-                    result = DBHelper.ExecuteCommand(sqlStr);
+                    result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", columnCategoryDesc.UpdataTime));
                 }
                 catch (Exception e)
                 {
@@ -172,11 +173,11 @@ namespace ValdeVio
             /// <returns></returns>
           public   int ModifyColumnCategoryDesc(int columnCategoryId, int languageId, string externalLinks, string name, string description, double orderNumber, string titleMark, string keywordsMark, string descriptionMark, DateTime updataTime,int id)
             {
-                string sqlStr = string.Format("update columncategory_desc set columncategoryid={0},languageid={1},externallinks='{2}',[name]='{3}',description='{4}',ordernumber={5},titlemark='{6}',keywordsmark='{7}',descriptionmark='{8}',updatatime='{9}' where ID={10}",columnCategoryId, languageId, EscapeSql(externalLinks), EscapeSql(name), EscapeSql(description), orderNumber, EscapeSql(titleMark), EscapeSql(keywordsMark), EscapeSql(descriptionMark), updataTime, id);
+                string sqlStr = string.Format("update columncategory_desc set columncategoryid={0},languageid={1},externallinks='{2}',[name]='{3}',description='{4}',ordernumber={5},titlemark='{6}',keywordsmark='{7}',descriptionmark='{8}',updatatime=@updatatime where ID={9}",columnCategoryId, languageId, EscapeSql(externalLinks), EscapeSql(name), EscapeSql(description), orderNumber, EscapeSql(titleMark), EscapeSql(keywordsMark), EscapeSql(descriptionMark), id);
                 int result;
                 try
                 {
-                    result = DBHelper.ExecuteCommand(sqlStr);
+                    result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", updataTime));
                 }
                 catch (Exception e)
                 {

@@ -93,11 +93,11 @@ namespace ValdeVio
             /// <returns></returns>
             public  int AddColumnCategory(ColumnCategory columnCategory)
             {
-                string sqlStr = string.Format("insert into [columncategory]([parentid],[cate_type],[state],[type],[manage_link],[flag],[update_flag],[updatatime])values({0},{1},{2},{3},'{4}','{5}',{6},'{7}')", columnCategory.ParentId, columnCategory.CateType, columnCategory.State, columnCategory.Type, EscapeSql(columnCategory.ManageLink), EscapeSql(columnCategory.Flag), columnCategory.UpdateFlag, columnCategory.UpdataTime);
+                string sqlStr = string.Format("insert into [columncategory]([parentid],[cate_type],[state],[type],[manage_link],[flag],[update_flag],[updatatime])values({0},{1},{2},{3},'{4}','{5}',{6},@updatatime)", columnCategory.ParentId, columnCategory.CateType, columnCategory.State, columnCategory.Type, EscapeSql(columnCategory.ManageLink), EscapeSql(columnCategory.Flag), columnCategory.UpdateFlag);
                 int  result;
                 try
                 {
-                    result=DBHelper.ExecuteCommand(sqlStr);
+                    result=DBHelper.ExecuteCommand(sqlStr, new OleDbParameter("@updatatime", columnCategory.UpdataTime.AddTicks(-columnCategory.UpdataTime.Ticks % TimeSpan.TicksPerSecond)));
                 }
                 catch (Exception e)
                 {
@@ -116,11 +116,11 @@ namespace ValdeVio
             /// <returns></returns>
           public   int AddColumnCategory(int parentId, int cateType, bool state, int type, string manageLink, string flag, bool updateFlag, DateTime updataTime)
             {
-                string sqlStr = string.Format("insert into [columncategory]([parentid],[cate_type],[state],[type],[manage_link],[flag],[update_flag],[updatatime])values({0},{1},{2},{3},'{4}','{5}',{6},'{7}')", parentId, cateType, state, type, EscapeSql(manageLink), EscapeSql(flag), updateFlag, updataTime);
+                string sqlStr = string.Format("insert into [columncategory]([parentid],[cate_type],[state],[type],[manage_link],[flag],[update_flag],[updatatime])values({0},{1},{2},{3},'{4}','{5}',{6},@updatatime)", parentId, cateType, state, type, EscapeSql(manageLink), EscapeSql(flag), updateFlag);
                 int result;
                 try
                 {
-                    result = DBHelper.ExecuteCommand(sqlStr);
+                    result = DBHelper.ExecuteCommand(sqlStr, new OleDbParameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond)));
                 }
                 catch (Exception e)
                 {
@@ -138,11 +138,11 @@ namespace ValdeVio
             /// <returns></returns>
             public  int ModifyColumnCategory(ColumnCategory columnCategory)
             {
-                string sqlStr = string.Format("update [columncategory] set [parentid]={0},[cate_type]={1},[state]={2},[type]={3},[manage_link]='{4}',[flag]='{5}',[update_flag]={6},[updatatime]='{7}' where [ID]={8}", columnCategory.ParentId, columnCategory.CateType, columnCategory.State, columnCategory.Type, EscapeSql(columnCategory.ManageLink), EscapeSql(columnCategory.Flag), columnCategory.UpdateFlag, columnCategory.UpdataTime, columnCategory.Id);
+                string sqlStr = string.Format("update [columncategory] set [parentid]={0},[cate_type]={1},[state]={2},[type]={3},[manage_link]='{4}',[flag]='{5}',[update_flag]={6},[updatatime]=@updatatime where [ID]={7}", columnCategory.ParentId, columnCategory.CateType, columnCategory.State, columnCategory.Type, EscapeSql(columnCategory.ManageLink), EscapeSql(columnCategory.Flag), columnCategory.UpdateFlag, columnCategory.Id);
                 int result;
                 try
                 {
-                    result = DBHelper.ExecuteCommand(sqlStr);
+                    result = DBHelper.ExecuteCommand(sqlStr, new OleDbParameter("@updatatime", columnCategory.UpdataTime.AddTicks(-columnCategory.UpdataTime.Ticks % TimeSpan.TicksPerSecond)));
                 }
                 catch (Exception e)
                 {
@@ -160,11 +160,11 @@ namespace ValdeVio
             /// <returns></returns>
            public   int ModifyColumnCategory(int parentId, int cateType, bool state, int type, string manageLink, string flag, bool updateFlag, DateTime updataTime,int id)
             {
-                string sqlStr = string.Format("update [columncategory] set [parentid]={0},[cate_type]={1},[state]={2},[type]={3},[manage_link]='{4}',[flag]='{5}',[update_flag]={6},[updatatime]='{7}' where [ID]={8}", parentId, cateType, state, type, EscapeSql(manageLink), EscapeSql(flag), updateFlag, updataTime,id);
+                string sqlStr = string.Format("update [columncategory] set [parentid]={0},[cate_type]={1},[state]={2},[type]={3},[manage_link]='{4}',[flag]='{5}',[update_flag]={6},[updatatime]=@updatatime where [ID]={7}", parentId, cateType, state, type, EscapeSql(manageLink), EscapeSql(flag), updateFlag,id);
                 int result;
                 try
                 {
-                    result = DBHelper.ExecuteCommand(sqlStr);
+                    result = DBHelper.ExecuteCommand(sqlStr, new OleDbParameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond)));
                 }
                 catch (Exception e)
                 {

@@ -4,6 +4,7 @@ using System.Linq;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 using System.Data;
+using System.Data.OleDb;
 
 namespace ValdeVio.Access
 {
@@ -64,12 +65,12 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int AddCategoryDesc(CategoryDesc categoryDesc)
         {
-            string sql = "insert into [category_desc]([categoryid],[languageid],[name],[summary],[description],[ordernumber],[titlemark],[keywordsmark],[descriptionmark],[pagename],[updatatime])values({0},{1},'{2}','{3}','{4}',{5},'{6}','{7}','{8}','{9}','{10}')";
+            string sql = "insert into [category_desc]([categoryid],[languageid],[name],[summary],[description],[ordernumber],[titlemark],[keywordsmark],[descriptionmark],[pagename],[updatatime])values({0},{1},'{2}','{3}','{4}',{5},'{6}','{7}','{8}','{9}',@updatatime)";
             int i;
-            String sqlstr = string.Format(sql, categoryDesc.CategoryId, categoryDesc.LanguageId, SqlText(categoryDesc.Name), SqlText(categoryDesc.Summary), SqlText(categoryDesc.Description), categoryDesc.OrderNumber, SqlText(categoryDesc.TitleMark), SqlText(categoryDesc.KeyWordsMark), SqlText(categoryDesc.DescriptionMark), SqlText(categoryDesc.Pagename), categoryDesc.UpdataTime);
+            String sqlstr = string.Format(sql, categoryDesc.CategoryId, categoryDesc.LanguageId, SqlText(categoryDesc.Name), SqlText(categoryDesc.Summary), SqlText(categoryDesc.Description), categoryDesc.OrderNumber, SqlText(categoryDesc.TitleMark), SqlText(categoryDesc.KeyWordsMark), SqlText(categoryDesc.DescriptionMark), SqlText(categoryDesc.Pagename));
             try
             {
-                i = DBHelper.ExecuteCommand(sqlstr);
+                i = DBHelper.ExecuteCommand(sqlstr, new OleDbParameter("@updatatime", categoryDesc.UpdataTime.AddTicks(-categoryDesc.UpdataTime.Ticks % TimeSpan.TicksPerSecond)));
 
             }
             catch (Exception ex)
@@ -87,12 +88,12 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int AddCategoryDesc(Int32 categoryId, Int32 languageId, String name, String summary, String description, Int32 orderNumber, String titleMark, String keywordsMark, String descriptionMark, String pagename, DateTime updataTime)
         {
-            string sql = "insert into [category_desc]([categoryid],[languageid],[name],[summary],[description],[ordernumber],[titlemark],[keywordsmark],[descriptionmark],[pagename],[updatatime])values({0},{1},'{2}','{3}','{4}',{5},'{6}','{7}','{8}','{9}','{10}')";
+            string sql = "insert into [category_desc]([categoryid],[languageid],[name],[summary],[description],[ordernumber],[titlemark],[keywordsmark],[descriptionmark],[pagename],[updatatime])values({0},{1},'{2}','{3}','{4}',{5},'{6}','{7}','{8}','{9}',@updatatime)";
             int i;
-            String sqlstr = string.Format(sql, categoryId, languageId, SqlText(name), SqlText(summary), SqlText(description), orderNumber, SqlText(titleMark), SqlText(keywordsMark), SqlText(descriptionMark), SqlText(pagename), updataTime);
+            String sqlstr = string.Format(sql, categoryId, languageId, SqlText(name), SqlText(summary), SqlText(description), orderNumber, SqlText(titleMark), SqlText(keywordsMark), SqlText(descriptionMark), SqlText(pagename));
             try
             {
-                i = DBHelper.ExecuteCommand(sqlstr);
+                i = DBHelper.ExecuteCommand(sqlstr, new OleDbParameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond)));
 
             }
             catch (Exception ex)
@@ -110,12 +111,12 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int ModifyCategoryDesc(CategoryDesc categoryDesc)
         {
-            string sql = "update [category_desc] Set [categoryid]={0},[languageid]={1},[name]='{2}',[summary]='{3}',[description]='{4}',[ordernumber]={5},[titlemark]='{6}',[keywordsmark]='{7}',[descriptionmark]='{8}',[pagename]='{9}',[updatatime]='{10}' where [ID]={11}";
+            string sql = "update [category_desc] Set [categoryid]={0},[languageid]={1},[name]='{2}',[summary]='{3}',[description]='{4}',[ordernumber]={5},[titlemark]='{6}',[keywordsmark]='{7}',[descriptionmark]='{8}',[pagename]='{9}',[updatatime]=@updatatime where [ID]={10}";
             int i;
-            String sqlstr = string.Format(sql, categoryDesc.CategoryId, categoryDesc.LanguageId, SqlText(categoryDesc.Name), SqlText(categoryDesc.Summary), SqlText(categoryDesc.Description), categoryDesc.OrderNumber, SqlText(categoryDesc.TitleMark), SqlText(categoryDesc.KeyWordsMark), SqlText(categoryDesc.DescriptionMark), SqlText(categoryDesc.Pagename), categoryDesc.UpdataTime, categoryDesc.Id);
+            String sqlstr = string.Format(sql, categoryDesc.CategoryId, categoryDesc.LanguageId, SqlText(categoryDesc.Name), SqlText(categoryDesc.Summary), SqlText(categoryDesc.Description), categoryDesc.OrderNumber, SqlText(categoryDesc.TitleMark), SqlText(categoryDesc.KeyWordsMark), SqlText(categoryDesc.DescriptionMark), SqlText(categoryDesc.Pagename), categoryDesc.Id);
             try
             {
-                i = DBHelper.ExecuteCommand(sqlstr);
+                i = DBHelper.ExecuteCommand(sqlstr, new OleDbParameter("@updatatime", categoryDesc.UpdataTime.AddTicks(-categoryDesc.UpdataTime.Ticks % TimeSpan.TicksPerSecond)));
 
             }
             catch (Exception ex)
@@ -133,12 +134,12 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int ModifyCategoryDesc(Int32 categoryId, Int32 languageId, String name, String summary, String description, Int32 orderNumber, String titleMark, String keywordsMark, String descriptionMark, String pagename, DateTime updataTime, Int32 id)
         {
-            string sql = "update [category_desc] Set [categoryid]={0},[languageid]={1},[name]='{2}',[summary]='{3}',[description]='{4}',[ordernumber]={5},[titlemark]='{6}',[keywordsmark]='{7}',[descriptionmark]='{8}',[pagename]='{9}',[updatatime]='{10}' where [ID]={11}";
+            string sql = "update [category_desc] Set [categoryid]={0},[languageid]={1},[name]='{2}',[summary]='{3}',[description]='{4}',[ordernumber]={5},[titlemark]='{6}',[keywordsmark]='{7}',[descriptionmark]='{8}',[pagename]='{9}',[updatatime]=@updatatime where [ID]={10}";
             int i;
-            String sqlstr = string.Format(sql, categoryId, languageId, SqlText(name), SqlText(summary), SqlText(description), orderNumber, SqlText(titleMark), SqlText(keywordsMark), SqlText(descriptionMark), SqlText(pagename), updataTime, id);
+            String sqlstr = string.Format(sql, categoryId, languageId, SqlText(name), SqlText(summary), SqlText(description), orderNumber, SqlText(titleMark), SqlText(keywordsMark), SqlText(descriptionMark), SqlText(pagename), id);
             try
             {
-                i = DBHelper.ExecuteCommand(sqlstr);
+                i = DBHelper.ExecuteCommand(sqlstr, new OleDbParameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond)));
             }
             catch (Exception ex)
             {

@@ -4,6 +4,7 @@ using System.Linq;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 using System.Data;
+using System.Data.OleDb;
 
 namespace ValdeVio.Access
 {
@@ -109,11 +110,11 @@ namespace ValdeVio.Access
 
 
             string strSql = string.Format("insert into consult_product([productid],[inquiryid],[number],[updatatime])" +
-             "values({0},{1},'{2}','{3}')", productId, inquiryId, SqlText(number), updataTime);
+             "values({0},{1},'{2}',@updatatime)", productId, inquiryId, SqlText(number));
 
             try
             {
-                line = DBHelper.ExecuteCommand(strSql);
+                line = DBHelper.ExecuteCommand(strSql, new OleDbParameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond)));
             }
             catch (Exception ex)
             {
@@ -135,12 +136,12 @@ namespace ValdeVio.Access
             int line;
             // All four columns are rewritten by ID, so the object has to carry its current values,
             // not only the changed ones.
-            string strSql = string.Format("update [consult_product] set [productid]={0},[inquiryid]={1},[number]='{2}',[updatatime]='{3}' where [ID]={4}",
-                consultProduct.ProductId, consultProduct.InquiryId, SqlText(consultProduct.Number), consultProduct.UpdataTime, consultProduct.Id);
+            string strSql = string.Format("update [consult_product] set [productid]={0},[inquiryid]={1},[number]='{2}',[updatatime]=@updatatime where [ID]={3}",
+                consultProduct.ProductId, consultProduct.InquiryId, SqlText(consultProduct.Number), consultProduct.Id);
 
             try
             {
-                line = DBHelper.ExecuteCommand(strSql);
+                line = DBHelper.ExecuteCommand(strSql, new OleDbParameter("@updatatime", consultProduct.UpdataTime.AddTicks(-consultProduct.UpdataTime.Ticks % TimeSpan.TicksPerSecond)));
             }
             catch (Exception ex)
             {
@@ -163,12 +164,12 @@ namespace ValdeVio.Access
         public int ModifyConsultProduct(int productId, int inquiryId, string number, DateTime updataTime, int id)
         {
             int line;
-            string strSql = string.Format("update [consult_product] set [productid]={0},[inquiryid]={1},[number]='{2}',[updatatime]='{3}' where [ID]={4}",
-                productId, inquiryId, SqlText(number), updataTime,id);
+            string strSql = string.Format("update [consult_product] set [productid]={0},[inquiryid]={1},[number]='{2}',[updatatime]=@updatatime where [ID]={3}",
+                productId, inquiryId, SqlText(number), id);
 
             try
             {
-                line = DBHelper.ExecuteCommand(strSql);
+                line = DBHelper.ExecuteCommand(strSql, new OleDbParameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond)));
             }
             catch (Exception ex)
             {

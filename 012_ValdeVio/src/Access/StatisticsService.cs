@@ -110,14 +110,14 @@ namespace ValdeVio.Access
         {
             int line;
 
-            // The date_added value from the object is formatted by the current culture and quoted.
-            // Access has to be able to read that text as a date.
+            // The date_added value from the object goes in as a parameter (whole seconds, as Jet
+            // takes them), so no culture's date text reaches Access.
             string strSql = string.Format("insert into [statistics]([referer],[pageurl],[firsttime],[lasttime],[timezone],[ip],[search_text],[domain],[date_added])" +
-                "values('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}')", SqlText(statistics.Referer), SqlText(statistics.PageUrl), SqlText(statistics.FirstTime), SqlText(statistics.LastTime), SqlText(statistics.TimeZone), SqlText(statistics.IP),
-                SqlText(statistics.SearchText), SqlText(statistics.Domain), statistics.DateAdded);
+                "values('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}',@date_added)", SqlText(statistics.Referer), SqlText(statistics.PageUrl), SqlText(statistics.FirstTime), SqlText(statistics.LastTime), SqlText(statistics.TimeZone), SqlText(statistics.IP),
+                SqlText(statistics.SearchText), SqlText(statistics.Domain));
             try
             {
-                line = DBHelper.ExecuteCommand(strSql);
+                line = DBHelper.ExecuteCommand(strSql, new OleDbParameter("@date_added", statistics.DateAdded.AddTicks(-statistics.DateAdded.Ticks % TimeSpan.TicksPerSecond)));
             }
             catch (Exception ex)
             {
@@ -173,12 +173,12 @@ namespace ValdeVio.Access
             // Every column is rewritten from the object, so the object needs all its fields loaded
             // before it is saved.
             string strSql = string.Format("update  [statistics] set [referer]='{0}',[pageurl]='{1}',[firsttime]='{2}',[lasttime]='{3}',[timezone]='{4}'," +
-                "[ip]='{5}',[search_text]='{6}',[domain]='{7}',[date_added]='{8}' where [ID]={9}", SqlText(statistics.Referer), SqlText(statistics.PageUrl), SqlText(statistics.FirstTime),
-                SqlText(statistics.LastTime), SqlText(statistics.TimeZone), SqlText(statistics.IP), SqlText(statistics.SearchText), SqlText(statistics.Domain), statistics.DateAdded, statistics.Id);
+                "[ip]='{5}',[search_text]='{6}',[domain]='{7}',[date_added]=@date_added where [ID]={8}", SqlText(statistics.Referer), SqlText(statistics.PageUrl), SqlText(statistics.FirstTime),
+                SqlText(statistics.LastTime), SqlText(statistics.TimeZone), SqlText(statistics.IP), SqlText(statistics.SearchText), SqlText(statistics.Domain), statistics.Id);
 
             try
             {
-                line = DBHelper.ExecuteCommand(strSql);
+                line = DBHelper.ExecuteCommand(strSql, new OleDbParameter("@date_added", statistics.DateAdded.AddTicks(-statistics.DateAdded.Ticks % TimeSpan.TicksPerSecond)));
             }
             catch (Exception ex)
             {

@@ -4,6 +4,7 @@ using System.Linq;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
 using System.Data;
+using System.Data.SqlClient;
 namespace ValdeVio.Mssql
 {
     /// <summary>
@@ -120,16 +121,15 @@ namespace ValdeVio.Mssql
             string state =advert.State?"1":"0";
           
                 // Text columns are quoted and have their single quotes doubled by SqlText. Ids and
-                // numbers go in unquoted, since they are ints. The DateTime is formatted with the
-                // current culture inside quotes, so the database has to parse that culture's date
-                // form.
+                // numbers go in unquoted, since they are ints. The DateTime goes in as a parameter,
+                // so no culture's date text reaches the database.
                 string strSql =string.Format("insert into advert([name],[location],filepath,languageid,ordernumber,updatatime,[state],[type],[link])"+
-                "values('{0}','{1}','{2}',{3},{4},'{5}','{6}',{7},'{8}')",SqlText(advert.Name),
-                SqlText(advert.Location),SqlText(advert.FilePath),advert.LanguageId,advert.Ordernumber,advert.UpdataTime,state,advert.Type,SqlText(advert.Link));
+                "values('{0}','{1}','{2}',{3},{4},@updatatime,'{5}',{6},'{7}')",SqlText(advert.Name),
+                SqlText(advert.Location),SqlText(advert.FilePath),advert.LanguageId,advert.Ordernumber,state,advert.Type,SqlText(advert.Link));
 
             try
             {
-                line = DBHelper.ExecuteCommand(strSql);
+                line = DBHelper.ExecuteCommand(strSql, new SqlParameter("@updatatime", advert.UpdataTime));
             }
             catch (Exception ex)
             {
@@ -163,12 +163,12 @@ namespace ValdeVio.Mssql
             string s = state ? "1" : "0";
 
             string strSql = string.Format("insert into advert([name],[location],filepath,languageid,ordernumber,updatatime,[state],[type],[link])" +
-               "values('{0}','{1}','{2}',{3},{4},'{5}','{6}',{7},'{8}')", SqlText(name),
-               SqlText(location), SqlText(filePath), languageId, orderNumber, updataTime, s,type,SqlText(link));
+               "values('{0}','{1}','{2}',{3},{4},@updatatime,'{5}',{6},'{7}')", SqlText(name),
+               SqlText(location), SqlText(filePath), languageId, orderNumber, s,type,SqlText(link));
 
             try
             {
-                line = DBHelper.ExecuteCommand(strSql);
+                line = DBHelper.ExecuteCommand(strSql, new SqlParameter("@updatatime", updataTime));
             }
             catch (Exception ex)
             {
@@ -192,11 +192,11 @@ namespace ValdeVio.Mssql
             // was only partly filled, for example one read through a query that lacked some
             // columns, overwrites those columns with defaults.
             string strSql = string.Format("update advert set [name]='{0}',[location]='{1}',filepath='{2}'," +
-                "languageid={3},ordernumber={4},updatatime='{5}',[state]='{6}',[type]={7},[link]='{8}' where ID={9}",SqlText(advert.Name),
-                SqlText(advert.Location), SqlText(advert.FilePath), advert.LanguageId, advert.Ordernumber, advert.UpdataTime, state, advert.Type, SqlText(advert.Link), advert.Id);
+                "languageid={3},ordernumber={4},updatatime=@updatatime,[state]='{5}',[type]={6},[link]='{7}' where ID={8}",SqlText(advert.Name),
+                SqlText(advert.Location), SqlText(advert.FilePath), advert.LanguageId, advert.Ordernumber, state, advert.Type, SqlText(advert.Link), advert.Id);
             try
             {
-                line = DBHelper.ExecuteCommand(strSql);
+                line = DBHelper.ExecuteCommand(strSql, new SqlParameter("@updatatime", advert.UpdataTime));
             }
             catch (Exception ex)
             {
@@ -229,12 +229,12 @@ namespace ValdeVio.Mssql
             string s=state?"1":"0";
 
             string strSql = string.Format("update advert set [name]='{0}',[location]='{1}',filepath='{2}'," +
-              "languageid={3},ordernumber={4},updatatime='{5}',[state]='{6}',[type]={7},[link]='{8}' where ID={9}", SqlText(name),
-              SqlText(location), SqlText(filePath), languageId, orderNumber, updataTime, s,type,SqlText(link) ,id);
+              "languageid={3},ordernumber={4},updatatime=@updatatime,[state]='{5}',[type]={6},[link]='{7}' where ID={8}", SqlText(name),
+              SqlText(location), SqlText(filePath), languageId, orderNumber, s,type,SqlText(link) ,id);
 
             try
             {
-                line = DBHelper.ExecuteCommand(strSql);
+                line = DBHelper.ExecuteCommand(strSql, new SqlParameter("@updatatime", updataTime));
             }
             catch (Exception ex)
             {

@@ -133,15 +133,15 @@ namespace ValdeVio.Mssql
         public int AddColumnCategoryInfDesc(ColumnCategoryInfDesc columnCategoryInfDesc)
         {
             int result;
-            // languageid and ordernumber are written unquoted as numbers; the date is written
-            // through its current-culture ToString inside quotes.
-            string sqlStr = string.Format(@"insert into columncategoryinf_desc(columncategoryinfid,title,languageid,summary,description,titlemark,keywordsmark,descriptionmark,updatatime,ordernumber)values({0},'{1}',{2},'{3}','{4}','{5}','{6}','{7}','{8}',{9})",
-                columnCategoryInfDesc.ColumnCategoryInfId, SqlText(columnCategoryInfDesc.Title), columnCategoryInfDesc.LanguageId, SqlText(columnCategoryInfDesc.Summary), SqlText(columnCategoryInfDesc.Description), SqlText(columnCategoryInfDesc.TitleMark), SqlText(columnCategoryInfDesc.KeywordsMark), SqlText(columnCategoryInfDesc.DescriptionMark), columnCategoryInfDesc.UpdataTime, columnCategoryInfDesc.OrderNumber
+            // languageid and ordernumber are written unquoted as numbers; the date goes in as a
+            // parameter, so no culture's date text reaches the database.
+            string sqlStr = string.Format(@"insert into columncategoryinf_desc(columncategoryinfid,title,languageid,summary,description,titlemark,keywordsmark,descriptionmark,updatatime,ordernumber)values({0},'{1}',{2},'{3}','{4}','{5}','{6}','{7}',@updatatime,{8})",
+                columnCategoryInfDesc.ColumnCategoryInfId, SqlText(columnCategoryInfDesc.Title), columnCategoryInfDesc.LanguageId, SqlText(columnCategoryInfDesc.Summary), SqlText(columnCategoryInfDesc.Description), SqlText(columnCategoryInfDesc.TitleMark), SqlText(columnCategoryInfDesc.KeywordsMark), SqlText(columnCategoryInfDesc.DescriptionMark), columnCategoryInfDesc.OrderNumber
                 );
 
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", columnCategoryInfDesc.UpdataTime));
             }
             catch (Exception ex)
             {
@@ -169,13 +169,13 @@ namespace ValdeVio.Mssql
         public int AddColumnCategoryInfDesc(int columnCategoryInfId, string title, int languageId, string summary, string description, string titleMark, string keywordsMark, string descriptionMark, DateTime updataTime, int orderNumber)
         {
             int result;
-            string sqlStr = string.Format(@"insert into columncategoryinf_desc(columncategoryinfid,title,languageid,summary,description,titlemark,keywordsmark,descriptionmark,updatatime,ordernumber)values({0},'{1}',{2},'{3}','{4}','{5}','{6}','{7}','{8}',{9})",
-                columnCategoryInfId, SqlText(title), languageId, SqlText(summary), SqlText(description), SqlText(titleMark), SqlText(keywordsMark), SqlText(descriptionMark), updataTime, orderNumber
+            string sqlStr = string.Format(@"insert into columncategoryinf_desc(columncategoryinfid,title,languageid,summary,description,titlemark,keywordsmark,descriptionmark,updatatime,ordernumber)values({0},'{1}',{2},'{3}','{4}','{5}','{6}','{7}',@updatatime,{8})",
+                columnCategoryInfId, SqlText(title), languageId, SqlText(summary), SqlText(description), SqlText(titleMark), SqlText(keywordsMark), SqlText(descriptionMark), orderNumber
                 );
 
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", updataTime));
             }
             catch (Exception ex)
             {
@@ -198,13 +198,13 @@ namespace ValdeVio.Mssql
             int result;
             // Replaces every column of the row picked by ID, including its language and parent
             // item.
-            string sqlStr = string.Format(@"update columncategoryinf_desc set columncategoryinfid={0},title='{1}',languageid={2},summary='{3}',description='{4}',titlemark='{5}',keywordsmark='{6}',descriptionmark='{7}',updatatime='{8}',ordernumber={9} where ID={10}",
-                columnCategoryInfDesc.ColumnCategoryInfId, SqlText(columnCategoryInfDesc.Title), columnCategoryInfDesc.LanguageId, SqlText(columnCategoryInfDesc.Summary), SqlText(columnCategoryInfDesc.Description), SqlText(columnCategoryInfDesc.TitleMark), SqlText(columnCategoryInfDesc.KeywordsMark), SqlText(columnCategoryInfDesc.DescriptionMark), columnCategoryInfDesc.UpdataTime, columnCategoryInfDesc.OrderNumber, columnCategoryInfDesc.Id
+            string sqlStr = string.Format(@"update columncategoryinf_desc set columncategoryinfid={0},title='{1}',languageid={2},summary='{3}',description='{4}',titlemark='{5}',keywordsmark='{6}',descriptionmark='{7}',updatatime=@updatatime,ordernumber={8} where ID={9}",
+                columnCategoryInfDesc.ColumnCategoryInfId, SqlText(columnCategoryInfDesc.Title), columnCategoryInfDesc.LanguageId, SqlText(columnCategoryInfDesc.Summary), SqlText(columnCategoryInfDesc.Description), SqlText(columnCategoryInfDesc.TitleMark), SqlText(columnCategoryInfDesc.KeywordsMark), SqlText(columnCategoryInfDesc.DescriptionMark), columnCategoryInfDesc.OrderNumber, columnCategoryInfDesc.Id
                 );
 
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", columnCategoryInfDesc.UpdataTime));
             }
             catch (Exception ex)
             {
@@ -233,13 +233,13 @@ namespace ValdeVio.Mssql
         public int ModifyColumnCategoryInfDesc(int columnCategoryInfId, string title, int languageId, string summary, string description, string titleMark, string keywordsMark, string descriptionMark, DateTime updataTime, int orderNumber, int id)
         {
             int result;
-            string sqlStr = string.Format(@"update columncategoryinf_desc set columncategoryinfid={0},title='{1}',languageid={2},summary='{3}',description='{4}',titlemark='{5}',keywordsmark='{6}',descriptionmark='{7}',updatatime='{8}',ordernumber={9} where ID={10}",
-                columnCategoryInfId, SqlText(title), languageId, SqlText(summary), SqlText(description), SqlText(titleMark), SqlText(keywordsMark), SqlText(descriptionMark), updataTime, orderNumber, id
+            string sqlStr = string.Format(@"update columncategoryinf_desc set columncategoryinfid={0},title='{1}',languageid={2},summary='{3}',description='{4}',titlemark='{5}',keywordsmark='{6}',descriptionmark='{7}',updatatime=@updatatime,ordernumber={8} where ID={9}",
+                columnCategoryInfId, SqlText(title), languageId, SqlText(summary), SqlText(description), SqlText(titleMark), SqlText(keywordsMark), SqlText(descriptionMark), orderNumber, id
                 );
 
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", updataTime));
             }
             catch (Exception ex)
             {

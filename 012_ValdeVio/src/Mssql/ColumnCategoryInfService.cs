@@ -152,15 +152,15 @@ namespace ValdeVio.Mssql
             string isItclic = (columnCategoryInf.IsItclic) ? "1" : "0";
             string updateFlag = (columnCategoryInf.UpdateFlag) ? "1" : "0";
             // Text fields pass through SqlText, which doubles single quotes; the numeric id is
-            // written unquoted and the date goes in through its current-culture ToString inside
-            // quotes.
-            string sqlStr = string.Format(@"insert into columncategoryinf(columncategoryid,picture,small_pic,big_pic,is_color,color,is_underline,is_bold,is_itclic,update_flag,updatatime)values({0},'{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}')",
-                columnCategoryInf.ColumnCategoryId, SqlText(columnCategoryInf.Picture), SqlText(columnCategoryInf.SmallPic), SqlText(columnCategoryInf.BigPic), isColor, SqlText(columnCategoryInf.Color), isUnderLine, isBold, isItclic, updateFlag, columnCategoryInf.UpdataTime
+            // written unquoted and the date goes in as a parameter, so no culture's date text
+            // reaches the database.
+            string sqlStr = string.Format(@"insert into columncategoryinf(columncategoryid,picture,small_pic,big_pic,is_color,color,is_underline,is_bold,is_itclic,update_flag,updatatime)values({0},'{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}',@updatatime)",
+                columnCategoryInf.ColumnCategoryId, SqlText(columnCategoryInf.Picture), SqlText(columnCategoryInf.SmallPic), SqlText(columnCategoryInf.BigPic), isColor, SqlText(columnCategoryInf.Color), isUnderLine, isBold, isItclic, updateFlag
                 );
 
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", columnCategoryInf.UpdataTime));
             }
             catch (Exception ex)
             {
@@ -197,13 +197,13 @@ namespace ValdeVio.Mssql
             string isItclicStr = (isItclic) ? "1" : "0";
             string updateFlagStr = (updateFlag) ? "1" : "0";
             int result;
-            string sqlStr = string.Format(@"insert into columncategoryinf(columncategoryid,picture,small_pic,big_pic,is_color,color,is_underline,is_bold,is_itclic,update_flag,updatatime)values({0},'{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}')",
-                columnCategoryId, SqlText(picture), SqlText(smallPic), SqlText(bigPic), isColorStr, SqlText(color), isUnderLineStr, isBoldStr, isItclicStr, updateFlagStr, updataTime
+            string sqlStr = string.Format(@"insert into columncategoryinf(columncategoryid,picture,small_pic,big_pic,is_color,color,is_underline,is_bold,is_itclic,update_flag,updatatime)values({0},'{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}',@updatatime)",
+                columnCategoryId, SqlText(picture), SqlText(smallPic), SqlText(bigPic), isColorStr, SqlText(color), isUnderLineStr, isBoldStr, isItclicStr, updateFlagStr
                 );
 
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", updataTime));
             }
             catch (Exception ex)
             {
@@ -231,13 +231,13 @@ namespace ValdeVio.Mssql
             string updateFlag = (columnCategoryInf.UpdateFlag) ? "1" : "0";
             // Every column is overwritten, so a caller has to pass the full record, not just the
             // changed fields.
-            string sqlStr = string.Format(@"update columncategoryinf set columncategoryid={0},picture='{1}',small_pic='{2}',big_pic='{3}',is_color='{4}',color='{5}',is_underline='{6}',is_bold='{7}',is_itclic='{8}',update_flag='{9}',updatatime='{10}' where ID={11}",
-                columnCategoryInf.ColumnCategoryId, SqlText(columnCategoryInf.Picture), SqlText(columnCategoryInf.SmallPic), SqlText(columnCategoryInf.BigPic), isColor, SqlText(columnCategoryInf.Color), isUnderLine, isBold, isItclic, updateFlag, columnCategoryInf.UpdataTime, columnCategoryInf.Id
+            string sqlStr = string.Format(@"update columncategoryinf set columncategoryid={0},picture='{1}',small_pic='{2}',big_pic='{3}',is_color='{4}',color='{5}',is_underline='{6}',is_bold='{7}',is_itclic='{8}',update_flag='{9}',updatatime=@updatatime where ID={10}",
+                columnCategoryInf.ColumnCategoryId, SqlText(columnCategoryInf.Picture), SqlText(columnCategoryInf.SmallPic), SqlText(columnCategoryInf.BigPic), isColor, SqlText(columnCategoryInf.Color), isUnderLine, isBold, isItclic, updateFlag, columnCategoryInf.Id
                 );
 
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", columnCategoryInf.UpdataTime));
             }
             catch (Exception ex)
             {
@@ -273,13 +273,13 @@ namespace ValdeVio.Mssql
             string updateFlagStr = (updateFlag) ? "1" : "0";
             int result;
             // The row is picked by id, the last argument; every other column is replaced.
-            string sqlStr = string.Format(@"update columncategoryinf set columncategoryid={0},picture='{1}',small_pic='{2}',big_pic='{3}',is_color='{4}',color='{5}',is_underline='{6}',is_bold='{7}',is_itclic='{8}',update_flag='{9}',updatatime='{10}' where ID={11}",
-                columnCategoryId, SqlText(picture), SqlText(smallPic), SqlText(bigPic), isColorStr, SqlText(color), isUnderLineStr, isBoldStr, isItclicStr, updateFlagStr, updataTime, id
+            string sqlStr = string.Format(@"update columncategoryinf set columncategoryid={0},picture='{1}',small_pic='{2}',big_pic='{3}',is_color='{4}',color='{5}',is_underline='{6}',is_bold='{7}',is_itclic='{8}',update_flag='{9}',updatatime=@updatatime where ID={10}",
+                columnCategoryId, SqlText(picture), SqlText(smallPic), SqlText(bigPic), isColorStr, SqlText(color), isUnderLineStr, isBoldStr, isItclicStr, updateFlagStr, id
                 );
 
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", updataTime));
             }
             catch (Exception ex)
             {

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Jaldenia_IDAL;
 using Jaldenia_Models;
@@ -128,13 +129,13 @@ namespace ValdeVio.Mssql
             string intUpdateFlag = product.UpdateFlag ? "1" : "0";
             string sqlStr =
                 String.Format(
-                    "insert into product(categoryid,type,state,isshow,clicknum,price,minorder,update_flag,updatatime,brandid)values({0},'{1}','{2}','{3}',{4},'{5}','{6}','{7}','{8}',{9})",
+                    "insert into product(categoryid,type,state,isshow,clicknum,price,minorder,update_flag,updatatime,brandid)values({0},'{1}','{2}','{3}',{4},'{5}','{6}','{7}',@updatatime,{8})",
                     product.CategoryId, SqlText(product.Type), SqlText(product.State), intIsshow,
                     product.ClickNum, SqlText(product.Price), SqlText(product.Minorder),
-                    intUpdateFlag, product.UpdataTime, product.BrandId);
+                    intUpdateFlag, product.BrandId);
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", product.UpdataTime));
             }
             catch (Exception e)
             {
@@ -167,12 +168,12 @@ namespace ValdeVio.Mssql
             string intUpdateFlag = updateFlag ? "1" : "0";
             string sqlStr =
                 String.Format(
-                    "insert into product(categoryid,type,state,isshow,clicknum,price,minorder,update_flag,updatatime,brandid)values({0},'{1}','{2}','{3}',{4},'{5}','{6}','{7}','{8}','{9}')",
+                    "insert into product(categoryid,type,state,isshow,clicknum,price,minorder,update_flag,updatatime,brandid)values({0},'{1}','{2}','{3}',{4},'{5}','{6}','{7}',@updatatime,'{8}')",
                     categoryId, SqlText(type), SqlText(state), intIsshow, clickNum, SqlText(price), SqlText(minOrder),
-                    intUpdateFlag, updataTime, brandId);
+                    intUpdateFlag, brandId);
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", updataTime));
             }
             catch (Exception e)
             {
@@ -195,14 +196,14 @@ namespace ValdeVio.Mssql
             string intUpdateFlag = product.UpdateFlag ? "1" : "0";
             string sqlStr =
                 String.Format(
-                    "update  product set categoryid={0},type='{1}',state='{2}',isshow='{3}',clicknum={4},price='{5}',minorder='{6}',update_flag='{7}',updatatime='{8}',brandid={9} where ID={10}",
+                    "update  product set categoryid={0},type='{1}',state='{2}',isshow='{3}',clicknum={4},price='{5}',minorder='{6}',update_flag='{7}',updatatime=@updatatime,brandid={8} where ID={9}",
                     product.CategoryId, SqlText(product.Type), SqlText(product.State),
                     intIsshow, product.ClickNum, SqlText(product.Price),
-                    SqlText(product.Minorder), intUpdateFlag, product.UpdataTime,
+                    SqlText(product.Minorder), intUpdateFlag,
                     product.BrandId, product.Id);
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", product.UpdataTime));
             }
             catch (Exception e)
             {
@@ -236,12 +237,12 @@ namespace ValdeVio.Mssql
             string intUpdateFlag = updateFlag ? "1" : "0";
             string sqlStr =
                 String.Format(
-                    "update  product set categoryid={0},type='{1}',state='{2}',isshow='{3}',clicknum={4},price='{5}',minorder='{6}',update_flag='{7}',updatatime='{8}',brandid={9} where ID={10}",
+                    "update  product set categoryid={0},type='{1}',state='{2}',isshow='{3}',clicknum={4},price='{5}',minorder='{6}',update_flag='{7}',updatatime=@updatatime,brandid={8} where ID={9}",
                     categoryId, SqlText(type), SqlText(state), intIsshow, clickNum, SqlText(price), SqlText(minOrder),
-                    intUpdateFlag, updataTime, brandId, id);
+                    intUpdateFlag, brandId, id);
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", updataTime));
             }
             catch (Exception e)
             {

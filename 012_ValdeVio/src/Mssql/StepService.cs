@@ -31,8 +31,8 @@ namespace ValdeVio.Mssql
             try
             {
                 string sqlStr = "insert into [user] (loginname,[password],ip,updatatime,user_type,email) values ('"
-                + EscapeSql(name) + "','" + EscapeSql(password) + "','" + EscapeSql(ip) + "','"+System.DateTime.Now.ToString()+"',1,'"+EscapeSql(email)+"')";
-                int num1 = DBHelper.ExecuteCommand(sqlStr);
+                + EscapeSql(name) + "','" + EscapeSql(password) + "','" + EscapeSql(ip) + "',@updatatime,1,'"+EscapeSql(email)+"')";
+                int num1 = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", DateTime.Now));
 
                 string useStr = "product_manage,product_del,product_setting,product_import,category_manage,category_del,category_move,category_setting,inquiry_show,inquiry_del,inquiry_stat,company_edit,contact_manage,contact_del,news_manage,news_del,download_manage,download_del,ad_manage,ad_del,home_meta,link_manage,link_del,user_manage,user_del,user_permission,site_manage,channel_manage,channel_del,channel_setting,content_manage,content_del,language_manage,theme_manage,mail_manage,database_manage,tag_manage,brand_manage";
                 string[] power = useStr.Split(',');
@@ -214,8 +214,8 @@ namespace ValdeVio.Mssql
                 };
                 for (int i = 0; i < columnData.GetLength(0); i++)
                 {
-                    string sqlStr = "insert into columncategory(parentid,cate_type,state,type,manage_link,flag,updatatime)values(" + columnData[i, 0] + "," + columnData[i, 1] + "," + columnData[i, 2] + "," + columnData[i, 3] + ",'" + columnData[i, 4] + "','" + columnData[i, 5] + "','" + System.DateTime.Now.ToString() + "')";
-                    int num = DBHelper.ExecuteCommand(sqlStr);
+                    string sqlStr = "insert into columncategory(parentid,cate_type,state,type,manage_link,flag,updatatime)values(" + columnData[i, 0] + "," + columnData[i, 1] + "," + columnData[i, 2] + "," + columnData[i, 3] + ",'" + columnData[i, 4] + "','" + columnData[i, 5] + "',@updatatime)";
+                    int num = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", DateTime.Now));
 
                     if (num > 0)
                     {
@@ -225,11 +225,11 @@ namespace ValdeVio.Mssql
                         IList<Language> list = lang.GetAllLanguage();
                         if (list != null && list.Count > 1)
                         {
-                            sqlStr = "insert into columncategory_desc(columncategoryid,languageid,[name],titlemark,ordernumber,updatatime)values(" + autoid + "," + list[0].Id + ",'" + columnlang[i * 2, 0] + "','" + columnlang[i * 2, 0] + "'," + columnlang[i * 2, 1] + ",'" + System.DateTime.Now.ToString() + "')";
-                            DBHelper.ExecuteCommand(sqlStr);
+                            sqlStr = "insert into columncategory_desc(columncategoryid,languageid,[name],titlemark,ordernumber,updatatime)values(" + autoid + "," + list[0].Id + ",'" + columnlang[i * 2, 0] + "','" + columnlang[i * 2, 0] + "'," + columnlang[i * 2, 1] + ",@updatatime)";
+                            DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", DateTime.Now));
 
-                            sqlStr = "insert into columncategory_desc(columncategoryid,languageid,[name],titlemark,ordernumber,updatatime)values(" + autoid + "," + list[1].Id + ",'" + columnlang[i * 2 + 1, 0] + "','" + columnlang[i * 2 + 1, 0] + "'," + columnlang[i * 2 + 1, 1] + ",'" + System.DateTime.Now.ToString() + "')";
-                            DBHelper.ExecuteCommand(sqlStr);
+                            sqlStr = "insert into columncategory_desc(columncategoryid,languageid,[name],titlemark,ordernumber,updatatime)values(" + autoid + "," + list[1].Id + ",'" + columnlang[i * 2 + 1, 0] + "','" + columnlang[i * 2 + 1, 0] + "'," + columnlang[i * 2 + 1, 1] + ",@updatatime)";
+                            DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", DateTime.Now));
                         }
                     }
                 }
