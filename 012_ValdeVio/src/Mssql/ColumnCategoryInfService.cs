@@ -152,15 +152,15 @@ namespace ValdeVio.Mssql
             string isItclic = (columnCategoryInf.IsItclic) ? "1" : "0";
             string updateFlag = (columnCategoryInf.UpdateFlag) ? "1" : "0";
             // Text fields pass through SqlText, which doubles single quotes; the numeric id is
-            // written unquoted and the date goes in through its current-culture ToString inside
-            // quotes.
-            string sqlStr = string.Format(@"insert into columncategoryinf(columncategoryid,picture,small_pic,big_pic,is_color,color,is_underline,is_bold,is_itclic,update_flag,updatatime)values({0},'{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}')",
-                columnCategoryInf.ColumnCategoryId, SqlText(columnCategoryInf.Picture), SqlText(columnCategoryInf.SmallPic), SqlText(columnCategoryInf.BigPic), isColor, SqlText(columnCategoryInf.Color), isUnderLine, isBold, isItclic, updateFlag, columnCategoryInf.UpdataTime
+            // written unquoted and the date goes in as a parameter, so no culture's date text
+            // reaches the database.
+            string sqlStr = string.Format(@"insert into columncategoryinf(columncategoryid,picture,small_pic,big_pic,is_color,color,is_underline,is_bold,is_itclic,update_flag,updatatime)values({0},'{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}',@updatatime)",
+                columnCategoryInf.ColumnCategoryId, SqlText(columnCategoryInf.Picture), SqlText(columnCategoryInf.SmallPic), SqlText(columnCategoryInf.BigPic), isColor, SqlText(columnCategoryInf.Color), isUnderLine, isBold, isItclic, updateFlag
                 );
 
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", columnCategoryInf.UpdataTime));
             }
             catch (Exception ex)
             {
@@ -197,13 +197,13 @@ namespace ValdeVio.Mssql
             string isItclicStr = (isItclic) ? "1" : "0";
             string updateFlagStr = (updateFlag) ? "1" : "0";
             int result;
-            string sqlStr = string.Format(@"insert into columncategoryinf(columncategoryid,picture,small_pic,big_pic,is_color,color,is_underline,is_bold,is_itclic,update_flag,updatatime)values({0},'{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}')",
-                columnCategoryId, SqlText(picture), SqlText(smallPic), SqlText(bigPic), isColorStr, SqlText(color), isUnderLineStr, isBoldStr, isItclicStr, updateFlagStr, updataTime
+            string sqlStr = string.Format(@"insert into columncategoryinf(columncategoryid,picture,small_pic,big_pic,is_color,color,is_underline,is_bold,is_itclic,update_flag,updatatime)values({0},'{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}',@updatatime)",
+                columnCategoryId, SqlText(picture), SqlText(smallPic), SqlText(bigPic), isColorStr, SqlText(color), isUnderLineStr, isBoldStr, isItclicStr, updateFlagStr
                 );
 
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", updataTime));
             }
             catch (Exception ex)
             {
@@ -231,13 +231,13 @@ namespace ValdeVio.Mssql
             string updateFlag = (columnCategoryInf.UpdateFlag) ? "1" : "0";
             // Every column is overwritten, so a caller has to pass the full record, not just the
             // changed fields.
-            string sqlStr = string.Format(@"update columncategoryinf set columncategoryid={0},picture='{1}',small_pic='{2}',big_pic='{3}',is_color='{4}',color='{5}',is_underline='{6}',is_bold='{7}',is_itclic='{8}',update_flag='{9}',updatatime='{10}' where ID={11}",
-                columnCategoryInf.ColumnCategoryId, SqlText(columnCategoryInf.Picture), SqlText(columnCategoryInf.SmallPic), SqlText(columnCategoryInf.BigPic), isColor, SqlText(columnCategoryInf.Color), isUnderLine, isBold, isItclic, updateFlag, columnCategoryInf.UpdataTime, columnCategoryInf.Id
+            string sqlStr = string.Format(@"update columncategoryinf set columncategoryid={0},picture='{1}',small_pic='{2}',big_pic='{3}',is_color='{4}',color='{5}',is_underline='{6}',is_bold='{7}',is_itclic='{8}',update_flag='{9}',updatatime=@updatatime where ID={10}",
+                columnCategoryInf.ColumnCategoryId, SqlText(columnCategoryInf.Picture), SqlText(columnCategoryInf.SmallPic), SqlText(columnCategoryInf.BigPic), isColor, SqlText(columnCategoryInf.Color), isUnderLine, isBold, isItclic, updateFlag, columnCategoryInf.Id
                 );
 
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", columnCategoryInf.UpdataTime));
             }
             catch (Exception ex)
             {
@@ -273,13 +273,13 @@ namespace ValdeVio.Mssql
             string updateFlagStr = (updateFlag) ? "1" : "0";
             int result;
             // The row is picked by id, the last argument; every other column is replaced.
-            string sqlStr = string.Format(@"update columncategoryinf set columncategoryid={0},picture='{1}',small_pic='{2}',big_pic='{3}',is_color='{4}',color='{5}',is_underline='{6}',is_bold='{7}',is_itclic='{8}',update_flag='{9}',updatatime='{10}' where ID={11}",
-                columnCategoryId, SqlText(picture), SqlText(smallPic), SqlText(bigPic), isColorStr, SqlText(color), isUnderLineStr, isBoldStr, isItclicStr, updateFlagStr, updataTime, id
+            string sqlStr = string.Format(@"update columncategoryinf set columncategoryid={0},picture='{1}',small_pic='{2}',big_pic='{3}',is_color='{4}',color='{5}',is_underline='{6}',is_bold='{7}',is_itclic='{8}',update_flag='{9}',updatatime=@updatatime where ID={10}",
+                columnCategoryId, SqlText(picture), SqlText(smallPic), SqlText(bigPic), isColorStr, SqlText(color), isUnderLineStr, isBoldStr, isItclicStr, updateFlagStr, id
                 );
 
             try
             {
-                result = DBHelper.ExecuteCommand(sqlStr);
+                result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", updataTime));
             }
             catch (Exception ex)
             {
@@ -573,10 +573,10 @@ namespace ValdeVio.Mssql
         }
         public IList<ColumnCategoryInf> GetPageColumnCategoryInfByColumnId(string columnId, int page, int size)
         {
-            // columnId is not used in the query; pages run over the whole table. Example: page 2
-            // with size 5 skips the first 5 ids and takes the next 5. Neither the inner nor the
-            // outer query has an order by, so the database decides the row order.
-            string sqlStr = "select top " + size.ToString() + " * from columncategoryinf where [ID] not in (select top " + ((page - 1) * size) + " [ID] from columncategoryinf)";
+            // Pages run over the items of the column columnId. Example: page 2 with size 5 skips
+            // the column's first 5 ids and takes the next 5. Neither the inner nor the outer query
+            // has an order by, so the database decides the row order.
+            string sqlStr = "select top " + size.ToString() + " * from columncategoryinf where columncategoryid=" + int.Parse(columnId) + " and [ID] not in (select top " + ((page - 1) * size) + " [ID] from columncategoryinf where columncategoryid=" + int.Parse(columnId) + ")";
 
             try
             {
