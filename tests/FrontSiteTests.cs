@@ -245,6 +245,7 @@ namespace Jaldenia.Tests
             Assert.Contains("Mr.Wang", Page("en/contact-us.html"));
             // addresses no rule names go through the root index.aspx: a column flag, a product's page name
             Assert.Equal(5, Count(Page("news-1.html"), "/column_inf-"));
+            Assert.Equal(5, Count(Page("news.html"), "/column_inf-"));
             office.Execute("update product_desc set pagename='epson' where languageid=1 and productid=" + Id("select max(ID) from product"));
             Assert.Contains("<h2>爱普生投影机</h2>", Page("epson.html"));
             long last = Id("select max(ID) from category");

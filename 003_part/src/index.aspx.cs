@@ -587,13 +587,13 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                             Jaldenia_Models.ColumnCategory descModel
                                 = PelneTro.ColumnCategoryManager.GetColumnCagetoryByFlag(dirNmae + ".html");
                             if(descModel != null) {
-                                // dirdata[1] needs at least two dash parts, so an address like
-                                // "about.html" throws an IndexOutOfRangeException here.
+                                // An address without a page part, e.g. "news.html", passes an
+                                // empty page, which channel.aspx reads as page 1.
                                 WriterHtml(models.WebSite
                                     + "themes/" + models.Template + "/channel.aspx?dir="
                                     + System.Uri.EscapeDataString(language) + "&columnid="
                                     + descModel.Id.ToString() + "&page="
-                                    + System.Uri.EscapeDataString(dirdata[1]));
+                                    + System.Uri.EscapeDataString(dirdata.Length > 1 ? dirdata[1] : ""));
                                 // 输出静态文件
                                 return;
                             } // end if
@@ -635,6 +635,9 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
             sr = new System.IO.StreamReader(webResponse.GetResponseStream(), encoding);
             s = sr.ReadToEnd();
             Response.Write(s);
+        } catch(System.Net.WebException ex) {
+            // an error status of the theme page comes with its response, which holds the connection too
+            if(ex.Response != null) { ex.Response.Close(); }
         } catch(System.Exception) {
         } finally {
             if(sr != null) { sr.Close(); }
