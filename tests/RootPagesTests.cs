@@ -31,6 +31,8 @@ namespace Jaldenia.Tests
             office.Site.Get("statistic.aspx?referer=" + Uri.EscapeDataString("http://www.google.com/search?q=camera&hl=en")
                 + "&pageurl=" + Uri.EscapeDataString(office.Site.BaseUrl + "index.html") + "&firsttime=a&lasttime=b&timezone=8");
             Assert.Equal("camera", office.Scalar("select search_text from [statistics] where domain='www.google.com'"));
+            office.Site.Get("statistic.aspx?referer=" + Uri.EscapeDataString("http://www.bing.com/") + "&pageurl=" + Uri.EscapeDataString(office.Site.BaseUrl));
+            Assert.Equal(1L, Convert.ToInt64(office.Scalar("select count(*) from [statistics] where domain='www.bing.com'")));
         }
 
         [Fact]

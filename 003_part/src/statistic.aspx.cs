@@ -54,7 +54,7 @@ public partial class statistic : System.Web.UI.Page
 
         string wd = "";
         //google
-        if (domain.IndexOf("google.") >= 0)
+        if (domain.IndexOf("google.") >= 0 && referer.IndexOf("q=") >= 0)
         {
             string[] urlList;
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "q=");
@@ -65,7 +65,7 @@ public partial class statistic : System.Web.UI.Page
 
 
         //baidu
-        if (domain.IndexOf("baidu.") >= 0)
+        if (domain.IndexOf("baidu.") >= 0 && referer.IndexOf("wd=") >= 0)
         {
             string[] urlList;
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "wd=");
@@ -84,7 +84,7 @@ public partial class statistic : System.Web.UI.Page
 
 
         //搜狗
-        if (domain.IndexOf("sogou.") >= 0)
+        if (domain.IndexOf("sogou.") >= 0 && referer.IndexOf("query=") >= 0)
         {
             string[] urlList;
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "query=");
@@ -101,7 +101,7 @@ public partial class statistic : System.Web.UI.Page
 
 
         //soso
-        if (domain.IndexOf("soso.") >= 0)
+        if (domain.IndexOf("soso.") >= 0 && referer.IndexOf("w=") >= 0)
         {
             string[] urlList;
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "w=");
@@ -120,7 +120,7 @@ public partial class statistic : System.Web.UI.Page
         }
 
         //youdao
-        if (domain.IndexOf("youdao.") >= 0)
+        if (domain.IndexOf("youdao.") >= 0 && referer.IndexOf("q=") >= 0)
         {
             string[] urlList;
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "q=");
@@ -143,7 +143,7 @@ public partial class statistic : System.Web.UI.Page
         }
 
         //bing
-        if (domain.IndexOf("bing.") >= 0)
+        if (domain.IndexOf("bing.") >= 0 && referer.IndexOf("q=") >= 0)
         {
             string[] urlList;
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "q=");
@@ -153,7 +153,7 @@ public partial class statistic : System.Web.UI.Page
         }
 
         //yahoo
-        if (domain.IndexOf("yahoo.") >= 0)
+        if (domain.IndexOf("yahoo.") >= 0 && referer.IndexOf("p=") >= 0)
         {
             string[] urlList;
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "p=");
@@ -163,7 +163,7 @@ public partial class statistic : System.Web.UI.Page
         }
 
         //ask
-        if (domain.IndexOf("ask.") >= 0)
+        if (domain.IndexOf("ask.") >= 0 && referer.IndexOf("q=") >= 0)
         {
             string[] urlList;
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "q=");
@@ -173,7 +173,7 @@ public partial class statistic : System.Web.UI.Page
         }
 
         //search
-        if (domain.IndexOf("search.") >= 0)
+        if (domain.IndexOf("search.") >= 0 && referer.IndexOf("q=") >= 0)
         {
             string[] urlList;
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "q=");
@@ -183,7 +183,7 @@ public partial class statistic : System.Web.UI.Page
         }
 
         //aol
-        if (domain.IndexOf("aol.") >= 0)
+        if (domain.IndexOf("aol.") >= 0 && referer.IndexOf("q=") >= 0)
         {
             string[] urlList;
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "q=");
@@ -193,7 +193,7 @@ public partial class statistic : System.Web.UI.Page
         }
 
         //zhongsou
-        if (domain.IndexOf("zhongsou.") >= 0)
+        if (domain.IndexOf("zhongsou.") >= 0 && referer.IndexOf("w=") >= 0)
         {
             string[] urlList;
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "w=");
