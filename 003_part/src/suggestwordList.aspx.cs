@@ -53,7 +53,7 @@ public partial class suggestwordList : System.Web.UI.Page
             if (File.Exists(Server.MapPath("~") + "\\templates\\SuggestwordList.html"))
             {
                 FileStream fs;
-                fs = File.Open(Server.MapPath("~") + "\\templates\\SuggestwordList.html", FileMode.Open);
+                fs = File.Open(Server.MapPath("~") + "\\templates\\SuggestwordList.html", FileMode.Open, FileAccess.Read, FileShare.Read);
                 StreamReader sr = new StreamReader(fs);
                 string template;
                 template = sr.ReadToEnd();

@@ -48,7 +48,7 @@ public partial class vcall : System.Web.UI.Page
             if (xmlPath != null)
             {
                 FileStream fs;
-                fs = File.Open(xmlPath, FileMode.Create);
+                fs = File.Open(xmlPath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
 
                 StreamWriter sw = new StreamWriter(fs);
                 sw.Write(strXML);
