@@ -35,9 +35,8 @@ public partial class themes_black_cn_en_navigation : BaseUserControl
                 if (!string.IsNullOrEmpty(_flag))
                 {
                     ColumnCategory column = ColumnCategoryManager.GetColumnCagetoryByFlag(_flag);
-                   // No null check here: an unknown flag makes the lookup's result null and this
-                   // line throws, unlike left, which skips it.
-                   return GetColumnCategory(column.Id.ToString());
+                   // An unknown flag finds no column: the menu is empty, as with neither set.
+                   if (column != null) return GetColumnCategory(column.Id.ToString());
                 }
                 return "";
             }

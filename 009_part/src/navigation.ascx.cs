@@ -28,7 +28,7 @@ public partial class themes_blue_cn_en_navigation : BaseUserControl
             else if (!string.IsNullOrEmpty(_flag))
             {
                 ColumnCategory cate = ColumnCategoryManager.GetColumnCagetoryByFlag(_flag);
-                return GetColumnCategory(cate.Id.ToString());
+                if (cate != null) return GetColumnCategory(cate.Id.ToString());
             }
         
             return "";
