@@ -42,6 +42,7 @@ namespace Jaldenia.Tests
                 Response done = Install(site, "admin");
                 Assert.True(done.Page == "step-3.aspx", done.Body + site.Logs());
                 Assert.Contains("office", done.Body);
+                Assert.DoesNotContain("=secret", site.Logs());
                 Assert.True(File.Exists(site.PathOf("step/step.lock")));
                 Assert.Contains("\"dbtype\" value=\"" + (Db.IsAccess ? "access" : "mssql") + "\"", File.ReadAllText(site.PathOf("web.config")));
                 Assert.Equal(2, Count(site, "select count(*) from [language]"));

@@ -157,9 +157,10 @@ namespace Jaldenia.Tests
         }
 
         /// <summary>
-        /// One request, then its redirects (as GET, like a browser). Mono's Response.Redirect sends
-        /// non-ASCII characters of Location as raw UTF-8, which HttpWebRequest would read as
-        /// Latin-1, so redirects are followed here and Location is read as UTF-8.
+        /// One request, then its redirects (as GET, like a browser; after a 307 or 308 the same
+        /// request again). Mono's Response.Redirect sends non-ASCII characters of Location as raw
+        /// UTF-8, which HttpWebRequest would read as Latin-1, so redirects are followed here and
+        /// Location is read as UTF-8.
         /// </summary>
         private Response Send(string method, string path, byte[] body, string contentType)
         {
@@ -210,8 +211,11 @@ namespace Jaldenia.Tests
                     {
                         location = Encoding.UTF8.GetString(Encoding.GetEncoding("ISO-8859-1").GetBytes(location));
                         url = new Uri(url, location);
-                        method = "GET";
-                        body = null;
+                        if (status != 307 && status != 308)
+                        {
+                            method = "GET";
+                            body = null;
+                        }
                         continue;
                     }
                     using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))

@@ -42,7 +42,7 @@ public partial class step_step : System.Web.UI.Page
     //创建数据表
     protected void Create()
     {
-        name = Request.QueryString["name"]; pwd = Request.QueryString["pwd"]; email = Request.QueryString["email"]; language = Request.QueryString["language"]; cs_date = Request.QueryString["cs_date"]; back = Request.QueryString["back"];
+        name = Request.QueryString["name"]; pwd = Request.Form.Get("password"); email = Request.QueryString["email"]; language = Request.QueryString["language"]; cs_date = Request.QueryString["cs_date"]; back = Request.QueryString["back"];
         if (!string.IsNullOrEmpty(name) && !string.IsNullOrEmpty(pwd) && !string.IsNullOrEmpty(email) && !string.IsNullOrEmpty(language) && !string.IsNullOrEmpty(cs_date) && !string.IsNullOrEmpty(back))
         {
             string key = System.Configuration.ConfigurationManager.ConnectionStrings["passwordkey"].ConnectionString;
@@ -114,7 +114,10 @@ public partial class step_step : System.Web.UI.Page
                 DirectoryInfo dir = new DirectoryInfo(Server.MapPath("~") + "/office");
                 dir.MoveTo(Server.MapPath("~") + "/" + back);
             }
-            Response.Redirect("step-2-oledb.aspx?action=step&cs_date=" + Server.UrlEncode(cs_date) + "&name=" + Server.UrlEncode(name) + "&pwd=" + Server.UrlEncode(pwd) + "&email=" + Server.UrlEncode(email) + "&language=" + Server.UrlEncode(language) + "&back=" + Server.UrlEncode(back) + "");
+            // 307: the browser posts the same form on to Create(), so the password stays out of the address
+            Response.StatusCode = 307;
+            Response.RedirectLocation = "step-2-oledb.aspx?action=step&cs_date=" + Server.UrlEncode(cs_date) + "&name=" + Server.UrlEncode(name) + "&email=" + Server.UrlEncode(email) + "&language=" + Server.UrlEncode(language) + "&back=" + Server.UrlEncode(back) + "";
+            Response.End();
         }
         else
         {

@@ -50,7 +50,7 @@ public partial class step_step_2 : System.Web.UI.Page
     protected void Create()
     {
         name = Request.QueryString["name"];
-        pwd = Request.QueryString["pwd"];
+        pwd = Request.Form.Get("password");
         email = Request.QueryString["email"];
         language = Request.QueryString["language"];
         cs_date = Request.QueryString["cs_date"];
@@ -146,7 +146,10 @@ public partial class step_step_2 : System.Web.UI.Page
                 DirectoryInfo folder = new DirectoryInfo(Server.MapPath("~") + "/office");
                 folder.MoveTo(Server.MapPath("~") + "/" + back);
             }
-            Response.Redirect("step-2.aspx?action=step&cs_date=" + Server.UrlEncode(cs_date) + "&name=" + Server.UrlEncode(name) + "&pwd=" + Server.UrlEncode(pwd) + "&email=" + Server.UrlEncode(email) + "&language=" + Server.UrlEncode(language) + "&back=" + Server.UrlEncode(back));
+            // 307: the browser posts the same form on to Create(), so the password stays out of the address
+            Response.StatusCode = 307;
+            Response.RedirectLocation = "step-2.aspx?action=step&cs_date=" + Server.UrlEncode(cs_date) + "&name=" + Server.UrlEncode(name) + "&email=" + Server.UrlEncode(email) + "&language=" + Server.UrlEncode(language) + "&back=" + Server.UrlEncode(back);
+            Response.End();
         }
         else { Response.Redirect("step-err.aspx?err=填写内容不全"); }
     }
