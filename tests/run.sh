@@ -24,6 +24,7 @@ for db in access mssql; do
   cp web/App_Data/jaldenia.mdb tests/bin/App_Data/
   cp tests/$db.config tests/bin/xunit.console.exe.config
   echo "== $db"
+  : > tests/bin/tests-$db.log   # no summary of an earlier run may be taken for this one's
   (cd tests/bin && MONO_IOMAP=all exec timeout -k 10 1200 mono xunit.console.exe Jaldenia.Tests.dll -noappdomain -parallel none) >tests/bin/tests-$db.log 2>&1 &
   pid=$!
   tail -n +1 -f --pid=$pid tests/bin/tests-$db.log &
