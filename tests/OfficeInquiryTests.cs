@@ -74,7 +74,7 @@ namespace Jaldenia.Tests
             }
             string first = office.Site.Get("office/inquiry.aspx?searchtext=Paged+inquiry").Body;
             Assert.Equal(20, Regex.Matches(first, "Paged inquiry \\d+\\.").Count);
-            Assert.Contains("href=\"inquiry.aspx?page=2\"", first);
+            Assert.Contains("href=\"inquiry.aspx?page=2&amp;searchtext=Paged+inquiry\"", first);
             string second = office.Site.Get("office/inquiry.aspx?searchtext=Paged+inquiry&page=2").Body;
             Assert.Equal(1, Regex.Matches(second, "Paged inquiry \\d+\\.").Count);
             Assert.Contains("Paged inquiry 1.", second);
@@ -89,6 +89,10 @@ namespace Jaldenia.Tests
             Assert.Contains("Please quote 100 pcs.", page.Body);
             Assert.Contains("mailto:smith@example.com", page.Body);
             Assert.Contains(">Japan<", page.Body);
+            office.Execute("insert into [product]([type]) values ('Unnamed-7')");
+            office.Execute("insert into [consult_product]([productid],[inquiryid],[number]) values (" + office.Scalar("select max([ID]) from [product]") + "," + id + ",'5')");
+            Assert.Contains("<td>Unnamed-7</td>", office.Site.Get("office/inquiry_content.aspx?inquiry_id=" + id).Body);
+            Assert.Contains("Read me crane", office.Site.Get("office/inquiry_transpond.aspx?inquiry_id=" + id).Body);
             Assert.Equal(1, Convert.ToInt32(office.Scalar("select [state] from [consult] where [ID]=" + id)));
             Assert.DoesNotContain("Read me crane", office.Site.Get("office/inquiry.aspx?condition=none").Body);
         }
@@ -106,14 +110,23 @@ namespace Jaldenia.Tests
         [Fact]
         public void PagesCheckTheLoginAndThePowers()
         {
-            foreach (string page in new[] { "inquiry", "inquiry_content", "inquiry_transpond", "inquiry_statistics", "statistics", "mail_template" })
+            foreach (string page in new[] { "inquiry", "inquiry_content", "inquiry_transpond", "inquiry_statistics", "statistics", "statistics_show", "mail_template" })
             {
                 Assert.Contains("window.location='index.aspx'", Raw(office.Site, "office/" + page + ".aspx", null));
             }
+            Assert.DoesNotContain("</html>", Raw(office.Site, "office/inquiry_transpond.aspx", null));
             int id = AddInquiry("Not for clerks", "Germany", DateTime.Now);
-            Assert.Contains("error.aspx", Raw(office.Site, "office/inquiry.aspx?action=del&inquiry_id=" + id, "999999"));
-            Assert.Contains("error.aspx", Raw(office.Site, "office/inquiry_content.aspx?inquiry_id=" + id, "999999"));
-            Assert.Contains("error.aspx", Raw(office.Site, "office/mail_template.aspx", "999999"));
+            office.As(office.Clerk("clerk"), () =>
+            {
+                Assert.Equal("error.aspx", office.Site.Get("office/inquiry.aspx?action=del&inquiry_id=" + id).Page);
+                Assert.Equal("error.aspx", office.Site.Get("office/inquiry_content.aspx?inquiry_id=" + id).Page);
+                Assert.Equal("error.aspx", office.Site.Get("office/mail_template.aspx").Page);
+            });
+            office.As(office.Clerk("reader", "inquiry_show"), () =>
+            {
+                Assert.Contains("Not for clerks", office.Site.Get("office/inquiry_content.aspx?inquiry_id=" + id).Body);
+                Assert.Equal("error.aspx", office.Site.Get("office/inquiry_content.aspx?action=del&inquiry_id=" + id).Page);
+            });
             Assert.Equal(1, Convert.ToInt32(office.Scalar("select count(*) from [consult] where [ID]=" + id)));
         }
 

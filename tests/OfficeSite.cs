@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Common;
+using System.Net;
 
 namespace Jaldenia.Tests
 {
@@ -29,6 +31,39 @@ namespace Jaldenia.Tests
         public Response Login(string user, string password)
         {
             return Site.Post("office/index.aspx", "username", user, "password", password);
+        }
+
+        /// <summary>
+        /// Adds (as the administrator) an office user with only the given powers through the user pages,
+        /// password pw1; returns the cookies of its own login.
+        /// </summary>
+        public CookieContainer Clerk(string name, params string[] powers)
+        {
+            Site.Post("office/user_edit.aspx", "action", "insert", "user_name", name, "password", "pw1", "user_email", name + "@example.com");
+            List<string> form = new List<string> { "action", "power", "user_id", Scalar("select [ID] from [user] where [loginname]='" + name + "'").ToString() };
+            foreach (string power in powers)
+            {
+                form.AddRange(new[] { "power_list", power });
+            }
+            Site.Post("office/user_power.aspx", form.ToArray());
+            CookieContainer cookies = new CookieContainer();
+            As(cookies, () => Login(name, "pw1"));
+            return cookies;
+        }
+
+        /// <summary>Runs the requests of act with the given cookies (a clerk's, or none), then gives Site its own back.</summary>
+        public void As(CookieContainer cookies, Action act)
+        {
+            CookieContainer own = Site.Cookies;
+            Site.Cookies = cookies;
+            try
+            {
+                act();
+            }
+            finally
+            {
+                Site.Cookies = own;
+            }
         }
 
         /// <summary>One value from the site's own database (the copy this site runs on).</summary>

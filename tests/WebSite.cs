@@ -27,7 +27,7 @@ namespace Jaldenia.Tests
         /// <summary>http://127.0.0.1:port/</summary>
         public string BaseUrl { get; private set; }
 
-        public CookieContainer Cookies { get; private set; }
+        public CookieContainer Cookies { get; set; }
 
         /// <summary>The mail server the site sends to (set the office's SMTP host to 127.0.0.1).</summary>
         public SmtpSink Mail { get; private set; }

@@ -70,6 +70,10 @@ public partial class office_inquiry : System.Web.UI.Page
         {
             this.ViewState["condition"] = "&condition=" + condition;
         }
+        if (select != "")
+        {
+            this.ViewState["condition"] = Condition + "&searchtext=" + HttpUtility.UrlEncode(select);
+        }
 
         System.Collections.Generic.IList<Consult> consultList = ConsultManager.GetConsultByPage(CurrentPage, RowPage, condition, select);
 

@@ -35,7 +35,15 @@ public partial class office_inquiry_content : System.Web.UI.Page
             }
             Loading();
             if (Request["action"] != null && Request["action"] == "del")
+            {
+                //删除另需删除权限
+                if (!Common.CheckPower(Request.Cookies["use_id"], "inquiry_del"))
+                {
+                    Response.Redirect("error.aspx?err=抱歉，您没有删除的权限！");
+                    return;
+                }
                 Delete();
+            }
         }
     }
 
@@ -99,7 +107,7 @@ public partial class office_inquiry_content : System.Web.UI.Page
                     {
                         //获取产品名称
                         ProductDesc proDesc = ProductDescManager.GetProductByLanguageIdAndProductId(language, pro.Id.ToString());
-                        str = str + proDesc.Name + "^" + pro.Type + "^";
+                        str = str + (proDesc == null ? "" : proDesc.Name) + "^" + pro.Type + "^";
                     }
                     str += cp.Number;//产品数量
                     pro_list.Add(str);

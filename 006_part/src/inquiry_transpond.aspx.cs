@@ -22,6 +22,7 @@ public partial class office_inquiry_transpond : System.Web.UI.Page
             if (!Common.IsLogin(Request.Cookies["use_id"]))
             {
                 Response.Write("<script>window.location='index.aspx'</script>");
+                Response.End();
                 return;
             }
             if (Request["action"] != null && Request["action"] == "send")
@@ -75,7 +76,8 @@ public partial class office_inquiry_transpond : System.Web.UI.Page
                 foreach (ConsultProduct c in cp)
                 {
                     ProductDesc p = ProductDescManager.GetProductByLanguageIdAndProductId("2", c.ProductId.ToString());
-                    productname = productname + p.Name + ",";
+                    if (p != null)
+                        productname = productname + p.Name + ",";
                 }
             }
             content = content.Replace("{$product_name}", productname.TrimEnd(','));

@@ -14,6 +14,12 @@ public partial class office_statistics_show : System.Web.UI.Page
     public string statistics_info;
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (!Common.IsLogin(Request.Cookies["use_id"]))
+        {
+            Response.Write("<script>window.location='index.aspx'</script>");
+            Response.End();
+            return;
+        }
         if (!IsPostBack)
         {
             GetStatistics();

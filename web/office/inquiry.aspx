@@ -22,7 +22,7 @@
 <td><a href="inquiry_transpond.aspx?inquiry_id=<%# Eval("Id") %>">转发</a> <a href="inquiry.aspx?action=del&amp;inquiry_id=<%# Eval("Id") %>" onclick="return confirm('确定删除这条咨询？')">删除</a></td></tr>
 </ItemTemplate></asp:Repeater>
 </table>
-<form method="get" action="inquiry.aspx"><input type="hidden" name="condition" value="<%= Server.HtmlEncode(Request["condition"] ?? "") %>" />
+<form method="get" action="inquiry.aspx"><input type="hidden" name="condition" value="<%= Server.HtmlEncode(Request["condition"] ?? "") %>" /><input type="hidden" name="searchtext" value="<%= Server.HtmlEncode(Request.QueryString["searchtext"] ?? "") %>" />
 <asp:HyperLink ID="pagefirst_2" runat="server" Text="首页" /> <asp:HyperLink ID="pageback_2" runat="server" Text="上一页" /> <asp:HyperLink ID="pagenext_2" runat="server" Text="下一页" /> <asp:HyperLink ID="pagelast_2" runat="server" Text="尾页" />
 转到 <select name="page"><%= GetPageList() %></select> <input type="submit" value="确定" /></form>
 </body>
