@@ -24,6 +24,11 @@ namespace Jaldenia.Tests
             // a cookie made by hand with the administrator's id is no login
             string adminId = office.Scalar("select [ID] from [user] where [loginname]='admin'").ToString();
             Assert.Contains("window.location='index.aspx'", OfficeInquiryTests.Raw(office.Site, "office/user_edit.aspx?action=add", adminId));
+            // without a login the dashboard and the frame page send only the way to the login page
+            foreach (string page in new[] { "backindex", "masterpage" })
+            {
+                Assert.Equal("<script>window.location='index.aspx'</script>", OfficeInquiryTests.Raw(office.Site, "office/" + page + ".aspx", null));
+            }
         }
 
         [Fact]

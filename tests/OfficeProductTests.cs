@@ -194,6 +194,10 @@ namespace Jaldenia.Tests
             Add("页面名称");
             Assert.Equal("error.aspx", Edit("insert", "另一个", "页面名称", new object[0]).Page);
             Assert.Contains("id=\"err\"", site.Upload("office/upload.aspx", "Filedata", "a.txt", Encoding.UTF8.GetBytes("text")).Body);
+            int photos = Directory.GetFiles(site.PathOf("upload/photo")).Length;
+            office.As(new CookieContainer(), () => Assert.Contains("window.location='index.aspx'", site.Upload("office/upload.aspx", "Filedata", "a.jpg", Picture(Color.Red, ImageFormat.Jpeg)).Body));
+            office.As(office.Clerk("viewer"), () => Assert.Equal("error.aspx", site.Upload("office/upload.aspx", "Filedata", "a.jpg", Picture(Color.Red, ImageFormat.Jpeg)).Page));
+            Assert.Equal(photos, Directory.GetFiles(site.PathOf("upload/photo")).Length);
             Assert.Equal("error.aspx", site.Upload("office/product_import.aspx?action=importconfirm", "excelfile", "a.xls", new byte[1], "category", "0").Page);
         }
     }

@@ -14,6 +14,12 @@ public partial class office_backindex : System.Web.UI.Page
     protected string nowTime;
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (!Common.IsLogin(Request.Cookies["use_id"]))
+        {
+            Response.Write("<script>window.location='index.aspx'</script>");
+            Response.End();
+            return;
+        }
         if (!IsPostBack)
         {
             nowTime = System.DateTime.Now.ToString("今天是yyyy年MM月dd日") + "&nbsp;" + GetWeek() + "&nbsp;:-)";

@@ -15,6 +15,7 @@ public partial class office_masterpage : System.Web.UI.Page
         if (!Common.IsLogin(Request.Cookies["use_id"]))
         {
             Response.Write("<script>window.location='index.aspx'</script>");
+            Response.End();
         }
     }
 }

@@ -17,6 +17,17 @@ public partial class office_upload : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (!Common.IsLogin(Request.Cookies["use_id"]))
+        {
+            Response.Write("<script>window.location='index.aspx'</script>");
+            Response.End();
+            return;
+        }
+        if (!Common.CheckPower(Request.Cookies["use_id"], "product_manage"))
+        {
+            Response.Redirect("error.aspx?err=抱歉，您没有操作权限！");
+            return;
+        }
         if (!IsPostBack)
         {
             config = ConfigManager.GetConfig();   
