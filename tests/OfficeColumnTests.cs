@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Text;
 using Xunit;
 
 namespace Jaldenia.Tests
@@ -65,6 +66,7 @@ namespace Jaldenia.Tests
         {
             foreach (string page in new[] { "channel_category", "channel_category_edit", "channel_category_externallink", "channel_category_seo", "columndes_edit", "cloumn_news", "column_news_edit" })
                 Assert.Contains("window.location='index.aspx'", new WebClient().DownloadString(site.BaseUrl + "office/" + page + ".aspx?id=4"));
+            Assert.DoesNotContain("</html>", new WebClient().DownloadString(site.BaseUrl + "office/column_news_edit.aspx?action=add&columnid=4"));
             Assert.Contains("单页栏目", site.Get("office/channel_category_singlepage.aspx").Body);
         }
 
@@ -101,10 +103,11 @@ namespace Jaldenia.Tests
             Assert.Contains("value=\"编辑前 en\"", site.Get("office/channel_category_edit.aspx?action=edit&columnid=" + first).Body);
             // the second column's form opened meanwhile (another tab) must not change what the first form saves
             site.Get("office/channel_category_edit.aspx?action=edit&columnid=" + second);
-            Response done = site.Post("office/channel_category_edit.aspx?action=update&columnid=" + first, "categoryName_1", "编辑后", "categoryName_2", "Edited",
+            Response done = site.Post("office/channel_category_edit.aspx?action=update&columnid=" + first, "categoryName_1", "编辑后", "categoryName_2", "Edited \"A&B\"",
                 "category_1", "4", "category_2", "4", "showtype", "1", "sort_order", "3");
             Assert.True(done.Page == "successful.aspx", done.Body);
-            Assert.Equal("Edited", English("name", "columncategory", first));
+            Assert.Equal("Edited \"A&B\"", English("name", "columncategory", first));
+            Assert.Contains("value=\"Edited &quot;A&amp;B&quot;\"", site.Get("office/channel_category_edit.aspx?action=edit&columnid=" + first).Body);
             Assert.Equal("另一栏目", Text("select name from columncategory_desc where languageid=1 and columncategoryid=" + second));
             Assert.Equal("4|1|columndes_edit.aspx?columnid=", Text("select parentid || '|' || type || '|' || manage_link from columncategory where ID=" + first));
         }
@@ -190,6 +193,11 @@ namespace Jaldenia.Tests
             Assert.Equal("Edited news", English("title", "columncategoryinf", item));
             Assert.Equal(1, Number("select is_bold from columncategoryinf where ID=" + item));
             Assert.Equal(thumb, Text("select small_pic from columncategoryinf where ID=" + item));
+            // a drawing (.svg) is not stored as the news file
+            done = site.Upload("office/column_news_edit.aspx?action=insert", "file", "drawing.svg", Encoding.UTF8.GetBytes("<svg xmlns=\"http://www.w3.org/2000/svg\"/>"), "columnid", column.ToString(), "inf_id", "",
+                "category_1", column.ToString(), "contentName_1", "矢量图", "contentName_2", "Vector");
+            Assert.True(done.Page == "successful.aspx", done.Body);
+            Assert.Equal("", Text("select picture from columncategoryinf where ID=" + Number("select max(ID) from columncategoryinf")));
         }
 
         [Fact]

@@ -94,7 +94,7 @@ public partial class office_channel_category_edit : System.Web.UI.Page
         ColumnCategory pColumnCategory = ColumnCategoryManager.GetColumnCategoryByID(Convert.ToInt16(columnid == "" ? "0" : columnid));
         ///栏目类型HTML代码
         string cateType = "";
-        temp = desc != null ? temp.Replace("{$value$}", desc.Name == null ? "" : desc.Name) : temp.Replace("{$value$}", "");
+        temp = desc != null ? temp.Replace("{$value$}", desc.Name == null ? "" : HttpUtility.HtmlEncode(desc.Name)) : temp.Replace("{$value$}", "");
         if (pColumnCategory != null)
         {
             if (pColumnCategory.CateType != 0)

@@ -15,7 +15,7 @@ public class office_column_news_edit : System.Web.UI.Page
     public string strTitle;
     public string strBtn;
     public string column_id;
-    private static readonly string[] ServerScriptExtensions = new string[] { "php", "asp", "aspx", "asa", "asax", "ascx", "ashx", "asmx", "axd", "cdx", "cer", "config", "cshtml", "vbhtml", "master", "rem", "soap", "svc", "xamlx", "shtml", "shtm", "stm", "htm", "html", "cs", "vb", "dll", "exe", "bat", "cmd" };
+    private static readonly string[] ServerScriptExtensions = new string[] { "php", "asp", "aspx", "asa", "asax", "ascx", "ashx", "asmx", "axd", "cdx", "cer", "config", "cshtml", "vbhtml", "master", "rem", "soap", "svc", "xamlx", "shtml", "shtm", "stm", "htm", "html", "cs", "vb", "dll", "exe", "bat", "cmd", "svg", "svgz", "xml", "xhtml", "xht", "xsl", "xslt", "mht", "mhtml" };
     private static bool IsServerScriptExtension(string extension)
     {
         if (extension.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) >= 0)
@@ -31,6 +31,7 @@ public class office_column_news_edit : System.Web.UI.Page
             if (!Common.IsLogin(Request.Cookies["use_id"]))
             {
                 Response.Write("<script>window.location='index.aspx'</script>");
+                Response.End();
                 return;
             }
             if (!Common.CheckPower(Request.Cookies["use_id"], "news_manage"))
