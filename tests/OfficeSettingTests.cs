@@ -153,6 +153,8 @@ namespace Jaldenia.Tests
                 {
                     Assert.Equal("error.aspx", site.Get("office/" + page).Page);
                 }
+                Assert.Equal("error.aspx", site.Post("office/custom_folder.aspx", "action", "update", "product_folder", "refused").Page);
+                Assert.DoesNotContain("refused", File.ReadAllText(site.PathOf("office/custom_folder.xml")));
             }
             finally
             {
@@ -173,6 +175,10 @@ namespace Jaldenia.Tests
 
             Assert.Contains(name, site.Get("office/database_download.aspx").Body);
             Assert.StartsWith("SQLite format 3", site.Get("office/database_download.aspx?action=download&file=" + name).Body);
+            Assert.DoesNotContain("<configuration", site.Get("office/database_download.aspx?action=download&file=../web.config").Body);
+            File.WriteAllText(site.PathOf("keep.bak"), "not a backup");
+            Assert.Equal("error.aspx", site.Get("office/database_download.aspx?action=delete&file=../keep.bak").Page);
+            Assert.True(File.Exists(site.PathOf("keep.bak")));
             Assert.Equal("successful.aspx", site.Get("office/database_download.aspx?action=delete&file=" + name).Page);
             Assert.False(File.Exists(site.PathOf("backup/" + name)));
             Assert.Equal("error.aspx", site.Get("office/database_download.aspx?action=delete&file=" + name).Page);

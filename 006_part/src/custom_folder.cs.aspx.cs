@@ -19,6 +19,12 @@ public partial class office_custom_folder : System.Web.UI.Page
         //修改
         if (Request["action"] != null && Request["action"] == "update")
         {
+            //修改需网站设置权限
+            if (!Common.CheckPower(Request.Cookies["use_id"], "site_manage"))
+            {
+                Response.Redirect("error.aspx?err=抱歉，您没有操作权限！");
+                return;
+            }
             UpdateFolder();
         }
         if (!IsPostBack)

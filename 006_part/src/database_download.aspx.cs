@@ -37,7 +37,7 @@ public partial class office_database_download : System.Web.UI.Page
             //下载数据
             if (Request.QueryString["action"] == "download")
             {
-                string file = Request.QueryString["file"] == null ? "" : Request.QueryString["file"];
+                string file = Request.QueryString["file"] == null ? "" : Path.GetFileName(Request.QueryString["file"]); //只取文件名，备份文件都在 backup 下
                 if (file != "")
                 {
                     DownLoad(Server.MapPath("~") + "\\backup\\" + file);
@@ -46,7 +46,7 @@ public partial class office_database_download : System.Web.UI.Page
             //删除备份文件
             if (Request.QueryString["action"] == "delete")
             {
-                string file = Request.QueryString["file"] == null ? "" : Request.QueryString["file"];
+                string file = Request.QueryString["file"] == null ? "" : Path.GetFileName(Request.QueryString["file"]); //只取文件名，备份文件都在 backup 下
                 if (file != "")
                 {
                     if (File.Exists(Server.MapPath("~") + "\\backup\\" + file))
