@@ -118,8 +118,14 @@ namespace Jaldenia.Tests
             Ok(site.Upload("office/advert_edit.aspx", "ad_file", "", new byte[0], "action", "update", "ad_id", id, "name", "Summer sale", "language", "1",
                 "location", "top", "type", "0", "link", "http://example.com/", "state", "1", "sort_order", "7"));
             Assert.Equal(file, office.Scalar("select filepath from advert where ID=" + id));
-            Ok(site.Post("office/advert.aspx?action=order", "ad_id", id, "sort_order[" + id + "]", "3"));
-            Ok(site.Get("office/advert.aspx?action=state&ad_id=" + id + "&state=0"));
+            // an administrator with the advert power but not the delete power lists, reorders and hides it
+            office.As(office.Clerk("adman", "ad_manage"), () =>
+            {
+                Assert.Contains("../" + file, site.Get("office/advert.aspx?action=list").Body);
+                Ok(site.Post("office/advert.aspx?action=order", "ad_id", id, "sort_order[" + id + "]", "3"));
+                Ok(site.Get("office/advert.aspx?action=state&ad_id=" + id + "&state=0"));
+                Assert.Equal("error.aspx", site.Get("office/advert.aspx?action=del&ad_id=" + id).Page);
+            });
             Assert.Equal("Summer sale|3|0|top|1", office.Scalar("select name || '|' || ordernumber || '|' || state || '|' || location || '|' || languageid from advert where ID=" + id));
             Ok(site.Get("office/advert.aspx?action=del&ad_id=" + id));
             Assert.Equal("error.aspx", site.Get("office/advert.aspx?action=del&ad_id=" + id).Page);
@@ -149,11 +155,27 @@ namespace Jaldenia.Tests
             Assert.Contains("src='http://a.example/logo.gif'", list);
             Assert.Contains("src='../" + logo + "'", list);
             Assert.Contains("ByUrl", site.Get("office/firendlink_edit.aspx?action=edit&link_id=" + byUrl).Body);
-            Ok(site.Upload("office/firendlink_edit.aspx", "link_img", "", new byte[0], "action", "update", "link_id", byUrl, "language", "1", "link_name", "Renamed",
+            Ok(site.Upload("office/firendlink_edit.aspx", "link_img", "", new byte[0], "action", "update", "link_id", byUrl, "language", "1", "link_name", "Renamed <Co>",
                 "link_url", "http://a.example/", "url_logo", "", "sort_order", "1"));
-            Assert.Equal("Renamed|http://a.example/logo.gif", office.Scalar("select name || '|' || logo from friendlylink where ID=" + byUrl));
-            Ok(site.Post("office/firendlink.aspx", "action", "order", "friendlinkids", byUrl + "," + byUpload, "sort_order[" + byUrl + "]", "8", "sort_order[" + byUpload + "]", "9"));
+            Assert.Equal("Renamed <Co>|http://a.example/logo.gif", office.Scalar("select name || '|' || logo from friendlylink where ID=" + byUrl));
+            Assert.Contains(">Renamed &lt;Co&gt;</a>", site.Get("office/firendlink.aspx?action=list").Body);
+            // an administrator with the link power but not the delete power reorders them
+            office.As(office.Clerk("linkman", "link_manage"), () =>
+            {
+                Ok(site.Post("office/firendlink.aspx", "action", "order", "friendlinkids", byUrl + "," + byUpload, "sort_order[" + byUrl + "]", "8", "sort_order[" + byUpload + "]", "9"));
+                Assert.Equal("error.aspx", site.Get("office/firendlink.aspx?action=del&link_id=" + byUrl).Page);
+            });
             Assert.Equal("9", office.Scalar("select ordernumber from friendlylink where ID=" + byUpload).ToString());
+            // the logo deleted with the link's form is its uploaded file, never one outside upload/photo
+            File.WriteAllText(site.PathOf("keep.txt"), "x");
+            Ok(site.Upload("office/firendlink_edit.aspx", "link_img", "", new byte[0], "action", "update", "link_id", byUpload, "language", "2", "link_name", "ByUpload",
+                "link_url", "http://b.example/", "url_logo", "upload/photo/../../keep.txt", "deleteimg", "1", "sort_order", "9"));
+            Assert.False(File.Exists(site.PathOf(logo)));
+            Ok(site.Upload("office/firendlink_edit.aspx", "link_img", "", new byte[0], "action", "update", "link_id", byUpload, "language", "2", "link_name", "ByUpload",
+                "link_url", "http://b.example/", "url_logo", "", "deleteimg", "1", "sort_order", "9"));
+            Assert.True(File.Exists(site.PathOf("keep.txt")));
+            Assert.Equal("error.aspx", site.Post("office/firendlink.aspx", "action", "del_list").Page);
+            Assert.Equal("error.aspx", site.Post("office/firendlink.aspx", "action", "order").Page);
             Ok(site.Get("office/firendlink.aspx?action=del&link_id=" + byUrl));
             Ok(site.Post("office/firendlink.aspx", "action", "del_list", "link[]", byUpload));
             Assert.Equal(0L, Convert.ToInt64(office.Scalar("select count(*) from friendlylink where ID in (" + byUrl + "," + byUpload + ")")));

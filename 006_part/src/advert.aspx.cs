@@ -38,7 +38,7 @@ public partial class office_advert : System.Web.UI.Page
             else
                 Response.Redirect("error.aspx?err=抱歉，您没有操作权限！");
 
-            if (Common.CheckPower(Request.Cookies["use_id"], "ad_del"))
+            if (Request["action"] != "del" || Common.CheckPower(Request.Cookies["use_id"], "ad_del"))
             {
                 if (Request["action"] == "del")
                     DeleteAdvert();

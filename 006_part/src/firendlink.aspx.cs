@@ -24,7 +24,7 @@ public partial class office_firendlink : System.Web.UI.Page
             BindFirendLink();
             if (Request["action"] != null)
             {
-                if (Common.CheckPower(Request.Cookies["use_id"], "link_del"))
+                if ((Request["action"] != "del_list" && Request["action"] != "del") || Common.CheckPower(Request.Cookies["use_id"], "link_del"))
                 {
                     if (Request["action"] == "del_list")
                     {
@@ -83,17 +83,17 @@ public partial class office_firendlink : System.Web.UI.Page
     {
         if (logo.ToString() == "")
         {
-            return name.ToString();
+            return HttpUtility.HtmlEncode(name.ToString());
         }
         else
         {
             if (logo.ToString().IndexOf("http:") >= 0)
             {
-                return "<a href=\"#\" title=\"<img src='" + logo.ToString() + "' width='88' height='31' />\">" + name.ToString() + "</a>";
+                return "<a href=\"#\" title=\"<img src='" + HttpUtility.HtmlEncode(logo.ToString()) + "' width='88' height='31' />\">" + HttpUtility.HtmlEncode(name.ToString()) + "</a>";
             }
             else
             {
-                return "<a href=\"#\" title=\"<img src='../" + logo.ToString() + "' width='88' height='31' />\">" + name.ToString() + "</a>";
+                return "<a href=\"#\" title=\"<img src='../" + HttpUtility.HtmlEncode(logo.ToString()) + "' width='88' height='31' />\">" + HttpUtility.HtmlEncode(name.ToString()) + "</a>";
             }
         }
     }
@@ -113,7 +113,7 @@ public partial class office_firendlink : System.Web.UI.Page
     /// </summary>
     public void DeleteAll()
     {
-        string linkId = Request.Form.Get("link[]");
+        string linkId = Request.Form.Get("link[]") == null ? "" : Request.Form.Get("link[]");
 
         linkId = linkId.TrimStart(',');
         linkId = linkId.TrimStart(',');
@@ -168,7 +168,7 @@ public partial class office_firendlink : System.Web.UI.Page
     public void Order()
     {
         string friendlinkids = Request.Form.Get("friendlinkids");
-        if (friendlinkids != "")
+        if (!string.IsNullOrEmpty(friendlinkids))
         {
             friendlinkids = friendlinkids.TrimEnd(',');
             friendlinkids = friendlinkids.TrimStart(',');

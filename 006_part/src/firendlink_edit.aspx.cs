@@ -161,7 +161,8 @@ public partial class office_firendlink_edit : System.Web.UI.Page
             }
             if (friendlyLink.Logo != "")
             {
-                if (System.IO.File.Exists(Server.MapPath("~") + "\\" + friendlyLink.Logo))
+                //只删除 upload/photo 下的图片
+                if (System.IO.File.Exists(Server.MapPath("~") + "\\" + friendlyLink.Logo) && System.IO.Path.GetFullPath(Server.MapPath("~") + "\\" + friendlyLink.Logo).StartsWith(System.IO.Path.GetFullPath(Server.MapPath("~") + "\\upload\\photo\\")))
                 {
                     System.IO.File.Delete(Server.MapPath("~") + "\\" + friendlyLink.Logo);
                 }

@@ -15,7 +15,7 @@
 <tr><th>语言</th><td><select name="language"><%= strLanguage %></select></td></tr>
 <tr><th>名称</th><td><input type="text" size="50" name="link_name" value="<%= strName %>" /></td></tr>
 <tr><th>网址</th><td><input type="text" size="50" name="link_url" value="<%= Server.HtmlEncode(friendlyLink.Url ?? "http://") %>" /></td></tr>
-<tr><th>Logo</th><td><% if (!string.IsNullOrEmpty(logo)) { %><img src="<%= logo.IndexOf("http:") >= 0 ? "" : "../" %><%= logo %>" width="88" height="31" alt="" /> <label><input type="checkbox" name="deleteimg" value="1" />删除</label><br /><% } %>
+<tr><th>Logo</th><td><% if (!string.IsNullOrEmpty(logo)) { %><img src="<%= logo.IndexOf("http:") >= 0 ? "" : "../" %><%= Server.HtmlEncode(logo) %>" width="88" height="31" alt="" /> <label><input type="checkbox" name="deleteimg" value="1" />删除</label><br /><% } %>
 Logo 网址 <input type="text" size="40" name="url_logo" /> 或上传 <input type="file" name="link_img" /></td></tr>
 <tr><th>排序</th><td><input type="text" size="4" name="sort_order" value="<%= orderNumber %>" /></td></tr>
 </table>
