@@ -229,7 +229,7 @@ public class office_column_news_edit : System.Web.UI.Page
                     }
                     else
                     {
-                        string filenames = "upload/file/" + DateTime.Now.ToString("yyyyMMddhhmmss") + "." + extension;
+                        string filenames = "upload/file/" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + "." + extension;
                         file.SaveAs(Server.MapPath("~") + "/" + filenames);
                         filepath = filenames;
                     }
