@@ -178,6 +178,20 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void BrandLogoIsDeletedButNoFileOutsideUploadPhoto()
+        {
+            string id = AddBrand("LogoDrop"), logo = Value("select logo from product_brand where id=" + id);
+            File.WriteAllText(Site.PathOf("brand-keep.txt"), "keep");
+            foreach (string path in new[] { logo, "brand-keep.txt" })
+            {
+                Done(Site.Upload("office/brand_edit.aspx?action=update", "logo", "", new byte[0],
+                    "product_brand_id", id, "brandName_1", "品牌删", "brandName_2", "LogoDrop", "brand_logo", path, "delimg", "1", "sortOrder", "9"));
+            }
+            Assert.False(File.Exists(Site.PathOf(logo)));
+            Assert.True(File.Exists(Site.PathOf("brand-keep.txt")));
+        }
+
+        [Fact]
         public void BrandsAreReordered()
         {
             string id = AddBrand("BrandOrder");

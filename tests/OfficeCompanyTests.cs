@@ -61,6 +61,15 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void DeletingALogoDeletesNoFileOutsideUploadPhoto()
+        {
+            File.WriteAllText(site.PathOf("company-keep.txt"), "keep");
+            Ok(site.Upload("office/company.aspx?action=update", "image_1", "", new byte[0], "companyName_1", "华东公司", "companyName_2", "East Co",
+                "company_logo_1", "company-keep.txt", "delimg_1", "1", NoFile("image_2"), ""));
+            Assert.True(File.Exists(site.PathOf("company-keep.txt")));
+        }
+
+        [Fact]
         public void ProfileAndHomeMetaAreSavedForALanguageAddedAfterInstall()
         {
             office.Execute("insert into language(language_name,directory,state) values('Deutsch','de',1)");

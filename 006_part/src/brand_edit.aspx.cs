@@ -136,6 +136,12 @@ public partial class office_brand_edit : System.Web.UI.Page
             }
         }
     }
+    private static bool IsInsideFolder(string fullPath, string folder)
+    {
+        string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+        return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase);
+    }
+
     /// <summary>
     /// 修改
     /// </summary>
@@ -147,9 +153,10 @@ public partial class office_brand_edit : System.Web.UI.Page
         string bDelPhoto = Request.Form.Get("delimg");
         if (bDelPhoto == "1")
         {
-            if (File.Exists(Server.MapPath("~") + "\\" + logo))
+            string logoPath = Path.GetFullPath(Server.MapPath("~") + "\\" + logo);
+            if (File.Exists(logoPath) && IsInsideFolder(logoPath, Server.MapPath("~/upload/photo/")))
             {
-                File.Delete(Server.MapPath("~") + "\\" + logo);
+                File.Delete(logoPath);
             }
             logo = "";
         }

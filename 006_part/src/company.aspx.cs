@@ -47,6 +47,12 @@ public partial class office_company:System.Web.UI.Page
             #endregion
         }
     }
+    private static bool IsInsideFolder(string fullPath, string folder)
+    {
+        string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+        return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase);
+    }
+
     private void Modify()
     {
         Jaldenia_Models.Company info = CompanyManager.GetCompanyById("1");
@@ -92,9 +98,10 @@ public partial class office_company:System.Web.UI.Page
                 {
                     if (del == "1")
                     {
-                        if (img_url != "")
+                        string imgPath = Path.GetFullPath(Server.MapPath("~") + "\\" + img_url);
+                        if (img_url != "" && IsInsideFolder(imgPath, Server.MapPath("~/upload/photo/")))
                         {
-                            File.Delete(Server.MapPath("~") + "\\" + img_url);
+                            File.Delete(imgPath);
                         }
                         img_url = "";
                     }
