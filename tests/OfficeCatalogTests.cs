@@ -106,6 +106,9 @@ namespace Jaldenia.Tests
             Done(Site.Post("office/category_move.aspx?action=domove", "category_id", child, "target_category_id", parent));
             Assert.Equal(parent, Value("select parentid from category where id=" + child));
             Assert.Contains("Moved", Site.Get("office/category.aspx?category_id=" + parent).Body);
+            form = Site.Get("office/category_move.aspx?category_id=" + child);
+            Assert.Contains("<option value='" + parent + "' selected='selected'>", form.Body);
+            Assert.DoesNotContain("<option value='" + child + "'", form.Body);
         }
 
         [Fact]
@@ -142,6 +145,7 @@ namespace Jaldenia.Tests
             Assert.Equal("Title", Value("select titlemark from category_desc where languageid=2 and categoryid=" + a));
             Assert.Equal("seo-a-cn", Value("select pagename from category_desc where languageid=1 and categoryid=" + a));
             Assert.Contains("seo-a-en", Site.Get("office/category_seo.aspx?id=" + a).Body);
+            Done(Site.Post("office/category_seo.aspx?action=update", "category_id", a, "pagename_1", "seo-a-cn", "pagename_2", "seo-a-en"));
             Done(Site.Post("office/category_seo.aspx?action=update", "category_id", b, "metaTitle_1", "", "metaKeywords_1", "", "metaDescription_1", "",
                 "pagename_1", "seo-a-cn", "metaTitle_2", "", "metaKeywords_2", "", "metaDescription_2", "", "pagename_2", "seo-b"), "error.aspx");
             Assert.Equal("", Value("select pagename from category_desc where languageid=2 and categoryid=" + b));

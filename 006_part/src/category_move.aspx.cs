@@ -45,7 +45,7 @@ public partial class office_category_move : System.Web.UI.Page
         category_id = cid;
         Category category = CategoryManager.GetCategroyById(cid);
         string pid = category != null ? category.ParentId.ToString() : "0";
-        listCategory = GetCategoryList("0",1,pid,cid);
+        listCategory = GetCategoryList(pid,1,"0",cid);
     }
 
     /// <summary>
@@ -82,7 +82,7 @@ public partial class office_category_move : System.Web.UI.Page
                         result += "--";
                     }
                     result += columnCategory.Name + "</option>";
-                    result += GetCategoryList(checkId,count + 1, temp.Id.ToString(), temp.Id.ToString());
+                    result += GetCategoryList(checkId,count + 1, temp.Id.ToString(), exid);
                 }
             }
         }
