@@ -225,6 +225,22 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void ThemeListPassesOverAFolderWithoutConfigAndNoFolderOutsideThemesIsApplied()
+        {
+            Directory.CreateDirectory(Site.PathOf("themes/empty"));
+            try
+            {
+                Assert.Contains("/themes/default/screenshot.jpg", Page("office/template.aspx"));
+            }
+            finally
+            {
+                Directory.Delete(Site.PathOf("themes/empty"));
+            }
+            Assert.Equal("error.aspx", Site.Get("office/template.aspx?action=model&dir=../upload").Page);
+            Assert.Equal("default", office.Scalar("select template from config"));
+        }
+
+        [Fact]
         public void AppliedThemeServesHtmlAddressesInBothLanguages()
         {
             office.Execute("update config set urlrewrite=1");

@@ -54,9 +54,18 @@ public partial class office_template : System.Web.UI.Page
         modellist = new ArrayList();
         modellist = Getmodellist(rootfolder);
     }
+    private static bool IsInsideFolder(string fullPath, string folder)
+    {
+        string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+        return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase);
+    }
     private void Update()
     {
         string dir = Request.QueryString["dir"];
+        if (!IsInsideFolder(Path.GetFullPath(Server.MapPath("~") + "\\themes\\" + dir), Server.MapPath("~/themes/")))
+        {
+            Response.Redirect("error.aspx?err=模板启用失败!");
+        }
         Config info = ConfigManager.GetConfig();
         info.Template = dir;
         if (ConfigManager.ModifyConfig(info))
@@ -277,8 +286,8 @@ public partial class office_template : System.Web.UI.Page
                 for (int i = 0; i < dirtemp.Length; i++)
                 {
 
-                    string filepath = dirtemp[i].GetFiles("config.xml")[0].FullName;
-                    string screenshot = dirtemp[i].GetFiles("screenshot.jpg")[0].FullName.Replace("themes", "$").Split('$')[1];
+                    string filepath = Path.Combine(dirtemp[i].FullName, "config.xml");
+                    string screenshot = Path.Combine(dirtemp[i].FullName, "screenshot.jpg").Replace("themes", "$").Split('$')[1];
                     Config config = PelneTro.ConfigManager.GetConfig();
                     string siteRootUrl = config.WebSite.TrimEnd('/');
                     screenshot = siteRootUrl + "/themes" + screenshot;
