@@ -144,6 +144,30 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void EveryPageIsTriedWhenABatchEndsAmongTheProductPages()
+        {
+            // a site address where nothing answers: each page fails at once and is listed at the end
+            office.Execute("update config set website='http://127.0.0.1:9/', urlrewrite=0, product_num=8, news_num=5, list_num=20, update_flag=1");
+            office.Execute("insert into product(categoryid,type,state,isshow) with recursive n(i) as (select 1 union all select i+1 from n where i<300) " +
+                "select (select min(ID) from category), 'BATCH', '', 1 from n");
+            try
+            {
+                Response made = site.Get("office/make_html.aspx?action=start");
+                for (int i = 0; i < 5 && !made.Body.Contains("营销页面生成完成"); i++)
+                {
+                    made = site.Get("office/" + Regex.Match(made.Body, "window.location='([^']+)'").Groups[1].Value);
+                }
+                Assert.Contains("营销页面生成完成", made.Body);
+                Assert.Contains(" \\Product-" + office.Scalar("select max(ID) from product") + ".html", made.Body);
+            }
+            finally
+            {
+                office.Execute("delete from product where type='BATCH'");
+                office.Execute("update config set website='" + site.BaseUrl + "', update_flag=1");
+            }
+        }
+
+        [Fact]
         public void WithoutTheirPowersTheSettingAndBackupPagesAreRefused()
         {
             office.Execute("update user_power set power='x' + power where power in ('site_manage','database_manage')");

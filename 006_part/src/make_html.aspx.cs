@@ -685,18 +685,13 @@ public partial class office_make_html : System.Web.UI.Page
                 //计算每个产品数
                 if (product != null)//产品详细页
                 {
-                    // From here the skip check counts all product detail pages as one slot. A
-                    // partly finished block is therefore redone in full on resume. The continue
-                    // statement also skips the categories, brands, sitemap and feed for this
-                    // language.
-                    if (++flag <= page_num_now)
-                        continue;
-                    // The slot is counted once before the loop. Each detail page still adds to
-                    // num_current, so a reload can happen in the middle of the block and the
-                    // resume will restart the whole block.
-                    ++page_num_now;
                     foreach (Product p in product)
                     {
+                        // Each detail page is one slot, so a resume goes on with the first page
+                        // not yet made.
+                        if (++flag <= page_num_now)
+                            continue;
+                        ++page_num_now;
                         ProductDesc productdesc = ProductDescManager.GetProductByLanguageIdAndProductId(language.Id.ToString(), p.Id.ToString());
                         // A custom page name is used only when Urlrename is on. Otherwise the file
                         // name falls back to Product-{id}.
@@ -756,11 +751,6 @@ public partial class office_make_html : System.Web.UI.Page
                 //计算栏目数量
                 if (category != null)
                 {
-                    // Like the product block, all category list pages count as one slot.
-                    // Continuing here jumps straight to the next language.
-                    if (++flag <= page_num_now)
-                        continue;
-                    ++page_num_now;
                     foreach (Category category1 in category)
                     {
                         //得到对应的产品
@@ -787,6 +777,10 @@ public partial class office_make_html : System.Web.UI.Page
 
                         for (int l = 1; l <= linenum; l++)
                         {
+                            // Each list page is one slot, as each product detail page.
+                            if (++flag <= page_num_now)
+                                continue;
+                            ++page_num_now;
                             //生成页面的实际路径及HTML生成存储的目录路径
                             string url = config_model.WebSite + "themes/" + config_model.Template + "/category.aspx?category=" + category1.Id + "&page=" + l + "&languageid=" + language.Id;
                             string fna = Server.MapPath("~") + (folder != "" ? "\\" + folder : "") + "\\" + category_info + filename + "-" + l + ".html";
@@ -837,10 +831,6 @@ public partial class office_make_html : System.Web.UI.Page
                 //计算品牌数量
                 if (brand != null)
                 {
-                    // All brand list pages count as one slot, the same way as the category block.
-                    if (++flag <= page_num_now)
-                        continue;
-                    ++page_num_now;
                     foreach (ProductBrand b in brand)
                     {
                         //得到对应的产品
@@ -857,6 +847,10 @@ public partial class office_make_html : System.Web.UI.Page
 
                         for (int l = 1; l <= linenum; l++)
                         {
+                            // Each list page is one slot, as each product detail page.
+                            if (++flag <= page_num_now)
+                                continue;
+                            ++page_num_now;
                             //生成页面的实际路径及HTML生成存储的目录路径
                             string url = config_model.WebSite + "themes/" + config_model.Template + "/products.aspx?brand=" + b.Id + "&page=" + l + "&languageid=" + language.Id;
                             string fna = Server.MapPath("~") + (folder != "" ? "\\" + folder : "") + "\\brand-" + b.Id + "-" + l + ".html";
@@ -1108,9 +1102,9 @@ public partial class office_make_html : System.Web.UI.Page
     protected static int refurbish_num = 300;
 
     /// <summary>
-    /// Count of page slots already handled across all batches. A slot is either one file, or one
-    /// whole product, category or brand block. A continue request restores it from the query string
-    /// and skips every slot whose running index is not greater than it.
+    /// Count of page slots already handled across all batches. A slot is one file, or one whole
+    /// column with all its list pages. A continue request restores it from the query string and
+    /// skips every slot whose running index is not greater than it.
     /// </summary>
     protected static int page_num_now;
     /// <summary>
