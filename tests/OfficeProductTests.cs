@@ -49,10 +49,10 @@ namespace Jaldenia.Tests
         private Response Edit(string action, string name, string pageName, object[] images, params string[] more)
         {
             string lang = Q("select [ID] from [language] where [default]=1");
-            List<object> files = new List<object> { "file_url_1", "", null, "file_url_2", "", null };
-            files.AddRange(images);
+            List<object> files = new List<object>(images);
+            files.AddRange(new object[] { "file_url_1", "", null, "file_url_2", "", null });
             List<string> fields = new List<string> { "category_" + lang, Leaf, "product_brand_id_" + lang, "0", "productName_1", name, "productName_2", name + " en",
-                "pageName_1", pageName, "pageName_2", pageName + "-en", "product_type", "M-1", "product_state", "", "minorder", "1", "price", "9", "sortOrder", "1", "imgUpMode", "1" };
+                "pageName_1", pageName, "pageName_2", pageName + "-en", "product_type", "M-1", "minorder", "1", "price", "9", "sortOrder", "1", "imgUpMode", "1" };
             fields.AddRange(more);
             return site.Upload("office/product_edit.aspx?action=" + action, files.ToArray(), fields.ToArray());
         }
@@ -101,6 +101,52 @@ namespace Jaldenia.Tests
             Assert.Equal("修改后", Q("select [name] from [product_desc] where [languageid]=1 and [productid]=" + id));
             Assert.Equal("product_edit.aspx", site.Get("office/product_edit.aspx?action=dorpimg&imageid=" + image + "&product_id=" + id).Page);
             Assert.Equal("0", Q("select count(*) from [product_image] where [productid]=" + id));
+        }
+
+        [Fact]
+        public void UpdateWithNoFeatureTickedMakesTheDescriptionOfALanguageAddedLater()
+        {
+            string id = Add("后加语言");
+            office.Execute("insert into [language]([language_name],[directory],[state]) values('Deutsch','de',1)");
+            string de = Q("select max([ID]) from [language]");
+            try
+            {
+                Response saved = Edit("update&product_id=" + id, "后加语言", "后加语言", new object[] { "file_url_" + de, "", null }, "productName_" + de, "Spät");
+                Assert.True(saved.Page == "successful.aspx", saved.Body);
+                Assert.Equal("Spät", Q("select [name] from [product_desc] where [languageid]=" + de + " and [productid]=" + id));
+            }
+            finally
+            {
+                office.Execute("delete from [product_desc] where [languageid]=" + de);
+                office.Execute("delete from [language] where [ID]=" + de);
+            }
+        }
+
+        [Fact]
+        public void AttachmentsOfBothLanguagesKeepTheirOwnFilesAndOnlyDocumentTypesAreSaved()
+        {
+            string id = Add("附件产品", new object[] { "file_url_1", "a.pdf", Encoding.UTF8.GetBytes("one"), "file_url_2", "b.pdf", Encoding.UTF8.GetBytes("two") });
+            string path = "select [filepath] from [product_desc] where [productid]=" + id + " and [languageid]=";
+            Assert.Equal("one", File.ReadAllText(site.PathOf(Q(path + "1"))));
+            Assert.Equal("two", File.ReadAllText(site.PathOf(Q(path + "2"))));
+            id = Add("附件类型", new object[] { "file_url_1", "a.ashx", Encoding.UTF8.GetBytes("text") });
+            Assert.Equal("", Q("select [filepath] from [product_desc] where [languageid]=1 and [productid]=" + id));
+        }
+
+        [Fact]
+        public void AnAttachmentIsDeletedButNoFileOutsideItsUploadFolder()
+        {
+            string id = Add("删附件", new object[] { "file_url_1", "a.pdf", Encoding.UTF8.GetBytes("pdf") });
+            string attachment = Q("select [filepath] from [product_desc] where [languageid]=1 and [productid]=" + id);
+            File.WriteAllText(site.PathOf("product-keep.txt"), "keep");
+            foreach (string path in new[] { attachment, "product-keep.txt" })
+            {
+                Response saved = Edit("update&product_id=" + id, "删附件", "删附件", new object[0], "filepath_temp_1", path, "delfile_1", "1");
+                Assert.True(saved.Page == "successful.aspx", saved.Body);
+            }
+            site.Get("office/product_edit.aspx?action=delimg&images=product-keep.txt");
+            Assert.False(File.Exists(site.PathOf(attachment)));
+            Assert.True(File.Exists(site.PathOf("product-keep.txt")));
         }
 
         [Fact]

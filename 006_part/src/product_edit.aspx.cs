@@ -160,7 +160,7 @@ public partial class office_product_edit : System.Web.UI.Page
         foreach (Language language in languageList)
         {
             productDesc = new ProductDesc();
-            ProductDescAddAndEdit(language, productDesc);
+            productDesc.Pagename = Request.Form.Get("pageName_" + language.Id.ToString()) == null ? "" : Request.Form.Get("pageName_" + language.Id.ToString());
 
             productdescList = ProductDescManager.GetProductDescByPagename(productDesc.Pagename);
             if (productdescList != null)
@@ -255,14 +255,14 @@ public partial class office_product_edit : System.Web.UI.Page
         System.Web.HttpPostedFile postedFile = Request.Files.Get("file_url_" + language.Id.ToString());
         if (postedFile.FileName != "")
         {
-            if (postedFile.FileName.ToLower().IndexOf(".php") > 0 || postedFile.FileName.ToLower().IndexOf(".asp") > 0 || postedFile.FileName.ToLower().IndexOf(".aspx") > 0 || postedFile.FileName.ToLower().IndexOf(".html") > 0 || postedFile.FileName.ToLower().IndexOf(".htm") > 0)
+            if (Array.IndexOf(new string[] { ".pdf", ".doc", ".docx", ".xls", ".xlsx", ".ppt", ".pptx", ".txt", ".rar", ".zip", ".jpg", ".gif", ".png" }, System.IO.Path.GetExtension(postedFile.FileName).ToLower()) < 0)
             {
                 productDesc.FilePath = "";
                 return;
             }
 
             string[] type = postedFile.FileName.Split('.');
-            string fileUrl = "upload/file/" + System.DateTime.Now.ToString("yyyyMMddhhmmss") + "."+type[type.Length - 1];
+            string fileUrl = "upload/file/" + System.DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_" + language.Id.ToString() + "."+type[type.Length - 1];
 
             postedFile.SaveAs(Server.MapPath("~") + "/" + fileUrl);
             productDesc.FilePath = fileUrl;
@@ -275,7 +275,7 @@ public partial class office_product_edit : System.Web.UI.Page
         string defaultLanguage = LanguageManager.GetDefaultLanguage();//默认语言
         product.CategoryId = Convert.ToInt16(Request.Form.Get("category_" + defaultLanguage));//产品分类
         product.Type = Request.Form.Get("product_type");//产品类型
-        string state = Request.Form.Get("product_state");//产品特性
+        string state = Request.Form.Get("product_state") == null ? "" : Request.Form.Get("product_state");//产品特性
         state = state.TrimEnd(',');
         product.State = state;
         product.Minorder = Request.Form.Get("minorder");//起订量
@@ -299,21 +299,26 @@ public partial class office_product_edit : System.Web.UI.Page
             foreach (Language language in languageList)
             {
                 ProductDesc productDesc = ProductDescManager.GetProductByLanguageIdAndProductId(language.Id.ToString(), id);
+                if (productDesc == null)//安装后添加的语言尚无记录
+                {
+                    productDesc = new ProductDesc();
+                }
                 productDesc.FilePath = Request.Form.Get("filepath_temp_" + language.Id.ToString()) == null ? "" : Request.Form.Get("filepath_temp_" + language.Id.ToString());
                 string delfileFlag = Request.Form.Get("delfile_" + language.Id.ToString()) == null ? "" : Request.Form.Get("delfile_" + language.Id.ToString());
 
                 if (delfileFlag == "1")
                 {
-                    if (System.IO.File.Exists(Server.MapPath("~") + "\\" + productDesc.FilePath))
+                    string filePath = System.IO.Path.GetFullPath(Server.MapPath("~") + "\\" + productDesc.FilePath);
+                    if (System.IO.File.Exists(filePath) && IsInsideFolder(filePath, Server.MapPath("~/upload/file/")))
                     {
-                        System.IO.File.Delete(Server.MapPath("~") + "\\" + productDesc.FilePath);
+                        System.IO.File.Delete(filePath);
                     }
                     productDesc.FilePath = "";
                 }
 
                 ProductDescAddAndEdit(language, productDesc);
-                productDesc.ProductId = Convert.ToInt16(id);
-                descflag= ProductDescManager.ModifyProductDesc(productDesc);
+                productDesc.ProductId = Convert.ToInt32(id);
+                descflag = productDesc.Id == 0 ? ProductDescManager.AddProductDesc(productDesc) : ProductDescManager.ModifyProductDesc(productDesc);
             }
 
             if (modifyFlag)
@@ -442,7 +447,7 @@ public partial class office_product_edit : System.Web.UI.Page
                 if (fileList != null && fileList.Length > 1)
                 {
                     Jaldenia_Models.ProductImage productImage = new Jaldenia_Models.ProductImage();
-                    productImage.ProductId = Convert.ToInt16(id);
+                    productImage.ProductId = Convert.ToInt32(id);
                     productImage.SmallImage = fileList[1];
                     productImage.BigImage = fileList[2];
                     productImage.OriginalImage = fileList[0];
@@ -574,6 +579,12 @@ public partial class office_product_edit : System.Web.UI.Page
         }
     }
 
+    private static bool IsInsideFolder(string fullPath, string folder)
+    {
+        string root = System.IO.Path.GetFullPath(folder).TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+        return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase);
+    }
+
     private void DelImg()
     {
         string strImagepath = Request.QueryString["images"];
@@ -589,9 +600,10 @@ public partial class office_product_edit : System.Web.UI.Page
 
                     if (ImagepathList[ii] != "")
                     {
-                        if (System.IO.File.Exists(Server.MapPath("~") + "\\" + ImagepathList[ii]))
+                        string imagePath = System.IO.Path.GetFullPath(Server.MapPath("~") + "\\" + ImagepathList[ii]);
+                        if (System.IO.File.Exists(imagePath) && IsInsideFolder(imagePath, Server.MapPath("~/upload/photo/")))
                         {
-                            System.IO.File.Delete(Server.MapPath("~") + "\\" + ImagepathList[ii]);
+                            System.IO.File.Delete(imagePath);
                         }
                     }
                 }

@@ -24,7 +24,7 @@
 <p><label>SEO 关键词 <input type="text" size="60" name="metaKeywords_<%= L %>" value="<%= Server.HtmlEncode(d.KeywordsMark ?? "") %>" /></label></p>
 <p><label>SEO 描述 <input type="text" size="60" name="metaDescription_<%= L %>" value="<%= Server.HtmlEncode(d.DescriptionMark ?? "") %>" /></label></p>
 <p><label>页面名称 <input type="text" name="pageName_<%= L %>" value="<%= Server.HtmlEncode(d.Pagename ?? "") %>" /></label></p>
-<p><label>附件 <input type="file" name="file_url_<%= L %>" /></label><input type="hidden" name="filepath_temp_<%= L %>" value="<%= d.FilePath %>" />
+<p><label>附件（pdf、doc、docx、xls、xlsx、ppt、pptx、txt、rar、zip、jpg、gif、png） <input type="file" name="file_url_<%= L %>" /></label><input type="hidden" name="filepath_temp_<%= L %>" value="<%= d.FilePath %>" />
 <% if (!string.IsNullOrEmpty(d.FilePath)) { %><a href="../<%= d.FilePath %>"><%= d.FilePath %></a> <label><input type="checkbox" name="delfile_<%= L %>" value="1" /> 删除附件</label><% } %></p>
 </fieldset>
 <% } %>
@@ -32,8 +32,7 @@
 <label>起订量 <input type="text" name="minorder" value="<%= Server.HtmlEncode(product.Minorder ?? "") %>" /></label>
 <label>价格 <input type="text" name="price" value="<%= Server.HtmlEncode(product.Price ?? "") %>" /></label>
 <label>排序 <input type="text" size="4" name="sortOrder" value="<%= orderNumber %>" /></label></p>
-<p><input type="hidden" name="product_state" value="" />
-<label><input type="checkbox" name="product_state" value="1"<%= ("" + product.State).Contains("1") ? " checked" : "" %> /> 新品</label>
+<p><label><input type="checkbox" name="product_state" value="1"<%= ("" + product.State).Contains("1") ? " checked" : "" %> /> 新品</label>
 <label><input type="checkbox" name="product_state" value="2"<%= ("" + product.State).Contains("2") ? " checked" : "" %> /> 推荐</label></p>
 <fieldset><legend>图片</legend>
 <% if (product.Id > 0) { foreach (var img in PelneTro.ProductImageManager.GetPImageByProductId(product.Id.ToString()) ?? new System.Collections.Generic.List<Jaldenia_Models.ProductImage>()) { %>
