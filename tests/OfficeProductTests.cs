@@ -57,6 +57,12 @@ namespace Jaldenia.Tests
             return site.Upload("office/product_edit.aspx?action=" + action, files.ToArray(), fields.ToArray());
         }
 
+        /// <summary>Posts one product row of the import's confirm form, with its image path.</summary>
+        private Response Import(string name, string image)
+        {
+            return site.Post("office/product_import.aspx?action=importinsert", "category_id", Leaf, "productids", "0", "name_1[0]", name, "name_2[0]", name, "image[0]", image);
+        }
+
         /// <summary>Adds a product through the editor; returns its id.</summary>
         private string Add(string name, object[] images = null, params string[] more)
         {
@@ -221,6 +227,42 @@ namespace Jaldenia.Tests
             Assert.Equal("successful.aspx", site.Post("office/product_import.aspx?action=importinsert", "category_id", Leaf, "productids", "0",
                 "name_1[0]", "导入品牌", "name_2[0]", "Import Brand", "product_brand_id[0]", brand).Page);
             Assert.Equal(brand, Q("select [brandid] from [product] where [ID]=(select [productid] from [product_desc] where [name]='导入品牌')"));
+        }
+
+        [Fact]
+        public void ImportWithoutAFileIsRefusedAndImagesItCannotMakeAreLeftOut()
+        {
+            Assert.Equal("error.aspx", site.Upload("office/product_import.aspx?action=importconfirm", "excelfile", "", new byte[0], "category", Leaf).Page);
+            office.Execute("update [config] set [watermark_location]=9, [watermarkpic]='upload/watermark_photo/none.png'");
+            try
+            {
+                Assert.Equal("successful.aspx", Import("无水印", Q("select min([originalimage]) from [product_image]")).Page);
+            }
+            finally
+            {
+                office.Execute("update [config] set [watermark_location]=0");
+            }
+            Assert.Equal("successful.aspx", Import("无图片", "upload/photo/none.jpg").Page);
+            Assert.Equal("0", Q("select count(*) from [product_image] where [productid] in (select [productid] from [product_desc] where [name] in ('无水印','无图片'))"));
+        }
+
+        [Fact]
+        public void AnImportedProductPastId32767GetsItsImage()
+        {
+            office.Execute("insert into [product]([ID]) values (40000)");
+            try
+            {
+                Assert.Equal("successful.aspx", Import("大编号", Q("select min([originalimage]) from [product_image]")).Page);
+                Assert.Equal("1", Q("select count(*) from [product_image] where [productid]=40001"));
+            }
+            finally
+            {
+                foreach (string rows in new[] { "[product_image] where [productid]", "[product_desc] where [productid]", "[product] where [ID]" })
+                {
+                    office.Execute("delete from " + rows + ">=40000");
+                }
+                office.Execute("update sqlite_sequence set seq=(select max([ID]) from [product]) where name='product'");
+            }
         }
 
         [Fact]

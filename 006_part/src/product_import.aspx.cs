@@ -72,11 +72,15 @@ public partial class office_product_import : System.Web.UI.Page
 
         string filename = "";
         HttpPostedFile file = Request.Files.Get("excelfile");
-        if (file.FileName != "")
+        if (file != null && file.FileName != "")
         {
             //对文件的处理,上传到服务器
             filename = Server.MapPath("~") + "\\upload\\file\\" + "products.xls";
             file.SaveAs(filename);
+        }
+        else
+        {
+            Response.Redirect("error.aspx?err=请选择要导入的Excel文件！");
         }
 
         //文本框里面添加路径,(必须有文件而且是.xls后缀)
@@ -325,8 +329,12 @@ public partial class office_product_import : System.Web.UI.Page
                                   false);
                     value = result.Split(',');
                 }
+                if (value == null || value.Length < 3)
+                {
+                    continue;
+                }
                 ProductImage productimage = new ProductImage();
-                productimage.ProductId = (Int32)Convert.ToInt16(id);
+                productimage.ProductId = Convert.ToInt32(id);
                 productimage.SmallImage = value[1];
                 productimage.BigImage = value[2];
                 productimage.OriginalImage = value[0];
