@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Jaldenia.Tests
@@ -199,6 +200,36 @@ namespace Jaldenia.Tests
             {
                 string done = site.Get("office/reimage.aspx?action=" + action).Body;
                 Assert.True(done.Contains("重新生成缩略图成功!"), done);
+            }
+        }
+
+        [Fact]
+        public void NewsAndPictureThumbnailsOfMoreThanOneBatchAreAllRegenerated()
+        {
+            office.Execute("insert into columncategory(parentid,cate_type,state,type,flag) values(0,1,1,3,'pictures.html')");
+            int pictures = Number("select max(ID) from columncategory");
+            string picture = Text("select min(originalimage) from product_image");
+            try
+            {
+                foreach (int column in new[] { Number("select min(ID) from columncategory where type=0 and cate_type=1"), pictures })
+                {
+                    for (int i = 0; i < 49; i++)
+                    {
+                        office.Execute("insert into columncategoryinf(columncategoryid,picture,color) values(" + column + ",'" + picture + "','batch')");
+                    }
+                }
+                foreach (string action in new[] { "news_reimage", "column_reimage" })
+                {
+                    string next = Regex.Match(site.Get("office/reimage.aspx?action=" + action).Body, "window.location='([^']+)'").Groups[1].Value;
+                    Assert.Contains("imagenum=48&", next);
+                    string done = site.Get("office/" + next).Body;
+                    Assert.True(done.Contains("重新生成缩略图成功!"), done);
+                }
+            }
+            finally
+            {
+                office.Execute("delete from columncategoryinf where color='batch'");
+                office.Execute("delete from columncategory where ID=" + pictures);
             }
         }
 

@@ -266,6 +266,26 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void ProductThumbnailsOfMoreThanOneBatchAreAllRegenerated()
+        {
+            for (int i = 0; i < 48; i++)
+            {
+                office.Execute("insert into [product_image]([productid],[originalimage]) select -1, min([originalimage]) from [product_image]");
+            }
+            try
+            {
+                string next = Regex.Match(site.Get("office/reimage.aspx?action=product_reimage").Body, "window.location='([^']+)'").Groups[1].Value;
+                Assert.Contains("imagenum=48&", next);
+                string done = site.Get("office/" + next).Body;
+                Assert.True(done.Contains("重新生成缩略图成功!"), done);
+            }
+            finally
+            {
+                office.Execute("delete from [product_image] where [productid]=-1");
+            }
+        }
+
+        [Fact]
         public void RegeneratesProductThumbnails()
         {
             string first = "select [smallimage] from [product_image] where [ID]=(select min([ID]) from [product_image])";

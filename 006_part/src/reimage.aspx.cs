@@ -165,6 +165,7 @@ public class office_reimage : System.Web.UI.Page
                 tempnum++;
                 if (tempnum == refurbish_num)
                 {
+                    image_num = rownumber;
                     RefurbishPage("product_reimage");
                     return;
                 }
@@ -293,6 +294,7 @@ public class office_reimage : System.Web.UI.Page
                 tempnum++;
                 if (tempnum == refurbish_num)
                 {
+                    image_num = rownumber;
                     RefurbishPage("news_reimage");
                     return;
                 }
@@ -419,6 +421,7 @@ public class office_reimage : System.Web.UI.Page
                 tempnum++;
                 if (tempnum == refurbish_num)
                 {
+                    image_num = rownumber;
                     RefurbishPage("column_reimage");
                     return;
                 }
