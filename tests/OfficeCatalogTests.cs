@@ -106,6 +106,9 @@ namespace Jaldenia.Tests
             Done(Site.Post("office/category_move.aspx?action=domove", "category_id", child, "target_category_id", parent));
             Assert.Equal(parent, Value("select parentid from category where id=" + child));
             Assert.Contains("Moved", Site.Get("office/category.aspx?category_id=" + parent).Body);
+            form = Site.Get("office/category_move.aspx?category_id=" + child);
+            Assert.Contains("<option value='" + parent + "' selected='selected'>", form.Body);
+            Assert.DoesNotContain("<option value='" + child + "'", form.Body);
         }
 
         [Fact]
@@ -142,6 +145,7 @@ namespace Jaldenia.Tests
             Assert.Equal("Title", Value("select titlemark from category_desc where languageid=2 and categoryid=" + a));
             Assert.Equal("seo-a-cn", Value("select pagename from category_desc where languageid=1 and categoryid=" + a));
             Assert.Contains("seo-a-en", Site.Get("office/category_seo.aspx?id=" + a).Body);
+            Done(Site.Post("office/category_seo.aspx?action=update", "category_id", a, "pagename_1", "seo-a-cn", "pagename_2", "seo-a-en"));
             Done(Site.Post("office/category_seo.aspx?action=update", "category_id", b, "metaTitle_1", "", "metaKeywords_1", "", "metaDescription_1", "",
                 "pagename_1", "seo-a-cn", "metaTitle_2", "", "metaKeywords_2", "", "metaDescription_2", "", "pagename_2", "seo-b"), "error.aspx");
             Assert.Equal("", Value("select pagename from category_desc where languageid=2 and categoryid=" + b));
@@ -175,6 +179,20 @@ namespace Jaldenia.Tests
                 "product_brand_id", id, "brandName_1", "品牌改", "brandName_2", "BrandEdited", "brand_logo", logo, "sortOrder", "9"));
             Assert.Equal("BrandEdited", Value("select name from product_brand_desc where languageid=2 and brandid=" + id));
             Assert.Equal(logo, Value("select logo from product_brand where id=" + id));
+        }
+
+        [Fact]
+        public void BrandLogoIsDeletedButNoFileOutsideUploadPhoto()
+        {
+            string id = AddBrand("LogoDrop"), logo = Value("select logo from product_brand where id=" + id);
+            File.WriteAllText(Site.PathOf("brand-keep.txt"), "keep");
+            foreach (string path in new[] { logo, "brand-keep.txt" })
+            {
+                Done(Site.Upload("office/brand_edit.aspx?action=update", "logo", "", new byte[0],
+                    "product_brand_id", id, "brandName_1", "品牌删", "brandName_2", "LogoDrop", "brand_logo", path, "delimg", "1", "sortOrder", "9"));
+            }
+            Assert.False(File.Exists(Site.PathOf(logo)));
+            Assert.True(File.Exists(Site.PathOf("brand-keep.txt")));
         }
 
         [Fact]

@@ -49,12 +49,18 @@ namespace Jaldenia.Tests
         private Response Edit(string action, string name, string pageName, object[] images, params string[] more)
         {
             string lang = Q("select [ID] from [language] where [default]=1");
-            List<object> files = new List<object> { "file_url_1", "", null, "file_url_2", "", null };
-            files.AddRange(images);
+            List<object> files = new List<object>(images);
+            files.AddRange(new object[] { "file_url_1", "", null, "file_url_2", "", null });
             List<string> fields = new List<string> { "category_" + lang, Leaf, "product_brand_id_" + lang, "0", "productName_1", name, "productName_2", name + " en",
-                "pageName_1", pageName, "pageName_2", pageName + "-en", "product_type", "M-1", "product_state", "", "minorder", "1", "price", "9", "sortOrder", "1", "imgUpMode", "1" };
+                "pageName_1", pageName, "pageName_2", pageName + "-en", "product_type", "M-1", "minorder", "1", "price", "9", "sortOrder", "1", "imgUpMode", "1" };
             fields.AddRange(more);
             return site.Upload("office/product_edit.aspx?action=" + action, files.ToArray(), fields.ToArray());
+        }
+
+        /// <summary>Posts one product row of the import's confirm form, with its image path.</summary>
+        private Response Import(string name, string image)
+        {
+            return site.Post("office/product_import.aspx?action=importinsert", "category_id", Leaf, "productids", "0", "name_1[0]", name, "name_2[0]", name, "image[0]", image);
         }
 
         /// <summary>Adds a product through the editor; returns its id.</summary>
@@ -133,6 +139,52 @@ namespace Jaldenia.Tests
         }
 
         [Fact]
+        public void UpdateWithNoFeatureTickedMakesTheDescriptionOfALanguageAddedLater()
+        {
+            string id = Add("后加语言");
+            office.Execute("insert into [language]([language_name],[directory],[state]) values('Deutsch','de',1)");
+            string de = Q("select max([ID]) from [language]");
+            try
+            {
+                Response saved = Edit("update&product_id=" + id, "后加语言", "后加语言", new object[] { "file_url_" + de, "", null }, "productName_" + de, "Spät");
+                Assert.True(saved.Page == "successful.aspx", saved.Body);
+                Assert.Equal("Spät", Q("select [name] from [product_desc] where [languageid]=" + de + " and [productid]=" + id));
+            }
+            finally
+            {
+                office.Execute("delete from [product_desc] where [languageid]=" + de);
+                office.Execute("delete from [language] where [ID]=" + de);
+            }
+        }
+
+        [Fact]
+        public void AttachmentsOfBothLanguagesKeepTheirOwnFilesAndOnlyDocumentTypesAreSaved()
+        {
+            string id = Add("附件产品", new object[] { "file_url_1", "a.pdf", Encoding.UTF8.GetBytes("one"), "file_url_2", "b.pdf", Encoding.UTF8.GetBytes("two") });
+            string path = "select [filepath] from [product_desc] where [productid]=" + id + " and [languageid]=";
+            Assert.Equal("one", File.ReadAllText(site.PathOf(Q(path + "1"))));
+            Assert.Equal("two", File.ReadAllText(site.PathOf(Q(path + "2"))));
+            id = Add("附件类型", new object[] { "file_url_1", "a.ashx", Encoding.UTF8.GetBytes("text") });
+            Assert.Equal("", Q("select [filepath] from [product_desc] where [languageid]=1 and [productid]=" + id));
+        }
+
+        [Fact]
+        public void AnAttachmentIsDeletedButNoFileOutsideItsUploadFolder()
+        {
+            string id = Add("删附件", new object[] { "file_url_1", "a.pdf", Encoding.UTF8.GetBytes("pdf") });
+            string attachment = Q("select [filepath] from [product_desc] where [languageid]=1 and [productid]=" + id);
+            File.WriteAllText(site.PathOf("product-keep.txt"), "keep");
+            foreach (string path in new[] { attachment, "product-keep.txt" })
+            {
+                Response saved = Edit("update&product_id=" + id, "删附件", "删附件", new object[0], "filepath_temp_1", path, "delfile_1", "1");
+                Assert.True(saved.Page == "successful.aspx", saved.Body);
+            }
+            site.Get("office/product_edit.aspx?action=delimg&images=product-keep.txt");
+            Assert.False(File.Exists(site.PathOf(attachment)));
+            Assert.True(File.Exists(site.PathOf("product-keep.txt")));
+        }
+
+        [Fact]
         public void MarksFeaturedAndNewHidesShowsAndReorders()
         {
             string id = Add("标记产品");
@@ -204,6 +256,62 @@ namespace Jaldenia.Tests
             Assert.Equal("successful.aspx", site.Post("office/product_import.aspx?action=importinsert", "category_id", Leaf, "productids", "0",
                 "name_1[0]", "导入品牌", "name_2[0]", "Import Brand", "product_brand_id[0]", brand).Page);
             Assert.Equal(brand, Q("select [brandid] from [product] where [ID]=(select [productid] from [product_desc] where [name]='导入品牌')"));
+        }
+
+        [Fact]
+        public void ImportWithoutAFileIsRefusedAndImagesItCannotMakeAreLeftOut()
+        {
+            Assert.Equal("error.aspx", site.Upload("office/product_import.aspx?action=importconfirm", "excelfile", "", new byte[0], "category", Leaf).Page);
+            office.Execute("update [config] set [watermark_location]=9, [watermarkpic]='upload/watermark_photo/none.png'");
+            try
+            {
+                Assert.Equal("successful.aspx", Import("无水印", Q("select min([originalimage]) from [product_image]")).Page);
+            }
+            finally
+            {
+                office.Execute("update [config] set [watermark_location]=0");
+            }
+            Assert.Equal("successful.aspx", Import("无图片", "upload/photo/none.jpg").Page);
+            Assert.Equal("0", Q("select count(*) from [product_image] where [productid] in (select [productid] from [product_desc] where [name] in ('无水印','无图片'))"));
+        }
+
+        [Fact]
+        public void AnImportedProductPastId32767GetsItsImage()
+        {
+            office.Execute("insert into [product]([ID]) values (40000)");
+            try
+            {
+                Assert.Equal("successful.aspx", Import("大编号", Q("select min([originalimage]) from [product_image]")).Page);
+                Assert.Equal("1", Q("select count(*) from [product_image] where [productid]=40001"));
+            }
+            finally
+            {
+                foreach (string rows in new[] { "[product_image] where [productid]", "[product_desc] where [productid]", "[product] where [ID]" })
+                {
+                    office.Execute("delete from " + rows + ">=40000");
+                }
+                office.Execute("update sqlite_sequence set seq=(select max([ID]) from [product]) where name='product'");
+            }
+        }
+
+        [Fact]
+        public void ProductThumbnailsOfMoreThanOneBatchAreAllRegenerated()
+        {
+            for (int i = 0; i < 48; i++)
+            {
+                office.Execute("insert into [product_image]([productid],[originalimage]) select -1, min([originalimage]) from [product_image]");
+            }
+            try
+            {
+                string next = Regex.Match(site.Get("office/reimage.aspx?action=product_reimage").Body, "window.location='([^']+)'").Groups[1].Value;
+                Assert.Contains("imagenum=48&", next);
+                string done = site.Get("office/" + next).Body;
+                Assert.True(done.Contains("重新生成缩略图成功!"), done);
+            }
+            finally
+            {
+                office.Execute("delete from [product_image] where [productid]=-1");
+            }
         }
 
         [Fact]

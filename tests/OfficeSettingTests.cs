@@ -149,6 +149,7 @@ namespace Jaldenia.Tests
         [Fact]
         public void AFlaggedProductOfAHiddenCategoryIsGeneratedWithoutItsCategory()
         {
+            object flag = office.Scalar("select update_flag from config");
             office.Execute("update config set website='" + site.BaseUrl + "', urlrewrite=0, update_flag=0");
             office.Execute("update product set update_flag=1 where ID=(select min(ID) from product)");
             string hidden = office.Scalar("select categoryid from product where ID=(select min(ID) from product)").ToString();
@@ -161,6 +162,31 @@ namespace Jaldenia.Tests
             finally
             {
                 office.Execute("update category set state=1 where ID=" + hidden);
+                office.Execute("update config set update_flag=" + Convert.ToInt32(flag));
+            }
+        }
+
+        [Fact]
+        public void EveryPageIsTriedWhenABatchEndsAmongTheProductPages()
+        {
+            // a site address where nothing answers: each page fails at once and is listed at the end
+            office.Execute("update config set website='http://127.0.0.1:9/', urlrewrite=0, product_num=8, news_num=5, list_num=20, update_flag=1");
+            office.Execute("insert into product(categoryid,type,state,isshow) with recursive n(i) as (select 1 union all select i+1 from n where i<300) " +
+                "select (select min(ID) from category), 'BATCH', '', 1 from n");
+            try
+            {
+                Response made = site.Get("office/make_html.aspx?action=start");
+                for (int i = 0; i < 5 && !made.Body.Contains("营销页面生成完成"); i++)
+                {
+                    made = site.Get("office/" + Regex.Match(made.Body, "window.location='([^']+)'").Groups[1].Value);
+                }
+                Assert.Contains("营销页面生成完成", made.Body);
+                Assert.Contains(" \\Product-" + office.Scalar("select max(ID) from product") + ".html", made.Body);
+            }
+            finally
+            {
+                office.Execute("delete from product where type='BATCH'");
+                office.Execute("update config set website='" + site.BaseUrl + "', update_flag=1");
             }
         }
 
