@@ -84,6 +84,14 @@ public class Common
         return flag;
     }
     /// <summary>
+    /// 完整路径 fullPath 是否在文件夹 folder 之内（删除、复制客户端给出的路径前检查）
+    /// </summary>
+    public static bool IsInsideFolder(string fullPath, string folder)
+    {
+        string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+        return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase);
+    }
+    /// <summary>
     /// 获取文本
     /// </summary>
     /// <param name="path"></param>

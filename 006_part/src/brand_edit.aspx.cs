@@ -136,12 +136,6 @@ public partial class office_brand_edit : System.Web.UI.Page
             }
         }
     }
-    private static bool IsInsideFolder(string fullPath, string folder)
-    {
-        string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
-        return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase);
-    }
-
     /// <summary>
     /// 修改
     /// </summary>
@@ -154,7 +148,7 @@ public partial class office_brand_edit : System.Web.UI.Page
         if (bDelPhoto == "1")
         {
             string logoPath = Path.GetFullPath(Server.MapPath("~") + "\\" + logo);
-            if (File.Exists(logoPath) && IsInsideFolder(logoPath, Server.MapPath("~/upload/photo/")))
+            if (File.Exists(logoPath) && Common.IsInsideFolder(logoPath, Server.MapPath("~/upload/photo/")))
             {
                 File.Delete(logoPath);
             }

@@ -183,12 +183,6 @@ public partial class office_category_edit : System.Web.UI.Page
         category.ParentId = (Request["category_" + languageId] == null ? 0 : Convert.ToInt16(Request["category_" + languageId]));
     }
 
-    private static bool IsInsideFolder(string fullPath, string folder)
-    {
-        string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
-        return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase);
-    }
-
     private void ModifyCategory()
     {
         //Category
@@ -205,7 +199,7 @@ public partial class office_category_edit : System.Web.UI.Page
             {
                 string siteRoot = Server.MapPath("~");
                 string imgPath = Path.GetFullPath(siteRoot + "\\" + categoryimg);
-                if (IsInsideFolder(imgPath, siteRoot))
+                if (Common.IsInsideFolder(imgPath, siteRoot))
                     File.Delete(imgPath);
             }
             categoryimg = "";

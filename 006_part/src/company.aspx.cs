@@ -47,12 +47,6 @@ public partial class office_company:System.Web.UI.Page
             #endregion
         }
     }
-    private static bool IsInsideFolder(string fullPath, string folder)
-    {
-        string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
-        return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase);
-    }
-
     private void Modify()
     {
         Jaldenia_Models.Company info = CompanyManager.GetCompanyById("1");
@@ -99,7 +93,7 @@ public partial class office_company:System.Web.UI.Page
                     if (del == "1")
                     {
                         string imgPath = Path.GetFullPath(Server.MapPath("~") + "\\" + img_url);
-                        if (img_url != "" && IsInsideFolder(imgPath, Server.MapPath("~/upload/photo/")))
+                        if (img_url != "" && Common.IsInsideFolder(imgPath, Server.MapPath("~/upload/photo/")))
                         {
                             File.Delete(imgPath);
                         }

@@ -162,7 +162,7 @@ public partial class office_firendlink_edit : System.Web.UI.Page
             if (friendlyLink.Logo != "")
             {
                 //只删除 upload/photo 下的图片
-                if (System.IO.File.Exists(Server.MapPath("~") + "\\" + friendlyLink.Logo) && System.IO.Path.GetFullPath(Server.MapPath("~") + "\\" + friendlyLink.Logo).StartsWith(System.IO.Path.GetFullPath(Server.MapPath("~") + "\\upload\\photo\\")))
+                if (System.IO.File.Exists(Server.MapPath("~") + "\\" + friendlyLink.Logo) && Common.IsInsideFolder(System.IO.Path.GetFullPath(Server.MapPath("~") + "\\" + friendlyLink.Logo), Server.MapPath("~/upload/photo/")))
                 {
                     System.IO.File.Delete(Server.MapPath("~") + "\\" + friendlyLink.Logo);
                 }

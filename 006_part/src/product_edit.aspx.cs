@@ -309,7 +309,7 @@ public partial class office_product_edit : System.Web.UI.Page
                 if (delfileFlag == "1")
                 {
                     string filePath = System.IO.Path.GetFullPath(Server.MapPath("~") + "\\" + productDesc.FilePath);
-                    if (System.IO.File.Exists(filePath) && IsInsideFolder(filePath, Server.MapPath("~/upload/file/")))
+                    if (System.IO.File.Exists(filePath) && Common.IsInsideFolder(filePath, Server.MapPath("~/upload/file/")))
                     {
                         System.IO.File.Delete(filePath);
                     }
@@ -579,12 +579,6 @@ public partial class office_product_edit : System.Web.UI.Page
         }
     }
 
-    private static bool IsInsideFolder(string fullPath, string folder)
-    {
-        string root = System.IO.Path.GetFullPath(folder).TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
-        return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase);
-    }
-
     private void DelImg()
     {
         string strImagepath = Request.QueryString["images"];
@@ -601,7 +595,7 @@ public partial class office_product_edit : System.Web.UI.Page
                     if (ImagepathList[ii] != "")
                     {
                         string imagePath = System.IO.Path.GetFullPath(Server.MapPath("~") + "\\" + ImagepathList[ii]);
-                        if (System.IO.File.Exists(imagePath) && IsInsideFolder(imagePath, Server.MapPath("~/upload/photo/")))
+                        if (System.IO.File.Exists(imagePath) && Common.IsInsideFolder(imagePath, Server.MapPath("~/upload/photo/")))
                         {
                             System.IO.File.Delete(imagePath);
                         }

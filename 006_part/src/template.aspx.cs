@@ -54,15 +54,10 @@ public partial class office_template : System.Web.UI.Page
         modellist = new ArrayList();
         modellist = Getmodellist(rootfolder);
     }
-    private static bool IsInsideFolder(string fullPath, string folder)
-    {
-        string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
-        return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase);
-    }
     private void Update()
     {
         string dir = Request.QueryString["dir"];
-        if (!IsInsideFolder(Path.GetFullPath(Server.MapPath("~") + "\\themes\\" + dir), Server.MapPath("~/themes/")))
+        if (!Common.IsInsideFolder(Path.GetFullPath(Server.MapPath("~") + "\\themes\\" + dir), Server.MapPath("~/themes/")))
         {
             Response.Redirect("error.aspx?err=模板启用失败!");
         }
