@@ -113,7 +113,7 @@ namespace ValdeVio.Access
             }
             try
             {
-                return GetAdvertBySql("select * from [advert] where [ID]=@ID", Para("@ID", number))[0];
+                return GetAdvertBySql("select * from [advert] where [ID]=@ID", DBHelper.Para("@ID", number))[0];
             }
             catch (Exception)
             {
@@ -179,7 +179,7 @@ namespace ValdeVio.Access
             }
             try
             {
-                return GetAdvertBySql("select * from [advert] where [languageid]=@languageid and [location]=@location", Para("@languageid", language), Para("@location", location));
+                return GetAdvertBySql("select * from [advert] where [languageid]=@languageid and [location]=@location", DBHelper.Para("@languageid", language), DBHelper.Para("@location", location));
             }
             catch (Exception)
             {
@@ -216,9 +216,9 @@ namespace ValdeVio.Access
         {
             return Execute("insert into [advert]([name],[location],[filepath],[languageid],[ordernumber],[updatatime],[state],[type],[link])" +
                 "values(@name,@location,@filepath,@languageid,@ordernumber,@updatatime,@state,@type,@link)",
-                Para("@name", name), Para("@location", location), Para("@filepath", filePath), Para("@languageid", languageId),
-                Para("@ordernumber", orderNumber), Para("@updatatime", updataTime), Para("@state", state), Para("@type", type),
-                Para("@link", link));
+                DBHelper.Para("@name", name), DBHelper.Para("@location", location), DBHelper.Para("@filepath", filePath), DBHelper.Para("@languageid", languageId),
+                DBHelper.Para("@ordernumber", orderNumber), DBHelper.Para("@updatatime", updataTime), DBHelper.Para("@state", state), DBHelper.Para("@type", type),
+                DBHelper.Para("@link", link));
         }
         #endregion
 
@@ -251,9 +251,9 @@ namespace ValdeVio.Access
         {
             return Execute("update [advert] set [name]=@name,[location]=@location,[filepath]=@filepath,[languageid]=@languageid," +
                 "[ordernumber]=@ordernumber,[updatatime]=@updatatime,[state]=@state,[type]=@type,[link]=@link where [ID]=@ID",
-                Para("@name", name), Para("@location", location), Para("@filepath", filePath), Para("@languageid", languageId),
-                Para("@ordernumber", orderNumber), Para("@updatatime", updataTime), Para("@state", state), Para("@type", type),
-                Para("@link", link), Para("@ID", id));
+                DBHelper.Para("@name", name), DBHelper.Para("@location", location), DBHelper.Para("@filepath", filePath), DBHelper.Para("@languageid", languageId),
+                DBHelper.Para("@ordernumber", orderNumber), DBHelper.Para("@updatatime", updataTime), DBHelper.Para("@state", state), DBHelper.Para("@type", type),
+                DBHelper.Para("@link", link), DBHelper.Para("@ID", id));
         }
         #endregion
 
@@ -275,7 +275,7 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int DeleteAdvert(int id)
         {
-            return Execute("delete from [advert] where [ID]=@ID", Para("@ID", id));
+            return Execute("delete from [advert] where [ID]=@ID", DBHelper.Para("@ID", id));
         }
         #endregion
 
@@ -296,17 +296,6 @@ namespace ValdeVio.Access
                 throw ex;
             }
             return line;
-        }
-
-        private static OleDbParameter Para(string name, object value)
-        {
-            // null 文本写成 ''（与 SQL Server 版一致）；时间截到整秒，Jet 不收带毫秒的时间参数
-            if (value is DateTime)
-            {
-                DateTime time = (DateTime)value;
-                value = new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond);
-            }
-            return new OleDbParameter(name, value ?? "");
         }
 
         private static bool IsIdList(string ids)

@@ -70,7 +70,7 @@ namespace ValdeVio.Access
             String sqlstr = string.Format(sql, categoryDesc.CategoryId, categoryDesc.LanguageId, SqlText(categoryDesc.Name), SqlText(categoryDesc.Summary), SqlText(categoryDesc.Description), categoryDesc.OrderNumber, SqlText(categoryDesc.TitleMark), SqlText(categoryDesc.KeyWordsMark), SqlText(categoryDesc.DescriptionMark), SqlText(categoryDesc.Pagename));
             try
             {
-                i = DBHelper.ExecuteCommand(sqlstr, new OleDbParameter("@updatatime", categoryDesc.UpdataTime.AddTicks(-categoryDesc.UpdataTime.Ticks % TimeSpan.TicksPerSecond)));
+                i = DBHelper.ExecuteCommand(sqlstr, DBHelper.Para("@updatatime", categoryDesc.UpdataTime));
 
             }
             catch (Exception ex)
@@ -93,7 +93,7 @@ namespace ValdeVio.Access
             String sqlstr = string.Format(sql, categoryId, languageId, SqlText(name), SqlText(summary), SqlText(description), orderNumber, SqlText(titleMark), SqlText(keywordsMark), SqlText(descriptionMark), SqlText(pagename));
             try
             {
-                i = DBHelper.ExecuteCommand(sqlstr, new OleDbParameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond)));
+                i = DBHelper.ExecuteCommand(sqlstr, DBHelper.Para("@updatatime", updataTime));
 
             }
             catch (Exception ex)
@@ -116,7 +116,7 @@ namespace ValdeVio.Access
             String sqlstr = string.Format(sql, categoryDesc.CategoryId, categoryDesc.LanguageId, SqlText(categoryDesc.Name), SqlText(categoryDesc.Summary), SqlText(categoryDesc.Description), categoryDesc.OrderNumber, SqlText(categoryDesc.TitleMark), SqlText(categoryDesc.KeyWordsMark), SqlText(categoryDesc.DescriptionMark), SqlText(categoryDesc.Pagename), categoryDesc.Id);
             try
             {
-                i = DBHelper.ExecuteCommand(sqlstr, new OleDbParameter("@updatatime", categoryDesc.UpdataTime.AddTicks(-categoryDesc.UpdataTime.Ticks % TimeSpan.TicksPerSecond)));
+                i = DBHelper.ExecuteCommand(sqlstr, DBHelper.Para("@updatatime", categoryDesc.UpdataTime));
 
             }
             catch (Exception ex)
@@ -139,7 +139,7 @@ namespace ValdeVio.Access
             String sqlstr = string.Format(sql, categoryId, languageId, SqlText(name), SqlText(summary), SqlText(description), orderNumber, SqlText(titleMark), SqlText(keywordsMark), SqlText(descriptionMark), SqlText(pagename), id);
             try
             {
-                i = DBHelper.ExecuteCommand(sqlstr, new OleDbParameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond)));
+                i = DBHelper.ExecuteCommand(sqlstr, DBHelper.Para("@updatatime", updataTime));
             }
             catch (Exception ex)
             {

@@ -115,7 +115,7 @@ namespace ValdeVio.Access
             try
             {
                 string sqlStr = "select [name],[columncategoryid] from [columncategory_desc] where [columncategoryid] in (" + IdList(columnCategoryIds) + ") and [languageid]=@languageid order by [ordernumber] asc";
-                return GetColumnCategoryDescBySql(sqlStr, Para("@languageid", int.Parse(languageId)));
+                return GetColumnCategoryDescBySql(sqlStr, DBHelper.Para("@languageid", int.Parse(languageId)));
             }
             catch
             {
@@ -134,7 +134,7 @@ namespace ValdeVio.Access
             try
             {
                 string sqlStr = "select * from [columncategory_desc] where [columncategoryid]=@columncategoryid and [languageid]=@languageid order by [ordernumber] asc";
-                return GetColumnCategoryDescBySql(sqlStr, Para("@columncategoryid", int.Parse(columnCategoryId)), Para("@languageid", int.Parse(languageId)))[0];
+                return GetColumnCategoryDescBySql(sqlStr, DBHelper.Para("@columncategoryid", int.Parse(columnCategoryId)), DBHelper.Para("@languageid", int.Parse(languageId)))[0];
             }
             catch (Exception)
             {
@@ -169,7 +169,7 @@ namespace ValdeVio.Access
             try
             {
                 string sqlStr = "select * from [columncategory_desc] where [name]=@name and [columncategoryid]<>@columncategoryid";
-                return GetColumnCategoryDescBySql(sqlStr, Para("@name", name), Para("@columncategoryid", int.Parse(columnCategoryId)))[0];
+                return GetColumnCategoryDescBySql(sqlStr, DBHelper.Para("@name", name), DBHelper.Para("@columncategoryid", int.Parse(columnCategoryId)))[0];
             }
             catch (Exception)
             {
@@ -220,10 +220,10 @@ namespace ValdeVio.Access
                 "[description],[ordernumber],[titlemark],[keywordsmark],[descriptionmark],[updatatime])" +
                 "values(@columncategoryid,@languageid,@externallinks,@name,@description," +
                 "@ordernumber,@titlemark,@keywordsmark,@descriptionmark,@updatatime)",
-                Para("@columncategoryid", columnCategoryId), Para("@languageid", languageId),
-                Para("@externallinks", externalLinks), Para("@name", name), Para("@description", description),
-                Para("@ordernumber", orderNumber), Para("@titlemark", titleMark), Para("@keywordsmark", keywordsMark),
-                Para("@descriptionmark", descriptionMark), Para("@updatatime", updataTime));
+                DBHelper.Para("@columncategoryid", columnCategoryId), DBHelper.Para("@languageid", languageId),
+                DBHelper.Para("@externallinks", externalLinks), DBHelper.Para("@name", name), DBHelper.Para("@description", description),
+                DBHelper.Para("@ordernumber", orderNumber), DBHelper.Para("@titlemark", titleMark), DBHelper.Para("@keywordsmark", keywordsMark),
+                DBHelper.Para("@descriptionmark", descriptionMark), DBHelper.Para("@updatatime", updataTime));
         }
         #endregion
 
@@ -247,10 +247,10 @@ namespace ValdeVio.Access
             return Execute("update [columncategory_desc] set [columncategoryid]=@columncategoryid,[languageid]=@languageid," +
                 "[externallinks]=@externallinks,[name]=@name,[description]=@description,[ordernumber]=@ordernumber,[titlemark]=@titlemark," +
                 "[keywordsmark]=@keywordsmark,[descriptionmark]=@descriptionmark,[updatatime]=@updatatime where [ID]=@ID",
-                Para("@columncategoryid", columnCategoryId), Para("@languageid", languageId),
-                Para("@externallinks", externalLinks), Para("@name", name), Para("@description", description),
-                Para("@ordernumber", orderNumber), Para("@titlemark", titleMark), Para("@keywordsmark", keywordsMark),
-                Para("@descriptionmark", descriptionMark), Para("@updatatime", updataTime), Para("@ID", id));
+                DBHelper.Para("@columncategoryid", columnCategoryId), DBHelper.Para("@languageid", languageId),
+                DBHelper.Para("@externallinks", externalLinks), DBHelper.Para("@name", name), DBHelper.Para("@description", description),
+                DBHelper.Para("@ordernumber", orderNumber), DBHelper.Para("@titlemark", titleMark), DBHelper.Para("@keywordsmark", keywordsMark),
+                DBHelper.Para("@descriptionmark", descriptionMark), DBHelper.Para("@updatatime", updataTime), DBHelper.Para("@ID", id));
         }
         #endregion
 
@@ -272,7 +272,7 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int DeleteColumnCategoryDesc(int id)
         {
-            return Execute("delete from [columncategory_desc] where [ID]=@ID", Para("@ID", id));
+            return Execute("delete from [columncategory_desc] where [ID]=@ID", DBHelper.Para("@ID", id));
         }
 
         /// <summary>
@@ -310,17 +310,6 @@ namespace ValdeVio.Access
                 throw e;
             }
             return result;
-        }
-
-        private static OleDbParameter Para(string name, object value)
-        {
-            // null 文本写成 ''（与 SQL Server 版一致）；时间截到整秒，Jet 不收带毫秒的时间参数
-            if (value is DateTime)
-            {
-                DateTime time = (DateTime)value;
-                value = new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond);
-            }
-            return new OleDbParameter(name, value ?? "");
         }
 
         private static string IdList(string ids)

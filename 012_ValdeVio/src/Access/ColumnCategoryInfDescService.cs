@@ -117,7 +117,7 @@ namespace ValdeVio.Access
             try
             {
                 string sqlStr = "select * from [columncategoryinf_desc] where [columncategoryinfid]=@columncategoryinfid and [languageid]=@languageid";
-                return GetColumnCategoryInfDescBySql(sqlStr, 0, 0, Para("@columncategoryinfid", int.Parse(infId)), Para("@languageid", int.Parse(languageId)))[0];
+                return GetColumnCategoryInfDescBySql(sqlStr, 0, 0, DBHelper.Para("@columncategoryinfid", int.Parse(infId)), DBHelper.Para("@languageid", int.Parse(languageId)))[0];
             }
             catch (Exception)
             {
@@ -136,11 +136,11 @@ namespace ValdeVio.Access
             try
             {
                 string sqlStr = "select * from [columncategoryinf_desc] where [languageid]=@languageid";
-                List<OleDbParameter> paras = new List<OleDbParameter> { Para("@languageid", int.Parse(languageId)) };
+                List<OleDbParameter> paras = new List<OleDbParameter> { DBHelper.Para("@languageid", int.Parse(languageId)) };
                 if (title != "")
                 {
                     sqlStr += " and [title] like @title";
-                    paras.Add(Para("@title", "%" + title + "%"));
+                    paras.Add(DBHelper.Para("@title", "%" + title + "%"));
                 }
                 return GetColumnCategoryInfDescBySql(sqlStr, 0, 0, paras.ToArray());
             }
@@ -192,7 +192,7 @@ namespace ValdeVio.Access
             try
             {
                 string sqlStr = "select * from [columncategoryinf_desc] where [languageid]=@languageid and [columncategoryinfid] in(" + IdList(infIds) + ") order by [ordernumber] desc";
-                return GetColumnCategoryInfDescBySql(sqlStr, size, page, Para("@languageid", int.Parse(languageId)));
+                return GetColumnCategoryInfDescBySql(sqlStr, size, page, DBHelper.Para("@languageid", int.Parse(languageId)));
             }
             catch (Exception)
             {
@@ -222,10 +222,10 @@ namespace ValdeVio.Access
                 "[description],[titlemark],[keywordsmark],[descriptionmark],[updatatime],[ordernumber])" +
                 "values(@columncategoryinfid,@title,@languageid,@summary,@description," +
                 "@titlemark,@keywordsmark,@descriptionmark,@updatatime,@ordernumber)",
-                Para("@columncategoryinfid", columnCategoryInfId), Para("@title", title), Para("@languageid", languageId),
-                Para("@summary", summary), Para("@description", description), Para("@titlemark", titleMark),
-                Para("@keywordsmark", keywordsMark), Para("@descriptionmark", descriptionMark), Para("@updatatime", updataTime),
-                Para("@ordernumber", orderNumber));
+                DBHelper.Para("@columncategoryinfid", columnCategoryInfId), DBHelper.Para("@title", title), DBHelper.Para("@languageid", languageId),
+                DBHelper.Para("@summary", summary), DBHelper.Para("@description", description), DBHelper.Para("@titlemark", titleMark),
+                DBHelper.Para("@keywordsmark", keywordsMark), DBHelper.Para("@descriptionmark", descriptionMark), DBHelper.Para("@updatatime", updataTime),
+                DBHelper.Para("@ordernumber", orderNumber));
         }
         #endregion
 
@@ -249,10 +249,10 @@ namespace ValdeVio.Access
             return Execute("update [columncategoryinf_desc] set [columncategoryinfid]=@columncategoryinfid,[title]=@title,[languageid]=@languageid," +
                 "[summary]=@summary,[description]=@description,[titlemark]=@titlemark,[keywordsmark]=@keywordsmark," +
                 "[descriptionmark]=@descriptionmark,[updatatime]=@updatatime,[ordernumber]=@ordernumber where [ID]=@ID",
-                Para("@columncategoryinfid", columnCategoryInfId), Para("@title", title), Para("@languageid", languageId),
-                Para("@summary", summary), Para("@description", description), Para("@titlemark", titleMark),
-                Para("@keywordsmark", keywordsMark), Para("@descriptionmark", descriptionMark), Para("@updatatime", updataTime),
-                Para("@ordernumber", orderNumber), Para("@ID", id));
+                DBHelper.Para("@columncategoryinfid", columnCategoryInfId), DBHelper.Para("@title", title), DBHelper.Para("@languageid", languageId),
+                DBHelper.Para("@summary", summary), DBHelper.Para("@description", description), DBHelper.Para("@titlemark", titleMark),
+                DBHelper.Para("@keywordsmark", keywordsMark), DBHelper.Para("@descriptionmark", descriptionMark), DBHelper.Para("@updatatime", updataTime),
+                DBHelper.Para("@ordernumber", orderNumber), DBHelper.Para("@ID", id));
         }
         #endregion
 
@@ -274,7 +274,7 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int DeleteColumnCategoryInfDesc(int id)
         {
-            return Execute("delete from [columncategoryinf_desc] where [ID]=@ID", Para("@ID", id));
+            return Execute("delete from [columncategoryinf_desc] where [ID]=@ID", DBHelper.Para("@ID", id));
         }
 
         /// <summary>
@@ -312,17 +312,6 @@ namespace ValdeVio.Access
                 throw ex;
             }
             return result;
-        }
-
-        private static OleDbParameter Para(string name, object value)
-        {
-            // null 文本写成 ''（与 SQL Server 版一致）；时间截到整秒，Jet 不收带毫秒的时间参数
-            if (value is DateTime)
-            {
-                DateTime time = (DateTime)value;
-                value = new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond);
-            }
-            return new OleDbParameter(name, value ?? "");
         }
 
         private static string IdList(string ids)

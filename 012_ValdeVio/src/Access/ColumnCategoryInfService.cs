@@ -120,7 +120,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetColumnCategoryInfBySql("select * from [columncategoryinf] where [columncategoryid]=@columncategoryid", 0, 0, Para("@columncategoryid", int.Parse(columnId)));
+                return GetColumnCategoryInfBySql("select * from [columncategoryinf] where [columncategoryid]=@columncategoryid", 0, 0, DBHelper.Para("@columncategoryid", int.Parse(columnId)));
             }
             catch (Exception)
             {
@@ -186,7 +186,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetColumnCategoryInfBySql("select * from [columncategoryinf] where [ID]=@ID", 0, 0, Para("@ID", int.Parse(id)))[0];
+                return GetColumnCategoryInfBySql("select * from [columncategoryinf] where [ID]=@ID", 0, 0, DBHelper.Para("@ID", int.Parse(id)))[0];
             }
             catch (Exception)
             {
@@ -252,7 +252,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return GetColumnCategoryInfBySql("select * from [columncategoryinf] where [columncategoryid]=@columncategoryid", size, page, Para("@columncategoryid", int.Parse(columnId)));
+                return GetColumnCategoryInfBySql("select * from [columncategoryinf] where [columncategoryid]=@columncategoryid", size, page, DBHelper.Para("@columncategoryid", int.Parse(columnId)));
             }
             catch (Exception)
             {
@@ -282,10 +282,10 @@ namespace ValdeVio.Access
                 "[is_color],[color],[is_underline],[is_bold],[is_itclic],[update_flag],[updatatime])" +
                 "values(@columncategoryid,@picture,@small_pic,@big_pic,@is_color," +
                 "@color,@is_underline,@is_bold,@is_itclic,@update_flag,@updatatime)",
-                Para("@columncategoryid", columnCategoryId), Para("@picture", picture), Para("@small_pic", smallPic),
-                Para("@big_pic", bigPic), Para("@is_color", isColor), Para("@color", color), Para("@is_underline", isUnderLine),
-                Para("@is_bold", isBold), Para("@is_itclic", isItclic), Para("@update_flag", updateFlag),
-                Para("@updatatime", updataTime));
+                DBHelper.Para("@columncategoryid", columnCategoryId), DBHelper.Para("@picture", picture), DBHelper.Para("@small_pic", smallPic),
+                DBHelper.Para("@big_pic", bigPic), DBHelper.Para("@is_color", isColor), DBHelper.Para("@color", color), DBHelper.Para("@is_underline", isUnderLine),
+                DBHelper.Para("@is_bold", isBold), DBHelper.Para("@is_itclic", isItclic), DBHelper.Para("@update_flag", updateFlag),
+                DBHelper.Para("@updatatime", updataTime));
         }
         #endregion
 
@@ -309,10 +309,10 @@ namespace ValdeVio.Access
             return Execute("update [columncategoryinf] set [columncategoryid]=@columncategoryid,[picture]=@picture," +
                 "[small_pic]=@small_pic,[big_pic]=@big_pic,[is_color]=@is_color,[color]=@color,[is_underline]=@is_underline," +
                 "[is_bold]=@is_bold,[is_itclic]=@is_itclic,[update_flag]=@update_flag,[updatatime]=@updatatime where [ID]=@ID",
-                Para("@columncategoryid", columnCategoryId), Para("@picture", picture), Para("@small_pic", smallPic),
-                Para("@big_pic", bigPic), Para("@is_color", isColor), Para("@color", color), Para("@is_underline", isUnderLine),
-                Para("@is_bold", isBold), Para("@is_itclic", isItclic), Para("@update_flag", updateFlag),
-                Para("@updatatime", updataTime), Para("@ID", id));
+                DBHelper.Para("@columncategoryid", columnCategoryId), DBHelper.Para("@picture", picture), DBHelper.Para("@small_pic", smallPic),
+                DBHelper.Para("@big_pic", bigPic), DBHelper.Para("@is_color", isColor), DBHelper.Para("@color", color), DBHelper.Para("@is_underline", isUnderLine),
+                DBHelper.Para("@is_bold", isBold), DBHelper.Para("@is_itclic", isItclic), DBHelper.Para("@update_flag", updateFlag),
+                DBHelper.Para("@updatatime", updataTime), DBHelper.Para("@ID", id));
         }
 
         /// <summary>
@@ -340,7 +340,7 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int DeleteColumnCategoryInf(ColumnCategoryInf columnCategoryInf)
         {
-            return Execute("delete from [columncategoryinf] where [ID]=@ID", Para("@ID", columnCategoryInf.Id));
+            return Execute("delete from [columncategoryinf] where [ID]=@ID", DBHelper.Para("@ID", columnCategoryInf.Id));
         }
 
         /// <summary>
@@ -405,17 +405,6 @@ namespace ValdeVio.Access
                 throw ex;
             }
             return result;
-        }
-
-        private static OleDbParameter Para(string name, object value)
-        {
-            // null 文本写成 ''（与 SQL Server 版一致）；时间截到整秒，Jet 不收带毫秒的时间参数
-            if (value is DateTime)
-            {
-                DateTime time = (DateTime)value;
-                value = new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond);
-            }
-            return new OleDbParameter(name, value ?? "");
         }
 
         private static string IdList(string ids)

@@ -123,7 +123,7 @@ namespace ValdeVio.Access
         public int ModifyConfig(Config config)
         {
             List<OleDbParameter> paras = new List<OleDbParameter>(Paras(config));
-            paras.Add(Para("@ID", config.Id));
+            paras.Add(DBHelper.Para("@ID", config.Id));
             return Execute("update [config] set [website]=@website,[companyname]=@companyname,[fea_productnum]=@fea_productnum," +
                 "[new_productnum]=@new_productnum,[other_productnum]=@other_productnum,[viewstyle]=@viewstyle," +
                 "[bigimg_width]=@bigimg_width,[bigimg_height]=@bigimg_height,[smallimg_width]=@smallimg_width," +
@@ -146,7 +146,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int DeleteConfgi(int id)
         {
-            return Execute("delete from [config] where [ID]=@ID", Para("@ID", id));
+            return Execute("delete from [config] where [ID]=@ID", DBHelper.Para("@ID", id));
         }
         #endregion
 
@@ -156,31 +156,20 @@ namespace ValdeVio.Access
         private static OleDbParameter[] Paras(Config c)
         {
             return new OleDbParameter[] {
-                Para("@website", c.WebSite), Para("@companyname", c.CompanyName), Para("@fea_productnum", c.FeaProductNum),
-                Para("@new_productnum", c.NewProductNum), Para("@other_productnum", c.OtherProductNum),
-                Para("@viewstyle", c.ViewsStyle), Para("@bigimg_width", c.BigimgWidth), Para("@bigimg_height", c.BigimgHeight),
-                Para("@smallimg_width", c.SmallImgWidth), Para("@smallimg_height", c.SmallImgHeight),
-                Para("@watermark_location", c.WaterMarkLocation), Para("@watermarkpic", c.WaterMarkPic),
-                Para("@transparency", c.Transparency), Para("@template", c.Template), Para("@news_num", c.NewsNum),
-                Para("@list_num", c.ListNum), Para("@product_num", c.ProductNum), Para("@copyright_time", c.CopyrightTime),
-                Para("@news_pic_width", c.NewsPicWidth), Para("@news_pic_height", c.NewsPicHeight),
-                Para("@column_pic_width", c.ColumnPicWidth), Para("@column_pic_height", c.ColumnPicHeight),
-                Para("@sitemap", c.SiteMap), Para("@update_flag", c.UpdateFlag), Para("@skin", c.Skin),
-                Para("@online_state", c.OnlineState), Para("@onlineservices", c.OnlineServices), Para("@flow_code", c.FlowCode),
-                Para("@urlrename", c.Urlrename), Para("@urlrewrite", c.Urlrewrite), Para("@pro_showtype", c.Pro_showtype),
-                Para("@serialnumber", c.SerialNumber), Para("@smtphost", c.SmtpHost), Para("@smtpusername", c.SmtpUserName),
-                Para("@smtppassword", c.SmtpPassword), Para("@smtpemail", c.SmtpEmail) };
-        }
-
-        private static OleDbParameter Para(string name, object value)
-        {
-            // null 文本写成 ''；时间截到整秒，Jet 不收带毫秒的时间参数
-            if (value is DateTime)
-            {
-                DateTime time = (DateTime)value;
-                value = new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond);
-            }
-            return new OleDbParameter(name, value ?? "");
+                DBHelper.Para("@website", c.WebSite), DBHelper.Para("@companyname", c.CompanyName), DBHelper.Para("@fea_productnum", c.FeaProductNum),
+                DBHelper.Para("@new_productnum", c.NewProductNum), DBHelper.Para("@other_productnum", c.OtherProductNum),
+                DBHelper.Para("@viewstyle", c.ViewsStyle), DBHelper.Para("@bigimg_width", c.BigimgWidth), DBHelper.Para("@bigimg_height", c.BigimgHeight),
+                DBHelper.Para("@smallimg_width", c.SmallImgWidth), DBHelper.Para("@smallimg_height", c.SmallImgHeight),
+                DBHelper.Para("@watermark_location", c.WaterMarkLocation), DBHelper.Para("@watermarkpic", c.WaterMarkPic),
+                DBHelper.Para("@transparency", c.Transparency), DBHelper.Para("@template", c.Template), DBHelper.Para("@news_num", c.NewsNum),
+                DBHelper.Para("@list_num", c.ListNum), DBHelper.Para("@product_num", c.ProductNum), DBHelper.Para("@copyright_time", c.CopyrightTime),
+                DBHelper.Para("@news_pic_width", c.NewsPicWidth), DBHelper.Para("@news_pic_height", c.NewsPicHeight),
+                DBHelper.Para("@column_pic_width", c.ColumnPicWidth), DBHelper.Para("@column_pic_height", c.ColumnPicHeight),
+                DBHelper.Para("@sitemap", c.SiteMap), DBHelper.Para("@update_flag", c.UpdateFlag), DBHelper.Para("@skin", c.Skin),
+                DBHelper.Para("@online_state", c.OnlineState), DBHelper.Para("@onlineservices", c.OnlineServices), DBHelper.Para("@flow_code", c.FlowCode),
+                DBHelper.Para("@urlrename", c.Urlrename), DBHelper.Para("@urlrewrite", c.Urlrewrite), DBHelper.Para("@pro_showtype", c.Pro_showtype),
+                DBHelper.Para("@serialnumber", c.SerialNumber), DBHelper.Para("@smtphost", c.SmtpHost), DBHelper.Para("@smtpusername", c.SmtpUserName),
+                DBHelper.Para("@smtppassword", c.SmtpPassword), DBHelper.Para("@smtpemail", c.SmtpEmail) };
         }
 
         private static int Execute(string sql, params OleDbParameter[] paras)

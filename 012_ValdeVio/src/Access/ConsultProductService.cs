@@ -114,7 +114,7 @@ namespace ValdeVio.Access
 
             try
             {
-                line = DBHelper.ExecuteCommand(strSql, new OleDbParameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond)));
+                line = DBHelper.ExecuteCommand(strSql, DBHelper.Para("@updatatime", updataTime));
             }
             catch (Exception ex)
             {
@@ -141,7 +141,7 @@ namespace ValdeVio.Access
 
             try
             {
-                line = DBHelper.ExecuteCommand(strSql, new OleDbParameter("@updatatime", consultProduct.UpdataTime.AddTicks(-consultProduct.UpdataTime.Ticks % TimeSpan.TicksPerSecond)));
+                line = DBHelper.ExecuteCommand(strSql, DBHelper.Para("@updatatime", consultProduct.UpdataTime));
             }
             catch (Exception ex)
             {
@@ -169,7 +169,7 @@ namespace ValdeVio.Access
 
             try
             {
-                line = DBHelper.ExecuteCommand(strSql, new OleDbParameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond)));
+                line = DBHelper.ExecuteCommand(strSql, DBHelper.Para("@updatatime", updataTime));
             }
             catch (Exception ex)
             {

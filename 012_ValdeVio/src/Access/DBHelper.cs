@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Data.OleDb;
 
@@ -17,6 +18,19 @@ namespace ValdeVio.Access
         }
 
         private static readonly DbProvider provider = new DbProvider("accessprovider", "System.Data.OleDb");
+
+        /// <summary>
+        /// 参数：null 文本写成 ''（与 SQL Server 版一致）；时间截到整秒，Jet 不收带毫秒的时间参数
+        /// </summary>
+        public static OleDbParameter Para(string name, object value)
+        {
+            if (value is DateTime)
+            {
+                DateTime time = (DateTime)value;
+                value = new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond);
+            }
+            return new OleDbParameter(name, value ?? "");
+        }
 
         public static DataTable GetDataSet(string sql, params OleDbParameter[] paras)
         {

@@ -89,8 +89,8 @@ namespace ValdeVio.Access
         {
             return Execute("insert into [mail_model]([typeid],[subject],[mail_type],[content],[updatatime])" +
                 "values(@typeid,@subject,@mail_type,@content,@updatatime)",
-                Para("@typeid", typeId), Para("@subject", subject), Para("@mail_type", mailType), Para("@content", content),
-                Para("@updatatime", updataTime));
+                DBHelper.Para("@typeid", typeId), DBHelper.Para("@subject", subject), DBHelper.Para("@mail_type", mailType), DBHelper.Para("@content", content),
+                DBHelper.Para("@updatatime", updataTime));
         }
         #endregion
 
@@ -113,8 +113,8 @@ namespace ValdeVio.Access
         {
             return Execute("update [mail_model] set [typeid]=@typeid,[subject]=@subject," +
                 "[mail_type]=@mail_type,[content]=@content,[updatatime]=@updatatime where [ID]=@ID",
-                Para("@typeid", typeId), Para("@subject", subject), Para("@mail_type", mailType), Para("@content", content),
-                Para("@updatatime", updataTime), Para("@ID", id));
+                DBHelper.Para("@typeid", typeId), DBHelper.Para("@subject", subject), DBHelper.Para("@mail_type", mailType), DBHelper.Para("@content", content),
+                DBHelper.Para("@updatatime", updataTime), DBHelper.Para("@ID", id));
         }
         #endregion
 
@@ -126,7 +126,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int DeleteMailModel(int id)
         {
-            return Execute("delete from [mail_model] where [ID]=@ID", Para("@ID", id));
+            return Execute("delete from [mail_model] where [ID]=@ID", DBHelper.Para("@ID", id));
         }
         #endregion
 
@@ -142,23 +142,12 @@ namespace ValdeVio.Access
             }
             try
             {
-                return GetMailModelBySql("select * from [mail_model] where [" + column + "]=@value order by [ID]", Para("@value", number))[0];
+                return GetMailModelBySql("select * from [mail_model] where [" + column + "]=@value order by [ID]", DBHelper.Para("@value", number))[0];
             }
             catch (Exception)
             {
                 return null;
             }
-        }
-
-        private static OleDbParameter Para(string name, object value)
-        {
-            // null 文本写成 ''；时间截到整秒，Jet 不收带毫秒的时间参数
-            if (value is DateTime)
-            {
-                DateTime time = (DateTime)value;
-                value = new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond);
-            }
-            return new OleDbParameter(name, value ?? "");
         }
 
         private static int Execute(string sql, params OleDbParameter[] paras)

@@ -375,7 +375,7 @@ namespace ValdeVio.Access
                     new OleDbParameter("@keywordsmark", keywordsMark),
                     new OleDbParameter("@descriptionmark", descriptionMark),
                     new OleDbParameter("@pagename", pagename),
-                    new OleDbParameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond)),
+                    DBHelper.Para("@updatatime", updataTime),
                     new OleDbParameter("@filepath", filePath)
                 };
         }

@@ -273,7 +273,7 @@ namespace ValdeVio.Access
                     new OleDbParameter("@bigimage", bigImage),
                     new OleDbParameter("@originalimage", originalImage),
                     new OleDbParameter("@defult_image", defultImage),
-                    new OleDbParameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond))
+                    DBHelper.Para("@updatatime", updataTime)
                 };
         }
 

@@ -523,7 +523,7 @@ namespace ValdeVio.Access
                     new OleDbParameter("@price", price),
                     new OleDbParameter("@minorder", minOrder),
                     new OleDbParameter("@update_flag", updateFlag),
-                    new OleDbParameter("@updatatime", updataTime.AddTicks(-updataTime.Ticks % TimeSpan.TicksPerSecond)),
+                    DBHelper.Para("@updatatime", updataTime),
                     new OleDbParameter("@brandid", brandId)
                 };
         }

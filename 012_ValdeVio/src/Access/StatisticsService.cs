@@ -117,7 +117,7 @@ namespace ValdeVio.Access
                 SqlText(statistics.SearchText), SqlText(statistics.Domain));
             try
             {
-                line = DBHelper.ExecuteCommand(strSql, new OleDbParameter("@date_added", statistics.DateAdded.AddTicks(-statistics.DateAdded.Ticks % TimeSpan.TicksPerSecond)));
+                line = DBHelper.ExecuteCommand(strSql, DBHelper.Para("@date_added", statistics.DateAdded));
             }
             catch (Exception ex)
             {
@@ -178,7 +178,7 @@ namespace ValdeVio.Access
 
             try
             {
-                line = DBHelper.ExecuteCommand(strSql, new OleDbParameter("@date_added", statistics.DateAdded.AddTicks(-statistics.DateAdded.Ticks % TimeSpan.TicksPerSecond)));
+                line = DBHelper.ExecuteCommand(strSql, DBHelper.Para("@date_added", statistics.DateAdded));
             }
             catch (Exception ex)
             {
@@ -270,7 +270,7 @@ namespace ValdeVio.Access
                 {
                     return null;
                 }
-                s = "select [" + group + "] from [statistics] where [date_added] between  CDate('" + SqlText(dateStart) + "') and  CDate('" + SqlText(dateEnd) + "') group by [" + group + "]";
+                s = "select [" + group + "]" + s.Substring("select *".Length) + " group by [" + group + "]";
             }
             try
             {

@@ -53,7 +53,7 @@ namespace ValdeVio.Access
             try
             {
                 return GetUserPowerBySql("select * from [user_power] where [power]=@power and [userid]=@userid",
-                    Para("@power", power), Para("@userid", userId))[0];
+                    DBHelper.Para("@power", power), DBHelper.Para("@userid", userId))[0];
             }
             catch (Exception)
             {
@@ -75,7 +75,7 @@ namespace ValdeVio.Access
             }
             try
             {
-                return GetUserPowerBySql("select * from [user_power] where [userid]=@userid order by [ID]", Para("@userid", number));
+                return GetUserPowerBySql("select * from [user_power] where [userid]=@userid order by [ID]", DBHelper.Para("@userid", number));
             }
             catch (Exception)
             {
@@ -106,7 +106,7 @@ namespace ValdeVio.Access
         {
             return Execute("insert into [user_power]([userid],[power],[updatatime])" +
                 "values(@userid,@power,@updatatime)",
-                Para("@userid", userId), Para("@power", power), Para("@updatatime", updataTime));
+                DBHelper.Para("@userid", userId), DBHelper.Para("@power", power), DBHelper.Para("@updatatime", updataTime));
         }
         #endregion
 
@@ -128,7 +128,7 @@ namespace ValdeVio.Access
         public int ModifyUserPower(int userId, string power, DateTime updataTime, int id)
         {
             return Execute("update [user_power] set [userid]=@userid,[power]=@power,[updatatime]=@updatatime where [ID]=@ID",
-                Para("@userid", userId), Para("@power", power), Para("@updatatime", updataTime), Para("@ID", id));
+                DBHelper.Para("@userid", userId), DBHelper.Para("@power", power), DBHelper.Para("@updatatime", updataTime), DBHelper.Para("@ID", id));
         }
         #endregion
 
@@ -140,7 +140,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int DeleteUserPower(int id)
         {
-            return Execute("delete from [user_power] where [ID]=@ID", Para("@ID", id));
+            return Execute("delete from [user_power] where [ID]=@ID", DBHelper.Para("@ID", id));
         }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace ValdeVio.Access
         {
             try
             {
-                return DBHelper.ExecuteCommand("delete from [user_power] where [userid]=@userid", Para("@userid", int.Parse(userId)));
+                return DBHelper.ExecuteCommand("delete from [user_power] where [userid]=@userid", DBHelper.Para("@userid", int.Parse(userId)));
             }
             catch (Exception)
             {
@@ -160,17 +160,6 @@ namespace ValdeVio.Access
             }
         }
         #endregion
-
-        private static OleDbParameter Para(string name, object value)
-        {
-            // null 文本写成 ''；时间截到整秒，Jet 不收带毫秒的时间参数
-            if (value is DateTime)
-            {
-                DateTime time = (DateTime)value;
-                value = new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond);
-            }
-            return new OleDbParameter(name, value ?? "");
-        }
 
         private static int Execute(string sql, params OleDbParameter[] paras)
         {

@@ -57,7 +57,7 @@ namespace ValdeVio.Access
         public Users GetUserByNameAndPwd(string loginName, string password)
         {
             return GetFirst("select * from [user] where [loginname]=@loginname and [password]=@password",
-                Para("@loginname", loginName), Para("@password", password));
+                DBHelper.Para("@loginname", loginName), DBHelper.Para("@password", password));
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace ValdeVio.Access
             try
             {
                 object password = DBHelper.GetScalar("select [password] from [user] where [loginname]=@loginname and [email]=@email",
-                    Para("@loginname", loginName), Para("@email", email));
+                    DBHelper.Para("@loginname", loginName), DBHelper.Para("@email", email));
                 return password == null ? "" : password.ToString();
             }
             catch (Exception)
@@ -108,7 +108,7 @@ namespace ValdeVio.Access
             {
                 return null;
             }
-            return GetFirst("select * from [user] where [ID]=@ID", Para("@ID", number));
+            return GetFirst("select * from [user] where [ID]=@ID", DBHelper.Para("@ID", number));
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public Users GetUserByName(string name)
         {
-            return GetFirst("select * from [user] where [loginname]=@loginname", Para("@loginname", name));
+            return GetFirst("select * from [user] where [loginname]=@loginname", DBHelper.Para("@loginname", name));
         }
         #endregion
 
@@ -132,9 +132,9 @@ namespace ValdeVio.Access
         {
             return Execute("insert into [user]([loginname],[realname],[password],[user_type],[phone],[email],[lastlogintime],[ip],[updatatime])" +
                 "values(@loginname,@realname,@password,@user_type,@phone,@email,@lastlogintime,@ip,@updatatime)",
-                Para("@loginname", users.LoginName), Para("@realname", users.RealName), Para("@password", users.Password),
-                Para("@user_type", users.UserType), Para("@phone", users.Phone), Para("@email", users.Email),
-                Para("@lastlogintime", users.LastLoginTime), Para("@ip", users.IP), Para("@updatatime", users.UpdataTime));
+                DBHelper.Para("@loginname", users.LoginName), DBHelper.Para("@realname", users.RealName), DBHelper.Para("@password", users.Password),
+                DBHelper.Para("@user_type", users.UserType), DBHelper.Para("@phone", users.Phone), DBHelper.Para("@email", users.Email),
+                DBHelper.Para("@lastlogintime", users.LastLoginTime), DBHelper.Para("@ip", users.IP), DBHelper.Para("@updatatime", users.UpdataTime));
         }
 
         /// <summary>
@@ -145,9 +145,9 @@ namespace ValdeVio.Access
         {
             return Execute("insert into [user]([loginname],[realname],[password],[user_type],[phone],[email],[lastlogintime],[ip],[updatatime])" +
                 "values(@loginname,@realname,@password,@user_type,@phone,@email,@lastlogintime,@ip,@updatatime)",
-                Para("@loginname", loginName), Para("@realname", realName), Para("@password", password),
-                Para("@user_type", userType), Para("@phone", phone), Para("@email", email),
-                Para("@lastlogintime", Convert.ToDateTime(lastLoginTime)), Para("@ip", ip), Para("@updatatime", updataTime));
+                DBHelper.Para("@loginname", loginName), DBHelper.Para("@realname", realName), DBHelper.Para("@password", password),
+                DBHelper.Para("@user_type", userType), DBHelper.Para("@phone", phone), DBHelper.Para("@email", email),
+                DBHelper.Para("@lastlogintime", Convert.ToDateTime(lastLoginTime)), DBHelper.Para("@ip", ip), DBHelper.Para("@updatatime", updataTime));
         }
         #endregion
 
@@ -161,10 +161,10 @@ namespace ValdeVio.Access
         {
             return Execute("update [user] set [loginname]=@loginname,[realname]=@realname,[password]=@password,[user_type]=@user_type," +
                 "[phone]=@phone,[email]=@email,[lastlogintime]=@lastlogintime,[ip]=@ip,[updatatime]=@updatatime where [ID]=@ID",
-                Para("@loginname", users.LoginName), Para("@realname", users.RealName), Para("@password", users.Password),
-                Para("@user_type", users.UserType), Para("@phone", users.Phone), Para("@email", users.Email),
-                Para("@lastlogintime", users.LastLoginTime), Para("@ip", users.IP), Para("@updatatime", users.UpdataTime),
-                Para("@ID", users.Id));
+                DBHelper.Para("@loginname", users.LoginName), DBHelper.Para("@realname", users.RealName), DBHelper.Para("@password", users.Password),
+                DBHelper.Para("@user_type", users.UserType), DBHelper.Para("@phone", users.Phone), DBHelper.Para("@email", users.Email),
+                DBHelper.Para("@lastlogintime", users.LastLoginTime), DBHelper.Para("@ip", users.IP), DBHelper.Para("@updatatime", users.UpdataTime),
+                DBHelper.Para("@ID", users.Id));
         }
 
         /// <summary>
@@ -175,10 +175,10 @@ namespace ValdeVio.Access
         {
             return Execute("update [user] set [loginname]=@loginname,[realname]=@realname,[password]=@password,[user_type]=@user_type," +
                 "[phone]=@phone,[email]=@email,[lastlogintime]=@lastlogintime,[ip]=@ip,[updatatime]=@updatatime where [ID]=@ID",
-                Para("@loginname", loginName), Para("@realname", realName), Para("@password", password),
-                Para("@user_type", userType), Para("@phone", phone), Para("@email", email),
-                Para("@lastlogintime", Convert.ToDateTime(lastLoginTime)), Para("@ip", ip), Para("@updatatime", updataTime),
-                Para("@ID", id));
+                DBHelper.Para("@loginname", loginName), DBHelper.Para("@realname", realName), DBHelper.Para("@password", password),
+                DBHelper.Para("@user_type", userType), DBHelper.Para("@phone", phone), DBHelper.Para("@email", email),
+                DBHelper.Para("@lastlogintime", Convert.ToDateTime(lastLoginTime)), DBHelper.Para("@ip", ip), DBHelper.Para("@updatatime", updataTime),
+                DBHelper.Para("@ID", id));
         }
         #endregion
 
@@ -190,7 +190,7 @@ namespace ValdeVio.Access
         /// <returns>影响行数</returns>
         public int DeleteUsers(int id)
         {
-            return Execute("delete from [user] where [ID]=@ID", Para("@ID", id));
+            return Execute("delete from [user] where [ID]=@ID", DBHelper.Para("@ID", id));
         }
         #endregion
 
@@ -205,17 +205,6 @@ namespace ValdeVio.Access
             {
                 return null;
             }
-        }
-
-        private static OleDbParameter Para(string name, object value)
-        {
-            // null 文本写成 ''；时间截到整秒，Jet 不收带毫秒的时间参数
-            if (value is DateTime)
-            {
-                DateTime time = (DateTime)value;
-                value = new DateTime(time.Ticks - time.Ticks % TimeSpan.TicksPerSecond);
-            }
-            return new OleDbParameter(name, value ?? "");
         }
 
         private static int Execute(string sql, params OleDbParameter[] paras)
