@@ -94,7 +94,7 @@ namespace ValdeVio.Access
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
         }
@@ -292,7 +292,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return line;

@@ -54,7 +54,7 @@ namespace ValdeVio.Access
             }
             catch (Exception ex)
             {
-                System.Console.WriteLine(ex.Message.ToString());
+                System.Console.WriteLine(ex.Message);
                 throw ex;
             }
         }
@@ -76,7 +76,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 i = -1;
-                System.Console.WriteLine(ex.Message.ToString());
+                System.Console.WriteLine(ex.Message);
                 throw ex;
             }
             return i;
@@ -99,7 +99,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 i = -1;
-                System.Console.WriteLine(ex.Message.ToString());
+                System.Console.WriteLine(ex.Message);
                 throw ex;
             }
             return i;
@@ -122,7 +122,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 i = -1;
-                System.Console.WriteLine(ex.Message.ToString());
+                System.Console.WriteLine(ex.Message);
                 throw ex;
             }
             return i;
@@ -144,7 +144,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 i = -1;
-                System.Console.WriteLine(ex.Message.ToString());
+                System.Console.WriteLine(ex.Message);
                 throw ex;
             }
             return i;
@@ -166,7 +166,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 i = -1;
-                System.Console.WriteLine(ex.Message.ToString());
+                System.Console.WriteLine(ex.Message);
                 throw ex;
             }
             return i;
@@ -188,7 +188,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 i = -1;
-                System.Console.WriteLine(ex.Message.ToString());
+                System.Console.WriteLine(ex.Message);
                 throw ex;
             }
             return i;

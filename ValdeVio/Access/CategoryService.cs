@@ -47,7 +47,7 @@ namespace ValdeVio.Access
             }
             catch (Exception e)
             {
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
         }
@@ -247,7 +247,7 @@ namespace ValdeVio.Access
             catch (Exception e)
             {
                 result = -1;
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
             return result;
@@ -282,7 +282,7 @@ namespace ValdeVio.Access
             catch (Exception e)
             {
                 result = -1;
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
             return result;
@@ -348,7 +348,7 @@ namespace ValdeVio.Access
             catch (Exception e)
             {
                 result = -1;
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
             return result;

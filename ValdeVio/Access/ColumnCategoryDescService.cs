@@ -99,7 +99,7 @@ namespace ValdeVio.Access
             }
             catch (Exception e)
             {
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
         }
@@ -306,7 +306,7 @@ namespace ValdeVio.Access
             catch (Exception e)
             {
                 result = -1;
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
             return result;

@@ -106,7 +106,7 @@ namespace ValdeVio.Access
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
         }
@@ -401,7 +401,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;

@@ -81,7 +81,7 @@ namespace ValdeVio
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
             }
@@ -102,7 +102,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                    throw e;
                 }
                 return result;
@@ -125,7 +125,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
                 return result;
@@ -147,7 +147,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
                 return result;
@@ -169,7 +169,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
                 return result;
@@ -192,7 +192,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
                 return result;
@@ -214,7 +214,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
                 return result;

@@ -64,7 +64,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
 
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
         }
@@ -89,7 +89,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -119,7 +119,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -146,7 +146,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -174,7 +174,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -197,7 +197,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 

@@ -37,7 +37,7 @@ namespace ValdeVio.Access
             }
             catch (Exception err)
             {
-                Console.WriteLine(err.Message.ToString());
+                Console.WriteLine(err.Message);
                 // Rethrowing with "throw err" resets the stack trace to this method, so the caller
                 // sees the origin here and not inside DBHelper.
                 throw err;
@@ -63,7 +63,7 @@ namespace ValdeVio.Access
                 // The -1 is never returned because the catch always rethrows. Callers get either
                 // the affected-row count or an exception.
                 id = -1;
-                Console.WriteLine(err.Message.ToString());
+                Console.WriteLine(err.Message);
                 throw err;
                 
             }
@@ -88,7 +88,7 @@ namespace ValdeVio.Access
             catch (Exception err)
             {
                 id = -1;
-                Console.WriteLine(err.Message.ToString());
+                Console.WriteLine(err.Message);
                 throw err;
                 
             }
@@ -112,7 +112,7 @@ namespace ValdeVio.Access
             catch (Exception err)
             {
                 backInt = -1;
-                Console.WriteLine(err.Message.ToString());
+                Console.WriteLine(err.Message);
                 throw err;
                 
             }
@@ -136,7 +136,7 @@ namespace ValdeVio.Access
             catch (Exception err)
             {
                 backInt = -1;
-                Console.WriteLine(err.Message.ToString());
+                Console.WriteLine(err.Message);
                 throw err;
 
             }
@@ -159,7 +159,7 @@ namespace ValdeVio.Access
             catch (Exception err)
             {
                 backInt = -1;
-                Console.WriteLine(err.Message.ToString());
+                Console.WriteLine(err.Message);
                 throw err;
 
             }

@@ -39,7 +39,7 @@ namespace ValdeVio.Access
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
         }
@@ -160,7 +160,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return line;

@@ -97,7 +97,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
 
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
         }
@@ -122,7 +122,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -156,7 +156,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -183,7 +183,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -218,7 +218,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -242,7 +242,7 @@ namespace ValdeVio.Access
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
