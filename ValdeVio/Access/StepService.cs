@@ -22,14 +22,14 @@ namespace ValdeVio.Access
         {
             try
             {
-                int num1 = Insert("user", "loginname,password,ip,updatatime,user_type,email", name, password, ip, DateTime.Now, 1, email);
+                int userRows = Insert("user", "loginname,password,ip,updatatime,user_type,email", name, password, ip, DateTime.Now, 1, email);
                 int userId = MaxId("user");
-                int num2 = 0;
+                int powerRows = 0;
                 foreach (string power in powers.Split(','))
                 {
-                    num2 = Insert("user_power", "userid,power", userId, power);
+                    powerRows = Insert("user_power", "userid,power", userId, power);
                 }
-                return num1 > 0 && num2 > 0;
+                return userRows > 0 && powerRows > 0;
             }
             catch (Exception)
             {
@@ -123,9 +123,9 @@ namespace ValdeVio.Access
                 IList<Language> list = new LanguageService().GetAllLanguage();
                 for (int i = 0; i < columns.GetLength(0); i++)
                 {
-                    int num = Insert("columncategory", "parentid,cate_type,state,type,manage_link,flag,updatatime",
+                    int rows = Insert("columncategory", "parentid,cate_type,state,type,manage_link,flag,updatatime",
                         0, int.Parse(columns[i, 0]), true, 0, columns[i, 1], columns[i, 2], DateTime.Now);
-                    if (num > 0 && list != null && list.Count > 1)
+                    if (rows > 0 && list != null && list.Count > 1)
                     {
                         int id = MaxId("columncategory");
                         for (int k = 0; k < 2; k++)
@@ -203,11 +203,11 @@ namespace ValdeVio.Access
             try
             {
                 string copyright = DateTime.Now.Year.ToString() + " - " + (DateTime.Now.Year + 1).ToString();
-                int num = Insert("config", "website,fea_productnum,new_productnum,other_productnum,viewstyle,bigimg_width,bigimg_height,smallimg_width,smallimg_height,watermark_location,template,news_num,list_num,product_num," +
+                int rows = Insert("config", "website,fea_productnum,new_productnum,other_productnum,viewstyle,bigimg_width,bigimg_height,smallimg_width,smallimg_height,watermark_location,template,news_num,list_num,product_num," +
                     "copyright_time,news_pic_width,news_pic_height,column_pic_width,column_pic_height,sitemap,update_flag,skin,online_state,flow_code,urlrename,urlrewrite,pro_showtype",
                     website, 5, 5, 5, 1, 250, 250, 110, 110, 0, "default", 5, 20, 8,
                     copyright, 100, 80, 200, 200, "1|daily|0.7|weekly|0.8|daily", true, "blue_2010", true, "<script type=\"text/javascript\" src=\"$weburl$/js/statistics.js\"></script>", true, false, 0);
-                return num > 0;
+                return rows > 0;
             }
             catch (Exception)
             {
