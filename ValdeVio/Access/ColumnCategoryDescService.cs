@@ -31,11 +31,11 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public IList<ColumnCategoryDesc> GetColumnCategoryDescBySql(string sqlStr, params OleDbParameter[] paras)
         {
-            IList<ColumnCategoryDesc> todoLists = new List<ColumnCategoryDesc>();
+            IList<ColumnCategoryDesc> list = new List<ColumnCategoryDesc>();
             try
             {
-                DataTable dataSet = DBHelper.GetDataSet(sqlStr, paras);
-                foreach (DataRow row in dataSet.Rows)
+                DataTable dt = DBHelper.GetDataSet(sqlStr, paras);
+                foreach (DataRow row in dt.Rows)
                 {
                     ColumnCategoryDesc model = new ColumnCategoryDesc();
                     try
@@ -93,9 +93,9 @@ namespace ValdeVio.Access
                         model.UpdataTime = Convert.ToDateTime(row["updatatime"]);
                     }
                     catch { }
-                    todoLists.Add(model);
+                    list.Add(model);
                 }
-                return todoLists;
+                return list;
             }
             catch (Exception e)
             {

@@ -19,13 +19,13 @@ namespace ValdeVio
             /// <returns>栏目模块列表</returns>
             public  IList<ColumnCategory> GetColumnCategoryBySql(string sqlStr)
             {
-                IList<Jaldenia_Models.ColumnCategory> todoLists = new List<ColumnCategory>();
+                IList<Jaldenia_Models.ColumnCategory> list = new List<ColumnCategory>();
                 try
                 {
                   
-                    DataTable dataSet = DBHelper.GetDataSet(sqlStr);
+                    DataTable dt = DBHelper.GetDataSet(sqlStr);
                    
-                        foreach (DataRow row in dataSet.Rows)
+                        foreach (DataRow row in dt.Rows)
                         {
                             ColumnCategory model = new ColumnCategory();
                             try
@@ -74,10 +74,10 @@ namespace ValdeVio
                             }
                             catch { }
 
-                            todoLists.Add(model);
+                            list.Add(model);
                         }
                     
-                    return todoLists;
+                    return list;
                 }
                 catch (Exception e)
                 {
