@@ -189,10 +189,10 @@ namespace ValdeVio.Access
         {
             int line;
 
-            string ss = string.Format("Delete from [consult_product]  where [ID]={0}", id);
+            string strSql = string.Format("Delete from [consult_product]  where [ID]={0}", id);
             try
             {
-                line = DBHelper.ExecuteCommand(ss);
+                line = DBHelper.ExecuteCommand(strSql);
             }
             catch (Exception ex)
             {

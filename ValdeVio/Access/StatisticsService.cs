@@ -234,10 +234,10 @@ namespace ValdeVio.Access
         {
             int line;
 
-            string ss = string.Format("delete from [statistics]  where [ID]={0}",id);
+            string strSql = string.Format("delete from [statistics]  where [ID]={0}",id);
             try
             {
-                line = DBHelper.ExecuteCommand(ss);
+                line = DBHelper.ExecuteCommand(strSql);
             }
             catch (Exception ex)
             {
@@ -260,7 +260,7 @@ namespace ValdeVio.Access
             // CDate makes Access parse both bounds as dates, and between includes both ends. A
             // bare date such as 2020-01-31 as the end bound stops at midnight, so later times that
             // day are left out.
-            string s = "select * from [statistics] where [date_added] between  CDate('" + SqlText(dateStart) + "') and  CDate('" + SqlText(dateEnd) + "')";
+            string strSql = "select * from [statistics] where [date_added] between  CDate('" + SqlText(dateStart) + "') and  CDate('" + SqlText(dateEnd) + "')";
             if (group != "")
             {
                 // The group name is placed into the SQL bracketed but unescaped, so only letters,
@@ -270,11 +270,11 @@ namespace ValdeVio.Access
                 {
                     return null;
                 }
-                s = "select [" + group + "]" + s.Substring("select *".Length) + " group by [" + group + "]";
+                strSql = "select [" + group + "]" + strSql.Substring("select *".Length) + " group by [" + group + "]";
             }
             try
             {
-                return GetStatisticsBySql(s);
+                return GetStatisticsBySql(strSql);
             }
             catch (Exception ex)
             {
