@@ -66,20 +66,20 @@ namespace ValdeVio.Access
         public int AddCategoryDesc(CategoryDesc categoryDesc)
         {
             string sql = "insert into [category_desc]([categoryid],[languageid],[name],[summary],[description],[ordernumber],[titlemark],[keywordsmark],[descriptionmark],[pagename],[updatatime])values({0},{1},'{2}','{3}','{4}',{5},'{6}','{7}','{8}','{9}',@updatatime)";
-            int i;
+            int result;
             String sqlstr = string.Format(sql, categoryDesc.CategoryId, categoryDesc.LanguageId, SqlText(categoryDesc.Name), SqlText(categoryDesc.Summary), SqlText(categoryDesc.Description), categoryDesc.OrderNumber, SqlText(categoryDesc.TitleMark), SqlText(categoryDesc.KeyWordsMark), SqlText(categoryDesc.DescriptionMark), SqlText(categoryDesc.Pagename));
             try
             {
-                i = DBHelper.ExecuteCommand(sqlstr, DBHelper.Para("@updatatime", categoryDesc.UpdataTime));
+                result = DBHelper.ExecuteCommand(sqlstr, DBHelper.Para("@updatatime", categoryDesc.UpdataTime));
 
             }
             catch (Exception ex)
             {
-                i = -1;
+                result = -1;
                 System.Console.WriteLine(ex.Message);
                 throw ex;
             }
-            return i;
+            return result;
         }
 
         /// <summary>
@@ -89,20 +89,20 @@ namespace ValdeVio.Access
         public int AddCategoryDesc(Int32 categoryId, Int32 languageId, String name, String summary, String description, Int32 orderNumber, String titleMark, String keywordsMark, String descriptionMark, String pagename, DateTime updataTime)
         {
             string sql = "insert into [category_desc]([categoryid],[languageid],[name],[summary],[description],[ordernumber],[titlemark],[keywordsmark],[descriptionmark],[pagename],[updatatime])values({0},{1},'{2}','{3}','{4}',{5},'{6}','{7}','{8}','{9}',@updatatime)";
-            int i;
+            int result;
             String sqlstr = string.Format(sql, categoryId, languageId, SqlText(name), SqlText(summary), SqlText(description), orderNumber, SqlText(titleMark), SqlText(keywordsMark), SqlText(descriptionMark), SqlText(pagename));
             try
             {
-                i = DBHelper.ExecuteCommand(sqlstr, DBHelper.Para("@updatatime", updataTime));
+                result = DBHelper.ExecuteCommand(sqlstr, DBHelper.Para("@updatatime", updataTime));
 
             }
             catch (Exception ex)
             {
-                i = -1;
+                result = -1;
                 System.Console.WriteLine(ex.Message);
                 throw ex;
             }
-            return i;
+            return result;
         }
 
         /// <summary>
@@ -112,20 +112,20 @@ namespace ValdeVio.Access
         public int ModifyCategoryDesc(CategoryDesc categoryDesc)
         {
             string sql = "update [category_desc] Set [categoryid]={0},[languageid]={1},[name]='{2}',[summary]='{3}',[description]='{4}',[ordernumber]={5},[titlemark]='{6}',[keywordsmark]='{7}',[descriptionmark]='{8}',[pagename]='{9}',[updatatime]=@updatatime where [ID]={10}";
-            int i;
+            int result;
             String sqlstr = string.Format(sql, categoryDesc.CategoryId, categoryDesc.LanguageId, SqlText(categoryDesc.Name), SqlText(categoryDesc.Summary), SqlText(categoryDesc.Description), categoryDesc.OrderNumber, SqlText(categoryDesc.TitleMark), SqlText(categoryDesc.KeyWordsMark), SqlText(categoryDesc.DescriptionMark), SqlText(categoryDesc.Pagename), categoryDesc.Id);
             try
             {
-                i = DBHelper.ExecuteCommand(sqlstr, DBHelper.Para("@updatatime", categoryDesc.UpdataTime));
+                result = DBHelper.ExecuteCommand(sqlstr, DBHelper.Para("@updatatime", categoryDesc.UpdataTime));
 
             }
             catch (Exception ex)
             {
-                i = -1;
+                result = -1;
                 System.Console.WriteLine(ex.Message);
                 throw ex;
             }
-            return i;
+            return result;
         }
 
         /// <summary>
@@ -135,19 +135,19 @@ namespace ValdeVio.Access
         public int ModifyCategoryDesc(Int32 categoryId, Int32 languageId, String name, String summary, String description, Int32 orderNumber, String titleMark, String keywordsMark, String descriptionMark, String pagename, DateTime updataTime, Int32 id)
         {
             string sql = "update [category_desc] Set [categoryid]={0},[languageid]={1},[name]='{2}',[summary]='{3}',[description]='{4}',[ordernumber]={5},[titlemark]='{6}',[keywordsmark]='{7}',[descriptionmark]='{8}',[pagename]='{9}',[updatatime]=@updatatime where [ID]={10}";
-            int i;
+            int result;
             String sqlstr = string.Format(sql, categoryId, languageId, SqlText(name), SqlText(summary), SqlText(description), orderNumber, SqlText(titleMark), SqlText(keywordsMark), SqlText(descriptionMark), SqlText(pagename), id);
             try
             {
-                i = DBHelper.ExecuteCommand(sqlstr, DBHelper.Para("@updatatime", updataTime));
+                result = DBHelper.ExecuteCommand(sqlstr, DBHelper.Para("@updatatime", updataTime));
             }
             catch (Exception ex)
             {
-                i = -1;
+                result = -1;
                 System.Console.WriteLine(ex.Message);
                 throw ex;
             }
-            return i;
+            return result;
         }
 
         /// <summary>
@@ -156,20 +156,20 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int DeleteCategoryDesc(CategoryDesc categoryDesc)
         {
-            int i;
+            int result;
             String sqlstr = string.Format("Delete from [category_desc] Where [ID]={0}", categoryDesc.Id);
             try
             {
-                i = DBHelper.ExecuteCommand(sqlstr);
+                result = DBHelper.ExecuteCommand(sqlstr);
 
             }
             catch (Exception ex)
             {
-                i = -1;
+                result = -1;
                 System.Console.WriteLine(ex.Message);
                 throw ex;
             }
-            return i;
+            return result;
         }
 
         /// <summary>
@@ -178,20 +178,20 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int DeleteCategoryDesc(Int32 id)
         {
-            int i;
+            int result;
             String sqlstr = string.Format("Delete from [category_desc] Where [ID]={0}", id);
             try
             {
-                i = DBHelper.ExecuteCommand(sqlstr);
+                result = DBHelper.ExecuteCommand(sqlstr);
 
             }
             catch (Exception ex)
             {
-                i = -1;
+                result = -1;
                 System.Console.WriteLine(ex.Message);
                 throw ex;
             }
-            return i;
+            return result;
         }
 
 

@@ -52,22 +52,22 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int AddCountry(Country country)
         {
-            int id;
+            int backInt;
             string sql = string.Format("insert into [country]([name],[countrynum],[value])values('{0}','{1}','{2}')", EscapeSql(country.Name), EscapeSql(country.Countrynum), EscapeSql(country.Value));
             try
             {
-                id = DBHelper.ExecuteCommand(sql);
+                backInt = DBHelper.ExecuteCommand(sql);
             }
             catch (Exception err)
             {
                 // The -1 is never returned because the catch always rethrows. Callers get either
                 // the affected-row count or an exception.
-                id = -1;
+                backInt = -1;
                 Console.WriteLine(err.Message);
                 throw err;
                 
             }
-            return id;
+            return backInt;
             
         }
         /// <summary>
@@ -79,20 +79,20 @@ namespace ValdeVio.Access
         /// <returns></returns>
         public int AddCountry(string name, string countryNum, string value)
         {
-            int id;
+            int backInt;
             string sql = string.Format("insert into [country]([name],[countrynum],[value])values('{0}','{1}','{2}')", EscapeSql(name), EscapeSql(countryNum), EscapeSql(value));
             try
             {
-                id = DBHelper.ExecuteCommand(sql);
+                backInt = DBHelper.ExecuteCommand(sql);
             }
             catch (Exception err)
             {
-                id = -1;
+                backInt = -1;
                 Console.WriteLine(err.Message);
                 throw err;
                 
             }
-            return id;
+            return backInt;
 
         }
         /// <summary>
