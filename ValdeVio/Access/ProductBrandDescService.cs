@@ -215,10 +215,10 @@ namespace ValdeVio.Access
             string sqlStr = "select max(ordernumber) from [product_brand_desc]";
             try
             {
-                object obj = DBHelper.GetScalar(sqlStr);
+                object max = DBHelper.GetScalar(sqlStr);
                 // DBNull from an empty table is not null, so Convert throws and the catch returns
                 // 0.
-                return Convert.ToInt16(obj == null ? "0" : obj);
+                return Convert.ToInt16(max == null ? "0" : max);
             }
             catch (Exception)
             {

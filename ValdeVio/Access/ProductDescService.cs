@@ -142,8 +142,8 @@ namespace ValdeVio.Access
         {
             try
             {
-                object obj = DBHelper.GetScalar("select max([ordernumber]) from [product_desc]");
-                return obj == null || obj == DBNull.Value ? 0 : Convert.ToInt32(obj);
+                object max = DBHelper.GetScalar("select max([ordernumber]) from [product_desc]");
+                return max == null || max == DBNull.Value ? 0 : Convert.ToInt32(max);
             }
             catch (Exception)
             {

@@ -125,8 +125,8 @@ namespace ValdeVio.Access
         {
             try
             {
-                object obj = DBHelper.GetScalar("select max([ordernumber]) from [taglist]");
-                return Convert.ToInt32(obj == null ? "0" : obj);
+                object max = DBHelper.GetScalar("select max([ordernumber]) from [taglist]");
+                return Convert.ToInt32(max == null ? "0" : max);
             }
             catch (Exception)
             {
