@@ -224,12 +224,12 @@ namespace ValdeVio.Access
         /// </summary>
         /// <param name="where">筛选条件，空为全部</param>
         /// <returns></returns>
-        public IList<ColumnCategoryInf> GetColumnCategoryInfByWhere(string @where)
+        public IList<ColumnCategoryInf> GetColumnCategoryInfByWhere(string where)
         {
             string sqlStr = "select * from [columncategoryinf]";
-            if (!string.IsNullOrEmpty(@where))
+            if (!string.IsNullOrEmpty(where))
             {
-                sqlStr += " where " + @where;
+                sqlStr += " where " + where;
             }
             try
             {
