@@ -8,11 +8,7 @@ namespace EvveTec
     /// </summary>
     public class AccessFactory : JaldeniaAbstractFactory
     {
-        /// <summary>
-        /// Keeps the base class spelling CreateAdverService, because an override must match the
-        /// abstract name exactly.
-        /// </summary>
-        public override Jaldenia_IDAL.IAdvertService CreateAdverService()
+        public override Jaldenia_IDAL.IAdvertService CreateAdvertService()
         {
             return new ValdeVio.Access.AdvertService();
         }

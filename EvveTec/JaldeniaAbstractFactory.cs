@@ -6,11 +6,7 @@ namespace EvveTec
     /// </summary>
     public abstract class JaldeniaAbstractFactory
     {
-        /// <summary>
-        /// The name is spelled CreateAdverService in both factories and all callers; renaming it
-        /// means changing every override together.
-        /// </summary>
-        public abstract Jaldenia_IDAL.IAdvertService CreateAdverService();
+        public abstract Jaldenia_IDAL.IAdvertService CreateAdvertService();
         public abstract Jaldenia_IDAL.ICategoryDescService CreateCategoryDescService();
         public abstract Jaldenia_IDAL.ICategoryService CreateCategoryService();
         public abstract Jaldenia_IDAL.IColumnCategoryDescService CreateColumnCategoryDescService();
@@ -58,17 +54,17 @@ namespace EvveTec
             string dbtype = System.Configuration.ConfigurationSettings.AppSettings["dbtype"].ToString();
             // Stays null when the setting matches neither case, so callers get null back and fail
             // on their first Create call, not here.
-            JaldeniaAbstractFactory nf = null;
+            JaldeniaAbstractFactory factory = null;
             switch (dbtype)
             { 
                 case "mssql":
-                    nf = new MssqlFactory();
+                    factory = new MssqlFactory();
                     break;
                 case "access":
-                    nf = new AccessFactory();
+                    factory = new AccessFactory();
                     break;
             }
-            return nf;
+            return factory;
         }
     }
 }

@@ -8,11 +8,7 @@ namespace EvveTec
     /// </summary>
     public class MssqlFactory : JaldeniaAbstractFactory
     {
-        /// <summary>
-        /// The name must match the abstract CreateAdverService exactly, even though the class it
-        /// returns is AdvertService.
-        /// </summary>
-        public override Jaldenia_IDAL.IAdvertService CreateAdverService()
+        public override Jaldenia_IDAL.IAdvertService CreateAdvertService()
         {
             return new ValdeVio.Mssql.AdvertService();
         }

@@ -14,9 +14,9 @@ namespace PelneTro
     {
 
         /// <summary>
-        /// The factory method name is used as it stands; created once and shared.
+        /// Created once by the factory and shared.
         /// </summary>
-        public static IAdvertService advertService = JaldeniaAbstractFactory.ChooseFactory().CreateAdverService();
+        public static IAdvertService advertService = JaldeniaAbstractFactory.ChooseFactory().CreateAdvertService();
 
         public static bool AddAdvert(Advert advert)
         { return advertService.AddAdvert(advert) > 0; }
