@@ -178,8 +178,8 @@ bool updateFlag, DateTime updataTime)
             // Compares the flag stored for this id with the one expected. For example, a stored
             // "product" and an expected "product" give true. If no flag is found, the result is
             // only true when flag itself is null.
-            string tmp = GetFlagById(id);
-            if (tmp == flag)
+            string storedFlag = GetFlagById(id);
+            if (storedFlag == flag)
                 return true;
             else
                 return false;

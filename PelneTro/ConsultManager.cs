@@ -44,7 +44,7 @@ namespace PelneTro
             }
 
           /// <summary>
-          /// The where clause is passed through unchanged; the method name is used as it stands.
+          /// The where clause is passed through unchanged.
           /// </summary>
           public static IList<Consult> GetConsutByWhere(string strWhere)
           { return consultService.GetConsutByWhere(strWhere); }

@@ -239,11 +239,11 @@ string pagename, DateTime updataTime, string filePath, int id)
         }
 
         /// <summary>
-        /// Paged variant: currentPage and rowPge choose the slice. The five-argument overload above
+        /// Paged variant: currentPage and rowPage choose the slice. The five-argument overload above
         /// takes a count instead.
         /// </summary>
-        public static IList<ProductDesc> GetProductDescByIdsAndLanguageId(string strWhere, string order, string order_value, string languageId, int currentPage, int rowPge) {
-            return productDescService.GetProductDescByIdsAndLanguageId(strWhere, order, order_value, languageId, currentPage, rowPge);
+        public static IList<ProductDesc> GetProductDescByIdsAndLanguageId(string strWhere, string order, string order_value, string languageId, int currentPage, int rowPage) {
+            return productDescService.GetProductDescByIdsAndLanguageId(strWhere, order, order_value, languageId, currentPage, rowPage);
         }
 
         

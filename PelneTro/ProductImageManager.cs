@@ -188,8 +188,8 @@ bool defultImage, DateTime updataTime)
         public static bool CheckHaveImage(string productIds)
         {
             // A null list and an empty list both count as "no image".
-            IList<ProductImage> tmp = GetPImageByProductId(productIds);
-            if (tmp != null && tmp.Count > 0)
+            IList<ProductImage> images = GetPImageByProductId(productIds);
+            if (images != null && images.Count > 0)
             {
                 return true;
             }
@@ -207,15 +207,15 @@ bool defultImage, DateTime updataTime)
         public static ProductImage GetProductImageByImagePath(string imagePath) { 
             // A path value can hold several paths joined by '|'. Only the first is used for the
             // lookup, so "a.jpg|b.jpg" searches for "a.jpg".
-            string[] str;
+            string[] paths;
             if (!string.IsNullOrEmpty(imagePath))
             {
-                str = imagePath.Split('|');
+                paths = imagePath.Split('|');
                 // Split always returns at least one element, so a non-empty input never takes the
                 // null branch.
-                if (str != null && str.Length > 0)
+                if (paths != null && paths.Length > 0)
                 {
-                    return productImageService.GetProductImageByImagePath(str[0]);
+                    return productImageService.GetProductImageByImagePath(paths[0]);
                 }
                 else
                 {

@@ -13,7 +13,7 @@ namespace PelneTro
     public class StatisticsManager
     {
         //获取操作对象
-        public static IStatisticsService statisticeService = JaldeniaAbstractFactory.ChooseFactory().CreateStatisticsService();
+        public static IStatisticsService statisticsService = JaldeniaAbstractFactory.ChooseFactory().CreateStatisticsService();
 
         #region 增加
                 /// <summary>
@@ -24,7 +24,7 @@ namespace PelneTro
         public static bool AddStatistics(Statistics statistics)
         {
             // A positive affected-row count becomes true. Zero or negative becomes false.
-            if (statisticeService.AddStatistics(statistics) > 0)
+            if (statisticsService.AddStatistics(statistics) > 0)
                 return true;
             else
                 return false;
@@ -36,7 +36,7 @@ namespace PelneTro
         /// </summary>
         public static bool AddStatistics(string referer, string pageUrl, string firstTime, string lastTime, string timeZone, string ip, string searchText, string domain, string dateAdded)
         {
-            if (statisticeService.AddStatistics(referer, pageUrl,
+            if (statisticsService.AddStatistics(referer, pageUrl,
             firstTime, lastTime, timeZone, ip, searchText, domain, dateAdded) > 0)
                 return true;
             else
@@ -52,7 +52,7 @@ namespace PelneTro
         /// <returns></returns>
         public static bool ModifyStatistics(Statistics statistics)
         {
-            if (statisticeService.ModifyStatistics(statistics) > 0)
+            if (statisticsService.ModifyStatistics(statistics) > 0)
                 return true;
             else
                 return false;
@@ -60,7 +60,7 @@ namespace PelneTro
 
         public static bool ModifyStatistics(string referer, string pageUrl, string firstTime, string lastTime, string timeZone, string ip, string searchText, string domain, string dateAdded, int id)
         {
-            if (statisticeService.ModifyStatistics(referer, pageUrl,
+            if (statisticsService.ModifyStatistics(referer, pageUrl,
             firstTime, lastTime, timeZone, ip, searchText, domain, dateAdded, id) > 0)
                 return true;
             else
@@ -76,7 +76,7 @@ namespace PelneTro
         /// <returns></returns>
         public static bool DeleteStatistics(int id)
         {
-            if (statisticeService.DeleteStatistics(id) > 0)
+            if (statisticsService.DeleteStatistics(id) > 0)
                 return true;
             else
                 return false;
@@ -94,7 +94,7 @@ namespace PelneTro
         public static IList<Statistics> GetStatisticsByDateTime(string dateStart, string dateEnd, string group)
         {
             // group is passed as text, and the service decides how the rows are grouped.
-            return statisticeService.GetStatisticsByDateTime(dateStart, dateEnd, group);
+            return statisticsService.GetStatisticsByDateTime(dateStart, dateEnd, group);
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace PelneTro
         public static ArrayList GetStatisticsByGroup(string dateStart, string dateEnd, int currentPage, int row)
         {
             // Returns an untyped ArrayList. The element types are defined by the service.
-            return statisticeService.GetStatisticsByGroup(dateStart, dateEnd, currentPage, row);
+            return statisticsService.GetStatisticsByGroup(dateStart, dateEnd, currentPage, row);
         }
         /// <summary>
         /// 网站访问量统计
@@ -125,7 +125,7 @@ namespace PelneTro
         {
             // Paged by size and page. The search text and domain filters are passed through
             // without checks.
-            return statisticeService.Getstatisticinf(search_text, domain, start_time, end_time, size, page);
+            return statisticsService.Getstatisticinf(search_text, domain, start_time, end_time, size, page);
         }
         #endregion
     }

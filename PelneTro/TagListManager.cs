@@ -49,9 +49,9 @@ namespace PelneTro
 
         public static bool BoolAddTagList(TagList tagList)
         {
-            TagList tagListM = tagListService.AddTagList(tagList);
+            TagList addedTagList = tagListService.AddTagList(tagList);
             // The service returning null counts as a failed insert.
-            if (tagListM != null)
+            if (addedTagList != null)
                 return true;
             else
                 return false;
@@ -63,7 +63,7 @@ namespace PelneTro
         /// </summary>
         public static bool BoolAddTagList(string languageId, string name, string orderNumber, string url)
         {
-            bool Flag = false;
+            bool added = false;
             try
             {
                 TagList tagList = new TagList();
@@ -71,12 +71,12 @@ namespace PelneTro
                 tagList.Name = name;
                 tagList.OrderNumber = Convert.ToInt16(orderNumber);
                 tagList.Url = url;
-                TagList tagListM = tagListService.AddTagList(tagList);
-                if (tagListM != null)
-                    Flag = true;
+                TagList addedTagList = tagListService.AddTagList(tagList);
+                if (addedTagList != null)
+                    added = true;
                 else
-                    Flag = false;
-                return Flag;
+                    added = false;
+                return added;
             }
             catch
             {

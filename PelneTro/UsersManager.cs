@@ -50,10 +50,10 @@ namespace PelneTro
           /// </summary>
           public static IList<Users> GetUserByType(string type)
           {
-              IList<Users> list = new List<Users>();
+              IList<Users> users = new List<Users>();
               // Loads all users and filters in memory, so cost grows with the whole user table.
-              IList<Users> list1 = GetAllUsers();
-              foreach (Users  user in list1)
+              IList<Users> allUsers = GetAllUsers();
+              foreach (Users  user in allUsers)
               {
                   if (type == "0")
                   {
@@ -63,9 +63,9 @@ namespace PelneTro
                       { continue;
                       }
                   }
-                  list.Add(user);
+                  users.Add(user);
               }
-              return list;
+              return users;
           }
 
           public static Users GetUsersById(string id)
