@@ -2,28 +2,6 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
 {
     
     /// <summary>
-    /// Profile property.
-    /// </summary>
-    protected global::System.Web.Profile.DefaultProfile Profile
-    {
-        get
-        {
-            return ((global::System.Web.Profile.DefaultProfile)(this.Context.Profile));
-        }
-    }
-    
-    /// <summary>
-    /// ApplicationInstance property.
-    /// </summary>
-    protected global::System.Web.HttpApplication ApplicationInstance
-    {
-        get
-        {
-            return this.Context.ApplicationInstance;
-        }
-    }
-    
-    /// <summary>
     /// Page_Load method.
     /// </summary>
     protected void Page_Load(object sender, System.EventArgs e) {
@@ -37,18 +15,18 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
     /// Rewriteurl method.
     /// </summary>
     private void Rewriteurl() {
-        Jaldenia_Models.Config models = PelneTro.ConfigManager.GetConfig();
-        if(models.Urlrewrite) {
+        Jaldenia_Models.Config config = PelneTro.ConfigManager.GetConfig();
+        if(config.Urlrewrite) {
             System.Xml.XmlDocument xmlDoc = new System.Xml.XmlDocument();
             // The rewrite rules are kept in the site's own web.config, so saving this file below
             // changes the live configuration.
             string filename = System.Web.HttpContext.Current.Request.PhysicalApplicationPath + "\\web.config";
             xmlDoc.Load(filename);
             string xpath = "/configuration/RewriterConfig/Rules";
-            System.Xml.XmlNode newChild = xmlDoc.SelectSingleNode(xpath);
+            System.Xml.XmlNode rulesNode = xmlDoc.SelectSingleNode(xpath);
             // Every existing rule is cleared first, so the saved set always holds only the rules
             // built in this run.
-            newChild.RemoveAll();
+            rulesNode.RemoveAll();
             // 获取产品列表
             System.Collections.Generic.IList<Jaldenia_Models.Product> productModels = make_html.Getproduct();
             System.Collections.Generic.IList<Jaldenia_Models.Category> categoryModels = make_html.Getcategory();
@@ -64,35 +42,35 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
             // custom_folder.xml is read from the back-office folder named by the "backpath" app
             // setting. Each item's second attribute holds that section's custom URL folder.
             customPath.Load(Server.MapPath("~") + "\\" + backPath + "\\custom_folder.xml");
-            string columnText = "";
+            string columnInfText = "";
             string productText = "";
             string categoryText = "";
-            string cateinfoText = "";
+            string columnText = "";
             xpath = "/folder/item[@name='?']";
             if(customPath != null) {
                 // A missing item makes SelectSingleNode return null, so the custom folder file
                 // must contain all four named items.
-                columnText = customPath.SelectSingleNode(xpath.Replace("?", "columncategoryinf")).Attributes[1].Value;
+                columnInfText = customPath.SelectSingleNode(xpath.Replace("?", "columncategoryinf")).Attributes[1].Value;
                 productText = customPath.SelectSingleNode(xpath.Replace("?", "product")).Attributes[1].Value;
                 categoryText = customPath.SelectSingleNode(xpath.Replace("?", "category")).Attributes[1].Value;
-                cateinfoText = customPath.SelectSingleNode(xpath.Replace("?", "columncategory")).Attributes[1].Value;
+                columnText = customPath.SelectSingleNode(xpath.Replace("?", "columncategory")).Attributes[1].Value;
 
             } // end if
             // An empty folder adds nothing to the URL, while a set one gains a trailing slash,
             // e.g. "goods" becomes "goods/", giving "~/goods/Product-5.html".
-            columnText = columnText == "" ? "" : columnText + "/";
+            columnInfText = columnInfText == "" ? "" : columnInfText + "/";
             productText = productText == "" ? "" : productText + "/";
             categoryText = categoryText == "" ? "" : categoryText + "/";
-            cateinfoText = cateinfoText == "" ? "" : cateinfoText + "/";
+            columnText = columnText == "" ? "" : columnText + "/";
 
             // These theme pages get fixed rewrite rules, one for each name, e.g. "about-us" maps
             // to about-us.aspx.
-            string pageNext = "index,about-us,contact-us,sitemap";
-            if(models.WebSite == "") {
+            string themePageNames = "index,about-us,contact-us,sitemap";
+            if(config.WebSite == "") {
                 string[] sites;
-                sites = System.Text.RegularExpressions.Regex.Split(Request.Url.AbsoluteUri, (backPath));
-                models.WebSite = sites[0];
-                PelneTro.ConfigManager.ModifyConfig(models);
+                sites = System.Text.RegularExpressions.Regex.Split(Request.Url.AbsoluteUri, backPath);
+                config.WebSite = sites[0];
+                PelneTro.ConfigManager.ModifyConfig(config);
             } // end if
 
             // Only languages with state "1" get their own page-name rules further down.
@@ -103,32 +81,32 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
             // current values after the rules change.
             BasePage.ClearDate();
             BaseUserControl.ClearDate();
-            string[] thempages = pageNext.Split(',');
+            string[] themePages = themePageNames.Split(',');
             // Every page gets a pair of rules. The first takes a two-letter language folder as $1
             // and passes it as dir. The second has no language folder and passes an empty dir.
             // Every section below follows the same pattern.
-            for(int j = 0; j < thempages.Length; j++) {
+            for(int j = 0; j < themePages.Length; j++) {
                 System.Xml.XmlElement rule = xmlDoc.CreateElement("RewriterRule");
                 System.Xml.XmlElement LookFor = xmlDoc.CreateElement("LookFor");
-                LookFor.InnerText = "~/([a-zA-Z]{2})/" + thempages[j] + ".html";
+                LookFor.InnerText = "~/([a-zA-Z]{2})/" + themePages[j] + ".html";
 
                 System.Xml.XmlElement SendTo = xmlDoc.CreateElement("SendTo");
-                SendTo.InnerText = "~/themes/" + models.Template + "/" + thempages[j] + ".aspx?dir=$1";
+                SendTo.InnerText = "~/themes/" + config.Template + "/" + themePages[j] + ".aspx?dir=$1";
 
                 rule.AppendChild(LookFor);
                 rule.AppendChild(SendTo);
-                newChild.AppendChild(rule);
+                rulesNode.AppendChild(rule);
 
                 rule = xmlDoc.CreateElement("RewriterRule");
                 LookFor = xmlDoc.CreateElement("LookFor");
-                LookFor.InnerText = "~/" + thempages[j] + ".html";
+                LookFor.InnerText = "~/" + themePages[j] + ".html";
 
                 SendTo = xmlDoc.CreateElement("SendTo");
-                SendTo.InnerText = "~/themes/" + models.Template + "/" + thempages[j] + ".aspx?dir=";
+                SendTo.InnerText = "~/themes/" + config.Template + "/" + themePages[j] + ".aspx?dir=";
 
                 rule.AppendChild(LookFor);
                 rule.AppendChild(SendTo);
-                newChild.AppendChild(rule);
+                rulesNode.AppendChild(rule);
 
             } // end for
             #endregion
@@ -141,28 +119,28 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                         #region 链接栏目
                         System.Xml.XmlElement rule = xmlDoc.CreateElement("RewriterRule");
                         System.Xml.XmlElement LookFor = xmlDoc.CreateElement("LookFor");
-                        LookFor.InnerText = "~/([a-zA-Z]{2})/" + cateinfoText + cmodel.Flag;
+                        LookFor.InnerText = "~/([a-zA-Z]{2})/" + columnText + cmodel.Flag;
 
                         System.Xml.XmlElement SendTo = xmlDoc.CreateElement("SendTo");
-                        SendTo.InnerText = "~/themes/" + models.Template
+                        SendTo.InnerText = "~/themes/" + config.Template
                             + "/channel.aspx?dir=$1&columnid=" + cmodel.Id.ToString();
 
                         rule.AppendChild(LookFor);
                         rule.AppendChild(SendTo);
-                        newChild.AppendChild(rule);
+                        rulesNode.AppendChild(rule);
 
                         rule = xmlDoc.CreateElement("RewriterRule");
                         LookFor = xmlDoc.CreateElement("LookFor");
 
                         SendTo = xmlDoc.CreateElement("SendTo");
-                        LookFor.InnerText = "~/" + cateinfoText + cmodel.Flag;
+                        LookFor.InnerText = "~/" + columnText + cmodel.Flag;
 
-                        SendTo.InnerText = "~/themes/" + models.Template
+                        SendTo.InnerText = "~/themes/" + config.Template
                             + "/channel.aspx?dir=&columnid=" + cmodel.Id.ToString();
 
                         rule.AppendChild(LookFor);
                         rule.AppendChild(SendTo);
-                        newChild.AppendChild(rule);
+                        rulesNode.AppendChild(rule);
                         #endregion
                     } else {
                         #region 栏目信息
@@ -175,9 +153,9 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                             // The page size comes from the site config: ListNum for type "3"
                             // columns and NewsNum for type "0" columns.
                             if(cmodel.Type.ToString() == "3") {
-                                number = models.ListNum;
+                                number = config.ListNum;
                             } else if(cmodel.Type.ToString() == "0") {
-                                number = models.NewsNum;
+                                number = config.NewsNum;
                             } // end if
 
 
@@ -193,16 +171,16 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                                 System.Xml.XmlElement LookFor = xmlDoc.CreateElement("LookFor");
                                 // The flag's ".html" becomes "-N.html", so "news.html" matches
                                 // "news-2.html" and the page number is passed as $2.
-                                LookFor.InnerText = "~/([a-zA-Z]{2})/" + cateinfoText + cmodel.Flag.Replace(".html", "-([0-9]{1,}).html");
+                                LookFor.InnerText = "~/([a-zA-Z]{2})/" + columnText + cmodel.Flag.Replace(".html", "-([0-9]{1,}).html");
 
                                 System.Xml.XmlElement SendTo = xmlDoc.CreateElement("SendTo");
-                                SendTo.InnerText = "~/themes/" + models.Template
+                                SendTo.InnerText = "~/themes/" + config.Template
                                     + "/channel.aspx?dir=$1&columnid="
                                     + cmodel.Id.ToString() + "&page=$2";
 
                                 rule.AppendChild(LookFor);
                                 rule.AppendChild(SendTo);
-                                newChild.AppendChild(rule);
+                                rulesNode.AppendChild(rule);
 
                                 // 无语言目录格式配置文件
                                 rule = xmlDoc.CreateElement("RewriterRule");
@@ -211,15 +189,15 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
 
                                 // Without the language folder, the page number is the first
                                 // capture, so it becomes $1.
-                                LookFor.InnerText = "~/" + cateinfoText + cmodel.Flag.Replace(".html", "-([0-9]{1,}).html");
+                                LookFor.InnerText = "~/" + columnText + cmodel.Flag.Replace(".html", "-([0-9]{1,}).html");
 
-                                SendTo.InnerText = "~/themes/" + models.Template
+                                SendTo.InnerText = "~/themes/" + config.Template
                                     + "/channel.aspx?dir=&columnid="
                                     + cmodel.Id.ToString() + "&page=$1";
 
                                 rule.AppendChild(LookFor);
                                 rule.AppendChild(SendTo);
-                                newChild.AppendChild(rule);
+                                rulesNode.AppendChild(rule);
                             }
                         }
                         #endregion
@@ -233,29 +211,29 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                 System.Xml.XmlElement LookFor = xmlDoc.CreateElement("LookFor");
                 // Column content is addressed by numeric id, e.g. "column_inf-12.html", and passes
                 // id=12 to content.aspx.
-                LookFor.InnerText = "~/([a-zA-Z]{2})/" + columnText + "column_inf-([0-9]{1,}).html";
+                LookFor.InnerText = "~/([a-zA-Z]{2})/" + columnInfText + "column_inf-([0-9]{1,}).html";
 
                 System.Xml.XmlElement SendTo = xmlDoc.CreateElement("SendTo");
-                SendTo.InnerText = "~/themes/" + models.Template
+                SendTo.InnerText = "~/themes/" + config.Template
                     + "/content.aspx?dir=$1&id=$2";
 
                 rule.AppendChild(LookFor);
                 rule.AppendChild(SendTo);
-                newChild.AppendChild(rule);
+                rulesNode.AppendChild(rule);
 
 
                 rule = xmlDoc.CreateElement("RewriterRule");
                 LookFor = xmlDoc.CreateElement("LookFor");
                 SendTo = xmlDoc.CreateElement("SendTo");
 
-                LookFor.InnerText = "~/" + columnText + "column_inf-([0-9]{1,}).html";
+                LookFor.InnerText = "~/" + columnInfText + "column_inf-([0-9]{1,}).html";
 
-                SendTo.InnerText = "~/themes/" + models.Template
+                SendTo.InnerText = "~/themes/" + config.Template
                     + "/content.aspx?dir=&id=$1";
 
                 rule.AppendChild(LookFor);
                 rule.AppendChild(SendTo);
-                newChild.AppendChild(rule);
+                rulesNode.AppendChild(rule);
             }
             #endregion
             #region 产品列表
@@ -267,11 +245,11 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                 LookFor.InnerText = "~/([a-zA-Z]{2})/products-([0-9]{1,}).html";
 
                 System.Xml.XmlElement SendTo = xmlDoc.CreateElement("SendTo");
-                SendTo.InnerText = "~/themes/" + models.Template + "/products.aspx?dir=$1&page=$2";
+                SendTo.InnerText = "~/themes/" + config.Template + "/products.aspx?dir=$1&page=$2";
 
                 rule.AppendChild(LookFor);
                 rule.AppendChild(SendTo);
-                newChild.AppendChild(rule);
+                rulesNode.AppendChild(rule);
 
 
                 rule = xmlDoc.CreateElement("RewriterRule");
@@ -280,11 +258,11 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
 
                 LookFor.InnerText = "~/products-([0-9]{1,}).html";
 
-                SendTo.InnerText = "~/themes/" + models.Template + "/products.aspx?dir=&page=$1";
+                SendTo.InnerText = "~/themes/" + config.Template + "/products.aspx?dir=&page=$1";
 
                 rule.AppendChild(LookFor);
                 rule.AppendChild(SendTo);
-                newChild.AppendChild(rule);
+                rulesNode.AppendChild(rule);
             } // end if
             #endregion
             #region 内容页面
@@ -294,12 +272,12 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                 LookFor.InnerText = "~/([a-zA-Z]{2})/" + productText + "Product-([0-9]{1,}).html";
 
                 System.Xml.XmlElement SendTo = xmlDoc.CreateElement("SendTo");
-                SendTo.InnerText = "~/themes/" + models.Template
+                SendTo.InnerText = "~/themes/" + config.Template
                     + "/product-show.aspx?dir=$1&id=$2";
 
                 rule.AppendChild(LookFor);
                 rule.AppendChild(SendTo);
-                newChild.AppendChild(rule);
+                rulesNode.AppendChild(rule);
 
 
                 rule = xmlDoc.CreateElement("RewriterRule");
@@ -308,12 +286,12 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
 
                 LookFor.InnerText = "~/" + productText + "Product-([0-9]{1,}).html";
 
-                SendTo.InnerText = "~/themes/" + models.Template
+                SendTo.InnerText = "~/themes/" + config.Template
                     + "/product-show.aspx?dir=&id=$1";
 
                 rule.AppendChild(LookFor);
                 rule.AppendChild(SendTo);
-                newChild.AppendChild(rule);
+                rulesNode.AppendChild(rule);
             }
             #endregion
             #region 产品目录
@@ -326,11 +304,11 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                 LookFor.InnerText = "~/([a-zA-Z]{2})/" + categoryText + "Category-([0-9]{1,})-([0-9]{1,}).html";
 
                 System.Xml.XmlElement SendTo = xmlDoc.CreateElement("SendTo");
-                SendTo.InnerText = "~/themes/" + models.Template + "/category.aspx?dir=$1&category=$2&page=$3";
+                SendTo.InnerText = "~/themes/" + config.Template + "/category.aspx?dir=$1&category=$2&page=$3";
 
                 rule.AppendChild(LookFor);
                 rule.AppendChild(SendTo);
-                newChild.AppendChild(rule);
+                rulesNode.AppendChild(rule);
 
                 // 无语言目录格式配置文件
                 rule = xmlDoc.CreateElement("RewriterRule");
@@ -339,11 +317,11 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
 
                 LookFor.InnerText = "~/" + categoryText + "Category-([0-9]{1,})-([0-9]{1,}).html";
 
-                SendTo.InnerText = "~/themes/" + models.Template + "/category.aspx?dir=&category=$1&page=$2";
+                SendTo.InnerText = "~/themes/" + config.Template + "/category.aspx?dir=&category=$1&page=$2";
 
                 rule.AppendChild(LookFor);
                 rule.AppendChild(SendTo);
-                newChild.AppendChild(rule);
+                rulesNode.AppendChild(rule);
             } // end if
 
             #endregion
@@ -362,7 +340,7 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                         string pageName = productDescModel == null ? "" : productDescModel.Pagename;
                         // With renaming switched off, the stored page name is ignored and the
                         // default "Product-<id>" name is used.
-                        if(!models.Urlrename) {
+                        if(!config.Urlrename) {
                             pageName = "";
                         } // end if
                         pageName = pageName == ""
@@ -376,12 +354,12 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                             LookFor.InnerText = "~/([a-zA-Z]{2})/" + productText + pageName + ".html";
 
                             System.Xml.XmlElement SendTo = xmlDoc.CreateElement("SendTo");
-                            SendTo.InnerText = "~/themes/" + models.Template
+                            SendTo.InnerText = "~/themes/" + config.Template
                                 + "/product-show.aspx?dir=$1&id=" + productModel.Id.ToString();
 
                             rule.AppendChild(LookFor);
                             rule.AppendChild(SendTo);
-                            newChild.AppendChild(rule);
+                            rulesNode.AppendChild(rule);
 
                             rule = xmlDoc.CreateElement("RewriterRule");
                             LookFor = xmlDoc.CreateElement("LookFor");
@@ -389,25 +367,25 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
 
                             LookFor.InnerText = "~/" + productText + pageName + ".html";
 
-                            SendTo.InnerText = "~/themes/" + models.Template
+                            SendTo.InnerText = "~/themes/" + config.Template
                                 + "/product-show.aspx?dir=&id=" + productModel.Id.ToString();
 
                             rule.AppendChild(LookFor);
                             rule.AppendChild(SendTo);
-                            newChild.AppendChild(rule);
+                            rulesNode.AppendChild(rule);
                             #endregion
                         }
                     }
                 } // end if
                 if(categoryModels != null) {
                     foreach(Jaldenia_Models.Category categoryModel in categoryModels) {
-                        Jaldenia_Models.CategoryDesc productDescModel
+                        Jaldenia_Models.CategoryDesc categoryDescModel
                             = PelneTro.CategoryDescManager
                                 .GetCategoryDescByLanguageIdAndCategoryId(
                                     languageModel.Id.ToString(), categoryModel.Id.ToString()
                                 );
-                        string pageName = productDescModel == null ? "" : productDescModel.Pagename;
-                        if(!models.Urlrename) {
+                        string pageName = categoryDescModel == null ? "" : categoryDescModel.Pagename;
+                        if(!config.Urlrename) {
                             pageName = "";
                         } // end if
                         // Categories fall back to "Category-<id>" in the same way. A page number
@@ -421,12 +399,12 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                         LookFor.InnerText = "~/([a-zA-Z]{2})/" + categoryText + pageName + "-([0-9]{1,}).html";
 
                         System.Xml.XmlElement SendTo = xmlDoc.CreateElement("SendTo");
-                        SendTo.InnerText = "~/themes/" + models.Template
+                        SendTo.InnerText = "~/themes/" + config.Template
                             + "/category.aspx?dir=$1&page=$2&category=" + categoryModel.Id.ToString();
 
                         rule.AppendChild(LookFor);
                         rule.AppendChild(SendTo);
-                        newChild.AppendChild(rule);
+                        rulesNode.AppendChild(rule);
 
 
                         rule = xmlDoc.CreateElement("RewriterRule");
@@ -435,12 +413,12 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
 
                         LookFor.InnerText = "~/" + categoryText + pageName + "-([0-9]{1,}).html";
 
-                        SendTo.InnerText = "~/themes/" + models.Template
+                        SendTo.InnerText = "~/themes/" + config.Template
                             + "/category.aspx?dir=&page=$1&category=" + categoryModel.Id.ToString();
 
                         rule.AppendChild(LookFor);
                         rule.AppendChild(SendTo);
-                        newChild.AppendChild(rule);
+                        rulesNode.AppendChild(rule);
 
                         #endregion
                     } // end for
@@ -458,12 +436,12 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                 LookFor.InnerText = "~/([a-zA-Z]{2})/brand-([0-9]{1,})-([0-9]{1,}).html";
 
                 System.Xml.XmlElement SendTo = xmlDoc.CreateElement("SendTo");
-                SendTo.InnerText = "~/themes/" + models.Template
+                SendTo.InnerText = "~/themes/" + config.Template
                     + "/products.aspx?dir=$1&brand=$2&page=$3";
 
                 rule.AppendChild(LookFor);
                 rule.AppendChild(SendTo);
-                newChild.AppendChild(rule);
+                rulesNode.AppendChild(rule);
 
 
                 rule = xmlDoc.CreateElement("RewriterRule");
@@ -471,10 +449,10 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
 
                 SendTo = xmlDoc.CreateElement("SendTo");
                 LookFor.InnerText = "~/brand-([0-9]{1,})-([0-9]{1,}).html";
-                SendTo.InnerText = "~/themes/" + models.Template + "/products.aspx?dir=&brand=$1&page=$2";
+                SendTo.InnerText = "~/themes/" + config.Template + "/products.aspx?dir=&brand=$1&page=$2";
                 rule.AppendChild(LookFor);
                 rule.AppendChild(SendTo);
-                newChild.AppendChild(rule);
+                rulesNode.AppendChild(rule);
             }
             #endregion
 
@@ -491,11 +469,11 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
     /// GetPage method.
     /// </summary>
     private void GetPage() {
-       Jaldenia_Models.Config models = PelneTro.ConfigManager.GetConfig();
-        if(models.Urlrewrite) {
+       Jaldenia_Models.Config config = PelneTro.ConfigManager.GetConfig();
+        if(config.Urlrewrite) {
             // The "url" query value is the requested address, and it chooses which theme page is
             // rendered.
-            string dir = Request.QueryString["url"] as string;
+            string dir = Request.QueryString["url"];
             if(!string.IsNullOrEmpty(dir)) {
                 // 自定义目录读取
                 string backPath = System.Configuration.ConfigurationManager.AppSettings["backpath"];
@@ -503,16 +481,16 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                 customPath.Load(Server.MapPath("~") + "\\" + backPath + "\\custom_folder.xml");
                 string productText = "";
                 string categoryText = "";
-                string cateinfoText = "";
+                string columnText = "";
                 string xpath = "/folder/item[@name='?']";
                 if(customPath != null) {
                     productText = customPath.SelectSingleNode(xpath.Replace("?", "product")).Attributes[1].Value;
                     categoryText = customPath.SelectSingleNode(xpath.Replace("?", "category")).Attributes[1].Value;
-                    cateinfoText = customPath.SelectSingleNode(xpath.Replace("?", "columncategory")).Attributes[1].Value;
+                    columnText = customPath.SelectSingleNode(xpath.Replace("?", "columncategory")).Attributes[1].Value;
                 } // end if
                 productText = productText == "" ? "" : productText + "/";
                 categoryText = categoryText == "" ? "" : categoryText + "/";
-                cateinfoText = cateinfoText == "" ? "" : cateinfoText + "/";
+                columnText = columnText == "" ? "" : columnText + "/";
                 #region 旧版本静态文件清理
                 // Each branch that finds no page falls through to the next, so empty folders
                 // (IndexOf("") is 0) reach all three.
@@ -525,8 +503,8 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                         System.Collections.Generic.IList<Jaldenia_Models.ProductDesc>
                             descModels = PelneTro.ProductDescManager.GetProductDescByPagename(directory);
                         if(descModels != null && descModels.Count > 0) {
-                            WriterHtml(models.WebSite + "themes/"
-                                + models.Template + "/product-show.aspx?languageid="
+                            WriteHtml(config.WebSite + "themes/"
+                                + config.Template + "/product-show.aspx?languageid="
                                 + descModels[0].LanguageId.ToString() + "&id="
                                 + descModels[0].ProductId.ToString());
                             // 输出静态文件
@@ -547,8 +525,8 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                                     .GetCategoryDescByPagename(dirdata[0]);
                             if(descModels != null && descModels.Count > 0) {
 
-                                WriterHtml(models.WebSite + "themes/"
-                                    + models.Template
+                                WriteHtml(config.WebSite + "themes/"
+                                    + config.Template
                                     + "/category.aspx?languageid="
                                     + descModels[0].LanguageId.ToString() + "&category="
                                     + descModels[0].CategoryId.ToString() + "&page="
@@ -559,7 +537,7 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                         } // end if
                     } // end if
                 }
-                if(dir.IndexOf(cateinfoText) >= 0) {
+                if(dir.IndexOf(columnText) >= 0) {
                     string[] dirs = dir.Split('/');
                     string language = "";
                     // A leading language folder is the first segment, e.g. "en/news-1"; a custom
@@ -569,42 +547,42 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                         string directory = dirs[dirs.Length - 1];
                         string[] dirdata = directory.Split('-');
                         if(dirdata != null) {
-                            string dirNmae = "";
+                            string dirName = "";
                             // "products" maps to column flag "products-1.html". A segment with
                             // three or more dash parts keeps its first two, e.g.
                             // "news-list-2.html" looks up "news-list.html". A "column" segment
                             // keeps its full name without ".html".
                             if(dirdata[0] == "products") {
-                                dirNmae = "products-1";
+                                dirName = "products-1";
                             } else if(dirdata.Length > 2) {
-                                dirNmae = dirdata[0] + "-" + dirdata[1];
+                                dirName = dirdata[0] + "-" + dirdata[1];
                             } else if(dirdata[0]=="column"){
-                                dirNmae = directory.Replace(".html","");
+                                dirName = directory.Replace(".html","");
                             }else {
-                                dirNmae = dirdata[0];
+                                dirName = dirdata[0];
                             } // end if
 
-                            Jaldenia_Models.ColumnCategory descModel
-                                = PelneTro.ColumnCategoryManager.GetColumnCagetoryByFlag(dirNmae + ".html");
-                            if(descModel != null) {
+                            Jaldenia_Models.ColumnCategory columnModel
+                                = PelneTro.ColumnCategoryManager.GetColumnCagetoryByFlag(dirName + ".html");
+                            if(columnModel != null) {
                                 // An address without a page part, e.g. "news.html", passes an
                                 // empty page, which channel.aspx reads as page 1.
-                                WriterHtml(models.WebSite
-                                    + "themes/" + models.Template + "/channel.aspx?dir="
+                                WriteHtml(config.WebSite
+                                    + "themes/" + config.Template + "/channel.aspx?dir="
                                     + System.Uri.EscapeDataString(language) + "&columnid="
-                                    + descModel.Id.ToString() + "&page="
+                                    + columnModel.Id.ToString() + "&page="
                                     + System.Uri.EscapeDataString(dirdata.Length > 1 ? dirdata[1] : ""));
                                 // 输出静态文件
                                 return;
                             } // end if
                         } else {
-                            Jaldenia_Models.ColumnCategory descModel
+                            Jaldenia_Models.ColumnCategory columnModel
                                 = PelneTro.ColumnCategoryManager.GetColumnCagetoryByFlag(dirs[dirs.Length - 1]);
-                            if(descModel != null) {
-                                WriterHtml(models.WebSite
-                                    + "themes/" + models.Template + "/channel.aspx?dir="
+                            if(columnModel != null) {
+                                WriteHtml(config.WebSite
+                                    + "themes/" + config.Template + "/channel.aspx?dir="
                                     + System.Uri.EscapeDataString(language) + "&columnid="
-                                    + descModel.Id.ToString());
+                                    + columnModel.Id.ToString());
                                 // 输出静态文件
                                 return;
                             } // end if 
@@ -621,8 +599,8 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
     /// <summary>
     /// 从url中获取内容并写入到页面
     /// </summary>
-    private void WriterHtml(string url){
-        string s;
+    private void WriteHtml(string url){
+        string html;
         System.IO.StreamReader sr = null;
         System.Text.Encoding encoding = System.Text.Encoding.GetEncoding("utf-8");
         try {
@@ -633,8 +611,8 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
             webRequest.CookieContainer = new System.Net.CookieContainer();
             System.Net.HttpWebResponse webResponse = (System.Net.HttpWebResponse)webRequest.GetResponse();
             sr = new System.IO.StreamReader(webResponse.GetResponseStream(), encoding);
-            s = sr.ReadToEnd();
-            Response.Write(s);
+            html = sr.ReadToEnd();
+            Response.Write(html);
         } catch(System.Net.WebException ex) {
             // an error status of the theme page comes with its response, which holds the connection too
             if(ex.Response != null) { ex.Response.Close(); }

@@ -135,19 +135,19 @@ public partial class securitycode : System.Web.UI.Page
         string allChar = "0,1,2,3,4,5,6,7,8,9,A,B,C,D,E,F,G,H,I,J,K,L,M,N,O,P,Q,R,S,T,U,W,X,Y,Z";
         string[] allCharArray = allChar.Split(Convert.ToChar(","));
         string randomCode = "";
-        int temp = -1;
+        int lastIndex = -1;
 
         int i;
         for (i = 0; i < codeCount; i++)
         {
-            int t = NextSecureInt(35);
-            if (temp == t)
+            int index = NextSecureInt(allCharArray.Length);
+            if (lastIndex == index)
             {
                 return CreateRandomCode(codeCount);
             }
 
-            temp = t;
-            randomCode += allCharArray[t];
+            lastIndex = index;
+            randomCode += allCharArray[index];
         }
         return randomCode;
     }

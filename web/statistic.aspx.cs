@@ -52,7 +52,7 @@ public partial class statistic : System.Web.UI.Page
 
 
 
-        string wd = "";
+        string searchText = "";
         //google
         if (domain.IndexOf("google.") >= 0 && referer.IndexOf("q=") >= 0)
         {
@@ -60,7 +60,7 @@ public partial class statistic : System.Web.UI.Page
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "q=");
             string[] wordList;
             wordList = urlList[1].Split(Convert.ToChar("&"));
-            wd = HttpUtility.UrlDecode(wordList[0]);
+            searchText = HttpUtility.UrlDecode(wordList[0]);
         }
 
 
@@ -75,7 +75,7 @@ public partial class statistic : System.Web.UI.Page
             DefaultByte = System.Text.Encoding.Default.GetBytes(HttpUtility.UrlDecode(wordList[0]));
             byte[] Utf8Byte;
             Utf8Byte = System.Text.Encoding.Convert(System.Text.Encoding.GetEncoding("gb2312"), System.Text.Encoding.GetEncoding("utf-8"), DefaultByte);
-            wd = System.Text.Encoding.Default.GetString(Utf8Byte);
+            searchText = System.Text.Encoding.Default.GetString(Utf8Byte);
         }
 
 
@@ -94,7 +94,7 @@ public partial class statistic : System.Web.UI.Page
             DefaultByte = System.Text.Encoding.Default.GetBytes(HttpUtility.UrlDecode(wordList[0]));
             byte[] Utf8Byte;
             Utf8Byte = System.Text.Encoding.Convert(System.Text.Encoding.GetEncoding("gb2312"), System.Text.Encoding.GetEncoding("utf-8"), DefaultByte);
-            wd = System.Text.Encoding.Default.GetString(Utf8Byte);
+            searchText = System.Text.Encoding.Default.GetString(Utf8Byte);
         }
 
 
@@ -111,10 +111,10 @@ public partial class statistic : System.Web.UI.Page
             DefaultByte = System.Text.Encoding.Default.GetBytes(HttpUtility.UrlDecode(wordList[0]));
             byte[] Utf8Byte;
             Utf8Byte = System.Text.Encoding.Convert(System.Text.Encoding.GetEncoding("gb2312"), System.Text.Encoding.GetEncoding("utf-8"), DefaultByte);
-            wd = System.Text.Encoding.Default.GetString(Utf8Byte);
-            if (wd == "")
+            searchText = System.Text.Encoding.Default.GetString(Utf8Byte);
+            if (searchText == "")
             {
-                wd = wordList[0];
+                searchText = wordList[0];
             }
 
         }
@@ -130,14 +130,14 @@ public partial class statistic : System.Web.UI.Page
             DefaultByte = System.Text.Encoding.Default.GetBytes(HttpUtility.UrlDecode(wordList[0]));
             byte[] Utf8Byte;
             Utf8Byte = System.Text.Encoding.Convert(System.Text.Encoding.GetEncoding("gb2312"), System.Text.Encoding.GetEncoding("utf-8"), DefaultByte);
-            wd = System.Text.Encoding.Default.GetString(Utf8Byte);
-            if (wd == "")
+            searchText = System.Text.Encoding.Default.GetString(Utf8Byte);
+            if (searchText == "")
             {
                 urlList = System.Text.RegularExpressions.Regex.Split(referer, "q=");
                 wordList = urlList[1].Split(Convert.ToChar("&"));
                 DefaultByte = System.Text.Encoding.Default.GetBytes(HttpUtility.UrlDecode(wordList[0]));
                 Utf8Byte = System.Text.Encoding.Convert(System.Text.Encoding.GetEncoding("gb2312"), System.Text.Encoding.GetEncoding("utf-8"), DefaultByte);
-                wd = System.Text.Encoding.Default.GetString(Utf8Byte);
+                searchText = System.Text.Encoding.Default.GetString(Utf8Byte);
             }
 
         }
@@ -149,7 +149,7 @@ public partial class statistic : System.Web.UI.Page
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "q=");
             string[] wordList;
             wordList = urlList[1].Split(Convert.ToChar("&"));
-            wd = HttpUtility.UrlDecode(wordList[0]);
+            searchText = HttpUtility.UrlDecode(wordList[0]);
         }
 
         //yahoo
@@ -159,7 +159,7 @@ public partial class statistic : System.Web.UI.Page
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "p=");
             string[] wordList;
             wordList = urlList[1].Split(Convert.ToChar("&"));
-            wd = HttpUtility.UrlDecode(wordList[0]);
+            searchText = HttpUtility.UrlDecode(wordList[0]);
         }
 
         //ask
@@ -169,7 +169,7 @@ public partial class statistic : System.Web.UI.Page
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "q=");
             string[] wordList;
             wordList = urlList[1].Split(Convert.ToChar("&"));
-            wd = HttpUtility.UrlDecode(wordList[0]);
+            searchText = HttpUtility.UrlDecode(wordList[0]);
         }
 
         //search
@@ -179,7 +179,7 @@ public partial class statistic : System.Web.UI.Page
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "q=");
             string[] wordList;
             wordList = urlList[1].Split(Convert.ToChar("&"));
-            wd = HttpUtility.UrlDecode(wordList[0]);
+            searchText = HttpUtility.UrlDecode(wordList[0]);
         }
 
         //aol
@@ -189,7 +189,7 @@ public partial class statistic : System.Web.UI.Page
             urlList = System.Text.RegularExpressions.Regex.Split(referer, "q=");
             string[] wordList;
             wordList = urlList[1].Split(Convert.ToChar("&"));
-            wd = HttpUtility.UrlDecode(wordList[0]);
+            searchText = HttpUtility.UrlDecode(wordList[0]);
         }
 
         //zhongsou
@@ -203,7 +203,7 @@ public partial class statistic : System.Web.UI.Page
             DefaultByte = System.Text.Encoding.Default.GetBytes(HttpUtility.UrlDecode(wordList[0]));
             byte[] Utf8Byte;
             Utf8Byte = System.Text.Encoding.Convert(System.Text.Encoding.GetEncoding("gb2312"), System.Text.Encoding.GetEncoding("utf-8"), DefaultByte);
-            wd = System.Text.Encoding.Default.GetString(Utf8Byte);
+            searchText = System.Text.Encoding.Default.GetString(Utf8Byte);
         }
 
 
@@ -216,14 +216,14 @@ public partial class statistic : System.Web.UI.Page
 
 
 
-        wd = wd.Replace("+", " ");
+        searchText = searchText.Replace("+", " ");
 
 
         Statistics statistics = new Statistics();
 
         statistics.Referer = referer;
         statistics.PageUrl = pageUrl;
-        statistics.SearchText = wd;
+        statistics.SearchText = searchText;
         statistics.IP = ip;
         statistics.Domain = domain;
         statistics.FirstTime = firstTime;

@@ -61,29 +61,29 @@ public partial class suggestwordList : System.Web.UI.Page
                 fs.Close();
 
 
-                string[] tempArray;
+                string[] templateParts;
 
-                tempArray = System.Text.RegularExpressions.Regex.Split(template, "<!--S-->");
+                templateParts = System.Text.RegularExpressions.Regex.Split(template, "<!--S-->");
 
-                if (tempArray != null && tempArray.Length > 2)
+                if (templateParts != null && templateParts.Length > 2)
                 {
 
-                    wordlist += tempArray[0];//模板头部分
+                    wordlist += templateParts[0];//模板头部分
 
 
 
-                    string[] tempArray1;
+                    string[] nameParts;
 
                     foreach (ProductDesc p in list)
                     {
 
-                        tempArray1 = System.Text.RegularExpressions.Regex.Split(p.Name, System.Text.RegularExpressions.Regex.Escape(searchWord), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-                        wordlist += tempArray[1].Replace("{$word_f$}", tempArray1[0]).Replace("{$word$}", searchWord).Replace("{$word_b$}", tempArray1[1]);
+                        nameParts = System.Text.RegularExpressions.Regex.Split(p.Name, System.Text.RegularExpressions.Regex.Escape(searchWord), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                        wordlist += templateParts[1].Replace("{$word_f$}", nameParts[0]).Replace("{$word$}", searchWord).Replace("{$word_b$}", nameParts[1]);
 
 
                     }
 
-                    wordlist += tempArray[2];//模板尾部分
+                    wordlist += templateParts[2];//模板尾部分
 
 
 

@@ -78,14 +78,14 @@ public partial class vcall : System.Web.UI.Page
                     h = "100%";
                     string w;
                     w = "100%";
-                    string config1;
-                    config1 = "|2|||0xFFFFFF|0xFF6600||4|3|1|_self";
+                    string bcastrConfig;
+                    bcastrConfig = "|2|||0xFFFFFF|0xFF6600||4|3|1|_self";
 
                     Response.Write("document.write('<object classid=\"clsid:d27cdb6e-ae6d-11cf-96b8-444553540000\" codebase=\"http://fpdownload.macromedia.com/pub/shockwave/cabs/flash/swflash.cab#version=6,0,0,0\" width=\"" + w + "\" height=\"" + h + "\">');");
                     Response.Write("document.write('<param name=\"movie\" value=\"" + config.WebSite + "images/bcastr.swf?bcastr_xml_url=" + config.WebSite + "image_xml_" + flag + ".xml\"><param name=\"quality\" value=\"high\">');");
                     Response.Write("document.write('<param name=\"menu\" value=\"false\"><param name=wmode value=\"opaque\">');");
-                    Response.Write("document.write('<param name=\"FlashVars\" value=\"bcastr_config=" + config1 + "\">');");
-                    Response.Write("document.write('<embed src=\"" + config.WebSite + "images/bcastr.swf?bcastr_xml_url=" + config.WebSite + "image_xml_" + flag + ".xml\" wmode=\"opaque\" FlashVars=\"bcastr_config=" + config1 + "\" menu=\"false\" quality=\"high\" width=\"" + w + "\" height=\"" + h + "\" type=\"application/x-shockwave-flash\" pluginspage=\"http://www.macromedia.com/go/getflashplayer\" />');");
+                    Response.Write("document.write('<param name=\"FlashVars\" value=\"bcastr_config=" + bcastrConfig + "\">');");
+                    Response.Write("document.write('<embed src=\"" + config.WebSite + "images/bcastr.swf?bcastr_xml_url=" + config.WebSite + "image_xml_" + flag + ".xml\" wmode=\"opaque\" FlashVars=\"bcastr_config=" + bcastrConfig + "\" menu=\"false\" quality=\"high\" width=\"" + w + "\" height=\"" + h + "\" type=\"application/x-shockwave-flash\" pluginspage=\"http://www.macromedia.com/go/getflashplayer\" />');");
                     Response.Write("document.write('</object>');");
                     break;
 
