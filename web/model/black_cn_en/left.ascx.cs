@@ -41,18 +41,18 @@ public partial class model_black_cn_en_left : BaseUserControl
     /// <summary>
     /// 判断该语言版本是否为默认版本
     /// </summary>
-    protected bool IsDefauleLanguage()
+    protected bool IsDefaultLanguage()
     {
         return this.language._Default;
     }
     private void GetBrandList()
     {
-        Hashtable search_ht = GetProductBrandDesc();
+        Hashtable ht = GetProductBrandDesc();
         // When the lookup returns null or an empty table, brand and branddesc stay null.
-        if (search_ht != null && search_ht.Count > 0)
+        if (ht != null && ht.Count > 0)
         {
-            branddesc = (IList<ProductBrandDesc>)search_ht["brandDesc"];
-            brand = (IList<ProductBrand>)search_ht["brand"];
+            branddesc = (IList<ProductBrandDesc>)ht["brandDesc"];
+            brand = (IList<ProductBrand>)ht["brand"];
         }
     }
 
