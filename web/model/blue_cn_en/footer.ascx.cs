@@ -1,7 +1,6 @@
 using System;
 
 using System.Web;
-using System.Web.Profile;
 using System.Web.Caching;
 using System.Web.Security;
 using System.Net.Mail;
@@ -10,9 +9,6 @@ using Jaldenia_Models;
 
 public partial class model_blue_cn_en_footer:BaseUserControl
 {
-    protected DefaultProfile Profile { get { return (DefaultProfile)Context.Profile; } }
-    protected HttpApplication ApplicationInstance { get { return Context.ApplicationInstance; } }
-    
     protected string baseurl;
     
     protected CompanyDesc companyDesc;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 
 using System.Web;
-using System.Web.Profile;
 using System.Web.Caching;
 using System.Web.Security;
 using System.Net.Mail;
@@ -13,9 +12,6 @@ using Jaldenia_Models;
 
 public partial class model_blue_cn_en_header:BaseUserControl
 {
-    protected DefaultProfile Profile { get { return (DefaultProfile)Context.Profile; } }
-    protected HttpApplication ApplicationInstance { get { return Context.ApplicationInstance; } }
-    
     protected string baseurl;
     
     protected CompanyDesc companyDesc;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 
 using System.Web;
-using System.Web.Profile;
 using System.Web.Caching;
 using System.Web.Security;
 using System.Net.Mail;
@@ -13,9 +12,6 @@ using Jaldenia_Models;
 
 public partial class model_blue_cn_en_left : BaseUserControl
 {
-    protected DefaultProfile Profile { get { return (DefaultProfile)Context.Profile; } }
-    protected HttpApplication ApplicationInstance { get { return Context.ApplicationInstance; } }
-    
     protected string baseurl;
 
     protected IList<ProductBrand> brand;
@@ -72,7 +68,7 @@ public partial class model_blue_cn_en_left : BaseUserControl
             brand = (IList<ProductBrand>)(ht["brand"]);
         }
     }
-    protected bool IsDefauleLanguage()
+    protected bool IsDefaultLanguage()
     {
         return language._Default;
     }

@@ -1,7 +1,6 @@
 using System;
 
 using System.Web;
-using System.Web.Profile;
 using System.Web.Caching;
 using System.Web.Security;
 
@@ -10,9 +9,6 @@ using Jaldenia_Models;
 
 public partial class themes_blue_cn_en_navigation : BaseUserControl
 {
-    protected DefaultProfile Profile { get { return (DefaultProfile)Context.Profile; } }
-    protected HttpApplication ApplicationInstance { get { return Context.ApplicationInstance; } }
-
     private string _flag;
     private string columncategoryid;
 
