@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="step_step" %>
+<%@ Page Language="C#" Inherits="step_step_2_oledb" %>
 <!DOCTYPE html>
 <html>
 <head>

@@ -10,7 +10,7 @@ using System.IO;
 using System.Xml;
 using PelneTro;
 
-public partial class step_step : System.Web.UI.Page
+public partial class step_step_2_oledb : System.Web.UI.Page
 {
     static string name;
     static string pwd;
@@ -64,13 +64,13 @@ public partial class step_step : System.Web.UI.Page
                 Response.Redirect("step-err.aspx?err=创建表失败!");
                 return;
             }
-            string newip = Request.UserHostAddress;
+            string ip = Request.UserHostAddress;
             pwd = EncryptAndDecryption.Encrypt(pwd, key);
-            if (StepManager.CreateUser(name, pwd, newip, email))
+            if (StepManager.CreateUser(name, pwd, ip, email))
             {
                 //创建用户后，创建lock文件
-                FileStream fs1 = System.IO.File.Create(Server.MapPath("~") + "/step/step.lock");
-                fs1.Close();
+                FileStream stream = System.IO.File.Create(Server.MapPath("~") + "/step/step.lock");
+                stream.Close();
                 Response.Redirect("step-3.aspx?path=" + Server.UrlEncode(back));
                 return;
             }
@@ -88,14 +88,14 @@ public partial class step_step : System.Web.UI.Page
         if (!string.IsNullOrEmpty(filename))
         {
             filename = Server.MapPath("~") + "\\" + filename;
-            string con = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + filename + ";" + "Jet OLEDB:Database Password=" + DbPassWord;
-            XmlDocument xd = new XmlDocument();
-            xd.XmlResolver = null;
+            string connStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + filename + ";" + "Jet OLEDB:Database Password=" + DbPassWord;
+            XmlDocument xmlDoc = new XmlDocument();
+            xmlDoc.XmlResolver = null;
             string WebConfigPath = System.Web.HttpContext.Current.Request.PhysicalApplicationPath + "\\web.config";
             string xpath = "/configuration/connectionStrings/add[@name='?']";
-            xd.Load(WebConfigPath);
-            XmlNode connstr = xd.SelectSingleNode(xpath.Replace("?", "connStr"));
-            connstr.Attributes["connectionString"].InnerText = con;
+            xmlDoc.Load(WebConfigPath);
+            XmlNode connStrNode = xmlDoc.SelectSingleNode(xpath.Replace("?", "connStr"));
+            connStrNode.Attributes["connectionString"].InnerText = connStr;
             name = Request.Form.Get("username");
             pwd = Request.Form.Get("password");
             email = Request.Form.Get("email");
@@ -104,11 +104,11 @@ public partial class step_step : System.Web.UI.Page
             language = Request.Form.Get("check_language[]") == null ? "1,2" : Request.Form.Get("check_language[]");
             cs_date = Request.Form.Get("check_ty") == null ? "" : Request.Form.Get("check_ty");
             xpath = "/configuration/appSettings/add[@key='?']";
-            XmlNode backpath = xd.SelectSingleNode(xpath.Replace("?", "backpath"));
-            XmlNode dbtype = xd.SelectSingleNode(xpath.Replace("?", "dbtype"));
+            XmlNode backpath = xmlDoc.SelectSingleNode(xpath.Replace("?", "backpath"));
+            XmlNode dbtype = xmlDoc.SelectSingleNode(xpath.Replace("?", "dbtype"));
             backpath.Attributes["value"].InnerText = back;
             dbtype.Attributes["value"].InnerText = "access";
-            xd.Save(WebConfigPath);
+            xmlDoc.Save(WebConfigPath);
             if (Directory.Exists(Server.MapPath("~") + "/office") && back != "office")
             {
                 DirectoryInfo dir = new DirectoryInfo(Server.MapPath("~") + "/office");
