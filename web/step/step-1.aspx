@@ -14,7 +14,7 @@
 <table id="check">
 <tr><th>目录</th><th>状态</th></tr>
 <% foreach (string folder in new string[] { "", "step", "App_Data", "upload", "office" }) { %>
-<tr><td>/<%= folder %></td><td><%= Getfiletype(Server.MapPath("~/" + folder)) %></td></tr>
+<tr><td>/<%= folder %></td><td><%= GetWriteState(Server.MapPath("~/" + folder)) %></td></tr>
 <% } %>
 </table>
 <h2>第二步：选择数据库</h2>

@@ -15,11 +15,11 @@ public partial class step_step_1 : System.Web.UI.Page
     //检查是否已经安装
     protected bool Check()
     {
-        string t = Server.MapPath("~") + "/step/step.lock";
-        return File.Exists(t);
+        string lockPath = Server.MapPath("~") + "/step/step.lock";
+        return File.Exists(lockPath);
     }
     //检查是否可写
-    protected string Getfiletype(string path)
+    protected string GetWriteState(string path)
     {
         if (Directory.Exists(path))
         {

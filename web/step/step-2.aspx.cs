@@ -41,8 +41,8 @@ public partial class step_step_2 : System.Web.UI.Page
     //检查是否已经安装
     protected bool Check()
     {
-        string t = Server.MapPath("~") + "/step/step.lock";
-        return File.Exists(t);
+        string lockPath = Server.MapPath("~") + "/step/step.lock";
+        return File.Exists(lockPath);
     }
     /// <summary>
     /// 创建系统
@@ -55,17 +55,17 @@ public partial class step_step_2 : System.Web.UI.Page
         language = Request.QueryString["language"];
         cs_date = Request.QueryString["cs_date"];
         back = Request.QueryString["back"];
-        string counts;
+        string error;
         if (!string.IsNullOrEmpty(name) && !string.IsNullOrEmpty(pwd) && !string.IsNullOrEmpty(email) && !string.IsNullOrEmpty(language) && !string.IsNullOrEmpty(cs_date) && !string.IsNullOrEmpty(back))
         {
-            if (PelneTro.StepManager.ConnTest(out counts))
+            if (PelneTro.StepManager.ConnTest(out error))
             {
-                string publickey = System.Configuration.ConfigurationManager.ConnectionStrings["passwordkey"].ConnectionString;
-                string sql = Server.MapPath("~") + "/step/jaldenia4.sql";
-                string country = Server.MapPath("~") + "/step/country.txt";
-                if (PelneTro.StepManager.CreateTable(sql, out counts))
+                string key = System.Configuration.ConfigurationManager.ConnectionStrings["passwordkey"].ConnectionString;
+                string sqlFile = Server.MapPath("~") + "/step/jaldenia4.sql";
+                string countryFile = Server.MapPath("~") + "/step/country.txt";
+                if (PelneTro.StepManager.CreateTable(sqlFile, out error))
                 {
-                    PelneTro.StepManager.Addcountry(country);
+                    PelneTro.StepManager.Addcountry(countryFile);
                     if (PelneTro.StepManager.Addlanguage(language))
                     {
                         PelneTro.StepManager.Addcolumn();
@@ -80,7 +80,7 @@ public partial class step_step_2 : System.Web.UI.Page
                     }
                     else { Response.Redirect("step-err.aspx?err=创建表失败"); return; }
                     string ip = Request.UserHostAddress;
-                    pwd = EncryptAndDecryption.Encrypt(pwd, publickey);
+                    pwd = EncryptAndDecryption.Encrypt(pwd, key);
                     if (PelneTro.StepManager.CreateUser(name, pwd, ip, email))
                     {
                         FileStream stream = File.Create(Server.MapPath("~") + "/step/step.lock");
@@ -123,8 +123,8 @@ public partial class step_step_2 : System.Web.UI.Page
             string filePath = System.Web.HttpContext.Current.Request.PhysicalApplicationPath + "\\web.config";
             string strXPath = "/configuration/connectionStrings/add[@name='?']";
             xmlDoc.Load(filePath);
-            XmlNode xnNantxt = xmlDoc.SelectSingleNode(strXPath.Replace("?", "connStr"));
-            xnNantxt.Attributes["connectionString"].InnerText = connStr;
+            XmlNode connStrNode = xmlDoc.SelectSingleNode(strXPath.Replace("?", "connStr"));
+            connStrNode.Attributes["connectionString"].InnerText = connStr;
             //网址配置
             name = Request.Form.Get("username");
             pwd = Request.Form.Get("password");
@@ -134,10 +134,10 @@ public partial class step_step_2 : System.Web.UI.Page
             language = Request.Form.Get("check_language[]") == null ? "1,2" : Request.Form.Get("check_language[]");
             cs_date = Request.Form.Get("check_ty") == null ? "" : Request.Form.Get("check_ty");
             strXPath = "/configuration/appSettings/add[@key='?']";
-            XmlNode pathstr = xmlDoc.SelectSingleNode(strXPath.Replace("?", "backpath"));
-            XmlNode typestr = xmlDoc.SelectSingleNode(strXPath.Replace("?", "dbtype"));
-            pathstr.Attributes["value"].InnerText = back;
-            typestr.Attributes["value"].InnerText = "mssql";
+            XmlNode backpathNode = xmlDoc.SelectSingleNode(strXPath.Replace("?", "backpath"));
+            XmlNode dbtypeNode = xmlDoc.SelectSingleNode(strXPath.Replace("?", "dbtype"));
+            backpathNode.Attributes["value"].InnerText = back;
+            dbtypeNode.Attributes["value"].InnerText = "mssql";
             xmlDoc.Save(filePath);
 
             //改变文件夹的名称为自己设置的名称

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="step_setp_err" %>
+<%@ Page Language="C#" Inherits="step_step_err" %>
 <!DOCTYPE html>
 <html>
 <head>

@@ -6,7 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-public partial class step_setp_err : System.Web.UI.Page
+public partial class step_step_err : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
