@@ -15,7 +15,7 @@ using System.Web.SessionState;
 /// <summary>
 /// News column page with a paged article list.
 /// </summary>
-public class themes_default_coulmn : BasePage,IRequiresSessionState
+public class themes_default_channel : BasePage,IRequiresSessionState
 {
     protected int pagecount;
     protected string columnid;

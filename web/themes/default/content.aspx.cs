@@ -16,7 +16,7 @@ using System.Web.SessionState;
 /// Single news article page. It shows the article, its column, the previous and next articles, and
 /// related articles.
 /// </summary>
-public class themes_default_column_inf : BasePage,IRequiresSessionState
+public class themes_default_content : BasePage,IRequiresSessionState
 {
     protected model_defult_header head;
     protected themes_default_navigation navigation;

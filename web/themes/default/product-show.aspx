@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="themes_default_productinfromation" %>
+<%@ Page Language="C#" Inherits="themes_default_product_show" %>
 <%@ Register TagPrefix="uc" TagName="header" Src="~/model/defult/header.ascx" %>
 <%@ Register TagPrefix="uc" TagName="navigation" Src="~/themes/default/navigation.ascx" %>
 <%@ Register TagPrefix="uc" TagName="left" Src="~/model/defult/left.ascx" %>

@@ -16,7 +16,7 @@ using System.Web.SessionState;
 /// Product detail page. It shows the product description, brand, images, the company description
 /// and other products from the same category.
 /// </summary>
-public class themes_default_productinfromation : BasePage,IRequiresSessionState
+public class themes_default_product_show : BasePage,IRequiresSessionState
 {
     protected model_defult_header head;
     protected themes_default_navigation navigation;
