@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Web;
 using System.Web.Security;
-using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
@@ -38,14 +37,6 @@ public class themes_default_category : BasePage,IRequiresSessionState
     protected HyperLink pagelast;
     protected model_defult_left left;
     protected model_defult_footer foot;
-    protected new DefaultProfile Profile
-    {
-        get { return (DefaultProfile)Context.Profile; }
-    }
-    protected new HttpApplication ApplicationInstance
-    {
-        get { return Context.ApplicationInstance; }
-    }
     protected void Page_Load(object sender, EventArgs e)
     {
         if(!Page.IsPostBack)
