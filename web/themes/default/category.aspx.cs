@@ -48,7 +48,7 @@ public class themes_default_category : BasePage,IRequiresSessionState
             navigation.Flag = "products-1.html";
             // The page number comes from the "page" parameter and defaults to 1. A value that is
             // not numeric makes Convert.ToInt32 throw.
-            CurrentPage = Convert.ToInt32(Request["page"] != null ? Request["page"].ToString() : "1");
+            CurrentPage = Convert.ToInt32(Request["page"] != null ? Request["page"] : "1");
             if (!string.IsNullOrEmpty(Request.QueryString["category"]))
             {
                 categoryid = Request.QueryString["category"];
@@ -130,7 +130,7 @@ public class themes_default_category : BasePage,IRequiresSessionState
                 if(ProductDescCountList != null && ProductDescCountList.Count > 0)
                 {
                     int count = ProductDescCountList.Count;
-                    int shownum = (int)base.config.ProductNum;
+                    int shownum = base.config.ProductNum;
                     if(count % shownum == 0 ) { countpage = count / shownum; } 
                     else { countpage = (count / shownum ) + 1; }
                 }

@@ -45,7 +45,7 @@ public class themes_default_product_show : BasePage,IRequiresSessionState
             left.Flag = "products-1.html";
             navigation.Flag = "products-1.html";
             // A missing "id" parameter falls back to "0".
-            ProductId = (Request["id"] != null) ? Request["id"].ToString() : "0";
+            ProductId = (Request["id"] != null) ? Request["id"] : "0";
             // The order matters here. GetproductInfo must run before GetotherProduct, which reads
             // ProductInfo.CategoryId (category 0 when there is no such product). GetotherProduct
             // must run before the three list getters, which index into OtherProduct.

@@ -74,8 +74,8 @@ public partial class themes_default_products : BasePage
             this.baseurl = base.Baseurl;
             this.categoryurl = base.Categoryurl;
             this.producturl = base.Producturl;
-            this.ViewState["CurrentPage"] = Request["page"] != null ? Request["page"].ToString() : "1";
-            this.BrandId = Request["brand"] != null ? Request["brand"].ToString() : "0";
+            this.ViewState["CurrentPage"] = Request["page"] != null ? Request["page"] : "1";
+            this.BrandId = Request["brand"] != null ? Request["brand"] : "0";
             this.left.Flag = "products-1.html";
             this.navigation.Flag = "products-1.html";
             if (ShowType == "1" && BrandId == "0")

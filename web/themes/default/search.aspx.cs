@@ -37,7 +37,7 @@ public class themes_default_search : BasePage,IRequiresSessionState
             baseurl = Baseurl;
             producturl = Producturl;
             // The page number is stored as a string and converted each time CurrentPage is read.
-            ViewState["CurrentPage"] = Request["page"] != null ? Request["page"].ToString() : "1";
+            ViewState["CurrentPage"] = Request["page"] != null ? Request["page"] : "1";
             Search();
             // Search must run first, because SetButPage depends on the ViewState["Count"] value
             // that Search writes.
@@ -52,9 +52,9 @@ public class themes_default_search : BasePage,IRequiresSessionState
     }
     public void Search()
     {
-        string searchtxt = (Request["searchtxt"] != null) ? Request["searchtxt"].ToString() : "";
-        string category = (Request["category"] != null) ? Request["category"].ToString() : "0";
-        string brand = (Request["brand"] != null) ? Request["brand"].ToString() : "0";
+        string searchtxt = (Request["searchtxt"] != null) ? Request["searchtxt"] : "";
+        string category = (Request["category"] != null) ? Request["category"] : "0";
+        string brand = (Request["brand"] != null) ? Request["brand"] : "0";
         // A missing "category" or "brand" parameter is passed as "0". The same "0" default is
         // repeated in the pager links below.
         Hashtable objS = SearchProduct("0", category, brand, "sort_order", "down", CurrentPage, searchtxt);
@@ -79,7 +79,7 @@ public class themes_default_search : BasePage,IRequiresSessionState
             // With no matches, Count is 0 and CountPage is 0. On page 1 every pager button then
             // stays disabled.
             int countpage = 0;
-            int shownum = (int)config.ProductNum;
+            int shownum = config.ProductNum;
             // Worked example: 31 matches with ProductNum 10 gives 4 pages.
             if (Count % shownum == 0) { countpage = Count / shownum; }
             else { countpage = ( Count / shownum) + 1; }
@@ -96,9 +96,9 @@ public class themes_default_search : BasePage,IRequiresSessionState
         string url = config.WebSite;
         // The search text and category are URL-encoded so that spaces and "&" survive inside the
         // built query string.
-        string searchtxt = (Request["searchtxt"] != null) ? HttpUtility.UrlEncode(Request["searchtxt"].ToString()) : "";
-        string category = (Request["category"] != null) ? HttpUtility.UrlEncode(Request["category"].ToString()) : "0";
-        string brand = (Request["brand"] != null) ? HttpUtility.UrlEncode(Request["brand"].ToString()) : "0";
+        string searchtxt = (Request["searchtxt"] != null) ? HttpUtility.UrlEncode(Request["searchtxt"]) : "";
+        string category = (Request["category"] != null) ? HttpUtility.UrlEncode(Request["category"]) : "0";
+        string brand = (Request["brand"] != null) ? HttpUtility.UrlEncode(Request["brand"]) : "0";
         // The language, search text, category, brand and page are carried into the pager links.
         pagefirst.NavigateUrl = url + "/search.aspx?language=" + language.Id + "&searchtxt=" + searchtxt + "&category=" + category + "&brand=" + brand + "&page=1";
         pageback.NavigateUrl = url + "/search.aspx?language=" + language.Id + "&searchtxt=" + searchtxt + "&category=" + category + "&brand=" + brand + "&page=" + (CurrentPage - 1).ToString();
