@@ -51,12 +51,12 @@ public partial class model_defult_left : BaseUserControl
   
     private void GetBrandList()
     {
-        Hashtable h = GetProductBrandDesc();
+        Hashtable brandTable = GetProductBrandDesc();
         // brand and branddesc stay null when the lookup returns nothing.
-        if (h != null && h.Count > 0)
+        if (brandTable != null && brandTable.Count > 0)
         {
-            branddesc = (IList<ProductBrandDesc>)h["brandDesc"];
-            brand = (IList<ProductBrand>)h["brand"];
+            branddesc = (IList<ProductBrandDesc>)brandTable["brandDesc"];
+            brand = (IList<ProductBrand>)brandTable["brand"];
         }
     }
 

@@ -38,11 +38,11 @@ public class themes_default_about_us : BasePage,IRequiresSessionState
     }
     private void Getcompany()
     {
-        Hashtable objCompany = GetCompany();
-        if (objCompany != null)
+        Hashtable companyTable = GetCompany();
+        if (companyTable != null)
         {
-            company = objCompany["company"] as Jaldenia_Models.Company;
-            companydesc = objCompany["companyDesc"] as Jaldenia_Models.CompanyDesc;
+            company = companyTable["company"] as Jaldenia_Models.Company;
+            companydesc = companyTable["companyDesc"] as Jaldenia_Models.CompanyDesc;
         }
     }
 }

@@ -77,11 +77,11 @@ public class themes_default_category : BasePage,IRequiresSessionState
         // An empty id skips the lookup, so categorylist stays null.
         if (categoryid != "")
         {
-            Hashtable objCList = GetCategoryList(categoryid);
-            if (objCList != null)
+            Hashtable categoryTable = GetCategoryList(categoryid);
+            if (categoryTable != null)
             {
-                categorylist = objCList["categorys"] as IList<Category>;
-                categorydesclist = objCList["categoryDescs"] as IList<CategoryDesc>;
+                categorylist = categoryTable["categorys"] as IList<Category>;
+                categorydesclist = categoryTable["categoryDescs"] as IList<CategoryDesc>;
             }
         }
     }
@@ -95,12 +95,12 @@ public class themes_default_category : BasePage,IRequiresSessionState
     }
     private void GetProduct()
     {
-        Hashtable objP = GetProductByPage("0", categoryid, "", "ordernumber", "desc", CurrentPage);
-        if(objP != null)
+        Hashtable productTable = GetProductByPage("0", categoryid, "", "ordernumber", "desc", CurrentPage);
+        if(productTable != null)
         {
-            ProductList = objP["products"] as IList<Product>;
-            ProductDescList = objP["productDescs"] as IList<ProductDesc>;
-            ProductImageList = objP["productImages"] as IList<ProductImage>;
+            ProductList = productTable["products"] as IList<Product>;
+            ProductDescList = productTable["productDescs"] as IList<ProductDesc>;
+            ProductImageList = productTable["productImages"] as IList<ProductImage>;
         }
     }
     /// <summary>

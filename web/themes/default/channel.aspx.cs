@@ -69,21 +69,21 @@ public class themes_default_channel : BasePage,IRequiresSessionState
     }
     private void GetColumninf()
     {
-        Hashtable objColumn = GetNewsList(columnid,pageindex,base.config.NewsNum);
-        if(objColumn != null)
+        Hashtable newsTable = GetNewsList(columnid,pageindex,base.config.NewsNum);
+        if(newsTable != null)
         {
-            columninf = objColumn["columnCategoryInfs"] as IList<ColumnCategoryInf>;
-            columninf_desc = objColumn["columnCategoryInfDescs"] as IList<ColumnCategoryInfDesc>;
+            columninf = newsTable["columnCategoryInfs"] as IList<ColumnCategoryInf>;
+            columninf_desc = newsTable["columnCategoryInfDescs"] as IList<ColumnCategoryInfDesc>;
         }
     }
     private void Datapage()
     {
-        IList<ColumnCategoryInf> _columninf = ColumnCategoryInfManager.GetColumnCategoryInfByColumnid(columnid);
-        if (_columninf != null)
+        IList<ColumnCategoryInf> allcolumninf = ColumnCategoryInfManager.GetColumnCategoryInfByColumnid(columnid);
+        if (allcolumninf != null)
         {
             // Ceiling division. Worked example: 23 articles with NewsNum 10 gives 3 pages, and
             // exactly 20 gives 2. An empty list gives 0.
-            pagecount = _columninf.Count % base.config.NewsNum > 0 ? _columninf.Count / base.config.NewsNum + 1 : _columninf.Count / base.config.NewsNum;
+            pagecount = allcolumninf.Count % base.config.NewsNum > 0 ? allcolumninf.Count / base.config.NewsNum + 1 : allcolumninf.Count / base.config.NewsNum;
         }
         else
         {

@@ -37,12 +37,12 @@ public partial class themes_default_contact_us : BasePage
     /// </summary>
     private void Getcompany()
     {
-        Hashtable ht = base.GetCompany();
+        Hashtable companyTable = base.GetCompany();
 
-        if (ht != null)
+        if (companyTable != null)
         {
-            this.company = ht["company"] as Jaldenia_Models.Company;
-            this.companydesc = ht["companyDesc"] as Jaldenia_Models.CompanyDesc;
+            this.company = companyTable["company"] as Jaldenia_Models.Company;
+            this.companydesc = companyTable["companyDesc"] as Jaldenia_Models.CompanyDesc;
         }
     }
     /// <summary>

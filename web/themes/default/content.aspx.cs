@@ -60,11 +60,11 @@ public class themes_default_content : BasePage,IRequiresSessionState
 
         // The previous and next articles are looked up by this article's id.
         backandnextnews = base.GetBackNewsAndNextNews(columninfid);
-        Hashtable objAColumninf = Getabout_ColumnCategoryInfByColumninfId(columninfid);
-        if(objAColumninf != null)
+        Hashtable aboutTable = Getabout_ColumnCategoryInfByColumninfId(columninfid);
+        if(aboutTable != null)
         {
-            about_columninf = objAColumninf["columnCategoryInfs"] as IList<ColumnCategoryInf>;
-            about_columninfdesc = objAColumninf["columnCategoryInfDescs"] as IList<ColumnCategoryInfDesc>;
+            about_columninf = aboutTable["columnCategoryInfs"] as IList<ColumnCategoryInf>;
+            about_columninfdesc = aboutTable["columnCategoryInfDescs"] as IList<ColumnCategoryInfDesc>;
         }
     }
 }

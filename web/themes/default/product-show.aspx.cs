@@ -70,10 +70,10 @@ public class themes_default_product_show : BasePage,IRequiresSessionState
     }
     private void Getcompany()
     {
-        Hashtable objCompany = GetCompany();
+        Hashtable companyTable = GetCompany();
         // The result of GetCompany is indexed without a null check here, unlike on the about-us
         // page.
-        companyDesc = (CompanyDesc)objCompany["companyDesc"];
+        companyDesc = (CompanyDesc)companyTable["companyDesc"];
     }
     private void GetproductInfo()
     {
@@ -108,22 +108,22 @@ public class themes_default_product_show : BasePage,IRequiresSessionState
         // Only the first matching brand record is used.
         if(id != "")
         {
-            IList<ProductBrand> objBrand = ProductBrandManager.GetProductBrandByWhere("[ID]=" + id);
-            if(objBrand != null && objBrand.Count > 0 )
+            IList<ProductBrand> brands = ProductBrandManager.GetProductBrandByWhere("[ID]=" + id);
+            if(brands != null && brands.Count > 0 )
             {
-                ProductBrandDesc objBrandDesc = ProductBrandDescManager.GetBrandDescByBidAndLanguageId(objBrand[0].Id.ToString(), language.Id.ToString());
-                if(objBrandDesc != null)
+                ProductBrandDesc brandDesc = ProductBrandDescManager.GetBrandDescByBidAndLanguageId(brands[0].Id.ToString(), language.Id.ToString());
+                if(brandDesc != null)
                 {
                     // When the brand has a logo, brandInfo holds an img tag with the brand name as
                     // its alt text. Otherwise it holds the plain name. The value is raw HTML built
                     // from stored data.
-                    if(objBrand[0].Logo != "")
+                    if(brands[0].Logo != "")
                     {
-                        brandInfo = "<img src='" + config.WebSite + "/" + objBrand[0].Logo + "' alt='" + objBrandDesc.Name + "' />";
+                        brandInfo = "<img src='" + config.WebSite + "/" + brands[0].Logo + "' alt='" + brandDesc.Name + "' />";
                     }
                     else
                     {
-                        brandInfo = objBrandDesc.Name;
+                        brandInfo = brandDesc.Name;
                     }
                 }
             }

@@ -57,10 +57,10 @@ public class themes_default_search : BasePage,IRequiresSessionState
         string brand = (Request["brand"] != null) ? Request["brand"] : "0";
         // A missing "category" or "brand" parameter is passed as "0". The same "0" default is
         // repeated in the pager links below.
-        Hashtable objS = SearchProduct("0", category, brand, "sort_order", "down", CurrentPage, searchtxt);
-        productList = (IList<Product>)objS["products"];
-        productDescList = (IList<ProductDesc>)objS["productDescs"];
-        productImageList = (IList<ProductImage>)objS["productImages"];
+        Hashtable resultTable = SearchProduct("0", category, brand, "sort_order", "down", CurrentPage, searchtxt);
+        productList = (IList<Product>)resultTable["products"];
+        productDescList = (IList<ProductDesc>)resultTable["productDescs"];
+        productImageList = (IList<ProductImage>)resultTable["productImages"];
         ViewState["Count"] = GetCountProduct(searchtxt, "sort_order", "down", "0", category, brand);
     }
     public int CurrentPage
