@@ -81,7 +81,7 @@ public partial class themes_default_inquiry : BasePage
             }
             else if (Request.QueryString["action"] == "inf")
             {
-                Informaiton();
+                Information();
             }
             if (!string.IsNullOrEmpty(Request.QueryString["id"]))
             {
@@ -91,11 +91,11 @@ public partial class themes_default_inquiry : BasePage
             }
             else
             {
-                string str = Request.Form.Get("product[]") == null ? "" : Request.Form.Get("product[]");
-                string[] strlist = str.Split(',');
-                for (int i = 0; i < strlist.Length; i++)
+                string pids = Request.Form.Get("product[]") == null ? "" : Request.Form.Get("product[]");
+                string[] pidlist = pids.Split(',');
+                for (int i = 0; i < pidlist.Length; i++)
                 {
-                    CheckaddSession(strlist[i]);
+                    CheckaddSession(pidlist[i]);
                 }
             }
             this.left.Flag = "inquiry.aspx";
@@ -126,11 +126,11 @@ public partial class themes_default_inquiry : BasePage
     private void CheckaddSession(string id)
     {
 
-        string str = Session["inquiry_product"] == null ? "" : Session["inquiry_product"].ToString();
-        string[] strlist = str.Split(',');
-        for (int i = 0; i < strlist.Length; i++)
+        string pids = Session["inquiry_product"] == null ? "" : Session["inquiry_product"].ToString();
+        string[] pidlist = pids.Split(',');
+        for (int i = 0; i < pidlist.Length; i++)
         {
-            if (id == strlist[i])
+            if (id == pidlist[i])
             {
                 return;
             }
@@ -166,7 +166,7 @@ public partial class themes_default_inquiry : BasePage
     /// <summary>
     /// 简单介绍咨询
     /// </summary>
-    private void Informaiton()
+    private void Information()
     {
         string theme = Request.QueryString["subject"] == null ? "" : Request.QueryString["subject"];
         string content = Request.QueryString["content"] == null ? "" : Request.QueryString["content"];
@@ -258,7 +258,6 @@ public partial class themes_default_inquiry : BasePage
     {
         string pids = Session["inquiry_product"] == null ? "" : Session["inquiry_product"].ToString();
 
-        int maxid = consultid;
         if (!string.IsNullOrEmpty(pids))
         {
 
@@ -271,7 +270,7 @@ public partial class themes_default_inquiry : BasePage
                 string quantity = Request.Form.Get("quantity_" + pidlist[i]) == null ? "0" : Request.Form.Get("quantity_" + pidlist[i]);
                 Jaldenia_Models.ConsultProduct consultproduct = new ConsultProduct();
                 consultproduct.ProductId = Convert.ToInt32(pidlist[i]);
-                consultproduct.InquiryId = maxid;
+                consultproduct.InquiryId = consultid;
                 consultproduct.Number = quantity;
                 if (ConsultProductManager.AddConsultProduct(consultproduct))
                 {
@@ -295,14 +294,13 @@ public partial class themes_default_inquiry : BasePage
         Jaldenia_Models.LinkMan linkman = base.GetLinkMan();
         if (base.config.SmtpEmail != "" && base.config.SmtpHost != "" && linkman.Email != "")
         {
-            int maxid = consultid;
-            Jaldenia_Models.Consult consult = ConsultManager.GetConsultById(maxid.ToString());
+            Jaldenia_Models.Consult consult = ConsultManager.GetConsultById(consultid.ToString());
             string content = "";
             if (consult != null)
             {
                 Jaldenia_Models.MailModel mailModel = MailModelManager.GetMailModelByType("2");
                 content = mailModel.Content;
-                IList<Jaldenia_Models.ConsultProduct> listconpro = ConsultProductManager.GetConsultProductByInquiryid(maxid.ToString());
+                IList<Jaldenia_Models.ConsultProduct> listconpro = ConsultProductManager.GetConsultProductByInquiryid(consultid.ToString());
                 content = content.Replace("{$subject}", consult.Theme);
                 content = content.Replace("{$content}", consult.Content);
                 content = content.Replace("{$date_added}", consult.UpdataTime.ToString());
