@@ -49,7 +49,7 @@ public class themes_default_product_show : BasePage,IRequiresSessionState
             // The order matters here. GetproductInfo must run before GetotherProduct, which reads
             // ProductInfo.CategoryId (category 0 when there is no such product). GetotherProduct
             // must run before the three list getters, which index into OtherProduct.
-            Getproductinf();
+            GetproductDescInfo();
             Getnavigation();
             Getcompany();
             GetproductInfo();
@@ -64,7 +64,7 @@ public class themes_default_product_show : BasePage,IRequiresSessionState
     {
         pro_show_navigation = GetProductNavigation(ProductId);
     }
-    private void Getproductinf()
+    private void GetproductDescInfo()
     {
          ProductDescInfo = ProductDescManager.GetProductByLanguageIdAndProductId(base.language.Id.ToString(), ProductId);
     }

@@ -36,7 +36,7 @@ public partial class themes_default_sitemap : BasePage
         if (!IsPostBack)
         {
             this.baseurl = base.Baseurl;
-            this.SetSietMap();
+            this.SetSiteMap();
             this.navigation.Flag = "index.html";
         }
     }
@@ -45,7 +45,7 @@ public partial class themes_default_sitemap : BasePage
     #region 公共方法
 
     public string strSiteMap;
-    public void SetSietMap()
+    public void SetSiteMap()
     {
         strSiteMap = base.GetSiteMap();
     }
