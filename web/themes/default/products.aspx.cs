@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Xml.XPath;
 using System.Xml.Xsl;
 using System.Collections;
-using System.Collections.Generic;
 using PelneTro;
 using Jaldenia_Models;
 
