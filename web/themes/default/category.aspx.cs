@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Web;
 using System.Web.Security;
-using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
@@ -38,14 +37,6 @@ public class themes_default_category : BasePage,IRequiresSessionState
     protected HyperLink pagelast;
     protected model_defult_left left;
     protected model_defult_footer foot;
-    protected new DefaultProfile Profile
-    {
-        get { return (DefaultProfile)Context.Profile; }
-    }
-    protected new HttpApplication ApplicationInstance
-    {
-        get { return Context.ApplicationInstance; }
-    }
     protected void Page_Load(object sender, EventArgs e)
     {
         if(!Page.IsPostBack)
@@ -57,7 +48,7 @@ public class themes_default_category : BasePage,IRequiresSessionState
             navigation.Flag = "products-1.html";
             // The page number comes from the "page" parameter and defaults to 1. A value that is
             // not numeric makes Convert.ToInt32 throw.
-            CurrentPage = Convert.ToInt32(Request["page"] != null ? Request["page"].ToString() : "1");
+            CurrentPage = Convert.ToInt32(Request["page"] != null ? Request["page"] : "1");
             if (!string.IsNullOrEmpty(Request.QueryString["category"]))
             {
                 categoryid = Request.QueryString["category"];
@@ -86,11 +77,11 @@ public class themes_default_category : BasePage,IRequiresSessionState
         // An empty id skips the lookup, so categorylist stays null.
         if (categoryid != "")
         {
-            Hashtable objCList = GetCategoryList(categoryid);
-            if (objCList != null)
+            Hashtable categoryTable = GetCategoryList(categoryid);
+            if (categoryTable != null)
             {
-                categorylist = objCList["categorys"] as IList<Category>;
-                categorydesclist = objCList["categoryDescs"] as IList<CategoryDesc>;
+                categorylist = categoryTable["categorys"] as IList<Category>;
+                categorydesclist = categoryTable["categoryDescs"] as IList<CategoryDesc>;
             }
         }
     }
@@ -104,12 +95,12 @@ public class themes_default_category : BasePage,IRequiresSessionState
     }
     private void GetProduct()
     {
-        Hashtable objP = GetProductByPage("0", categoryid, "", "ordernumber", "desc", CurrentPage);
-        if(objP != null)
+        Hashtable productTable = GetProductByPage("0", categoryid, "", "ordernumber", "desc", CurrentPage);
+        if(productTable != null)
         {
-            ProductList = objP["products"] as IList<Product>;
-            ProductDescList = objP["productDescs"] as IList<ProductDesc>;
-            ProductImageList = objP["productImages"] as IList<ProductImage>;
+            ProductList = productTable["products"] as IList<Product>;
+            ProductDescList = productTable["productDescs"] as IList<ProductDesc>;
+            ProductImageList = productTable["productImages"] as IList<ProductImage>;
         }
     }
     /// <summary>
@@ -139,7 +130,7 @@ public class themes_default_category : BasePage,IRequiresSessionState
                 if(ProductDescCountList != null && ProductDescCountList.Count > 0)
                 {
                     int count = ProductDescCountList.Count;
-                    int shownum = (int)base.config.ProductNum;
+                    int shownum = base.config.ProductNum;
                     if(count % shownum == 0 ) { countpage = count / shownum; } 
                     else { countpage = (count / shownum ) + 1; }
                 }

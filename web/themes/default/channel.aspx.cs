@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Web;
 using System.Web.Security;
-using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
@@ -15,7 +14,7 @@ using System.Web.SessionState;
 /// <summary>
 /// News column page with a paged article list.
 /// </summary>
-public class themes_default_coulmn : BasePage,IRequiresSessionState
+public class themes_default_channel : BasePage,IRequiresSessionState
 {
     protected int pagecount;
     protected string columnid;
@@ -36,14 +35,6 @@ public class themes_default_coulmn : BasePage,IRequiresSessionState
     protected HyperLink pagelast;
     protected model_defult_left left;
     protected model_defult_footer foot;
-    protected new DefaultProfile Profile
-    {
-        get { return (DefaultProfile)Context.Profile; }
-    }
-    protected new HttpApplication ApplicationInstance
-    {
-        get { return Context.ApplicationInstance; }
-    }
     protected void Page_Load(object sender, EventArgs e)
     {
         if(!Page.IsPostBack)
@@ -78,21 +69,21 @@ public class themes_default_coulmn : BasePage,IRequiresSessionState
     }
     private void GetColumninf()
     {
-        Hashtable objColumn = GetNewsList(columnid,pageindex,base.config.NewsNum);
-        if(objColumn != null)
+        Hashtable newsTable = GetNewsList(columnid,pageindex,base.config.NewsNum);
+        if(newsTable != null)
         {
-            columninf = objColumn["columnCategoryInfs"] as IList<ColumnCategoryInf>;
-            columninf_desc = objColumn["columnCategoryInfDescs"] as IList<ColumnCategoryInfDesc>;
+            columninf = newsTable["columnCategoryInfs"] as IList<ColumnCategoryInf>;
+            columninf_desc = newsTable["columnCategoryInfDescs"] as IList<ColumnCategoryInfDesc>;
         }
     }
     private void Datapage()
     {
-        IList<ColumnCategoryInf> _columninf = ColumnCategoryInfManager.GetColumnCategoryInfByColumnid(columnid);
-        if (_columninf != null)
+        IList<ColumnCategoryInf> allcolumninf = ColumnCategoryInfManager.GetColumnCategoryInfByColumnid(columnid);
+        if (allcolumninf != null)
         {
             // Ceiling division. Worked example: 23 articles with NewsNum 10 gives 3 pages, and
             // exactly 20 gives 2. An empty list gives 0.
-            pagecount = _columninf.Count % base.config.NewsNum > 0 ? _columninf.Count / base.config.NewsNum + 1 : _columninf.Count / base.config.NewsNum;
+            pagecount = allcolumninf.Count % base.config.NewsNum > 0 ? allcolumninf.Count / base.config.NewsNum + 1 : allcolumninf.Count / base.config.NewsNum;
         }
         else
         {

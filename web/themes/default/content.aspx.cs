@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Web;
 using System.Web.Security;
-using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
@@ -16,7 +15,7 @@ using System.Web.SessionState;
 /// Single news article page. It shows the article, its column, the previous and next articles, and
 /// related articles.
 /// </summary>
-public class themes_default_column_inf : BasePage,IRequiresSessionState
+public class themes_default_content : BasePage,IRequiresSessionState
 {
     protected model_defult_header head;
     protected themes_default_navigation navigation;
@@ -32,14 +31,6 @@ public class themes_default_column_inf : BasePage,IRequiresSessionState
     protected IList<ColumnCategoryInf> about_columninf;
     protected IList<ColumnCategoryInfDesc> about_columninfdesc;
     protected Hashtable backandnextnews;
-    protected new DefaultProfile Profile
-    {
-        get { return (DefaultProfile)Context.Profile; }
-    }
-    protected new HttpApplication ApplicationInstance
-    {
-        get { return Context.ApplicationInstance; }
-    }
     protected void Page_Load(object sender, EventArgs e)
     {
         if(!Page.IsPostBack)
@@ -69,11 +60,11 @@ public class themes_default_column_inf : BasePage,IRequiresSessionState
 
         // The previous and next articles are looked up by this article's id.
         backandnextnews = base.GetBackNewsAndNextNews(columninfid);
-        Hashtable objAColumninf = Getabout_ColumnCategoryInfByColumninfId(columninfid);
-        if(objAColumninf != null)
+        Hashtable aboutTable = Getabout_ColumnCategoryInfByColumninfId(columninfid);
+        if(aboutTable != null)
         {
-            about_columninf = objAColumninf["columnCategoryInfs"] as IList<ColumnCategoryInf>;
-            about_columninfdesc = objAColumninf["columnCategoryInfDescs"] as IList<ColumnCategoryInfDesc>;
+            about_columninf = aboutTable["columnCategoryInfs"] as IList<ColumnCategoryInf>;
+            about_columninfdesc = aboutTable["columnCategoryInfDescs"] as IList<ColumnCategoryInfDesc>;
         }
     }
 }

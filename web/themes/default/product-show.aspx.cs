@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Web;
 using System.Web.Security;
-using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
@@ -16,7 +15,7 @@ using System.Web.SessionState;
 /// Product detail page. It shows the product description, brand, images, the company description
 /// and other products from the same category.
 /// </summary>
-public class themes_default_productinfromation : BasePage,IRequiresSessionState
+public class themes_default_product_show : BasePage,IRequiresSessionState
 {
     protected model_defult_header head;
     protected themes_default_navigation navigation;
@@ -36,14 +35,6 @@ public class themes_default_productinfromation : BasePage,IRequiresSessionState
     protected IList<ProductImage> ProductImageInfo;
     protected string brandInfo;
     public string[] errmsg;
-    protected new DefaultProfile Profile
-    {
-       get { return (DefaultProfile)Context.Profile; }
-    }
-    protected new HttpApplication ApplicationInstance
-    {
-        get { return Context.ApplicationInstance; }
-    }
     protected void Page_Load(object sender, EventArgs e)
     {
         if(!Page.IsPostBack)
@@ -54,11 +45,11 @@ public class themes_default_productinfromation : BasePage,IRequiresSessionState
             left.Flag = "products-1.html";
             navigation.Flag = "products-1.html";
             // A missing "id" parameter falls back to "0".
-            ProductId = (Request["id"] != null) ? Request["id"].ToString() : "0";
+            ProductId = (Request["id"] != null) ? Request["id"] : "0";
             // The order matters here. GetproductInfo must run before GetotherProduct, which reads
             // ProductInfo.CategoryId (category 0 when there is no such product). GetotherProduct
             // must run before the three list getters, which index into OtherProduct.
-            Getproductinf();
+            GetproductDescInfo();
             Getnavigation();
             Getcompany();
             GetproductInfo();
@@ -73,16 +64,16 @@ public class themes_default_productinfromation : BasePage,IRequiresSessionState
     {
         pro_show_navigation = GetProductNavigation(ProductId);
     }
-    private void Getproductinf()
+    private void GetproductDescInfo()
     {
          ProductDescInfo = ProductDescManager.GetProductByLanguageIdAndProductId(base.language.Id.ToString(), ProductId);
     }
     private void Getcompany()
     {
-        Hashtable objCompany = GetCompany();
+        Hashtable companyTable = GetCompany();
         // The result of GetCompany is indexed without a null check here, unlike on the about-us
         // page.
-        companyDesc = (CompanyDesc)objCompany["companyDesc"];
+        companyDesc = (CompanyDesc)companyTable["companyDesc"];
     }
     private void GetproductInfo()
     {
@@ -117,22 +108,22 @@ public class themes_default_productinfromation : BasePage,IRequiresSessionState
         // Only the first matching brand record is used.
         if(id != "")
         {
-            IList<ProductBrand> objBrand = ProductBrandManager.GetProductBrandByWhere("[ID]=" + id);
-            if(objBrand != null && objBrand.Count > 0 )
+            IList<ProductBrand> brands = ProductBrandManager.GetProductBrandByWhere("[ID]=" + id);
+            if(brands != null && brands.Count > 0 )
             {
-                ProductBrandDesc objBrandDesc = ProductBrandDescManager.GetBrandDescByBidAndLanguageId(objBrand[0].Id.ToString(), language.Id.ToString());
-                if(objBrandDesc != null)
+                ProductBrandDesc brandDesc = ProductBrandDescManager.GetBrandDescByBidAndLanguageId(brands[0].Id.ToString(), language.Id.ToString());
+                if(brandDesc != null)
                 {
                     // When the brand has a logo, brandInfo holds an img tag with the brand name as
                     // its alt text. Otherwise it holds the plain name. The value is raw HTML built
                     // from stored data.
-                    if(objBrand[0].Logo != "")
+                    if(brands[0].Logo != "")
                     {
-                        brandInfo = "<img src='" + config.WebSite + "/" + objBrand[0].Logo + "' alt='" + objBrandDesc.Name + "' />";
+                        brandInfo = "<img src='" + config.WebSite + "/" + brands[0].Logo + "' alt='" + brandDesc.Name + "' />";
                     }
                     else
                     {
-                        brandInfo = objBrandDesc.Name;
+                        brandInfo = brandDesc.Name;
                     }
                 }
             }
