@@ -141,7 +141,7 @@ public class Common
     public static string ImageUpload(HttpPostedFile postFile, string serverPath, string upLoadPath)  
     {
 
-        string fileName=postFile.FileName.ToString();
+        string fileName=postFile.FileName;
         try
         {
             //判断文件格式
@@ -150,12 +150,9 @@ public class Common
                 return "";
             }
             Image image;
-            int length = postFile.ContentLength;
-            Stream fileData;
             if (postFile.InputStream != null)
             {
-                fileData = postFile.InputStream;
-                image = Image.FromStream(fileData);
+                image = Image.FromStream(postFile.InputStream);
             }
             else
             {
@@ -303,48 +300,48 @@ public class Common
             }
             else if (StrPlace == "2")
             {
-                xpos = (int)((image.Width - mask.Width) / 2);
+                xpos = (image.Width - mask.Width) / 2;
                 ypos = 0;
             }
             else if (StrPlace == "3")
             {
-                xpos = (int)(image.Width - mask.Width);
+                xpos = image.Width - mask.Width;
                 ypos = 0;
             }
             else if (StrPlace == "4")
             {
                 xpos = 0;
-                ypos = (int)((image.Height - mask.Height) / 2);
+                ypos = (image.Height - mask.Height) / 2;
             }
             else if (StrPlace == "5")
             {
-                xpos = (int)((image.Width - mask.Width) / 2);
-                ypos = (int)((image.Height - mask.Height) / 2);
+                xpos = (image.Width - mask.Width) / 2;
+                ypos = (image.Height - mask.Height) / 2;
             }
             else if (StrPlace == "6")
             {
-                xpos = (int)(image.Width - mask.Width);
-                ypos = (int)((image.Height - mask.Height) / 2);
+                xpos = image.Width - mask.Width;
+                ypos = (image.Height - mask.Height) / 2;
             }
             else if (StrPlace == "7")
             {
                 xpos = 0;
-                ypos = (int)(image.Height - mask.Height);
+                ypos = image.Height - mask.Height;
             }
             else if (StrPlace == "8")
             {
-                xpos = (int)((image.Width - mask.Width) / 2);
-                ypos = (int)(image.Height - mask.Height);
+                xpos = (image.Width - mask.Width) / 2;
+                ypos = image.Height - mask.Height;
             }
             else if (StrPlace == "9")
             {
-                xpos = (int)(image.Width - mask.Width);
-                ypos = (int)(image.Height - mask.Height);
+                xpos = image.Width - mask.Width;
+                ypos = image.Height - mask.Height;
             }
             else
             {
-                xpos = (int)(image.Width - mask.Width - 10);
-                ypos = (int)(image.Height - mask.Height - 10);
+                xpos = image.Width - mask.Width - 10;
+                ypos = image.Height - mask.Height - 10;
             }
 
             Image img = ImageWaterMask(image, mask, xpos, ypos, alpha, Color.Transparent);
@@ -416,11 +413,9 @@ public class Common
             }
         
             Image image;
-            Stream fileData;
             if (filestream != null)
             {
-                fileData = filestream;
-                image = Image.FromStream(fileData);
+                image = Image.FromStream(filestream);
             }
             else
             {
@@ -617,13 +612,13 @@ public class Common
     public static string GetCategoryList(string checkId, int count, string pid)
     {
         string list = "";
-        IList<Category> list2 = CategoryManager.GetCategorysByParentId(pid);
-        if (list2 != null && list2.Count > 0)
+        IList<Category> categories = CategoryManager.GetCategorysByParentId(pid);
+        if (categories != null && categories.Count > 0)
         {
-            foreach (Category category in list2)
+            foreach (Category category in categories)
             {
-                CategoryDesc model2 = CategoryDescManager.GetCategoryDescByLanguageIdAndCategoryId(LanguageManager.GetDefaultLanguage(), category.Id.ToString());
-                if (model2.Name != "")
+                CategoryDesc categoryDesc = CategoryDescManager.GetCategoryDescByLanguageIdAndCategoryId(LanguageManager.GetDefaultLanguage(), category.Id.ToString());
+                if (categoryDesc.Name != "")
                 {
                     list = list + "<option value='" + category.Id.ToString() + "'";
                 }
@@ -636,7 +631,7 @@ public class Common
                 {
                     list = list + "--";
                 }
-                list = list + model2.Name + "</option>";
+                list = list + categoryDesc.Name + "</option>";
                 list = list + GetCategoryList(checkId, count + 1, category.Id.ToString());
             }
         }
@@ -654,19 +649,19 @@ public class Common
     public static string GetSelect(string languageId,string selectedId, string parentId, int count)
     {
         string list = "";
-        IList<ColumnCategory> filteredColumnCategories = ColumnCategoryManager.GetColumnCategoryByParentId(parentId);
-        if (filteredColumnCategories != null && filteredColumnCategories.Count > 0)
+        IList<ColumnCategory> columnCategories = ColumnCategoryManager.GetColumnCategoryByParentId(parentId);
+        if (columnCategories != null && columnCategories.Count > 0)
         {
-            foreach (ColumnCategory category in filteredColumnCategories)
+            foreach (ColumnCategory category in columnCategories)
             {
-                ColumnCategoryDesc tInfo = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(category.Id.ToString(), languageId);
-                if (tInfo != null)
+                ColumnCategoryDesc desc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(category.Id.ToString(), languageId);
+                if (desc != null)
                 {
-                    if (tInfo.Name != "")
+                    if (desc.Name != "")
                     {
-                        list = list + "<option value='" + tInfo.ColumnCategoryId.ToString() + "'";
+                        list = list + "<option value='" + desc.ColumnCategoryId.ToString() + "'";
                     }
-                    if (tInfo.ColumnCategoryId.ToString() == selectedId)
+                    if (desc.ColumnCategoryId.ToString() == selectedId)
                     {
                         list = list + " selected='selected'";
                     }
@@ -675,7 +670,7 @@ public class Common
                     {
                         list = list + "--";
                     }
-                    list = list + tInfo.Name + "</option>";
+                    list = list + desc.Name + "</option>";
                     list = list + GetSelect(languageId, selectedId, category.Id.ToString(), count + 1);
                 }
             }
