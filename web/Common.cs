@@ -280,9 +280,9 @@ public class Common
     /// <param name="strCopyRightFile"></param>
     /// <param name="alpha"></param>
     /// <param name="StrPlace"></param>
-    /// <param name="bolFileName"></param>
+    /// <param name="deleteOriginal"></param>
     /// <returns></returns>
-    public static bool CreateCopyRightImage(string strFileName, string strOutfileName, string strCopyRightFile, float alpha, string StrPlace, bool bolFileName)
+    public static bool CreateCopyRightImage(string strFileName, string strOutfileName, string strCopyRightFile, float alpha, string StrPlace, bool deleteOriginal)
     {
         try
         {
@@ -374,7 +374,7 @@ public class Common
             img.Dispose();
             image.Dispose();
             mask.Dispose();
-            if (bolFileName)
+            if (deleteOriginal)
             {
                 System.IO.File.Delete(strFileName);
             }
@@ -587,7 +587,7 @@ public class Common
     public static ImageAttributes ImageAttrib(float lucencyValue)
     {
 
-        float[][] array = 
+        float[][] matrixItems = 
         { 
             new float[] {1.0f, 0.0f, 0.0f, 0.0f, 0.0f},
             new float[] {0.0f, 1.0f, 0.0f, 0.0f, 0.0f}, 
@@ -596,9 +596,9 @@ public class Common
             new float[] {0.0f, 0.0f, 0.0f, 0.0f, 1.0f}
         };
 
-        ColorMatrix ptsArray = new ColorMatrix(array);
+        ColorMatrix colorMatrix = new ColorMatrix(matrixItems);
         ImageAttributes imageAttributes = new ImageAttributes();
-        imageAttributes.SetColorMatrix(ptsArray, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+        imageAttributes.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
         return imageAttributes;
     }
 
