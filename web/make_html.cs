@@ -39,8 +39,7 @@ public class make_html
 			where="isshow=true";
 		}
 		// Only products with the show flag set are returned.
-		IList<Product> productlist=ProductManager.GetProductByWhere(where);
-		return productlist;
+		return ProductManager.GetProductByWhere(where);
 	}
 
 	/// <summary>
@@ -61,8 +60,7 @@ public class make_html
 			where="state=true";
 		}
 		// Only categories whose state flag is set are returned.
-		IList<Category> categorylist=CategoryManager.GetCategoryByWhere(where);
-		return categorylist;
+		return CategoryManager.GetCategoryByWhere(where);
 	}
 	/// <summary>
 	/// 栏目数据
@@ -72,8 +70,7 @@ public class make_html
 	{
 		// The filter is fixed, so the result does not depend on dbtype; rows with [type] 2 are
 		// left out.
-		IList<ColumnCategory> columnlist = ColumnCategoryManager.GetColumnCategoryByWhere("cate_type=1 and [type]<>2");//不包含单独页
-		return columnlist;
+		return ColumnCategoryManager.GetColumnCategoryByWhere("cate_type=1 and [type]<>2");//不包含单独页
 	}
 	/// <summary>
 	/// 返回类别内容数据
@@ -81,8 +78,7 @@ public class make_html
 	/// <returns></returns>
 	public static IList<ColumnCategoryInf> Getcolumninf()
 	{
-		IList<ColumnCategoryInf> columninflist = ColumnCategoryInfManager.GetAllColumnCategoryInf();
-		return columninflist;
+		return ColumnCategoryInfManager.GetAllColumnCategoryInf();
 	}
 	/// <summary>
 	/// 品牌数据
@@ -91,8 +87,7 @@ public class make_html
 	public static IList<ProductBrand> Getbrand()
 	{
 		// Returns every brand, with no show or state filter.
-		IList<ProductBrand> brandlist = ProductBrandManager.GetAllProductBrand();
-		return brandlist;
+		return ProductBrandManager.GetAllProductBrand();
 	}
 
 	/// <summary>
@@ -136,8 +131,7 @@ public class make_html
 		}
 		// Flagged categories go straight in, so categories found through products are added after
 		// them and checked against them.
-		IList<Category> cate_list = CategoryManager.GetCategoryByWhere(where);
-		categorylist = cate_list;
+		categorylist = CategoryManager.GetCategoryByWhere(where);
 		#endregion
 
 		#region 装载 产品、父类别
@@ -161,9 +155,8 @@ public class make_html
 				//得到该产品的类别
 				if (!CheckReValue("category", categorylist, pro.CategoryId.ToString()))
 				{
-					int cateid = pro.CategoryId;
 					// A hidden category has no row: its pages are not made, the product's own still are.
-					IList<Category> shown = CategoryManager.GetCategoryIsShowById(cateid.ToString());
+					IList<Category> shown = CategoryManager.GetCategoryIsShowById(pro.CategoryId.ToString());
 					if (shown == null || shown.Count == 0) continue;
 					Category newCategory = shown[0];
 					categorylist.Add(newCategory);
@@ -188,10 +181,9 @@ public class make_html
 					}
 
 					#region 父类别检查
-					int cateid1 = pro.CategoryId;
 					// Ancestors of the category are added with their products, because parent
 					// pages also list the changed product.
-					IList<Category> catelist = CategoryManager.GetFatherCategoryById(cateid1.ToString());
+					IList<Category> catelist = CategoryManager.GetFatherCategoryById(pro.CategoryId.ToString());
 					if (catelist != null)
 					{
 						foreach (Category cate in catelist)
@@ -237,8 +229,7 @@ public class make_html
 			where = "update_flag=true";
 		}
 		// Flagged columns; the list is replaced here and grown below.
-		IList<ColumnCategory> c_list = ColumnCategoryManager.GetColumnCategoryByWhere(where);
-		columnlist = c_list;
+		columnlist = ColumnCategoryManager.GetColumnCategoryByWhere(where);
 		#endregion
 
 		#region 栏目内容数据
@@ -271,8 +262,7 @@ public class make_html
 					ColumnCategory newcol = ColumnCategoryManager.GetColumnCategoryByID(colinf.ColumnCategoryId);
 					columnlist.Add(newcol);
                     //得到该栏目下的栏目内容
-                    int colid = colinf.ColumnCategoryId;
-                    IList<ColumnCategoryInf> colinflist = ColumnCategoryInfManager.GetColumnCategoryInfByColumnid(colid.ToString());
+                    IList<ColumnCategoryInf> colinflist = ColumnCategoryInfManager.GetColumnCategoryInfByColumnid(colinf.ColumnCategoryId.ToString());
                     if (colinflist != null)
                     {
                         foreach (ColumnCategoryInf colinf1 in colinflist)
@@ -284,10 +274,9 @@ public class make_html
                         }
 					}
 					//父栏目检查
-					int colid1 = colinf.ColumnCategoryId;
 					// Parent columns and their contents are added because their pages also show
 					// the child content.
-					IList<ColumnCategory> collist = ColumnCategoryManager.GetFatherColumnCategoryById(colid1.ToString());
+					IList<ColumnCategory> collist = ColumnCategoryManager.GetFatherColumnCategoryById(colinf.ColumnCategoryId.ToString());
 					if (collist != null)
 					{
 						foreach (ColumnCategory col in collist)
@@ -296,8 +285,7 @@ public class make_html
 							{
 								columnlist.Add(col);
 								//得到父栏目下的栏目内容
-								int col_f_id = col.Id;
-								IList<ColumnCategoryInf> colinflist_f = ColumnCategoryInfManager.GetColumnCategoryInfByColumnid(col_f_id.ToString());
+								IList<ColumnCategoryInf> colinflist_f = ColumnCategoryInfManager.GetColumnCategoryInfByColumnid(col.Id.ToString());
 								if (colinflist_f != null)
 								{
 									foreach (ColumnCategoryInf f_colinf in colinflist_f)
@@ -419,8 +407,7 @@ public class make_html
         {
             where = "isshow=true and categoryid in (" + safeids + ")";
         }
-        IList<Product> plist = ProductManager.GetProductByWhere(where);
-        return plist;
+        return ProductManager.GetProductByWhere(where);
     }
 
     /// <summary>
@@ -443,8 +430,7 @@ public class make_html
         {
             where = "isshow=true and brandid=" + bid.ToString();
         }
-        IList<Product> plist = ProductManager.GetProductByWhere(where);
-        return plist;
+        return ProductManager.GetProductByWhere(where);
     }
 
 	/// <summary>
