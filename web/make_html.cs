@@ -171,12 +171,12 @@ public class make_html
 					}
 					// When a category enters the list, all its visible products are added too, so
 					// its listing pages can be rebuilt with the changed item.
-					IList<Product> pro_list1 = ProductManager.GetProductByWhere(where);
-					foreach (Product pro1 in pro_list1)
+					IList<Product> categoryProducts = ProductManager.GetProductByWhere(where);
+					foreach (Product categoryProduct in categoryProducts)
 					{
-						if (!CheckReValue("product", productlist, pro1.Id.ToString()))
+						if (!CheckReValue("product", productlist, categoryProduct.Id.ToString()))
 						{
-							productlist.Add(pro1);
+							productlist.Add(categoryProduct);
 						}
 					}
 
@@ -265,11 +265,11 @@ public class make_html
                     IList<ColumnCategoryInf> colinflist = ColumnCategoryInfManager.GetColumnCategoryInfByColumnid(colinf.ColumnCategoryId.ToString());
                     if (colinflist != null)
                     {
-                        foreach (ColumnCategoryInf colinf1 in colinflist)
+                        foreach (ColumnCategoryInf columnInf in colinflist)
                         {
-                            if (!CheckReValue("columninf", columninflist, colinf1.Id.ToString()))
+                            if (!CheckReValue("columninf", columninflist, columnInf.Id.ToString()))
                             {
-                                columninflist.Add(colinf1);
+                                columninflist.Add(columnInf);
                             }
                         }
 					}
