@@ -67,12 +67,12 @@ public class WebConfig
     }
     #endregion
 
-    #region 更新配置信息FLAG - ModiyfConfigFalse()
+    #region 更新配置信息FLAG - ModifyConfigFalse()
     /// <summary>
     /// 更新配置信息FLAG
     /// </summary>
     /// <returns>成功返回True，否则返回False</returns>
-    public static Boolean ModiyfConfigFalse()
+    public static Boolean ModifyConfigFalse()
     {
         Config config = ConfigManager.GetConfig();
         config.UpdateFlag = false;

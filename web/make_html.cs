@@ -723,6 +723,6 @@ public class make_html
 		ColumnCategoryManager.ModifyColumnCategoryUpdateFlag();
 		ColumnCategoryInfManager.ModifyColumnCategoryInfUpdateFlag();
 		ProductBrandManager.ModifyProductBrandUpdateFlag();
-		WebConfig.ModiyfConfigFalse();
+		WebConfig.ModifyConfigFalse();
 	}
 }
