@@ -306,10 +306,10 @@ public class BasePage : System.Web.UI.Page
     internal static string GetCategoryTree(string parentId)
     {
         StringBuilder html = new StringBuilder();
-        IList<Category> categorys = CategoryManager.GetCategorysByParentId(parentId);
-        if (categorys != null)
+        IList<Category> categories = CategoryManager.GetCategorysByParentId(parentId);
+        if (categories != null)
         {
-            foreach (Category category in categorys)
+            foreach (Category category in categories)
             {
                 CategoryDesc desc = category.State ? CategoryDescManager.GetCategoryDescByLanguageIdAndCategoryId(CurrentLanguage.Id.ToString(), category.Id.ToString()) : null;
                 if (desc != null)
@@ -626,7 +626,7 @@ public class BasePage : System.Web.UI.Page
     /// </summary>
     protected Hashtable GetCategoryList(string parentId)
     {
-        List<Category> categorys = new List<Category>();
+        List<Category> categories = new List<Category>();
         List<CategoryDesc> descs = new List<CategoryDesc>();
         IList<Category> list = CategoryManager.GetCategorysByParentId(parentId);
         if (list != null)
@@ -636,13 +636,13 @@ public class BasePage : System.Web.UI.Page
                 CategoryDesc desc = category.State ? CategoryDescManager.GetCategoryDescByLanguageIdAndCategoryId(language.Id.ToString(), category.Id.ToString()) : null;
                 if (desc != null)
                 {
-                    categorys.Add(category);
+                    categories.Add(category);
                     descs.Add(desc);
                 }
             }
         }
         Hashtable table = new Hashtable();
-        table["categorys"] = categorys;
+        table["categorys"] = categories;
         table["categoryDescs"] = descs;
         return table;
     }
