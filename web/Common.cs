@@ -72,16 +72,16 @@ public class Common
     public static bool CheckPower(HttpCookie user, string power)
     {
         string userId = LoginUserId(user); //用户id（签名无误时）
-        bool flag=false;
+        bool hasPower=false;
         if (userId != "")
         {
             UserPower up=UserPowerManager.GetUserPowerByUserIdAndPower(power,Convert.ToInt32(userId));
             if (up != null)
             {
-                flag = true;
+                hasPower = true;
             }
         }
-        return flag;
+        return hasPower;
     }
     /// <summary>
     /// 完整路径 fullPath 是否在文件夹 folder 之内（删除、复制客户端给出的路径前检查）
