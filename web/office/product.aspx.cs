@@ -89,7 +89,7 @@ public partial class office_product : System.Web.UI.Page
             if (Request["straction"] != null)
             {
                 bool isTo = false;
-                switch (Request["straction"].ToString())
+                switch (Request["straction"])
                 {
                     // 排序
                     case "order":
@@ -252,7 +252,7 @@ public partial class office_product : System.Web.UI.Page
         string Xml_Str = "/folder/item[@name='?']";
         if (xmlDoc != null)
         {
-            folder = Convert.ToString(xmlDoc.SelectSingleNode(Xml_Str.Replace("?", "product")).Attributes[1].Value);
+            folder = xmlDoc.SelectSingleNode(Xml_Str.Replace("?", "product")).Attributes[1].Value;
         }
         folder = folder == "" ? "" : folder + "/";
         if (productImage != null)
@@ -289,7 +289,7 @@ public partial class office_product : System.Web.UI.Page
         string productId = "";
         if (Request["action"] != null && Request["action"]=="onekey")
         {
-            productId = Request["id"] != null ? Request["id"].ToString() : "0";
+            productId = Request["id"] != null ? Request["id"] : "0";
             ViewState["Param"]="&action=onekey&id=" + productId;
         }
         else
@@ -324,45 +324,45 @@ public partial class office_product : System.Web.UI.Page
         // 页数
         if (Request["page"] != null)
         {
-            ViewState["CurrentPage"] = Request["page"].ToString();
+            ViewState["CurrentPage"] = Request["page"];
         }
         // 页行数
         if (Request.QueryString["pagenum"] != null)
         {
-            ViewState["PageRow"] = Request.QueryString["pagenum"].ToString();
+            ViewState["PageRow"] = Request.QueryString["pagenum"];
         }
         // 链接形式
         if (Request["actionform"] != null && Request["actionform"] == "lx")
         {
-            category_id = Request["category"] != null ? Request["category"].ToString() : "0";
+            category_id = Request["category"] != null ? Request["category"] : "0";
             ViewState["Param"] = "&category=" + category_id + "&actionform=lx";
         }
         // 按搜索形式
         if (Request["actionform"] != null && Request["actionform"] == "search")
         {
-            searchText = Request["searchText1"] != null ? Request["searchText1"].ToString() : "";
+            searchText = Request["searchText1"] != null ? Request["searchText1"] : "";
 
             ViewState["Param"] = "&searchText1=" + searchText + "&actionform=search";
         }
         // 搜索条件
         if (Request["actionform"] != null && Request["actionform"] == "where")
         {
-            Featured = Request["featured_product"] != null ? Request["featured_product"].ToString() : "-1";
-            New = Request["new_product"] != null ? Request["new_product"].ToString() : "-1";
-            State = Request["state_product"] != null ? Request["state_product"].ToString() : "-1";
-            category_id = Request["category_id"] != null ? Request["category_id"].ToString() : "0";
-            searchText = Request["searchText"] != null ? Request["searchText"].ToString() : "";
+            Featured = Request["featured_product"] != null ? Request["featured_product"] : "-1";
+            New = Request["new_product"] != null ? Request["new_product"] : "-1";
+            State = Request["state_product"] != null ? Request["state_product"] : "-1";
+            category_id = Request["category_id"] != null ? Request["category_id"] : "0";
+            searchText = Request["searchText"] != null ? Request["searchText"] : "";
 
             ViewState["Param"] = "&featured_product=" + Featured + "&new_product=" + New + "&state_product=" + State + "&category_id=" + category_id + "&searchText=" + searchText + "&actionform=where";
         }
         // 排序字段
         if (Request["ordertype"] != null)
         {
-            order = Request["ordertype"].ToString();
+            order = Request["ordertype"];
         }
         if (Request["order"] != null)
         {
-            orderType = Request["order"].ToString();
+            orderType = Request["order"];
         }
         products = ProductManager.GetProductByCondition(category_id, Featured, New, State, order, orderType);
     }

@@ -57,7 +57,7 @@ public partial class office_product_edit : System.Web.UI.Page
                     DelImg();
                 }
                 config = ConfigManager.GetConfig();
-                Loading(Request["action"].ToString());
+                Loading(Request["action"]);
             }
         }
     }
@@ -117,7 +117,7 @@ public partial class office_product_edit : System.Web.UI.Page
         {
             if (Request["product_id"] != null)
             {
-                string id = Request["product_id"].ToString();
+                string id = Request["product_id"];
                 product = ProductManager.GetProductById(id);
             }
             btnSubmitText = "提交";
@@ -288,7 +288,7 @@ public partial class office_product_edit : System.Web.UI.Page
     {
         CheckPagename();
         #region 修改产品信息
-        string id = Request["product_id"] != null ? Request["product_id"].ToString() : "0";
+        string id = Request["product_id"] != null ? Request["product_id"] : "0";
         product = ProductManager.GetProductById(id);
         ProductAddAndEdit();
         bool modifyFlag = ProductManager.ModifyProduct(product);
@@ -462,7 +462,7 @@ public partial class office_product_edit : System.Web.UI.Page
     private void DorpImg()
     {
         string imageid = Request.QueryString["imageid"];
-        string id = Request["product_id"] != null?Request["product_id"].ToString():"0";
+        string id = Request["product_id"] != null?Request["product_id"]:"0";
         
         if (imageid != "")
         {
@@ -555,7 +555,7 @@ public partial class office_product_edit : System.Web.UI.Page
                         strTemp = imgArray[ii].Split('|');
                         if (strTemp != null && strTemp.Length > 2)
                         {
-                            string id = Request["product_id"] != null ? Request["product_id"].ToString() : "0";
+                            string id = Request["product_id"] != null ? Request["product_id"] : "0";
 
                             Jaldenia_Models.ProductImage productImage = new Jaldenia_Models.ProductImage();
                             productImage.ProductId = Convert.ToInt32(id);

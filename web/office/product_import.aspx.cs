@@ -62,7 +62,7 @@ public partial class office_product_import : System.Web.UI.Page
 
     public void GetProduct()
     {
-        category_id = Request["category"] != null ? Request["category"].ToString() : "0";
+        category_id = Request["category"] != null ? Request["category"] : "0";
         IList<Category> categoryList = CategoryManager.GetCategorysByParentId(category_id);
         if (categoryList != null && categoryList.Count > 0)
         {
@@ -107,7 +107,7 @@ public partial class office_product_import : System.Web.UI.Page
 
     public void AddProducts()
     {
-        string strTemp = Request["productids"] != null ? Request["productids"].ToString() : "";
+        string strTemp = Request["productids"] != null ? Request["productids"] : "";
 
         if (strTemp != "")
         {
@@ -125,27 +125,27 @@ public partial class office_product_import : System.Web.UI.Page
             {
                 for (int i = 0; i < _productids.Length; i++)
                 {
-                    string name_2 = Request["name_2[" + _productids[i] + "]"] != null ? Request["name_2[" + _productids[i] + "]"].ToString() : "";
-                    string name_1 = Request["name_1[" + _productids[i] + "]"] != null ? Request["name_1[" + _productids[i] + "]"].ToString() : "";
+                    string name_2 = Request["name_2[" + _productids[i] + "]"] != null ? Request["name_2[" + _productids[i] + "]"] : "";
+                    string name_1 = Request["name_1[" + _productids[i] + "]"] != null ? Request["name_1[" + _productids[i] + "]"] : "";
 
-                    string model = Request["model[" + _productids[i] + "]"] != null ? Request["model[" + _productids[i] + "]"].ToString() : "";
-                    string product_brand_id = Request["product_brand_id[" + _productids[i] + "]"] != null ? Request["product_brand_id[" + _productids[i] + "]"].ToString() : "";
-                    string minorder = Request["minorder[" + _productids[i] + "]"] != null ? Request["minorder[" + _productids[i] + "]"].ToString() : "";
-                    string price = Request["price[" + _productids[i] + "]"] != null ? Request["price[" + _productids[i] + "]"].ToString() : "";
-                    string image = Request["image[" + _productids[i] + "]"] != null ? Request["image[" + _productids[i] + "]"].ToString() : "";
-                    string featured = Request["featured[" + _productids[i] + "]"] != null ? Request["featured[" + _productids[i] + "]"].ToString() : "";
-                    string _new = Request["new[" + _productids[i] + "]"] != null ? Request["new[" + _productids[i] + "]"].ToString() : "";
+                    string model = Request["model[" + _productids[i] + "]"] != null ? Request["model[" + _productids[i] + "]"] : "";
+                    string product_brand_id = Request["product_brand_id[" + _productids[i] + "]"] != null ? Request["product_brand_id[" + _productids[i] + "]"] : "";
+                    string minorder = Request["minorder[" + _productids[i] + "]"] != null ? Request["minorder[" + _productids[i] + "]"] : "";
+                    string price = Request["price[" + _productids[i] + "]"] != null ? Request["price[" + _productids[i] + "]"] : "";
+                    string image = Request["image[" + _productids[i] + "]"] != null ? Request["image[" + _productids[i] + "]"] : "";
+                    string featured = Request["featured[" + _productids[i] + "]"] != null ? Request["featured[" + _productids[i] + "]"] : "";
+                    string _new = Request["new[" + _productids[i] + "]"] != null ? Request["new[" + _productids[i] + "]"] : "";
 
-                    string description_2 = Request["description_2[" + _productids[i] + "]"] != null ? Request["description_2[" + _productids[i] + "]"].ToString() : "";
-                    string description_1 = Request["description_1[" + _productids[i] + "]"] != null ? Request["description_1[" + _productids[i] + "]"].ToString() : "";
-                    string meta_title_2 = Request["meta_title_2[" + _productids[i] + "]"] != null ? Request["meta_title_2[" + _productids[i] + "]"].ToString() : "";
-                    string meta_title_1 = Request["meta_title_1[" + _productids[i] + "]"] != null ? Request["meta_title_1[" + _productids[i] + "]"].ToString() : "";
-                    string meta_keywords_2 = Request["meta_keywords_2[" + _productids[i] + "]"] != null ? Request["meta_keywords_2[" + _productids[i] + "]"].ToString() : "";
-                    string meta_keywords_1 = Request["meta_keywords_1[" + _productids[i] + "]"] != null ? Request["meta_keywords_1[" + _productids[i] + "]"].ToString() : "";
-                    string meta_description_2 = Request["meta_description_2[" + _productids[i] + "]"] != null ? Request["meta_description_2[" + _productids[i] + "]"].ToString() : "";
-                    string meta_description_1 = Request["meta_description_1[" + _productids[i] + "]"] != null ? Request["meta_description_1[" + _productids[i] + "]"].ToString() : "";
+                    string description_2 = Request["description_2[" + _productids[i] + "]"] != null ? Request["description_2[" + _productids[i] + "]"] : "";
+                    string description_1 = Request["description_1[" + _productids[i] + "]"] != null ? Request["description_1[" + _productids[i] + "]"] : "";
+                    string meta_title_2 = Request["meta_title_2[" + _productids[i] + "]"] != null ? Request["meta_title_2[" + _productids[i] + "]"] : "";
+                    string meta_title_1 = Request["meta_title_1[" + _productids[i] + "]"] != null ? Request["meta_title_1[" + _productids[i] + "]"] : "";
+                    string meta_keywords_2 = Request["meta_keywords_2[" + _productids[i] + "]"] != null ? Request["meta_keywords_2[" + _productids[i] + "]"] : "";
+                    string meta_keywords_1 = Request["meta_keywords_1[" + _productids[i] + "]"] != null ? Request["meta_keywords_1[" + _productids[i] + "]"] : "";
+                    string meta_description_2 = Request["meta_description_2[" + _productids[i] + "]"] != null ? Request["meta_description_2[" + _productids[i] + "]"] : "";
+                    string meta_description_1 = Request["meta_description_1[" + _productids[i] + "]"] != null ? Request["meta_description_1[" + _productids[i] + "]"] : "";
 
-                    string category_id = Request["category_id"] != null ? Request["category_id"].ToString() : "";
+                    string category_id = Request["category_id"] != null ? Request["category_id"] : "";
 
                     #region 插入产品
                     Product product = new Product();

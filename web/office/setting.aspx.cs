@@ -92,8 +92,8 @@ public partial class office_setting : System.Web.UI.Page
 		config = ConfigManager.GetConfig();
 		bool oldurlwrite = config.Urlrewrite;
 		// 初始化基本站点信息
-		config.CompanyName = Request["company_name"] != null ? Request["company_name"].ToString() : "";
-		string weburl=Request["weburl"] != null ? Request["weburl"].ToString() : "";
+		config.CompanyName = Request["company_name"] != null ? Request["company_name"] : "";
+		string weburl=Request["weburl"] != null ? Request["weburl"] : "";
 		config.WebSite = weburl;
 		//推荐产品数
         config.FeaProductNum = Request["featured_product_cnt"] == null ? (short)5 : Number(Request["featured_product_cnt"], config.FeaProductNum); //推荐产品设置
@@ -105,9 +105,9 @@ public partial class office_setting : System.Web.UI.Page
         config.ListNum = Request["list_num"] == null ? (short)0 : Number(Request["list_num"], config.ListNum);//栏目新闻个数
 
         // 初始化其他配置
-        config.FlowCode = Request["flow_code"] != null ? Request["flow_code"].ToString() : ""; //流量统计
-        config.CopyrightTime = Request["banquan"] != null ? Request["banquan"].ToString() : ""; //版权时间
-        config.SerialNumber = Request["beian"] != null ? Request["beian"].ToString() : ""; //备案号码
+        config.FlowCode = Request["flow_code"] != null ? Request["flow_code"] : ""; //流量统计
+        config.CopyrightTime = Request["banquan"] != null ? Request["banquan"] : ""; //版权时间
+        config.SerialNumber = Request["beian"] != null ? Request["beian"] : ""; //备案号码
         config.SmallImgWidth = Request["small_img_thumb_width"] == null ? (short)0 : Number(Request["small_img_thumb_width"], config.SmallImgWidth);
         config.SmallImgHeight = Request["small_img_thumb_height"] == null ? (short)0 : Number(Request["small_img_thumb_height"], config.SmallImgHeight);
         config.BigimgWidth = Request["middle_img_thumb_width"] == null ? (short)0 : Number(Request["middle_img_thumb_width"], config.BigimgWidth);
@@ -116,7 +116,7 @@ public partial class office_setting : System.Web.UI.Page
         // 处理图片上传
         HttpPostedFile upfile = Request.Files.Get("watermark_value");
         string wpic = ConfigurationManager.AppSettings["wpic"];
-        string _dbtype = Request["dbtype"] != null ? Request["dbtype"].ToString() : "";
+        string _dbtype = Request["dbtype"] != null ? Request["dbtype"] : "";
 
         if (upfile.FileName != "") //上传文件
         {
@@ -124,7 +124,7 @@ public partial class office_setting : System.Web.UI.Page
         }
         else //没有上传则判断是否删除
         {
-            string s1 = Request["delimg1"] != null ? Request["delimg1"].ToString() : "0";
+            string s1 = Request["delimg1"] != null ? Request["delimg1"] : "0";
             if (s1 == "1")
             {
                 string tmppicpath = config.WaterMarkPic;
@@ -139,10 +139,10 @@ public partial class office_setting : System.Web.UI.Page
         config.ColumnPicWidth = Request["channel_img_thumb_width"] == null ? (short)0 : Number(Request["channel_img_thumb_width"], config.ColumnPicWidth);
         config.ColumnPicHeight = Request["channel_img_thumb_height"] == null ? (short)0 : Number(Request["channel_img_thumb_height"], config.ColumnPicHeight);
         // 初始化SMTP
-        config.SmtpHost = Request["smtp_host"] != null ? Request["smtp_host"].ToString() : ""; //主机
-        config.SmtpUserName = Request["smtp_user_name"] != null ? Request["smtp_user_name"].ToString() : ""; //用户名
-        config.SmtpEmail = Request["smtp_email"] != null ? Request["smtp_email"].ToString() : ""; //发件人地址
-        config.SmtpPassword = Request["smtp_password"] != null ? Request["smtp_password"].ToString() : ""; //密码
+        config.SmtpHost = Request["smtp_host"] != null ? Request["smtp_host"] : ""; //主机
+        config.SmtpUserName = Request["smtp_user_name"] != null ? Request["smtp_user_name"] : ""; //用户名
+        config.SmtpEmail = Request["smtp_email"] != null ? Request["smtp_email"] : ""; //发件人地址
+        config.SmtpPassword = Request["smtp_password"] != null ? Request["smtp_password"] : ""; //密码
         config.Pro_showtype = Request["products_show_type"] != null ? Convert.ToInt32(Request["products_show_type"]) : 0;
 
         //自定义url格式

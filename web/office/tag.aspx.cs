@@ -65,7 +65,7 @@ using System.Web.UI.WebControls;
 
         public void Delete()
         {
-            string tagid = (Request["tag_id"] != null ? Request["tag_id"].ToString() : "0");
+            string tagid = (Request["tag_id"] != null ? Request["tag_id"] : "0");
             if (PelneTro.TagListManager.DeleteTagList(tagid))
             {
                 WebConfig.ModiyfConfig();

@@ -66,7 +66,7 @@ public partial class office_tag_edit : System.Web.UI.Page
                 title = "编辑标签";
                 but = "编辑";
                 action = "update";
-                tag_id = Request["tag_id"] != null ? Request["tag_id"].ToString() : "0";
+                tag_id = Request["tag_id"] != null ? Request["tag_id"] : "0";
                 orderNumber = GetTagList().OrderNumber.ToString();
             }
         }
@@ -79,7 +79,7 @@ public partial class office_tag_edit : System.Web.UI.Page
     /// <returns></returns>
     public TagList GetTagList()
     {
-        string id = Request["tag_id"] != null ? Request["tag_id"].ToString() : "0";
+        string id = Request["tag_id"] != null ? Request["tag_id"] : "0";
         return TagListManager.GetTagListById(id);
     }
 
@@ -127,9 +127,9 @@ public partial class office_tag_edit : System.Web.UI.Page
     private void AddAndEditTag(TagList tagList)
     {
         tagList.LanguageId = Request["language"] == null ? 1 : Convert.ToInt16(Request["language"]);
-        tagList.Name = Request["tagName"] != null ? Request["tagName"].ToString() : "";
+        tagList.Name = Request["tagName"] != null ? Request["tagName"] : "";
         tagList.OrderNumber = Request["sort_order"] == null ? Convert.ToInt16(99) : Convert.ToInt16(Request["sort_order"]);
-        tagList.Url = Request["tagUrl"] != null ? Request["tagUrl"].ToString() : "";
+        tagList.Url = Request["tagUrl"] != null ? Request["tagUrl"] : "";
     }
 
     /// <summary>
@@ -137,7 +137,7 @@ public partial class office_tag_edit : System.Web.UI.Page
     /// </summary>
     public void ModifyTag()
     {
-        string id = Request["tag_id"] != null ? Request["tag_id"].ToString() : "0";
+        string id = Request["tag_id"] != null ? Request["tag_id"] : "0";
         TagList tagList = TagListManager.GetTagListById(id);
         AddAndEditTag(tagList);
         bool result = TagListManager.ModifyTagList(tagList);

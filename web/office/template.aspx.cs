@@ -299,7 +299,7 @@ public partial class office_template : System.Web.UI.Page
                         m[1] = zuozhe;
                         m[2] = doc.GetElementsByTagName("theme_description")[0].ChildNodes[0].Value;
                         m[3] = dirtemp[i].Name;
-                        m[4] = config.Template == null ? "" : config.Template.ToString();
+                        m[4] = config.Template == null ? "" : config.Template;
                         list.Add(m);
                     }
 

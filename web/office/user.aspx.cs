@@ -68,7 +68,7 @@ public class office_user : System.Web.UI.Page
         //如果有权限
         if (Common.CheckPower(Request.Cookies["use_id"], "user_del"))
         {
-            string id = Request["user_id"] != null ? Request["user_id"].ToString() : "0";
+            string id = Request["user_id"] != null ? Request["user_id"] : "0";
             if (UsersManager.DeleteUsers(Convert.ToInt16(id)))
             {
                 Response.Redirect("successful.aspx?success=管理员删除成功!&backurl=user.aspx?action=list&otherurl=user_edit.aspx?action=add&action=delete&title=管理员");

@@ -49,7 +49,7 @@ public partial class office_user_edit : System.Web.UI.Page
     #region 属性
     private void LoadUser()
     {
-        string id = Request["user_id"] != null ? Request["user_id"].ToString() : "0";
+        string id = Request["user_id"] != null ? Request["user_id"] : "0";
         user = UsersManager.GetUsersById(id);
     }
 
@@ -69,7 +69,7 @@ public partial class office_user_edit : System.Web.UI.Page
             {
                 return "";
             }
-            return Request["action"].ToString(); 
+            return Request["action"]; 
         }
         
     }
@@ -79,12 +79,12 @@ public partial class office_user_edit : System.Web.UI.Page
     public void ModifyUsers()
     {
         string password = System.Configuration.ConfigurationManager.ConnectionStrings["passwordkey"].ConnectionString;
-        string id = Request["userId"] != null ? Request["userId"].ToString() : "0";
+        string id = Request["userId"] != null ? Request["userId"] : "0";
         user = UsersManager.GetUsersById(id);
 
-        user.LoginName = Request["user_name"] != null ? Request["user_name"].ToString() : "";
-        string newpassword = Request["password_txt"] != null ? Request["password_txt"].ToString() : "";
-        string password_text = Request["password"] != null ? Request["password"].ToString() : "";
+        user.LoginName = Request["user_name"] != null ? Request["user_name"] : "";
+        string newpassword = Request["password_txt"] != null ? Request["password_txt"] : "";
+        string password_text = Request["password"] != null ? Request["password"] : "";
         if (!string.IsNullOrEmpty(password_text))
         {
             user.Password = EncryptAndDecryption.Encrypt(password_text, password);
@@ -94,9 +94,9 @@ public partial class office_user_edit : System.Web.UI.Page
             user.Password = newpassword;
         }
         
-        user.Phone = Request["tel"] != null ? Request["tel"].ToString() : "";
-        user.RealName = Request["name"] != null ? Request["name"].ToString() : "";
-        user.Email = Request["user_email"] != null ? Request["user_email"].ToString() : "";
+        user.Phone = Request["tel"] != null ? Request["tel"] : "";
+        user.RealName = Request["name"] != null ? Request["name"] : "";
+        user.Email = Request["user_email"] != null ? Request["user_email"] : "";
         if (UsersManager.ModifyUsers(user))
         {
             Response.Redirect("successful.aspx?success=管理员修改成功!&backurl=user.aspx?action=list&otherurl=user_edit.aspx?action=add&action=update&title=管理员");
@@ -112,7 +112,7 @@ public partial class office_user_edit : System.Web.UI.Page
         string password = System.Configuration.ConfigurationManager.ConnectionStrings["passwordkey"].ConnectionString;
         user = new Jaldenia_Models.Users();
 
-        user.LoginName = Request["user_name"] != null ? Request["user_name"].ToString() : "";
+        user.LoginName = Request["user_name"] != null ? Request["user_name"] : "";
 
         if (UsersManager.CheckUserName(user.LoginName))
         {
@@ -120,14 +120,14 @@ public partial class office_user_edit : System.Web.UI.Page
         }
 
 
-        string password_text = Request["password"] != null ? Request["password"].ToString() : "";
+        string password_text = Request["password"] != null ? Request["password"] : "";
         if (!string.IsNullOrEmpty(password_text))
         {
             user.Password = EncryptAndDecryption.Encrypt(password_text, password);
         }
-        user.Phone = Request["tel"] != null ? Request["tel"].ToString() : "";
-        user.RealName = Request["name"] != null ? Request["name"].ToString() : "";
-        user.Email = Request["user_email"] != null ? Request["user_email"].ToString() : "";
+        user.Phone = Request["tel"] != null ? Request["tel"] : "";
+        user.RealName = Request["name"] != null ? Request["name"] : "";
+        user.Email = Request["user_email"] != null ? Request["user_email"] : "";
         user.IP = Request.UserHostAddress.ToString();
         user.UpdataTime = DateTime.Now;
         user.UserType = 0;

@@ -34,7 +34,7 @@ public class office_user_power : System.Web.UI.Page
     }
     private void Loading()
     {
-        string userId = (Request["user_id"] != null) ? Request["user_id"].ToString() : "0";
+        string userId = (Request["user_id"] != null) ? Request["user_id"] : "0";
         user_id = userId;
         IList<Jaldenia_Models.UserPower> listUserPower = PelneTro.UserPowerManager.GetUserPowersByUserId(userId);
         if (listUserPower != null && listUserPower.Count > 0)
@@ -52,7 +52,7 @@ public class office_user_power : System.Web.UI.Page
     }
     private void ModifyPower()
     {
-        string userId = (Request["user_id"] != null) ? Request["user_id"].ToString() : "0";
+        string userId = (Request["user_id"] != null) ? Request["user_id"] : "0";
         bool success = false;
         bool flag1 = false;
         IList<Jaldenia_Models.UserPower> listUserPower = PelneTro.UserPowerManager.GetUserPowersByUserId(userId);
@@ -69,7 +69,7 @@ public class office_user_power : System.Web.UI.Page
         }
         if (flag1)
         {
-            string power_list = (Request["power_list"] != null) ? Request["power_list"].ToString() : "";
+            string power_list = (Request["power_list"] != null) ? Request["power_list"] : "";
             power_list = power_list.TrimEnd(new char[] { ',' });
             if (power_list != null && power_list != "")
             {
@@ -77,7 +77,7 @@ public class office_user_power : System.Web.UI.Page
                 for (int i = 0; i < power.Length; i++)
                 {
                     Jaldenia_Models.UserPower userPower = new Jaldenia_Models.UserPower();
-                    userPower.Power = power[i].ToString();
+                    userPower.Power = power[i];
                     userPower.UserId = Convert.ToInt16(userId);
                     userPower.UpdataTime = DateTime.Now;
                     if (PelneTro.UserPowerManager.AddUserPower(userPower))
