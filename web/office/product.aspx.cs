@@ -280,7 +280,7 @@ public partial class office_product : System.Web.UI.Page
     public IList<ProductDesc> GetProductDescs(int languageId)
     {
         string searchText;
-        IList<Product> products = null; ;
+        IList<Product> products = null;
         string order;
         string orderType;
         // 查找商品

@@ -467,7 +467,7 @@ public partial class office_product_edit : System.Web.UI.Page
         if (imageid != "")
         {
         
-            Jaldenia_Models.ProductImage productImg=ProductImageManager.GetProductImageByProductIdAndId(id, imageid);;
+            Jaldenia_Models.ProductImage productImg=ProductImageManager.GetProductImageByProductIdAndId(id, imageid);
             string strImagepath = productImg.SmallImage + "," + productImg.BigImage;
             string[] ImagepathList;
 

@@ -169,7 +169,7 @@ public partial class office_product_import : System.Web.UI.Page
                     }
                     product.State = state;
                     product.UpdataTime = System.DateTime.Now;
-                    product.CategoryId = (int)Convert.ToInt16(category_id);
+                    product.CategoryId = Convert.ToInt16(category_id);
 
                     IsmodifyAddproduct = ProductManager.AddProduct(product);//添加产品
                     #endregion
@@ -280,7 +280,7 @@ public partial class office_product_import : System.Web.UI.Page
         else
         {
             wa_location = image_param[4];
-            wa_transparency = image_param[5] == "" ? 50 : (float)Convert.ToSingle(image_param[5]);
+            wa_transparency = image_param[5] == "" ? 50 : Convert.ToSingle(image_param[5]);
             wa_imgpath = image_param[6];
         }
         for (int i = 0; i < ImgPath.Length; i++)

@@ -176,7 +176,7 @@ public class office_reimage : System.Web.UI.Page
             message = "重新生成缩略图成功!";
 
             message = "<script>document.getElementById(\"create_inf\").innerHTML=\"" + message + "\";</script>";
-            message += string.Format(passbar, Convert.ToInt32(100));
+            message += string.Format(passbar, 100);
             Response.Write(message);
             Response.Flush();
 
@@ -305,7 +305,7 @@ public class office_reimage : System.Web.UI.Page
             message = "重新生成缩略图成功!";
 
             message = "<script>document.getElementById(\"create_inf\").innerHTML=\"" + message + "\";</script>";
-            message += string.Format(passbar, Convert.ToInt32(100));
+            message += string.Format(passbar, 100);
             Response.Write(message);
             Response.Flush();
 
@@ -432,7 +432,7 @@ public class office_reimage : System.Web.UI.Page
             message = "重新生成缩略图成功!";
 
             message = "<script>document.getElementById(\"create_inf\").innerHTML=\"" + message + "\";</script>";
-            message += string.Format(passbar, Convert.ToInt32(100));
+            message += string.Format(passbar, 100);
             Response.Write(message);
             Response.Flush();
 

@@ -96,23 +96,23 @@ public partial class office_setting : System.Web.UI.Page
 		string weburl=Request["weburl"] != null ? Request["weburl"] : "";
 		config.WebSite = weburl;
 		//推荐产品数
-        config.FeaProductNum = Request["featured_product_cnt"] == null ? (short)5 : Number(Request["featured_product_cnt"], config.FeaProductNum); //推荐产品设置
-        config.NewProductNum = Request["new_product_cnt"] == null ? (short)5 : Number(Request["new_product_cnt"], config.NewProductNum); //最新产品
-        config.OtherProductNum = Request["other_product_cnt"] == null ? (short)8 : Number(Request["other_product_cnt"], config.OtherProductNum); //公司其他产品
-        config.ViewsStyle = Request["view_style"] == null ? (short)1 : Number(Request["view_style"], config.ViewsStyle);//浏览方式
-        config.ProductNum = Request["product_num"] == null ? (short)0 : Number(Request["product_num"], config.ProductNum);//产品个数
-        config.NewsNum = Request["news_num"] == null ? (short)0 : Number(Request["news_num"], config.NewsNum);//新闻个数
-        config.ListNum = Request["list_num"] == null ? (short)0 : Number(Request["list_num"], config.ListNum);//栏目新闻个数
+        config.FeaProductNum = Request["featured_product_cnt"] == null ? 5 : Number(Request["featured_product_cnt"], config.FeaProductNum); //推荐产品设置
+        config.NewProductNum = Request["new_product_cnt"] == null ? 5 : Number(Request["new_product_cnt"], config.NewProductNum); //最新产品
+        config.OtherProductNum = Request["other_product_cnt"] == null ? 8 : Number(Request["other_product_cnt"], config.OtherProductNum); //公司其他产品
+        config.ViewsStyle = Request["view_style"] == null ? 1 : Number(Request["view_style"], config.ViewsStyle);//浏览方式
+        config.ProductNum = Request["product_num"] == null ? 0 : Number(Request["product_num"], config.ProductNum);//产品个数
+        config.NewsNum = Request["news_num"] == null ? 0 : Number(Request["news_num"], config.NewsNum);//新闻个数
+        config.ListNum = Request["list_num"] == null ? 0 : Number(Request["list_num"], config.ListNum);//栏目新闻个数
 
         // 初始化其他配置
         config.FlowCode = Request["flow_code"] != null ? Request["flow_code"] : ""; //流量统计
         config.CopyrightTime = Request["banquan"] != null ? Request["banquan"] : ""; //版权时间
         config.SerialNumber = Request["beian"] != null ? Request["beian"] : ""; //备案号码
-        config.SmallImgWidth = Request["small_img_thumb_width"] == null ? (short)0 : Number(Request["small_img_thumb_width"], config.SmallImgWidth);
-        config.SmallImgHeight = Request["small_img_thumb_height"] == null ? (short)0 : Number(Request["small_img_thumb_height"], config.SmallImgHeight);
-        config.BigimgWidth = Request["middle_img_thumb_width"] == null ? (short)0 : Number(Request["middle_img_thumb_width"], config.BigimgWidth);
-        config.BigimgHeight = Request["middle_img_thumb_height"] == null ? (short)0 : Number(Request["middle_img_thumb_height"], config.BigimgHeight);
-        config.WaterMarkLocation = Request["watermark_location"] == null ? (short)0 : Convert.ToInt16(Request["watermark_location"]);//水印位置
+        config.SmallImgWidth = Request["small_img_thumb_width"] == null ? 0 : Number(Request["small_img_thumb_width"], config.SmallImgWidth);
+        config.SmallImgHeight = Request["small_img_thumb_height"] == null ? 0 : Number(Request["small_img_thumb_height"], config.SmallImgHeight);
+        config.BigimgWidth = Request["middle_img_thumb_width"] == null ? 0 : Number(Request["middle_img_thumb_width"], config.BigimgWidth);
+        config.BigimgHeight = Request["middle_img_thumb_height"] == null ? 0 : Number(Request["middle_img_thumb_height"], config.BigimgHeight);
+        config.WaterMarkLocation = Request["watermark_location"] == null ? 0 : Convert.ToInt16(Request["watermark_location"]);//水印位置
         // 处理图片上传
         HttpPostedFile upfile = Request.Files.Get("watermark_value");
         string wpic = ConfigurationManager.AppSettings["wpic"];
@@ -133,11 +133,11 @@ public partial class office_setting : System.Web.UI.Page
                 config.WaterMarkPic = "";
             }
         }
-        config.Transparency = Request["watermark_transparency"] == null ? (short)50 : Number(Request["watermark_transparency"], config.Transparency); //不透明度
-        config.NewsPicWidth = Request["news_img_thumb_width"] == null ? (short)0 : Number(Request["news_img_thumb_width"], config.NewsPicWidth);
-        config.NewsPicHeight = Request["news_img_thumb_height"] == null ? (short)0 : Number(Request["news_img_thumb_height"], config.NewsPicHeight);
-        config.ColumnPicWidth = Request["channel_img_thumb_width"] == null ? (short)0 : Number(Request["channel_img_thumb_width"], config.ColumnPicWidth);
-        config.ColumnPicHeight = Request["channel_img_thumb_height"] == null ? (short)0 : Number(Request["channel_img_thumb_height"], config.ColumnPicHeight);
+        config.Transparency = Request["watermark_transparency"] == null ? 50 : Number(Request["watermark_transparency"], config.Transparency); //不透明度
+        config.NewsPicWidth = Request["news_img_thumb_width"] == null ? 0 : Number(Request["news_img_thumb_width"], config.NewsPicWidth);
+        config.NewsPicHeight = Request["news_img_thumb_height"] == null ? 0 : Number(Request["news_img_thumb_height"], config.NewsPicHeight);
+        config.ColumnPicWidth = Request["channel_img_thumb_width"] == null ? 0 : Number(Request["channel_img_thumb_width"], config.ColumnPicWidth);
+        config.ColumnPicHeight = Request["channel_img_thumb_height"] == null ? 0 : Number(Request["channel_img_thumb_height"], config.ColumnPicHeight);
         // 初始化SMTP
         config.SmtpHost = Request["smtp_host"] != null ? Request["smtp_host"] : ""; //主机
         config.SmtpUserName = Request["smtp_user_name"] != null ? Request["smtp_user_name"] : ""; //用户名

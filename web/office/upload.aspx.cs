@@ -88,7 +88,7 @@ public partial class office_upload : System.Web.UI.Page
                     {
                         filepath = filepath.Replace("photo", "watermark_photo");
                         filepath = Server.MapPath("~") + "/" + filepath;
-                        string path = Common.ImageUpload_thumbnail(file.ContentLength, (Stream)null, filepath, Server.MapPath("~") + "/", "upload/photo/", big_small[0], big_small[1], big_small[2], big_small[3], false, false);
+                        string path = Common.ImageUpload_thumbnail(file.ContentLength, null, filepath, Server.MapPath("~") + "/", "upload/photo/", big_small[0], big_small[1], big_small[2], big_small[3], false, false);
                         paths = path.Split(',');
                     }
                 }
