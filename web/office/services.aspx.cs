@@ -68,15 +68,15 @@ public partial class office_services : System.Web.UI.Page
 
             if(strsz!="")
             {
-                string[] onlinetServices = strsz.Split(',');
-                strsz = strsz + ",<script src=\"http://im.service.example:8080/cimls/SNS.jsp?Fps_Conf_shopId=" + onlinetServices[6] + "\"></script>,";
-                strsz = strsz + "<script>var Fps_Conf_language = \"english\";</script><script src=\"http://im.service.example:8080/cimls/SNS.jsp?Fps_Conf_shopId=" + onlinetServices[6] + "\"></script>,";
+                string[] onlineServices = strsz.Split(',');
+                strsz = strsz + ",<script src=\"http://im.service.example:8080/cimls/SNS.jsp?Fps_Conf_shopId=" + onlineServices[6] + "\"></script>,";
+                strsz = strsz + "<script>var Fps_Conf_language = \"english\";</script><script src=\"http://im.service.example:8080/cimls/SNS.jsp?Fps_Conf_shopId=" + onlineServices[6] + "\"></script>,";
                 IList<Language> listlanguages = PelneTro.LanguageManager.GetAllLanguage();
                 string language_id = "";
 
-                foreach (Language lans in listlanguages)
+                foreach (Language language in listlanguages)
                 {
-                    language_id += lans.Id + ",";
+                    language_id += language.Id + ",";
                 }
                 strsz += language_id == "" ? "," : language_id;
                 

@@ -8,7 +8,7 @@
 </head>
 <body>
 <h2>在线客服</h2>
-<% if (string.IsNullOrEmpty(str_temp) || servicesinf == null || servicesinf.Length < 13) { %>
+<% if (string.IsNullOrEmpty(online_services) || servicesinf == null || servicesinf.Length < 13) { %>
 <p>尚未开通在线客服。<a href="services.aspx">申请开通</a></p>
 <% } else { %>
 <form method="post" action="services_content.aspx?action=info">

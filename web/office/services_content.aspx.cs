@@ -12,7 +12,7 @@ public partial class office_services_content : System.Web.UI.Page
 {
     protected string[] servicesinf;
     protected string state;
-    protected string str_temp; 
+    protected string online_services; 
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)
@@ -27,10 +27,10 @@ public partial class office_services_content : System.Web.UI.Page
     private void GetServicesinf()
     {
         Config cf = ConfigManager.GetConfig();
-        str_temp = cf.OnlineServices;
-        if (str_temp != "")
+        online_services = cf.OnlineServices;
+        if (online_services != "")
         {
-            servicesinf = str_temp.Split(',');
+            servicesinf = online_services.Split(',');
         }
         state = cf.OnlineState.ToString();
     }
@@ -40,11 +40,11 @@ public partial class office_services_content : System.Web.UI.Page
         string state = Request.Form.Get("online_state");
         string code_2 = Request.Form.Get("code_2");
         string code_1 = Request.Form.Get("code_1");
-        str_temp=str_temp.Replace(servicesinf[11],code_2);
-        str_temp=str_temp.Replace(servicesinf[12],code_1);
+        online_services=online_services.Replace(servicesinf[11],code_2);
+        online_services=online_services.Replace(servicesinf[12],code_1);
         Config cf = ConfigManager.GetConfig();
         cf.OnlineState = Convert.ToBoolean(Convert.ToInt16(state));
-        cf.OnlineServices = str_temp;
+        cf.OnlineServices = online_services;
         if (ConfigManager.ModifyConfig(cf))
         {
             Response.Redirect("successful.aspx?success=在线客服修改成功!&backurl=services_content.aspx&action=return");

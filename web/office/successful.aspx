@@ -10,7 +10,7 @@
 <h2 id="success"><%= Server.HtmlEncode(success ?? "") %></h2>
 <p>
 <% if (!string.IsNullOrEmpty(backurl)) { %><a id="backurl" href="<%= backurl %>">返回</a><% } %>
-<% if (!string.IsNullOrEmpty(otherurl)) { %> <a id="otherurl" href="<%= otherurl %>"><%= aciton == "add" ? "继续添加" : "继续" %></a><% } %>
+<% if (!string.IsNullOrEmpty(otherurl)) { %> <a id="otherurl" href="<%= otherurl %>"><%= action == "add" ? "继续添加" : "继续" %></a><% } %>
 </p>
 </body>
 </html>

@@ -14,7 +14,7 @@ public partial class office_successful : System.Web.UI.Page
     protected string backurl;
     protected string otherurl;
     protected string title;
-    protected string aciton;
+    protected string action;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)
@@ -47,7 +47,7 @@ public partial class office_successful : System.Web.UI.Page
             }
             otherurl = Request.QueryString["otherurl"] == null ? "" : Request.QueryString["otherurl"].Replace("|", "&");
             title = Request.QueryString["title"];
-            aciton = Request.QueryString["action"];
+            action = Request.QueryString["action"];
         }
     }
 }
