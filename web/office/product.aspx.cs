@@ -542,37 +542,37 @@ public partial class office_product : System.Web.UI.Page
         {
             productids = productids.TrimEnd(',');
             productids = productids.TrimStart(',');
-            string[] array = productids.Split(',');
+            string[] ids = productids.Split(',');
             IList<Language> language = LanguageManager.GetLanguageByState("1");
-            bool otherBo = false;
-            for (int i = 0; i < array.Length; i++)
+            bool ordered = false;
+            for (int i = 0; i < ids.Length; i++)
             {
-                string sortOrders = Request.Form.Get("sortOrder[" + array[i] + "]");
+                string sortOrders = Request.Form.Get("sortOrder[" + ids[i] + "]");
                 if (sortOrders != "")
                 {
                     string[] sortOrder = sortOrders.Split(',');
                     foreach (Language languagemodel in language)
                     {
                         // 规格描述
-                        ProductDesc productdescmodel = ProductDescManager.GetProductByLanguageIdAndProductId(languagemodel.Id.ToString(), array[i]);
+                        ProductDesc productdescmodel = ProductDescManager.GetProductByLanguageIdAndProductId(languagemodel.Id.ToString(), ids[i]);
                         productdescmodel.OrderNumber = Convert.ToInt16(sortOrder[0]);
                         if (ProductDescManager.ModifyProductDesc(productdescmodel))
                         {
-                            otherBo = true;
+                            ordered = true;
                         }
                         else
                         {
-                            otherBo = false;
+                            ordered = false;
                             break;
                         }
                     }
-                    if (!otherBo)
+                    if (!ordered)
                     {
                         break;
                     }
                 }
             }
-            if (otherBo)
+            if (ordered)
             {
                 // 返回参数
                 string backurl = GetBackUrl();
@@ -643,12 +643,12 @@ public partial class office_product : System.Web.UI.Page
         {
             productids = productids.TrimEnd(',');
             productids = productids.TrimStart(',');
-            string[] arraytype = productids.Split(',');
+            string[] ids = productids.Split(',');
             string strcategory = "";
-            for (int i = 0; i < arraytype.Length; i++)
+            for (int i = 0; i < ids.Length; i++)
             {
-                Product prodect = ProductManager.GetProductById(arraytype[i]);
-                strcategory += prodect.CategoryId + ",";
+                Product product = ProductManager.GetProductById(ids[i]);
+                strcategory += product.CategoryId + ",";
             }
             strcategory = strcategory.TrimEnd(',');
             strcategory = strcategory.TrimStart(',');

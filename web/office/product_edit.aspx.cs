@@ -46,11 +46,11 @@ public partial class office_product_edit : System.Web.UI.Page
                 //修改
                 else if (Request["action"] == "update")
                 {
-                    ModifyProdut();
+                    ModifyProduct();
                 }
                 else if (Request["action"] == "dorpimg")
                 {
-                    DorpImg();
+                    DropImg();
                 }
                 else if (Request["action"] == "delimg")
                 {
@@ -284,7 +284,7 @@ public partial class office_product_edit : System.Web.UI.Page
         product.BrandId = Convert.ToInt16(Request.Form.Get("product_brand_id_" + defaultLanguage));//品牌
     }
 
-    private void ModifyProdut()
+    private void ModifyProduct()
     {
         CheckPagename();
         #region 修改产品信息
@@ -381,17 +381,17 @@ public partial class office_product_edit : System.Web.UI.Page
         }
 
         string watermark = "";
-        Jaldenia_Models.Config cofig = ConfigManager.GetConfig();
+        Jaldenia_Models.Config siteConfig = ConfigManager.GetConfig();
 
-        if (cofig != null)
+        if (siteConfig != null)
         {
-            watermark += cofig.BigimgWidth.ToString() + ",";
-            watermark += cofig.BigimgHeight.ToString()+",";
-            watermark += cofig.SmallImgWidth.ToString() + ",";
-            watermark += cofig.SmallImgHeight.ToString()+",";
-            watermark += cofig.WaterMarkLocation.ToString()+",";
-            watermark += cofig.Transparency.ToString() + ",";
-            watermark += cofig.WaterMarkPic;
+            watermark += siteConfig.BigimgWidth.ToString() + ",";
+            watermark += siteConfig.BigimgHeight.ToString()+",";
+            watermark += siteConfig.SmallImgWidth.ToString() + ",";
+            watermark += siteConfig.SmallImgHeight.ToString()+",";
+            watermark += siteConfig.WaterMarkLocation.ToString()+",";
+            watermark += siteConfig.Transparency.ToString() + ",";
+            watermark += siteConfig.WaterMarkPic;
         }
 
         string[] waterArr = watermark.Split(',');
@@ -415,7 +415,7 @@ public partial class office_product_edit : System.Web.UI.Page
         string add_water = "0";
         string water_path = "";
 
-        if (cofig != null)
+        if (siteConfig != null)
         {
             transparency = waterArr[5] == "" ? 50 : Convert.ToSingle(waterArr[5]);
             add_water = waterArr[4];
@@ -459,7 +459,7 @@ public partial class office_product_edit : System.Web.UI.Page
         }
     }
 
-    private void DorpImg()
+    private void DropImg()
     {
         string imageid = Request.QueryString["imageid"];
         string id = Request["product_id"] != null?Request["product_id"]:"0";
@@ -619,10 +619,10 @@ public partial class office_product_edit : System.Web.UI.Page
             returnValue = "<option value='0' >------选择品牌------</option>";
         }
 
-        System.Collections.Generic.IList<ProductBrandDesc> List = ProductBrandDescManager.GetBrandDescByLanguageId(languageId);
-        if (List != null && List.Count > 0)
+        System.Collections.Generic.IList<ProductBrandDesc> brandList = ProductBrandDescManager.GetBrandDescByLanguageId(languageId);
+        if (brandList != null && brandList.Count > 0)
         {
-            foreach (ProductBrandDesc menu in List)
+            foreach (ProductBrandDesc menu in brandList)
             {
                 returnValue = returnValue + "<option value='" + menu.BrandId + "'";
                 if (menu.Name != "")

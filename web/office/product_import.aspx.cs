@@ -92,12 +92,12 @@ public partial class office_product_import : System.Web.UI.Page
         System.Data.Common.DbConnection conn = factory.CreateConnection(); conn.ConnectionString = strConn;
         conn.Open();   //打开连接
         string strExcel = "";
-        System.Data.Common.DbDataAdapter myCommand = null;
+        System.Data.Common.DbDataAdapter adapter = null;
         DataSet myDataSet = null;
         strExcel = "select * from [Table1$]";
-        myCommand = factory.CreateDataAdapter(); myCommand.SelectCommand = conn.CreateCommand(); myCommand.SelectCommand.CommandText = strExcel;
+        adapter = factory.CreateDataAdapter(); adapter.SelectCommand = conn.CreateCommand(); adapter.SelectCommand.CommandText = strExcel;
         myDataSet = new DataSet();
-        myCommand.Fill(myDataSet, "table1");
+        adapter.Fill(myDataSet, "table1");
         conn.Close();
         if (myDataSet != null)
         {
@@ -107,43 +107,43 @@ public partial class office_product_import : System.Web.UI.Page
 
     public void AddProducts()
     {
-        string strTemp = Request["productids"] != null ? Request["productids"] : "";
+        string productids = Request["productids"] != null ? Request["productids"] : "";
 
-        if (strTemp != "")
+        if (productids != "")
         {
             //截掉前後面的逗号
-            strTemp = strTemp.TrimEnd(',');
-            strTemp = strTemp.TrimStart(',');
+            productids = productids.TrimEnd(',');
+            productids = productids.TrimStart(',');
 
-            string[] _productids = strTemp.Split(',');
+            string[] ids = productids.Split(',');
 
             bool IsmodifyAddproduct = false;//判断添加产品是否成功
-            bool IsmodifyAddproductdesc7 = false;//判断添加产品描述(英文)是否成功
+            bool IsmodifyAddproductdesc2 = false;//判断添加产品描述(英文)是否成功
             bool IsmodifyAddproductdesc1 = false;//判断添加产品类别描述（中文）是否成功
 
-            if (_productids.Length > 0)
+            if (ids.Length > 0)
             {
-                for (int i = 0; i < _productids.Length; i++)
+                for (int i = 0; i < ids.Length; i++)
                 {
-                    string name_2 = Request["name_2[" + _productids[i] + "]"] != null ? Request["name_2[" + _productids[i] + "]"] : "";
-                    string name_1 = Request["name_1[" + _productids[i] + "]"] != null ? Request["name_1[" + _productids[i] + "]"] : "";
+                    string name_2 = Request["name_2[" + ids[i] + "]"] != null ? Request["name_2[" + ids[i] + "]"] : "";
+                    string name_1 = Request["name_1[" + ids[i] + "]"] != null ? Request["name_1[" + ids[i] + "]"] : "";
 
-                    string model = Request["model[" + _productids[i] + "]"] != null ? Request["model[" + _productids[i] + "]"] : "";
-                    string product_brand_id = Request["product_brand_id[" + _productids[i] + "]"] != null ? Request["product_brand_id[" + _productids[i] + "]"] : "";
-                    string minorder = Request["minorder[" + _productids[i] + "]"] != null ? Request["minorder[" + _productids[i] + "]"] : "";
-                    string price = Request["price[" + _productids[i] + "]"] != null ? Request["price[" + _productids[i] + "]"] : "";
-                    string image = Request["image[" + _productids[i] + "]"] != null ? Request["image[" + _productids[i] + "]"] : "";
-                    string featured = Request["featured[" + _productids[i] + "]"] != null ? Request["featured[" + _productids[i] + "]"] : "";
-                    string _new = Request["new[" + _productids[i] + "]"] != null ? Request["new[" + _productids[i] + "]"] : "";
+                    string model = Request["model[" + ids[i] + "]"] != null ? Request["model[" + ids[i] + "]"] : "";
+                    string product_brand_id = Request["product_brand_id[" + ids[i] + "]"] != null ? Request["product_brand_id[" + ids[i] + "]"] : "";
+                    string minorder = Request["minorder[" + ids[i] + "]"] != null ? Request["minorder[" + ids[i] + "]"] : "";
+                    string price = Request["price[" + ids[i] + "]"] != null ? Request["price[" + ids[i] + "]"] : "";
+                    string image = Request["image[" + ids[i] + "]"] != null ? Request["image[" + ids[i] + "]"] : "";
+                    string featured = Request["featured[" + ids[i] + "]"] != null ? Request["featured[" + ids[i] + "]"] : "";
+                    string _new = Request["new[" + ids[i] + "]"] != null ? Request["new[" + ids[i] + "]"] : "";
 
-                    string description_2 = Request["description_2[" + _productids[i] + "]"] != null ? Request["description_2[" + _productids[i] + "]"] : "";
-                    string description_1 = Request["description_1[" + _productids[i] + "]"] != null ? Request["description_1[" + _productids[i] + "]"] : "";
-                    string meta_title_2 = Request["meta_title_2[" + _productids[i] + "]"] != null ? Request["meta_title_2[" + _productids[i] + "]"] : "";
-                    string meta_title_1 = Request["meta_title_1[" + _productids[i] + "]"] != null ? Request["meta_title_1[" + _productids[i] + "]"] : "";
-                    string meta_keywords_2 = Request["meta_keywords_2[" + _productids[i] + "]"] != null ? Request["meta_keywords_2[" + _productids[i] + "]"] : "";
-                    string meta_keywords_1 = Request["meta_keywords_1[" + _productids[i] + "]"] != null ? Request["meta_keywords_1[" + _productids[i] + "]"] : "";
-                    string meta_description_2 = Request["meta_description_2[" + _productids[i] + "]"] != null ? Request["meta_description_2[" + _productids[i] + "]"] : "";
-                    string meta_description_1 = Request["meta_description_1[" + _productids[i] + "]"] != null ? Request["meta_description_1[" + _productids[i] + "]"] : "";
+                    string description_2 = Request["description_2[" + ids[i] + "]"] != null ? Request["description_2[" + ids[i] + "]"] : "";
+                    string description_1 = Request["description_1[" + ids[i] + "]"] != null ? Request["description_1[" + ids[i] + "]"] : "";
+                    string meta_title_2 = Request["meta_title_2[" + ids[i] + "]"] != null ? Request["meta_title_2[" + ids[i] + "]"] : "";
+                    string meta_title_1 = Request["meta_title_1[" + ids[i] + "]"] != null ? Request["meta_title_1[" + ids[i] + "]"] : "";
+                    string meta_keywords_2 = Request["meta_keywords_2[" + ids[i] + "]"] != null ? Request["meta_keywords_2[" + ids[i] + "]"] : "";
+                    string meta_keywords_1 = Request["meta_keywords_1[" + ids[i] + "]"] != null ? Request["meta_keywords_1[" + ids[i] + "]"] : "";
+                    string meta_description_2 = Request["meta_description_2[" + ids[i] + "]"] != null ? Request["meta_description_2[" + ids[i] + "]"] : "";
+                    string meta_description_1 = Request["meta_description_1[" + ids[i] + "]"] != null ? Request["meta_description_1[" + ids[i] + "]"] : "";
 
                     string category_id = Request["category_id"] != null ? Request["category_id"] : "";
 
@@ -178,30 +178,30 @@ public partial class office_product_import : System.Web.UI.Page
                     {
                         #region 插入英文产品描述
                         int maxorderNumber = ProductDescManager.GetMaxOrderNumber() + 1;
-                        int intid = ProductManager.GetMaxId();
+                        int productId = ProductManager.GetMaxId();
 
-                        int language = 2;
-                        ProductDesc productdesc7 = new ProductDesc();
-                        productdesc7.LanguageId = language;
-                        productdesc7.Name = name_2;
-                        productdesc7.OrderNumber = maxorderNumber;
-                        productdesc7.ProductId = intid;
-                        productdesc7.Description = description_2;
-                        productdesc7.TitleMark = meta_title_2;
-                        productdesc7.KeywordsMark = meta_keywords_2;
-                        productdesc7.DescriptionMark = meta_description_2;
-                        productdesc7.UpdataTime = System.DateTime.Now;
+                        int englishLanguageId = 2;
+                        ProductDesc productdesc2 = new ProductDesc();
+                        productdesc2.LanguageId = englishLanguageId;
+                        productdesc2.Name = name_2;
+                        productdesc2.OrderNumber = maxorderNumber;
+                        productdesc2.ProductId = productId;
+                        productdesc2.Description = description_2;
+                        productdesc2.TitleMark = meta_title_2;
+                        productdesc2.KeywordsMark = meta_keywords_2;
+                        productdesc2.DescriptionMark = meta_description_2;
+                        productdesc2.UpdataTime = System.DateTime.Now;
 
-                        IsmodifyAddproductdesc7 = ProductDescManager.AddProductDesc(productdesc7);
+                        IsmodifyAddproductdesc2 = ProductDescManager.AddProductDesc(productdesc2);
                         #endregion
                         #region 插入中文产品描述
-                        int lID7 = 1;
+                        int chineseLanguageId = 1;
 
                         ProductDesc productdesc1 = new ProductDesc();
-                        productdesc1.LanguageId = lID7;
+                        productdesc1.LanguageId = chineseLanguageId;
                         productdesc1.Name = name_1;
                         productdesc1.OrderNumber = maxorderNumber;
-                        productdesc1.ProductId = intid;
+                        productdesc1.ProductId = productId;
                         productdesc1.Description = description_1;
                         productdesc1.TitleMark = meta_title_1;
                         productdesc1.KeywordsMark = meta_keywords_1;
@@ -215,12 +215,12 @@ public partial class office_product_import : System.Web.UI.Page
                         if (image != "")
                         {
                             AddImg(ProductManager.GetMaxId().ToString(), image);
-                            ProductImageManager.CheckDefaultImage(intid.ToString());
+                            ProductImageManager.CheckDefaultImage(productId.ToString());
                         }
                         #endregion
                     }
                 }
-                if (IsmodifyAddproductdesc7)
+                if (IsmodifyAddproductdesc2)
                 {
                     if (IsmodifyAddproductdesc1)
                     {

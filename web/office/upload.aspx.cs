@@ -56,7 +56,7 @@ public partial class office_upload : System.Web.UI.Page
             str += config.Transparency.ToString() + ",";
             str += config.WaterMarkPic;
         }
-        string[] bsbss = str.Split(',');
+        string[] settings = str.Split(',');
         int[] big_small = new int[4];
         if (str == "")
         {
@@ -72,13 +72,13 @@ public partial class office_upload : System.Web.UI.Page
         }
         else
         {
-            big_small[0] = bsbss[0] == "" ? 100 : Convert.ToInt32(bsbss[0]);
-            big_small[1] = bsbss[1] == "" ? 100 : Convert.ToInt32(bsbss[1]);
-            big_small[2] = bsbss[2] == "" ? 100 : Convert.ToInt32(bsbss[2]);
-            big_small[3] = bsbss[3] == "" ? 100 : Convert.ToInt32(bsbss[3]);
-            float alpha = bsbss[5] == "" ? (float)50.0 : Convert.ToSingle(bsbss[5]);
-            string waterplace = bsbss[4];
-            string newfile = bsbss[6];
+            big_small[0] = settings[0] == "" ? 100 : Convert.ToInt32(settings[0]);
+            big_small[1] = settings[1] == "" ? 100 : Convert.ToInt32(settings[1]);
+            big_small[2] = settings[2] == "" ? 100 : Convert.ToInt32(settings[2]);
+            big_small[3] = settings[3] == "" ? 100 : Convert.ToInt32(settings[3]);
+            float alpha = settings[5] == "" ? (float)50.0 : Convert.ToSingle(settings[5]);
+            string waterplace = settings[4];
+            string newfile = settings[6];
             if (file.FileName != "")
             {
                 if (waterplace != "" && waterplace != "0")
