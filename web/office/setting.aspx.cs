@@ -116,7 +116,7 @@ public partial class office_setting : System.Web.UI.Page
         // 处理图片上传
         HttpPostedFile upfile = Request.Files.Get("watermark_value");
         string wpic = ConfigurationManager.AppSettings["wpic"];
-        string _dbtype = Request["dbtype"] != null ? Request["dbtype"] : "";
+        string newDbType = Request["dbtype"] != null ? Request["dbtype"] : "";
 
         if (upfile.FileName != "") //上传文件
         {
@@ -124,8 +124,8 @@ public partial class office_setting : System.Web.UI.Page
         }
         else //没有上传则判断是否删除
         {
-            string s1 = Request["delimg1"] != null ? Request["delimg1"] : "0";
-            if (s1 == "1")
+            string delimg = Request["delimg1"] != null ? Request["delimg1"] : "0";
+            if (delimg == "1")
             {
                 string tmppicpath = config.WaterMarkPic;
                 if (System.IO.File.Exists(Server.MapPath("~") + "\\" + tmppicpath))
@@ -174,7 +174,7 @@ public partial class office_setting : System.Web.UI.Page
             }
 
             //数据库设置修改判断
-            if (dbType != _dbtype && CutoverDB(_dbtype))
+            if (dbType != newDbType && CutoverDB(newDbType))
             {
                 Session["USER"] = null;
                 Response.Redirect("successful.aspx?success=网站设置修改成功,数据库类型切换成功!&backurl=index.aspx&action=return&rewrite=" + rewrite);
@@ -234,7 +234,7 @@ public partial class office_setting : System.Web.UI.Page
                 String mssql_pwd = (Request.Form.Get("mssql_pwd") == null ? "" : Request.Form.Get("mssql_pwd"));
                 if (mssql_source != "" && mssql_name != "" && mssql_user != "")
                 {
-                    String str2 = "Data Source=" + mssql_source + ";Initial Catalog=" + mssql_name + ";User ID=" + mssql_user + ";Password=" + mssql_pwd;
+                    String connectionString = "Data Source=" + mssql_source + ";Initial Catalog=" + mssql_name + ";User ID=" + mssql_user + ";Password=" + mssql_pwd;
                     XmlDocument doc = new XmlDocument();
                     String path = System.Web.HttpContext.Current.Request.PhysicalApplicationPath + "\\web.config";
 
@@ -245,7 +245,7 @@ public partial class office_setting : System.Web.UI.Page
                     XmlNode keyNode = doc.SelectSingleNode(keyNodeXPath.Replace("?", "connStr"));
                     XmlNode valueNode = doc.SelectSingleNode(valueNodeXPath.Replace("?", "dbtype"));
                     valueNode.Attributes["value"].InnerText = "mssql";
-                    keyNode.Attributes["connectionString"].InnerText = str2;
+                    keyNode.Attributes["connectionString"].InnerText = connectionString;
                     doc.Save(path);
                 }
             }
@@ -256,7 +256,7 @@ public partial class office_setting : System.Web.UI.Page
                 if (oledb_path != "")
                 {
                     oledb_path = Server.MapPath("~") + "\\" + oledb_path;
-                    String str2 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + oledb_path + ";Jet OLEDB:Database Password=" + oledb_pwd;
+                    String connectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + oledb_path + ";Jet OLEDB:Database Password=" + oledb_pwd;
 
                     XmlDocument doc = new XmlDocument();
                     String path = System.Web.HttpContext.Current.Request.PhysicalApplicationPath + "\\web.config";
@@ -268,7 +268,7 @@ public partial class office_setting : System.Web.UI.Page
                     XmlNode keyNode = doc.SelectSingleNode(keyNodeXPath.Replace("?", "connStr"));
                     XmlNode valueNode = doc.SelectSingleNode(valueNodeXPath.Replace("?", "dbtype"));
                     valueNode.Attributes["value"].InnerText = "access";
-                    keyNode.Attributes["connectionString"].InnerText = str2;
+                    keyNode.Attributes["connectionString"].InnerText = connectionString;
                     doc.Save(path);
                 }
             }
@@ -300,29 +300,29 @@ public partial class office_setting : System.Web.UI.Page
             string cpath = System.Web.HttpContext.Current.Request.PhysicalApplicationPath + "\\web.config";
             doc.Load(cpath);
             string xp = "/configuration/RewriterConfig/Rules";
-            XmlNode nt = doc.SelectSingleNode(xp);
-            nt.RemoveAll();
+            XmlNode rules = doc.SelectSingleNode(xp);
+            rules.RemoveAll();
 
             string backpath = ConfigurationManager.AppSettings["backpath"];
-            XmlDocument xdocf = new XmlDocument();
-            xdocf.Load(Server.MapPath("~") + "\\" + backpath + "\\custom_folder.xml");
-            string infofoder = "";
-            string newsfoder = "";
-            string productfoder = "";
-            string catfoder = "";
+            XmlDocument folderDoc = new XmlDocument();
+            folderDoc.Load(Server.MapPath("~") + "\\" + backpath + "\\custom_folder.xml");
+            string infofolder = "";
+            string productfolder = "";
+            string categoryfolder = "";
+            string columnfolder = "";
 
             xp = "/folder/item[@name='?']";
-            if (xdocf != null)
+            if (folderDoc != null)
             {
-                infofoder = xdocf.SelectSingleNode(xp.Replace("?", "columncategoryinf")).Attributes[1].Value;
-                newsfoder = xdocf.SelectSingleNode(xp.Replace("?", "product")).Attributes[1].Value;
-                productfoder = xdocf.SelectSingleNode(xp.Replace("?", "category")).Attributes[1].Value;
-                catfoder = xdocf.SelectSingleNode(xp.Replace("?", "columncategory")).Attributes[1].Value;
+                infofolder = folderDoc.SelectSingleNode(xp.Replace("?", "columncategoryinf")).Attributes[1].Value;
+                productfolder = folderDoc.SelectSingleNode(xp.Replace("?", "product")).Attributes[1].Value;
+                categoryfolder = folderDoc.SelectSingleNode(xp.Replace("?", "category")).Attributes[1].Value;
+                columnfolder = folderDoc.SelectSingleNode(xp.Replace("?", "columncategory")).Attributes[1].Value;
             }
-            infofoder = infofoder == "" ? "" : (infofoder + "/");
-            newsfoder = newsfoder == "" ? "" : (newsfoder + "/");
-            productfoder = productfoder == "" ? "" : (productfoder + "/");
-            catfoder = catfoder == "" ? "" : (catfoder + "/");
+            infofolder = infofolder == "" ? "" : (infofolder + "/");
+            productfolder = productfolder == "" ? "" : (productfolder + "/");
+            categoryfolder = categoryfolder == "" ? "" : (categoryfolder + "/");
+            columnfolder = columnfolder == "" ? "" : (columnfolder + "/");
 
             String separateHtml = "index,about-us,contact-us,sitemap";
 
@@ -333,123 +333,123 @@ public partial class office_setting : System.Web.UI.Page
                 config.WebSite = ws[0];
                 ConfigManager.ModifyConfig(config);
             }
-            string[] csarry = separateHtml.Split(',');
-            for (int i = 0; i < csarry.Length; i++)
+            string[] pages = separateHtml.Split(',');
+            for (int i = 0; i < pages.Length; i++)
             {
                 XmlElement elerule = doc.CreateElement("RewriterRule");
                 XmlElement eleforl = doc.CreateElement("LookFor");
-                eleforl.InnerText = "~/([a-zA-Z]{2})/" + csarry[i] + ".html";
+                eleforl.InnerText = "~/([a-zA-Z]{2})/" + pages[i] + ".html";
                 XmlElement elesend = doc.CreateElement("SendTo");
-                elesend.InnerText = "~/themes/" + config.Template + "/" + csarry[i] + ".aspx?dir=$1";
+                elesend.InnerText = "~/themes/" + config.Template + "/" + pages[i] + ".aspx?dir=$1";
                 elerule.AppendChild(eleforl);
                 elerule.AppendChild(elesend);
-                nt.AppendChild(elerule);
+                rules.AppendChild(elerule);
 
                 elerule = doc.CreateElement("RewriterRule");
                 eleforl = doc.CreateElement("LookFor");
                 elesend = doc.CreateElement("SendTo");
-                eleforl.InnerText = "~/" + csarry[i] + ".html";
-                elesend.InnerText = "~/themes/" + config.Template + "/" + csarry[i] + ".aspx?dir=";
+                eleforl.InnerText = "~/" + pages[i] + ".html";
+                elesend.InnerText = "~/themes/" + config.Template + "/" + pages[i] + ".aspx?dir=";
                 elerule.AppendChild(eleforl);
                 elerule.AppendChild(elesend);
-                nt.AppendChild(elerule);
+                rules.AppendChild(elerule);
             }
             //信息
-            XmlElement XmlcolumninfRule = doc.CreateElement("RewriterRule");
-            XmlElement XmlcolumninfForl = doc.CreateElement("LookFor");
-            XmlcolumninfForl.InnerText = "~/([a-zA-Z]{2})/" + infofoder + "column_inf-([0-9]{1,}).html";
-            XmlElement XmlcolumninfSend = doc.CreateElement("SendTo");
-            XmlcolumninfSend.InnerText = "~/themes/" + config.Template + "/content.aspx?dir=$1&id=$2";
-            XmlcolumninfRule.AppendChild(XmlcolumninfForl);
-            XmlcolumninfRule.AppendChild(XmlcolumninfSend);
-            nt.AppendChild(XmlcolumninfRule);
-            XmlcolumninfRule = doc.CreateElement("RewriterRule");
-            XmlcolumninfForl = doc.CreateElement("LookFor");
-            XmlcolumninfSend = doc.CreateElement("SendTo");
-            XmlcolumninfForl.InnerText = "~/" + infofoder + "column_inf-([0-9]{1,}).html";
-            XmlcolumninfSend.InnerText = "~/themes/" + config.Template + "/content.aspx?dir=&id=$1";
-            XmlcolumninfRule.AppendChild(XmlcolumninfForl);
-            XmlcolumninfRule.AppendChild(XmlcolumninfSend);
-            nt.AppendChild(XmlcolumninfRule);
+            XmlElement rule = doc.CreateElement("RewriterRule");
+            XmlElement lookFor = doc.CreateElement("LookFor");
+            lookFor.InnerText = "~/([a-zA-Z]{2})/" + infofolder + "column_inf-([0-9]{1,}).html";
+            XmlElement sendTo = doc.CreateElement("SendTo");
+            sendTo.InnerText = "~/themes/" + config.Template + "/content.aspx?dir=$1&id=$2";
+            rule.AppendChild(lookFor);
+            rule.AppendChild(sendTo);
+            rules.AppendChild(rule);
+            rule = doc.CreateElement("RewriterRule");
+            lookFor = doc.CreateElement("LookFor");
+            sendTo = doc.CreateElement("SendTo");
+            lookFor.InnerText = "~/" + infofolder + "column_inf-([0-9]{1,}).html";
+            sendTo.InnerText = "~/themes/" + config.Template + "/content.aspx?dir=&id=$1";
+            rule.AppendChild(lookFor);
+            rule.AppendChild(sendTo);
+            rules.AppendChild(rule);
             //产品集合
-            XmlcolumninfRule = doc.CreateElement("RewriterRule");
-            XmlcolumninfForl = doc.CreateElement("LookFor");
-            XmlcolumninfForl.InnerText = "~/([a-zA-Z]{2})/products-([0-9]{1,}).html";
-            XmlcolumninfSend = doc.CreateElement("SendTo");
-            XmlcolumninfSend.InnerText = "~/themes/" + config.Template + "/products.aspx?dir=$1&page=$2";
-            XmlcolumninfRule.AppendChild(XmlcolumninfForl);
-            XmlcolumninfRule.AppendChild(XmlcolumninfSend);
-            nt.AppendChild(XmlcolumninfRule);
-            XmlcolumninfRule = doc.CreateElement("RewriterRule");
-            XmlcolumninfForl = doc.CreateElement("LookFor");
-            XmlcolumninfSend = doc.CreateElement("SendTo");
-            XmlcolumninfForl.InnerText = "~/products-([0-9]{1,}).html";
-            XmlcolumninfSend.InnerText = "~/themes/" + config.Template + "/products.aspx?dir=&page=$1";
-            XmlcolumninfRule.AppendChild(XmlcolumninfForl);
-            XmlcolumninfRule.AppendChild(XmlcolumninfSend);
-            nt.AppendChild(XmlcolumninfRule);
+            rule = doc.CreateElement("RewriterRule");
+            lookFor = doc.CreateElement("LookFor");
+            lookFor.InnerText = "~/([a-zA-Z]{2})/products-([0-9]{1,}).html";
+            sendTo = doc.CreateElement("SendTo");
+            sendTo.InnerText = "~/themes/" + config.Template + "/products.aspx?dir=$1&page=$2";
+            rule.AppendChild(lookFor);
+            rule.AppendChild(sendTo);
+            rules.AppendChild(rule);
+            rule = doc.CreateElement("RewriterRule");
+            lookFor = doc.CreateElement("LookFor");
+            sendTo = doc.CreateElement("SendTo");
+            lookFor.InnerText = "~/products-([0-9]{1,}).html";
+            sendTo.InnerText = "~/themes/" + config.Template + "/products.aspx?dir=&page=$1";
+            rule.AppendChild(lookFor);
+            rule.AppendChild(sendTo);
+            rules.AppendChild(rule);
             
             //产品
-            XmlcolumninfRule = doc.CreateElement("RewriterRule");
-            XmlcolumninfForl = doc.CreateElement("LookFor");
-            XmlcolumninfForl.InnerText = "~/([a-zA-Z]{2})/" + newsfoder + "Product-([0-9]{1,}).html";
-            XmlcolumninfSend = doc.CreateElement("SendTo");
-            XmlcolumninfSend.InnerText = "~/themes/" + config.Template + "/product-show.aspx?dir=$1&id=$2";
-            XmlcolumninfRule.AppendChild(XmlcolumninfForl);
-            XmlcolumninfRule.AppendChild(XmlcolumninfSend);
-            nt.AppendChild(XmlcolumninfRule);
-            XmlcolumninfRule = doc.CreateElement("RewriterRule");
-            XmlcolumninfForl = doc.CreateElement("LookFor");
-            XmlcolumninfSend = doc.CreateElement("SendTo");
-            XmlcolumninfForl.InnerText = "~/" + newsfoder + "Product-([0-9]{1,}).html";
-            XmlcolumninfSend.InnerText = "~/themes/" + config.Template + "/product-show.aspx?dir=&id=$1";
-            XmlcolumninfRule.AppendChild(XmlcolumninfForl);
-            XmlcolumninfRule.AppendChild(XmlcolumninfSend);
-            nt.AppendChild(XmlcolumninfRule);
+            rule = doc.CreateElement("RewriterRule");
+            lookFor = doc.CreateElement("LookFor");
+            lookFor.InnerText = "~/([a-zA-Z]{2})/" + productfolder + "Product-([0-9]{1,}).html";
+            sendTo = doc.CreateElement("SendTo");
+            sendTo.InnerText = "~/themes/" + config.Template + "/product-show.aspx?dir=$1&id=$2";
+            rule.AppendChild(lookFor);
+            rule.AppendChild(sendTo);
+            rules.AppendChild(rule);
+            rule = doc.CreateElement("RewriterRule");
+            lookFor = doc.CreateElement("LookFor");
+            sendTo = doc.CreateElement("SendTo");
+            lookFor.InnerText = "~/" + productfolder + "Product-([0-9]{1,}).html";
+            sendTo.InnerText = "~/themes/" + config.Template + "/product-show.aspx?dir=&id=$1";
+            rule.AppendChild(lookFor);
+            rule.AppendChild(sendTo);
+            rules.AppendChild(rule);
             //产品分类
-            XmlcolumninfRule = doc.CreateElement("RewriterRule");
-            XmlcolumninfForl = doc.CreateElement("LookFor");
-            XmlcolumninfForl.InnerText = "~/([a-zA-Z]{2})/" + productfoder + "Category-([0-9]{1,})-([0-9]{1,}).html";
-            XmlcolumninfSend = doc.CreateElement("SendTo");
-            XmlcolumninfSend.InnerText = "~/themes/" + config.Template + "/category.aspx?dir=$1&category=$2&page=$3";
-            XmlcolumninfRule.AppendChild(XmlcolumninfForl);
-            XmlcolumninfRule.AppendChild(XmlcolumninfSend);
-            nt.AppendChild(XmlcolumninfRule);
-            XmlcolumninfRule = doc.CreateElement("RewriterRule");
-            XmlcolumninfForl = doc.CreateElement("LookFor");
-            XmlcolumninfSend = doc.CreateElement("SendTo");
-            XmlcolumninfForl.InnerText = "~/" + productfoder + "Category-([0-9]{1,})-([0-9]{1,}).html";
-            XmlcolumninfSend.InnerText = "~/themes/" + config.Template + "/category.aspx?dir=&category=$1&page=$2";
-            XmlcolumninfRule.AppendChild(XmlcolumninfForl);
-            XmlcolumninfRule.AppendChild(XmlcolumninfSend);
-            nt.AppendChild(XmlcolumninfRule);
+            rule = doc.CreateElement("RewriterRule");
+            lookFor = doc.CreateElement("LookFor");
+            lookFor.InnerText = "~/([a-zA-Z]{2})/" + categoryfolder + "Category-([0-9]{1,})-([0-9]{1,}).html";
+            sendTo = doc.CreateElement("SendTo");
+            sendTo.InnerText = "~/themes/" + config.Template + "/category.aspx?dir=$1&category=$2&page=$3";
+            rule.AppendChild(lookFor);
+            rule.AppendChild(sendTo);
+            rules.AppendChild(rule);
+            rule = doc.CreateElement("RewriterRule");
+            lookFor = doc.CreateElement("LookFor");
+            sendTo = doc.CreateElement("SendTo");
+            lookFor.InnerText = "~/" + categoryfolder + "Category-([0-9]{1,})-([0-9]{1,}).html";
+            sendTo.InnerText = "~/themes/" + config.Template + "/category.aspx?dir=&category=$1&page=$2";
+            rule.AppendChild(lookFor);
+            rule.AppendChild(sendTo);
+            rules.AppendChild(rule);
             
             //品牌
-            XmlcolumninfRule = doc.CreateElement("RewriterRule");
-            XmlcolumninfForl = doc.CreateElement("LookFor");
-            XmlcolumninfForl.InnerText = "~/([a-zA-Z]{2})/brand-([0-9]{1,})-([0-9]{1,}).html";
-            XmlcolumninfSend = doc.CreateElement("SendTo");
-            XmlcolumninfSend.InnerText = "~/themes/" + config.Template + "/products.aspx?dir=$1&brand=$2&page=$3";
-            XmlcolumninfRule.AppendChild(XmlcolumninfForl);
-            XmlcolumninfRule.AppendChild(XmlcolumninfSend);
-            nt.AppendChild(XmlcolumninfRule);
-            XmlcolumninfRule = doc.CreateElement("RewriterRule");
-            XmlcolumninfForl = doc.CreateElement("LookFor");
-            XmlcolumninfSend = doc.CreateElement("SendTo");
-            XmlcolumninfForl.InnerText = "~/brand-([0-9]{1,})-([0-9]{1,}).html";
-            XmlcolumninfSend.InnerText = "~/themes/" + config.Template + "/products.aspx?dir=&brand=$1&page=$2";
-            XmlcolumninfRule.AppendChild(XmlcolumninfForl);
-            XmlcolumninfRule.AppendChild(XmlcolumninfSend);
-            nt.AppendChild(XmlcolumninfRule);
+            rule = doc.CreateElement("RewriterRule");
+            lookFor = doc.CreateElement("LookFor");
+            lookFor.InnerText = "~/([a-zA-Z]{2})/brand-([0-9]{1,})-([0-9]{1,}).html";
+            sendTo = doc.CreateElement("SendTo");
+            sendTo.InnerText = "~/themes/" + config.Template + "/products.aspx?dir=$1&brand=$2&page=$3";
+            rule.AppendChild(lookFor);
+            rule.AppendChild(sendTo);
+            rules.AppendChild(rule);
+            rule = doc.CreateElement("RewriterRule");
+            lookFor = doc.CreateElement("LookFor");
+            sendTo = doc.CreateElement("SendTo");
+            lookFor.InnerText = "~/brand-([0-9]{1,})-([0-9]{1,}).html";
+            sendTo.InnerText = "~/themes/" + config.Template + "/products.aspx?dir=&brand=$1&page=$2";
+            rule.AppendChild(lookFor);
+            rule.AppendChild(sendTo);
+            rules.AppendChild(rule);
            
-            XmlcolumninfRule = doc.CreateElement("RewriterRule");
-            XmlcolumninfForl = doc.CreateElement("LookFor");
-            XmlcolumninfForl.InnerText = "~/(.*).html";
-            XmlcolumninfSend = doc.CreateElement("SendTo");
-            XmlcolumninfSend.InnerText = "~/index.aspx?url=$1";
-            XmlcolumninfRule.AppendChild(XmlcolumninfForl);
-            XmlcolumninfRule.AppendChild(XmlcolumninfSend);
-            nt.AppendChild(XmlcolumninfRule);
+            rule = doc.CreateElement("RewriterRule");
+            lookFor = doc.CreateElement("LookFor");
+            lookFor.InnerText = "~/(.*).html";
+            sendTo = doc.CreateElement("SendTo");
+            sendTo.InnerText = "~/index.aspx?url=$1";
+            rule.AppendChild(lookFor);
+            rule.AppendChild(sendTo);
+            rules.AppendChild(rule);
             doc.Save(cpath);
             #endregion
         }
@@ -460,8 +460,8 @@ public partial class office_setting : System.Web.UI.Page
             string cpath = System.Web.HttpContext.Current.Request.PhysicalApplicationPath + "\\web.config";
             doc.Load(cpath);
             string xp = "/configuration/RewriterConfig/Rules";
-            XmlNode nt = doc.SelectSingleNode(xp);
-            nt.RemoveAll();
+            XmlNode rules = doc.SelectSingleNode(xp);
+            rules.RemoveAll();
             doc.Save(cpath);
         }
     }

@@ -90,23 +90,23 @@ public partial class office_template : System.Web.UI.Page
                 string doc_path = HttpContext.Current.Request.PhysicalApplicationPath + "\\web.config";
                 doc.Load(doc_path);
                 string select = @"/configuration/RewriterConfig/Rules";
-                XmlNode list = doc.SelectSingleNode(select);
-                list.RemoveAll();
+                XmlNode rules = doc.SelectSingleNode(select);
+                rules.RemoveAll();
                 string backpath = ConfigurationManager.AppSettings["backpath"];
-                XmlDocument rule = new XmlDocument();
-                rule.Load(Server.MapPath("~") + "\\" + backpath + "\\" + "custom_folder.xml");
+                XmlDocument folderDoc = new XmlDocument();
+                folderDoc.Load(Server.MapPath("~") + "\\" + backpath + "\\" + "custom_folder.xml");
 
                 string columncategoryinf = "";
                 string product = "";
                 string category = "";
                 string columncategory = "";
                 select = "/folder/item[@name='?']";
-                if (rule != null)
+                if (folderDoc != null)
                 {
-                    columncategoryinf = rule.SelectSingleNode(select.Replace("?", "columncategoryinf")).Attributes[1].Value;
-                    product = rule.SelectSingleNode(select.Replace("?", "product")).Attributes[1].Value;
-                    category = rule.SelectSingleNode(select.Replace("?", "category")).Attributes[1].Value;
-                    columncategory = rule.SelectSingleNode(select.Replace("?", "columncategory")).Attributes[1].Value;
+                    columncategoryinf = folderDoc.SelectSingleNode(select.Replace("?", "columncategoryinf")).Attributes[1].Value;
+                    product = folderDoc.SelectSingleNode(select.Replace("?", "product")).Attributes[1].Value;
+                    category = folderDoc.SelectSingleNode(select.Replace("?", "category")).Attributes[1].Value;
+                    columncategory = folderDoc.SelectSingleNode(select.Replace("?", "columncategory")).Attributes[1].Value;
                 }
                 columncategoryinf = columncategoryinf == "" ? "" : columncategoryinf + "/";
                 product = product == "" ? "" : product + "/";
@@ -122,28 +122,28 @@ public partial class office_template : System.Web.UI.Page
 
                 }
                 //基本页面
-                XmlElement ruler;
+                XmlElement rule;
                 XmlElement lookfor;
                 XmlElement sendto;
                 foreach (string s in basepages.Split(','))
                 {
-                    ruler = doc.CreateElement("RewriterRule");
+                    rule = doc.CreateElement("RewriterRule");
                     lookfor = doc.CreateElement("LookFor");
                     lookfor.InnerText = "~/([a-zA-Z]{2})/" + s + ".html";
                     sendto = doc.CreateElement("SendTo");
                     sendto.InnerText = "~/themes/" + info.Template + "/" + s + ".aspx?dir=$1";
-                    ruler.AppendChild(lookfor);
-                    ruler.AppendChild(sendto);
-                    list.AppendChild(ruler);
+                    rule.AppendChild(lookfor);
+                    rule.AppendChild(sendto);
+                    rules.AppendChild(rule);
 
-                    ruler = doc.CreateElement("RewriterRule");
+                    rule = doc.CreateElement("RewriterRule");
                     lookfor = doc.CreateElement("LookFor");
                     sendto = doc.CreateElement("SendTo");
                     lookfor.InnerText = "~/" + s + ".html";
                     sendto.InnerText = "~/themes/" + info.Template + "/" + s + ".aspx?dir=";
-                    ruler.AppendChild(lookfor);
-                    ruler.AppendChild(sendto);
-                    list.AppendChild(ruler);
+                    rule.AppendChild(lookfor);
+                    rule.AppendChild(sendto);
+                    rules.AppendChild(rule);
 
                 }
                 //文章第二版
@@ -156,7 +156,7 @@ public partial class office_template : System.Web.UI.Page
                 column_inf_2_content.InnerText = "~/themes/" + info.Template + "/content.aspx?dir=$1&id=$2";
                 column_inf_2_search.AppendChild(lookfor);
                 column_inf_2_search.AppendChild(column_inf_2_content);
-                list.AppendChild(column_inf_2_search);
+                rules.AppendChild(column_inf_2_search);
                 column_inf_2_search = doc.CreateElement("RewriterRule");
                 lookfor = doc.CreateElement("LookFor");
                 column_inf_2_content = doc.CreateElement("SendTo");
@@ -164,7 +164,7 @@ public partial class office_template : System.Web.UI.Page
                 column_inf_2_content.InnerText = "~/themes/" + info.Template + "/content.aspx?dir=&id=$1";
                 column_inf_2_search.AppendChild(lookfor);
                 column_inf_2_search.AppendChild(column_inf_2_content);
-                list.AppendChild(column_inf_2_search);
+                rules.AppendChild(column_inf_2_search);
 
                 //--产品列表页
                 XmlElement product_search;
@@ -176,7 +176,7 @@ public partial class office_template : System.Web.UI.Page
                 product_content.InnerText = "~/themes/" + info.Template + "/products.aspx?dir=$1&page=$2";
                 product_search.AppendChild(lookfor);
                 product_search.AppendChild(product_content);
-                list.AppendChild(product_search);
+                rules.AppendChild(product_search);
                 product_search = doc.CreateElement("RewriterRule");
                 lookfor = doc.CreateElement("LookFor");
                 product_content = doc.CreateElement("SendTo");
@@ -184,7 +184,7 @@ public partial class office_template : System.Web.UI.Page
                 product_content.InnerText = "~/themes/" + info.Template + "/products.aspx?dir=&page=$1";
                 product_search.AppendChild(lookfor);
                 product_search.AppendChild(product_content);
-                list.AppendChild(product_search);
+                rules.AppendChild(product_search);
                 //--产品内容页
                 XmlElement product_2_search;
                 XmlElement product_2_content;
@@ -195,7 +195,7 @@ public partial class office_template : System.Web.UI.Page
                 product_2_content.InnerText = "~/themes/" + info.Template + "/product-show.aspx?dir=$1&id=$2";
                 product_2_search.AppendChild(lookfor);
                 product_2_search.AppendChild(product_2_content);
-                list.AppendChild(product_2_search);
+                rules.AppendChild(product_2_search);
                 product_2_search = doc.CreateElement("RewriterRule");
                 lookfor = doc.CreateElement("LookFor");
                 product_2_content = doc.CreateElement("SendTo");
@@ -203,7 +203,7 @@ public partial class office_template : System.Web.UI.Page
                 product_2_content.InnerText = "~/themes/" + info.Template + "/product-show.aspx?dir=&id=$1";
                 product_2_search.AppendChild(lookfor);
                 product_2_search.AppendChild(product_2_content);
-                list.AppendChild(product_2_search);
+                rules.AppendChild(product_2_search);
                 //--产品分类搜索
                 XmlElement category_search_search;
                 XmlElement category_search_content;
@@ -214,7 +214,7 @@ public partial class office_template : System.Web.UI.Page
                 category_search_content.InnerText = "~/themes/" + info.Template + "/category.aspx?dir=$1&category=$2&page=$3";
                 category_search_search.AppendChild(lookfor);
                 category_search_search.AppendChild(category_search_content);
-                list.AppendChild(category_search_search);
+                rules.AppendChild(category_search_search);
                 category_search_search = doc.CreateElement("RewriterRule");
                 lookfor = doc.CreateElement("LookFor");
                 category_search_content = doc.CreateElement("SendTo");
@@ -222,7 +222,7 @@ public partial class office_template : System.Web.UI.Page
                 category_search_content.InnerText = "~/themes/" + info.Template + "/category.aspx?dir=&category=$1&page=$2";
                 category_search_search.AppendChild(lookfor);
                 category_search_search.AppendChild(category_search_content);
-                list.AppendChild(category_search_search);
+                rules.AppendChild(category_search_search);
                 //--产品品牌释放
                 XmlElement brand_search;
                 XmlElement brand_content;
@@ -234,7 +234,7 @@ public partial class office_template : System.Web.UI.Page
                 brand_content.InnerText = "~/themes/" + info.Template + "/products.aspx?dir=$1&brand=$2&page=$3";
                 brand_search.AppendChild(lookfor);
                 brand_search.AppendChild(brand_content);
-                list.AppendChild(brand_search);
+                rules.AppendChild(brand_search);
                 brand_search = doc.CreateElement("RewriterRule");
                 lookfor = doc.CreateElement("LookFor");
                 brand_content = doc.CreateElement("SendTo");
@@ -242,7 +242,7 @@ public partial class office_template : System.Web.UI.Page
                 brand_content.InnerText = "~/themes/" + info.Template + "/products.aspx?dir=&brand=$1&page=$2";
                 brand_search.AppendChild(lookfor);
                 brand_search.AppendChild(brand_content);
-                list.AppendChild(brand_search);
+                rules.AppendChild(brand_search);
                 XmlElement index;
                 XmlElement index_content;
                 index = doc.CreateElement("RewriterRule");
@@ -252,7 +252,7 @@ public partial class office_template : System.Web.UI.Page
                 index_content.InnerText = "~/index.aspx?url=$1";
                 index.AppendChild(lookfor);
                 index.AppendChild(index_content);
-                list.AppendChild(index);
+                rules.AppendChild(index);
                 doc.Save(doc_path);
             }
 
@@ -291,12 +291,12 @@ public partial class office_template : System.Web.UI.Page
                     {
                         XmlDocument doc = new XmlDocument();
                         doc.Load(filepath);
-                        string zuozhe;
-                        zuozhe = doc.GetElementsByTagName("theme_title")[0].ChildNodes[0].Value + " " + doc
+                        string themeTitle;
+                        themeTitle = doc.GetElementsByTagName("theme_title")[0].ChildNodes[0].Value + " " + doc
                             .GetElementsByTagName("theme_version")[0].ChildNodes[0].Value + " by " + doc.GetElementsByTagName("theme_author")[0].ChildNodes[0].Value;
                         string[] m = new string[5];
                         m[0] = screenshot;
-                        m[1] = zuozhe;
+                        m[1] = themeTitle;
                         m[2] = doc.GetElementsByTagName("theme_description")[0].ChildNodes[0].Value;
                         m[3] = dirtemp[i].Name;
                         m[4] = config.Template == null ? "" : config.Template;
