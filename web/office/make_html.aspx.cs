@@ -373,7 +373,7 @@ public partial class office_make_html : System.Web.UI.Page
 
             #region 生成静态页面
             //生成语言页面记数器
-            int flag = 0;
+            int slot_index = 0;
             int num_current = 0; //刷新标记
 
             //清除数据
@@ -392,7 +392,7 @@ public partial class office_make_html : System.Web.UI.Page
                 foreach (string s in pages.Split(','))
                 {
                     //计算页面的总和
-                    if (++flag > page_num_now)
+                    if (++slot_index > page_num_now)
                     {
                         ++page_num_now;
                         //生成页面的实际路径及HTML生成存储的目录路径
@@ -450,7 +450,7 @@ public partial class office_make_html : System.Web.UI.Page
                 {
                     foreach (ColumnCategory columncategory in column)
                     {
-                        if (++flag > page_num_now)
+                        if (++slot_index > page_num_now)
                         {
                             ++page_num_now;
                             //如果栏目是封面则生成
@@ -568,7 +568,7 @@ public partial class office_make_html : System.Web.UI.Page
                 {
                     foreach (ColumnCategoryInf inf in columninf)
                     {
-                        if (++flag > page_num_now)
+                        if (++slot_index > page_num_now)
                         {
                             ++page_num_now;
 
@@ -630,7 +630,7 @@ public partial class office_make_html : System.Web.UI.Page
                     for (int l = 1; l <= linenum; l++)
                     {
                         //统计进度
-                        if (++flag > page_num_now)
+                        if (++slot_index > page_num_now)
                         {
                             ++page_num_now;
 
@@ -689,7 +689,7 @@ public partial class office_make_html : System.Web.UI.Page
                     {
                         // Each detail page is one slot, so a resume goes on with the first page
                         // not yet made.
-                        if (++flag <= page_num_now)
+                        if (++slot_index <= page_num_now)
                             continue;
                         ++page_num_now;
                         ProductDesc productdesc = ProductDescManager.GetProductByLanguageIdAndProductId(language.Id.ToString(), p.Id.ToString());
@@ -778,7 +778,7 @@ public partial class office_make_html : System.Web.UI.Page
                         for (int l = 1; l <= linenum; l++)
                         {
                             // Each list page is one slot, as each product detail page.
-                            if (++flag <= page_num_now)
+                            if (++slot_index <= page_num_now)
                                 continue;
                             ++page_num_now;
                             //生成页面的实际路径及HTML生成存储的目录路径
@@ -848,7 +848,7 @@ public partial class office_make_html : System.Web.UI.Page
                         for (int l = 1; l <= linenum; l++)
                         {
                             // Each list page is one slot, as each product detail page.
-                            if (++flag <= page_num_now)
+                            if (++slot_index <= page_num_now)
                                 continue;
                             ++page_num_now;
                             //生成页面的实际路径及HTML生成存储的目录路径

@@ -34,10 +34,10 @@ public class office_reimage : System.Web.UI.Page
             Response.Buffer = true;
             //打开进度条
             string FileName = Server.MapPath("passbar.htm");
-            System.IO.StreamReader PassBarObj = new System.IO.StreamReader(FileName, System.Text.Encoding.Default);
-            string PassBar = PassBarObj.ReadToEnd();
+            System.IO.StreamReader passBarReader = new System.IO.StreamReader(FileName, System.Text.Encoding.Default);
+            string PassBar = passBarReader.ReadToEnd();
             Response.Write(PassBar);
-            PassBarObj.Close();
+            passBarReader.Close();
             Response.Flush(); //清空缓冲区并向客户端发送输出内容，然后继续响应 
 
             //如果是新的请求，产品图片计算(生成缩略图),重新生成新闻图片(生成缩略图)
@@ -210,9 +210,9 @@ public class office_reimage : System.Web.UI.Page
 
             IList<ColumnCategory> list = ColumnCategoryManager.GetColumnCategoryByWhere("[type]=0 and cate_type=1");
             string columnIdStr = "";
-            foreach (ColumnCategory CategoryObj in list)
+            foreach (ColumnCategory columnCategory in list)
             {
-                columnIdStr = columnIdStr + CategoryObj.Id.ToString() + ",";
+                columnIdStr = columnIdStr + columnCategory.Id.ToString() + ",";
             }
             columnIdStr = columnIdStr.TrimEnd(',');
 
@@ -338,9 +338,9 @@ public class office_reimage : System.Web.UI.Page
 
             IList<ColumnCategory> list = ColumnCategoryManager.GetColumnCategoryByWhere("[type]=3 and cate_type=1");
             string columnIdStr = "";
-            foreach (ColumnCategory CategoryObj in list)
+            foreach (ColumnCategory columnCategory in list)
             {
-                columnIdStr = columnIdStr + CategoryObj.Id.ToString() + ",";
+                columnIdStr = columnIdStr + columnCategory.Id.ToString() + ",";
             }
             columnIdStr = columnIdStr.TrimEnd(',');
 

@@ -150,15 +150,15 @@ public partial class office_statistics : System.Web.UI.Page
             this.pagenext_2.Enabled = true;
             this.pagelast_2.Enabled = true;
         }
-        string UrlReferrer = Request.Url.ToString();
-        this.pagefirst.NavigateUrl = Common.Getpageurl(UrlReferrer, "1");
-        this.pageback.NavigateUrl = Common.Getpageurl(UrlReferrer, (pageindex-1).ToString());
-        this.pagenext.NavigateUrl = Common.Getpageurl(UrlReferrer, (pageindex+1).ToString());
-        this.pagelast.NavigateUrl = Common.Getpageurl(UrlReferrer, pagecount.ToString());
+        string pageUrl = Request.Url.ToString();
+        this.pagefirst.NavigateUrl = Common.Getpageurl(pageUrl, "1");
+        this.pageback.NavigateUrl = Common.Getpageurl(pageUrl, (pageindex-1).ToString());
+        this.pagenext.NavigateUrl = Common.Getpageurl(pageUrl, (pageindex+1).ToString());
+        this.pagelast.NavigateUrl = Common.Getpageurl(pageUrl, pagecount.ToString());
 
-        this.pagefirst_2.NavigateUrl = Common.Getpageurl(UrlReferrer, "1");
-        this.pageback_2.NavigateUrl = Common.Getpageurl(UrlReferrer, (pageindex-1).ToString());
-        this.pagenext_2.NavigateUrl = Common.Getpageurl(UrlReferrer, (pageindex+1).ToString());
-        this.pagelast_2.NavigateUrl = Common.Getpageurl(UrlReferrer, pagecount.ToString());
+        this.pagefirst_2.NavigateUrl = Common.Getpageurl(pageUrl, "1");
+        this.pageback_2.NavigateUrl = Common.Getpageurl(pageUrl, (pageindex-1).ToString());
+        this.pagenext_2.NavigateUrl = Common.Getpageurl(pageUrl, (pageindex+1).ToString());
+        this.pagelast_2.NavigateUrl = Common.Getpageurl(pageUrl, pagecount.ToString());
     }
 }

@@ -69,34 +69,34 @@ public partial class office_statistics_show : System.Web.UI.Page
 
             case "week":
                 data += "{\"d1\":{\"label\":\"" + title1 + "\",\"data\":[";
-                DateTime monday = DateTime.Today;
+                DateTime weekStart = DateTime.Today;
                 switch (DateTime.Today.DayOfWeek.ToString().ToLower())
                 {
                     case "monday":
-                        monday = DateTime.Today.AddDays(-1);
+                        weekStart = DateTime.Today.AddDays(-1);
                         break;
                     case "tuesday":
-                        monday = DateTime.Today.AddDays(-2);
+                        weekStart = DateTime.Today.AddDays(-2);
                         break;
                     case "wednesday":
-                        monday = DateTime.Today.AddDays(-3);
+                        weekStart = DateTime.Today.AddDays(-3);
                         break;
                     case "thursday":
-                        monday = DateTime.Today.AddDays(-4);
+                        weekStart = DateTime.Today.AddDays(-4);
                         break;
                     case "friday":
-                        monday = DateTime.Today.AddDays(-5);
+                        weekStart = DateTime.Today.AddDays(-5);
                         break;
                     case "saturday":
-                        monday = DateTime.Today.AddDays(-6);
+                        weekStart = DateTime.Today.AddDays(-6);
                         break;
                     case "sunday":
-                        monday = DateTime.Today;
+                        weekStart = DateTime.Today;
                         break;
                 }
                 for (int i = 0; i < 7; i++)
                 {
-                    statistics = StatisticsManager.GetStatisticsByDateTime(monday.AddDays(i).ToString("yyyy-MM-dd") + " 00:00:00", monday.AddDays(i).ToString("yyyy-MM-dd") + " 23:59:59", "");
+                    statistics = StatisticsManager.GetStatisticsByDateTime(weekStart.AddDays(i).ToString("yyyy-MM-dd") + " 00:00:00", weekStart.AddDays(i).ToString("yyyy-MM-dd") + " 23:59:59", "");
                     data += "[" + i + "," + (statistics == null ? "0" : statistics.Count.ToString()) + "],";
                     if (i == 6)
                         data = data.TrimEnd(',');
@@ -105,7 +105,7 @@ public partial class office_statistics_show : System.Web.UI.Page
 
                 for (int i = 0; i < 7; i++)
                 {
-                    statistics = StatisticsManager.GetStatisticsByDateTime(monday.AddDays(i).ToString("yyyy-MM-dd") + " 00:00:00", monday.AddDays(i).ToString("yyyy-MM-dd") + " 23:59:59", "ip");
+                    statistics = StatisticsManager.GetStatisticsByDateTime(weekStart.AddDays(i).ToString("yyyy-MM-dd") + " 00:00:00", weekStart.AddDays(i).ToString("yyyy-MM-dd") + " 23:59:59", "ip");
                     data += "[" + i + "," + (statistics == null ? "0" : statistics.Count.ToString()) + "],";
                     if (i == 6)
                         data = data.TrimEnd(',');

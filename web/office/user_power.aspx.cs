@@ -54,20 +54,20 @@ public class office_user_power : System.Web.UI.Page
     {
         string userId = (Request["user_id"] != null) ? Request["user_id"] : "0";
         bool success = false;
-        bool flag1 = false;
+        bool cleared = false;
         IList<Jaldenia_Models.UserPower> listUserPower = PelneTro.UserPowerManager.GetUserPowersByUserId(userId);
         if (listUserPower != null && listUserPower.Count > 0)
         {
             if (PelneTro.UserPowerManager.DeleteUserPower(userId))
             {
-                flag1 = true;
+                cleared = true;
             }
         }
         else
         {
-            flag1 = true;
+            cleared = true;
         }
-        if (flag1)
+        if (cleared)
         {
             string power_list = (Request["power_list"] != null) ? Request["power_list"] : "";
             power_list = power_list.TrimEnd(new char[] { ',' });
