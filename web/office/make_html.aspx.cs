@@ -90,8 +90,8 @@ public partial class office_make_html : System.Web.UI.Page
         // script calls below update the create_inf element and call setPgb, which must exist in
         // that shell.
         System.IO.StreamReader sr = new System.IO.StreamReader(passbarfile, Encoding.Default);
-        string passber = sr.ReadToEnd();
-        Response.Write(passber);
+        string passbar = sr.ReadToEnd();
+        Response.Write(passbar);
         sr.Close();
         Response.Flush();
 
@@ -202,14 +202,14 @@ public partial class office_make_html : System.Web.UI.Page
             {
 
                 //拷贝询盘页和搜索页模板
-                string template_index = Server.MapPath("~") + "\\themes\\" + config_model.Template + "\\inquiry.aspx";
+                string template_inquiry = Server.MapPath("~") + "\\themes\\" + config_model.Template + "\\inquiry.aspx";
                 string template_search = Server.MapPath("~") + "\\themes\\" + config_model.Template + "\\search.aspx";
 
-                if (System.IO.File.Exists(template_index))
+                if (System.IO.File.Exists(template_inquiry))
                 {
                     // The theme's inquiry and search pages are copied to the site root,
                     // overwriting the old ones, only on a start.
-                    System.IO.File.Copy(template_index, Server.MapPath("~") + "\\inquiry.aspx", true);
+                    System.IO.File.Copy(template_inquiry, Server.MapPath("~") + "\\inquiry.aspx", true);
                 }
                 if (System.IO.File.Exists(template_search))
                 {
@@ -239,7 +239,7 @@ public partial class office_make_html : System.Web.UI.Page
                         {
                             // Type 1 is a cover page, which is one file. Types 0 and 3 are list
                             // columns that get one file per page of entries. Any other type falls
-                            // through with num = 0.
+                            // through with per_page = 0.
                             if (columncategory.Type.ToString() == "1")
                             {
                                 pagecount++;
@@ -249,21 +249,21 @@ public partial class office_make_html : System.Web.UI.Page
                             IList<ColumnCategoryInf> infcheck = ColumnCategoryInfManager.GetColumnCategoryInfByWhere("columncategoryid=" + columncategory.Id);
                             if (infcheck != null)
                             {
-                                int num = 0;
+                                int per_page = 0;
 
                                 //列表页
                                 if (columncategory.Type.ToString() == "0")
                                 {
                                     // As in the generation pass below: type 0 takes NewsNum, type 3 ListNum.
-                                    num = config_model.NewsNum;
+                                    per_page = config_model.NewsNum;
                                 }
                                 else if (columncategory.Type.ToString() == "3")
                                 {
-                                    num = config_model.ListNum;
+                                    per_page = config_model.ListNum;
                                 }
 
                                 //计算页数
-                                int linenum = infcheck.Count % num > 0 ? infcheck.Count / num + 1 : infcheck.Count / num;
+                                int linenum = infcheck.Count % per_page > 0 ? infcheck.Count / per_page + 1 : infcheck.Count / per_page;
                                 linenum = linenum == 0 ? 1 : linenum;
 
                                 for (int l = 1; l <= linenum; l++)
@@ -312,14 +312,14 @@ public partial class office_make_html : System.Web.UI.Page
                             IList<Category> categorycheck = CategoryManager.GetCategorysByParentId(category1.Id.ToString());
                             if (categorycheck != null)
                             {
-                                string NowStr = "";
+                                string childIds = "";
                                 foreach (Category c in categorycheck)
                                 {
-                                    NowStr += c.Id.ToString() + ",";
+                                    childIds += c.Id.ToString() + ",";
                                 }
                                 //计算产品及其子栏目
-                                NowStr = NowStr.TrimEnd(',');
-                                IList<Product> productcheck = make_html.GetPorductByCategoryId(NowStr);
+                                childIds = childIds.TrimEnd(',');
+                                IList<Product> productcheck = make_html.GetPorductByCategoryId(childIds);
                                 if (productcheck != null)
                                 {
                                     //将页面分页
@@ -503,17 +503,17 @@ public partial class office_make_html : System.Web.UI.Page
                             if (infcheck != null)
                             {
                                
-                                int num = 0;
+                                int per_page = 0;
                                 if (columncategory.Type.ToString() == "3")
                                 {
-                                    num = config_model.ListNum;
+                                    per_page = config_model.ListNum;
                                 }
                                 else if (columncategory.Type.ToString() == "0")
                                 {
-                                    num = config_model.NewsNum;
+                                    per_page = config_model.NewsNum;
                                 }
                                 //将页面分页
-                                int linenum = infcheck.Count % num > 0 ? infcheck.Count / num + 1 : infcheck.Count / num;
+                                int linenum = infcheck.Count % per_page > 0 ? infcheck.Count / per_page + 1 : infcheck.Count / per_page;
                                 linenum = linenum == 0 ? 1 : linenum;
 
                                 for (int l = 1; l <= linenum; l++)
@@ -1015,12 +1015,12 @@ public partial class office_make_html : System.Web.UI.Page
 
 
             sr = new StreamReader(Resp.GetResponseStream(), encoding);
-            string TempStr = sr.ReadToEnd();
+            string content = sr.ReadToEnd();
 
             //写入文件
             System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(fna));
             sw = new System.IO.StreamWriter(fna, false, encoding);
-            sw.Write(TempStr);
+            sw.Write(content);
             sw.Flush();
 
             return true;

@@ -375,9 +375,7 @@ public partial class office_product : System.Web.UI.Page
     /// <returns></returns>
     public string GetCategoryList(string checkId, int count, string pid)
     {
-        string _strField = "";
-        _strField += Common.GetCategoryList(checkId, count, pid);
-        return _strField;
+        return Common.GetCategoryList(checkId, count, pid);
     }
     #endregion
 
@@ -597,8 +595,7 @@ public partial class office_product : System.Web.UI.Page
         // 返回参数
         string replaceParam = Param.TrimStart('&');
         replaceParam = replaceParam.Replace('&', '|');
-        string backurl = "product.aspx?" + replaceParam + "|page=" + CurrentPage;
-        return backurl;
+        return "product.aspx?" + replaceParam + "|page=" + CurrentPage;
     }
     /// <summary>
     /// 删除
