@@ -90,8 +90,8 @@ public partial class office_make_html : System.Web.UI.Page
         // script calls below update the create_inf element and call setPgb, which must exist in
         // that shell.
         System.IO.StreamReader sr = new System.IO.StreamReader(passbarfile, Encoding.Default);
-        string passber = sr.ReadToEnd();
-        Response.Write(passber);
+        string passbar = sr.ReadToEnd();
+        Response.Write(passbar);
         sr.Close();
         Response.Flush();
 
@@ -202,14 +202,14 @@ public partial class office_make_html : System.Web.UI.Page
             {
 
                 //拷贝询盘页和搜索页模板
-                string template_index = Server.MapPath("~") + "\\themes\\" + config_model.Template + "\\inquiry.aspx";
+                string template_inquiry = Server.MapPath("~") + "\\themes\\" + config_model.Template + "\\inquiry.aspx";
                 string template_search = Server.MapPath("~") + "\\themes\\" + config_model.Template + "\\search.aspx";
 
-                if (System.IO.File.Exists(template_index))
+                if (System.IO.File.Exists(template_inquiry))
                 {
                     // The theme's inquiry and search pages are copied to the site root,
                     // overwriting the old ones, only on a start.
-                    System.IO.File.Copy(template_index, Server.MapPath("~") + "\\inquiry.aspx", true);
+                    System.IO.File.Copy(template_inquiry, Server.MapPath("~") + "\\inquiry.aspx", true);
                 }
                 if (System.IO.File.Exists(template_search))
                 {
@@ -239,7 +239,7 @@ public partial class office_make_html : System.Web.UI.Page
                         {
                             // Type 1 is a cover page, which is one file. Types 0 and 3 are list
                             // columns that get one file per page of entries. Any other type falls
-                            // through with num = 0.
+                            // through with per_page = 0.
                             if (columncategory.Type.ToString() == "1")
                             {
                                 pagecount++;
@@ -249,21 +249,21 @@ public partial class office_make_html : System.Web.UI.Page
                             IList<ColumnCategoryInf> infcheck = ColumnCategoryInfManager.GetColumnCategoryInfByWhere("columncategoryid=" + columncategory.Id);
                             if (infcheck != null)
                             {
-                                int num = 0;
+                                int per_page = 0;
 
                                 //列表页
                                 if (columncategory.Type.ToString() == "0")
                                 {
                                     // As in the generation pass below: type 0 takes NewsNum, type 3 ListNum.
-                                    num = config_model.NewsNum;
+                                    per_page = config_model.NewsNum;
                                 }
                                 else if (columncategory.Type.ToString() == "3")
                                 {
-                                    num = config_model.ListNum;
+                                    per_page = config_model.ListNum;
                                 }
 
                                 //计算页数
-                                int linenum = infcheck.Count % num > 0 ? infcheck.Count / num + 1 : infcheck.Count / num;
+                                int linenum = infcheck.Count % per_page > 0 ? infcheck.Count / per_page + 1 : infcheck.Count / per_page;
                                 linenum = linenum == 0 ? 1 : linenum;
 
                                 for (int l = 1; l <= linenum; l++)
@@ -312,14 +312,14 @@ public partial class office_make_html : System.Web.UI.Page
                             IList<Category> categorycheck = CategoryManager.GetCategorysByParentId(category1.Id.ToString());
                             if (categorycheck != null)
                             {
-                                string NowStr = "";
+                                string childIds = "";
                                 foreach (Category c in categorycheck)
                                 {
-                                    NowStr += c.Id.ToString() + ",";
+                                    childIds += c.Id.ToString() + ",";
                                 }
                                 //计算产品及其子栏目
-                                NowStr = NowStr.TrimEnd(',');
-                                IList<Product> productcheck = make_html.GetPorductByCategoryId(NowStr);
+                                childIds = childIds.TrimEnd(',');
+                                IList<Product> productcheck = make_html.GetPorductByCategoryId(childIds);
                                 if (productcheck != null)
                                 {
                                     //将页面分页
@@ -373,7 +373,7 @@ public partial class office_make_html : System.Web.UI.Page
 
             #region 生成静态页面
             //生成语言页面记数器
-            int flag = 0;
+            int slot_index = 0;
             int num_current = 0; //刷新标记
 
             //清除数据
@@ -392,7 +392,7 @@ public partial class office_make_html : System.Web.UI.Page
                 foreach (string s in pages.Split(','))
                 {
                     //计算页面的总和
-                    if (++flag > page_num_now)
+                    if (++slot_index > page_num_now)
                     {
                         ++page_num_now;
                         //生成页面的实际路径及HTML生成存储的目录路径
@@ -450,7 +450,7 @@ public partial class office_make_html : System.Web.UI.Page
                 {
                     foreach (ColumnCategory columncategory in column)
                     {
-                        if (++flag > page_num_now)
+                        if (++slot_index > page_num_now)
                         {
                             ++page_num_now;
                             //如果栏目是封面则生成
@@ -503,17 +503,17 @@ public partial class office_make_html : System.Web.UI.Page
                             if (infcheck != null)
                             {
                                
-                                int num = 0;
+                                int per_page = 0;
                                 if (columncategory.Type.ToString() == "3")
                                 {
-                                    num = config_model.ListNum;
+                                    per_page = config_model.ListNum;
                                 }
                                 else if (columncategory.Type.ToString() == "0")
                                 {
-                                    num = config_model.NewsNum;
+                                    per_page = config_model.NewsNum;
                                 }
                                 //将页面分页
-                                int linenum = infcheck.Count % num > 0 ? infcheck.Count / num + 1 : infcheck.Count / num;
+                                int linenum = infcheck.Count % per_page > 0 ? infcheck.Count / per_page + 1 : infcheck.Count / per_page;
                                 linenum = linenum == 0 ? 1 : linenum;
 
                                 for (int l = 1; l <= linenum; l++)
@@ -568,7 +568,7 @@ public partial class office_make_html : System.Web.UI.Page
                 {
                     foreach (ColumnCategoryInf inf in columninf)
                     {
-                        if (++flag > page_num_now)
+                        if (++slot_index > page_num_now)
                         {
                             ++page_num_now;
 
@@ -630,7 +630,7 @@ public partial class office_make_html : System.Web.UI.Page
                     for (int l = 1; l <= linenum; l++)
                     {
                         //统计进度
-                        if (++flag > page_num_now)
+                        if (++slot_index > page_num_now)
                         {
                             ++page_num_now;
 
@@ -689,7 +689,7 @@ public partial class office_make_html : System.Web.UI.Page
                     {
                         // Each detail page is one slot, so a resume goes on with the first page
                         // not yet made.
-                        if (++flag <= page_num_now)
+                        if (++slot_index <= page_num_now)
                             continue;
                         ++page_num_now;
                         ProductDesc productdesc = ProductDescManager.GetProductByLanguageIdAndProductId(language.Id.ToString(), p.Id.ToString());
@@ -778,7 +778,7 @@ public partial class office_make_html : System.Web.UI.Page
                         for (int l = 1; l <= linenum; l++)
                         {
                             // Each list page is one slot, as each product detail page.
-                            if (++flag <= page_num_now)
+                            if (++slot_index <= page_num_now)
                                 continue;
                             ++page_num_now;
                             //生成页面的实际路径及HTML生成存储的目录路径
@@ -848,7 +848,7 @@ public partial class office_make_html : System.Web.UI.Page
                         for (int l = 1; l <= linenum; l++)
                         {
                             // Each list page is one slot, as each product detail page.
-                            if (++flag <= page_num_now)
+                            if (++slot_index <= page_num_now)
                                 continue;
                             ++page_num_now;
                             //生成页面的实际路径及HTML生成存储的目录路径
@@ -1015,12 +1015,12 @@ public partial class office_make_html : System.Web.UI.Page
 
 
             sr = new StreamReader(Resp.GetResponseStream(), encoding);
-            string TempStr = sr.ReadToEnd();
+            string content = sr.ReadToEnd();
 
             //写入文件
             System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(fna));
             sw = new System.IO.StreamWriter(fna, false, encoding);
-            sw.Write(TempStr);
+            sw.Write(content);
             sw.Flush();
 
             return true;
