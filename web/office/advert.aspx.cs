@@ -101,8 +101,8 @@ public partial class office_advert : System.Web.UI.Page
     /// </summary>
     private void ModifyState()
     {
-        string adid = (Request["ad_id"] != null ? Request["ad_id"].ToString() : "0");
-        string state = (Request["state"] != null ? Request["state"].ToString() : "0");
+        string adid = (Request["ad_id"] != null ? Request["ad_id"] : "0");
+        string state = (Request["state"] != null ? Request["state"] : "0");
         Advert advert = AdvertManager.GetAdvertById(adid);
         if (advert != null)
         {

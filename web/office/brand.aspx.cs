@@ -86,7 +86,7 @@ public partial class office_brand : System.Web.UI.Page
     /// </summary>
     public void Delete()
     {
-        string bid = Request["product_brand_id"] != null ? Request["product_brand_id"].ToString() : "0";
+        string bid = Request["product_brand_id"] != null ? Request["product_brand_id"] : "0";
         if (ProductBrandManager.DeleteProductBrand(bid))
         {
             if (ProductBrandDescManager.DeleteBrandDescByBrandId(bid))

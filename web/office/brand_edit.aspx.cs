@@ -65,7 +65,7 @@ public partial class office_brand_edit : System.Web.UI.Page
                 title = "编辑品牌";
                 action = "update";
                 but = "编辑";
-                product_brand_id = Request["product_brand_id"] != null ? Request["product_brand_id"].ToString() : "0";
+                product_brand_id = Request["product_brand_id"] != null ? Request["product_brand_id"] : "0";
             }
         }
     }
@@ -75,7 +75,7 @@ public partial class office_brand_edit : System.Web.UI.Page
     /// <returns></returns>
     public ProductBrand GetProductBrand()
     {
-        string bid = Request["product_brand_id"] != null ? Request["product_brand_id"].ToString() : "0";
+        string bid = Request["product_brand_id"] != null ? Request["product_brand_id"] : "0";
         return ProductBrandManager.GetProductById(bid);
     }
 
@@ -120,7 +120,7 @@ public partial class office_brand_edit : System.Web.UI.Page
                 desc = new ProductBrandDesc();
                 desc.LanguageId = language.Id;
                 desc.BrandId = brand.Id;
-                desc.Name = Request["brandName_" + language.Id.ToString()] != null ? Request["brandName_" + language.Id.ToString()].ToString() : "";
+                desc.Name = Request["brandName_" + language.Id.ToString()] != null ? Request["brandName_" + language.Id.ToString()] : "";
                 desc.OrderNumber = Request["sortOrder"] == null ? 99 : Convert.ToInt16(Request["sortOrder"]);
                 saveResult = ProductBrandDescManager.AddProductBrandDesc(desc);
             }
@@ -141,7 +141,7 @@ public partial class office_brand_edit : System.Web.UI.Page
     /// </summary>
     public void Modify()
     {
-        string bid = Request["product_brand_id"] != null ? Request["product_brand_id"].ToString() : "0";
+        string bid = Request["product_brand_id"] != null ? Request["product_brand_id"] : "0";
         string logo = Request.Form.Get("brand_logo") == null ? "" : Request.Form.Get("brand_logo");
         ///删除图片
         string bDelPhoto = Request.Form.Get("delimg");
@@ -170,7 +170,7 @@ public partial class office_brand_edit : System.Web.UI.Page
                 desc = ProductBrandDescManager.GetBrandDescByBidAndLanguageId(bid,language.Id.ToString());
                 desc.LanguageId = language.Id;
                 desc.BrandId = Convert.ToInt16(bid);
-                desc.Name = Request["brandName_" + language.Id.ToString()] != null ? Request["brandName_" + language.Id.ToString()].ToString() : "";
+                desc.Name = Request["brandName_" + language.Id.ToString()] != null ? Request["brandName_" + language.Id.ToString()] : "";
                 desc.OrderNumber = Request["sortOrder"] == null ? 99 : Convert.ToInt16(Request["sortOrder"]);
                 saveResult = ProductBrandDescManager.ModifyProductBrandDesc(desc);
             }

@@ -80,7 +80,7 @@ public partial class office_category : System.Web.UI.Page
         int category_id = Request["category_id"] == null ? 0 : Convert.ToInt16(Request["category_id"]);
         if (Request["action"] != null && Request["action"] == "onekey")
         {
-            string id = Request["id"] != null ? ToIdList(Request["id"].ToString()) : "0";
+            string id = Request["id"] != null ? ToIdList(Request["id"]) : "0";
             listCategory = CategoryManager.GetCategoryByIds(id);
             return;
         }
@@ -161,8 +161,8 @@ public partial class office_category : System.Web.UI.Page
     /// </summary>
     private void ModifyState()
     {
-        string id = Request["category_id"] != null ? Request["category_id"].ToString() : "0";
-        string state = Request["state"] != null ? Request["state"].ToString() : "0";
+        string id = Request["category_id"] != null ? Request["category_id"] : "0";
+        string state = Request["state"] != null ? Request["state"] : "0";
         Category category = CategoryManager.GetCategroyById(id);
         category.State = Convert.ToBoolean(Convert.ToInt16(state));
         if (CategoryManager.ModifyCategory(category))

@@ -62,7 +62,7 @@ public partial class office_category_edit : System.Web.UI.Page
                 strAction = "update";
                 strTitle = "编辑分类";
                 btnSubmit = "提交";
-                category_id = (Request["category_id"] != null ? Request["category_id"].ToString() : "0");
+                category_id = (Request["category_id"] != null ? Request["category_id"] : "0");
             }
         }
     }
@@ -73,7 +73,7 @@ public partial class office_category_edit : System.Web.UI.Page
         orderNumber = (CategoryDescManager.GetMaxOrderNumber()+1).ToString();
         if (Request["action"] != null && Request["action"] == "edit")
         {
-            string id = (Request["category_id"] != null ? Request["category_id"].ToString() : "0");
+            string id = (Request["category_id"] != null ? Request["category_id"] : "0");
             category = CategoryManager.GetCategroyById(id);
         }
         return category;
@@ -186,7 +186,7 @@ public partial class office_category_edit : System.Web.UI.Page
     private void ModifyCategory()
     {
         //Category
-        string categoryId = (Request["category_id"] != null ? Request["category_id"].ToString() : "0");
+        string categoryId = (Request["category_id"] != null ? Request["category_id"] : "0");
         Category category = CategoryManager.GetCategroyById(categoryId);
         string categoryimg = (Request.Form.Get("cate_img") == null ? "" : Request.Form.Get("cate_img"));
         //删除图片

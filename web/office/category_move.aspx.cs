@@ -40,7 +40,7 @@ public partial class office_category_move : System.Web.UI.Page
     /// </summary>
     private void Loading()
     {
-        string cid = Request["category_id"] != null ? Request["category_id"].ToString()  : "0";
+        string cid = Request["category_id"] != null ? Request["category_id"]  : "0";
 
         category_id = cid;
         Category category = CategoryManager.GetCategroyById(cid);
@@ -94,8 +94,8 @@ public partial class office_category_move : System.Web.UI.Page
     /// </summary>
     private void Move()
     {
-        string target_category_id = Request["target_category_id"] != null ? Request["target_category_id"].ToString() : "0";
-        string category_id = Request["category_id"] != null ? Request["category_id"].ToString() : "0";
+        string target_category_id = Request["target_category_id"] != null ? Request["target_category_id"] : "0";
+        string category_id = Request["category_id"] != null ? Request["category_id"] : "0";
         Category c = CategoryManager.GetCategroyById(category_id);
         c.ParentId = Convert.ToInt16(target_category_id);
         if (CategoryManager.ModifyCategory(c))

@@ -48,7 +48,7 @@ public class office_category_seo : System.Web.UI.Page
     private void Loading()
     {
         listLanguage = LanguageManager.GetLanguageByState("1");
-        category_id = Request["id"] != null ? Request["id"].ToString() : "0";
+        category_id = Request["id"] != null ? Request["id"] : "0";
     }
     /// <summary>
     /// 获取分类信息
@@ -56,7 +56,7 @@ public class office_category_seo : System.Web.UI.Page
     /// <returns></returns>
     public Category GetCategory()
     {
-        string id = Request["id"] != null ? Request["id"].ToString() : "0";
+        string id = Request["id"] != null ? Request["id"] : "0";
         return CategoryManager.GetCategroyById(id);
     }
 
@@ -77,7 +77,7 @@ public class office_category_seo : System.Web.UI.Page
     {
         CheckPagename(); 
 
-        string id = Request["category_id"] != null ? Request["category_id"].ToString() : "0";
+        string id = Request["category_id"] != null ? Request["category_id"] : "0";
         Category categoryobj = CategoryManager.GetCategroyById(id);
 
         IList<Language> listLanguage = LanguageManager.GetLanguageByState("1");
@@ -86,10 +86,10 @@ public class office_category_seo : System.Web.UI.Page
         {
             CategoryDesc categoryDescObj = GetCategoryDesc(lan.Id.ToString(), id);
 
-            categoryDescObj.TitleMark = Request["metaTitle_" + lan.Id.ToString()] != null ? Request["metaTitle_" + lan.Id.ToString()].ToString() : "";
-            categoryDescObj.KeyWordsMark = Request["metaKeywords_" + lan.Id.ToString()] != null ? Request["metaKeywords_" + lan.Id.ToString()].ToString() : "";
-            categoryDescObj.DescriptionMark = Request["metaDescription_" + lan.Id.ToString()] != null ? Request["metaDescription_" + lan.Id.ToString()].ToString() : "";
-            categoryDescObj.Pagename = Request["pagename_" + lan.Id.ToString()] != null ? Request["pagename_" + lan.Id.ToString()].ToString() : "";
+            categoryDescObj.TitleMark = Request["metaTitle_" + lan.Id.ToString()] != null ? Request["metaTitle_" + lan.Id.ToString()] : "";
+            categoryDescObj.KeyWordsMark = Request["metaKeywords_" + lan.Id.ToString()] != null ? Request["metaKeywords_" + lan.Id.ToString()] : "";
+            categoryDescObj.DescriptionMark = Request["metaDescription_" + lan.Id.ToString()] != null ? Request["metaDescription_" + lan.Id.ToString()] : "";
+            categoryDescObj.Pagename = Request["pagename_" + lan.Id.ToString()] != null ? Request["pagename_" + lan.Id.ToString()] : "";
 
             succ = CategoryDescManager.ModifyCategoryDesc(categoryDescObj);
         }
@@ -114,7 +114,7 @@ public class office_category_seo : System.Web.UI.Page
         IList<Language> listLanguage = LanguageManager.GetLanguageByState("1");
         foreach (Language lan in listLanguage)
         {
-            string pagename = Request["pagename_" + lan.Id.ToString()] != null ? Request["pagename_" + lan.Id.ToString()].ToString() : "";
+            string pagename = Request["pagename_" + lan.Id.ToString()] != null ? Request["pagename_" + lan.Id.ToString()] : "";
             IList<CategoryDesc> listCategoty = CategoryDescManager.GetCategoryDescByPagename(pagename);
             for (int i = 0; listCategoty != null && i < listCategoty.Count; i++)
             {

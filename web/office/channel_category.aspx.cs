@@ -139,7 +139,7 @@ public partial class office_channel_category : System.Web.UI.Page
         IList<ColumnCategory> columnCategories = null;
         if (Request["action"] != null && Request["action"]== "onekey")
         {
-            string id= Request["id"] != null ? Request["id"].ToString() : "0";
+            string id= Request["id"] != null ? Request["id"] : "0";
             columnCategories = PelneTro.ColumnCategoryManager.GetColumnCategoryByIds(id);
         }
         else
@@ -201,7 +201,7 @@ public partial class office_channel_category : System.Web.UI.Page
     {
         if (Common.CheckPower(Request.Cookies["use_id"], "channel_del"))
         {
-            string strId = Request["columnid"] != null ? Request["columnid"].ToString() : "0";
+            string strId = Request["columnid"] != null ? Request["columnid"] : "0";
             if (ColumnCategoryManager.DeleteColumnCategory(Convert.ToInt16(strId)))
             {
                 string delids = strId + "," + GetPid(strId);
@@ -289,7 +289,7 @@ public partial class office_channel_category : System.Web.UI.Page
     {
         if (Common.CheckPower(Request.Cookies["use_id"], "channel_manage"))
         {
-            string strId = Request["columnid"] != null ? Request["columnid"].ToString() : "0";
+            string strId = Request["columnid"] != null ? Request["columnid"] : "0";
             bool state = Request["state"] != null ? Convert.ToBoolean(Convert.ToInt16(Request["state"])) : true;
 
             ColumnCategory columnClass = ColumnCategoryManager.GetColumnCategoryByID(Convert.ToInt16(strId));

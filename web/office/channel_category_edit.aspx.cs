@@ -44,7 +44,7 @@ public partial class office_channel_category_edit : System.Web.UI.Page
                 if ((Request["action"] == "insert") || (Request["action"] == "update"))
                 {
                     ///添加和修改成一块
-                    AddAndModify(Request["action"].ToString());
+                    AddAndModify(Request["action"]);
                 }
             }
             ///写入操作文本js
@@ -273,7 +273,7 @@ public partial class office_channel_category_edit : System.Web.UI.Page
                 {
                     if (Request["categoryName_" + language.Id.ToString()] != "")
                     {
-                        category = Request["categoryName_" + language.Id.ToString()].ToString();
+                        category = Request["categoryName_" + language.Id.ToString()];
                     }
                 }
                 ColumnCategoryDesc desc = null;
@@ -353,9 +353,9 @@ public partial class office_channel_category_edit : System.Web.UI.Page
     private void AddAndModifyCategory(IList<Language> languages, ColumnCategory category)
     {
         /////上级栏目
-        string parentID = Request["category_" + languages[0].Id.ToString()] != null ? Request["category_" + languages[0].Id.ToString()].ToString() : "";
+        string parentID = Request["category_" + languages[0].Id.ToString()] != null ? Request["category_" + languages[0].Id.ToString()] : "";
         ///栏目类型
-        string showType = Request["showtype"] != null ? Request["showtype"].ToString() : "0";
+        string showType = Request["showtype"] != null ? Request["showtype"] : "0";
         string manageLink = "";
         //0 文章列表 3图文列表 
         if (showType == "0" || showType == "3")
@@ -390,7 +390,7 @@ public partial class office_channel_category_edit : System.Web.UI.Page
             {
                 if (Request["categoryName_" + language.Id.ToString()] != "")
                 {
-                    string category = Request["categoryName_" + language.Id.ToString()].ToString();
+                    string category = Request["categoryName_" + language.Id.ToString()];
                     ColumnCategoryDesc desc = ColumnCategoryDescManager.GetColumnCategoryDescByName(category, cid);
                     if (desc != null)
                     {

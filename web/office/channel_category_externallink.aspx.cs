@@ -39,13 +39,13 @@ public partial class office_channel_category_externallink : System.Web.UI.Page
     private void Loading()
     {
         listLanguage = LanguageManager.GetLanguageByState("1");
-        column_id = Request["columnid"] != null ? Request["columnid"].ToString() : "0";
+        column_id = Request["columnid"] != null ? Request["columnid"] : "0";
     }
 
     //获取栏目内容
     public ColumnCategoryDesc GetColumnCategoryDesc(string languageId)
     {
-        string columnId = Request["columnid"] != null ? Request["columnid"].ToString() : "0";
+        string columnId = Request["columnid"] != null ? Request["columnid"] : "0";
         return ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnId, languageId);
     }
 
@@ -53,13 +53,13 @@ public partial class office_channel_category_externallink : System.Web.UI.Page
     public void Modify()
     {
         IList<Language> listLanguage = LanguageManager.GetLanguageByState("1");
-        string column_id = Request["column_id"] != null ? Request["column_id"].ToString() : "0";
+        string column_id = Request["column_id"] != null ? Request["column_id"] : "0";
         bool result = false;
         foreach (Language language in listLanguage)
         {
             ColumnCategoryDesc columncateagoorydesc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(column_id, language.Id.ToString());
-            columncateagoorydesc.Name = Request["categoryName_" + language.Id.ToString()] != null ? Request["categoryName_" + language.Id.ToString()].ToString() : "";
-            columncateagoorydesc.ExternalLinks = Request["externallinks_" + language.Id.ToString()] != null ? Request["externallinks_" + language.Id.ToString()].ToString() : "";
+            columncateagoorydesc.Name = Request["categoryName_" + language.Id.ToString()] != null ? Request["categoryName_" + language.Id.ToString()] : "";
+            columncateagoorydesc.ExternalLinks = Request["externallinks_" + language.Id.ToString()] != null ? Request["externallinks_" + language.Id.ToString()] : "";
             result = ColumnCategoryDescManager.ModifyColumnCategoryDesc(columncateagoorydesc);
         }
         if (result)

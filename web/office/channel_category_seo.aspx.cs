@@ -41,7 +41,7 @@ public partial class office_channel_category_seo : System.Web.UI.Page
             {
                 return "0";
             }
-            return Request["id"].ToString();
+            return Request["id"];
         }
 
     }
@@ -59,7 +59,7 @@ public partial class office_channel_category_seo : System.Web.UI.Page
         if (Common.CheckPower(Request.Cookies["use_id"], "channel_manage"))
         {
             //获取表单提交的数据
-            string flag = Request["flag"] != null ? Request["flag"].ToString() : "";
+            string flag = Request["flag"] != null ? Request["flag"] : "";
 
             //判断栏目名是否重复
             ColumnCategory sameFlag = ColumnCategoryManager.GetColumnCagetoryByFlag(flag.IndexOf(".html") > 0 ? flag : flag + ".html");
@@ -75,8 +75,8 @@ public partial class office_channel_category_seo : System.Web.UI.Page
             {
                 ColumnCategoryDesc columnCategoryDescMark = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnId, l.Id.ToString());
 
-                columnCategoryDescMark.TitleMark = Request["metaTitle_" + l.Id.ToString()] != null ? Request["metaTitle_" + l.Id.ToString()].ToString() : "";
-                columnCategoryDescMark.KeyWordsMark = Request["metaKeywords_" + l.Id.ToString()] != null ? Request["metaKeywords_" + l.Id.ToString()].ToString() : "";
+                columnCategoryDescMark.TitleMark = Request["metaTitle_" + l.Id.ToString()] != null ? Request["metaTitle_" + l.Id.ToString()] : "";
+                columnCategoryDescMark.KeyWordsMark = Request["metaKeywords_" + l.Id.ToString()] != null ? Request["metaKeywords_" + l.Id.ToString()] : "";
                 columnCategoryDescMark.DescriptionMark = Request["metaDescription_" + l.Id.ToString()] != null ? Request["metaDescription_" + l.Id.ToString()] : "";
 
                 ishasDescmake= ColumnCategoryDescManager.ModifyColumnCategoryDesc(columnCategoryDescMark);

@@ -67,11 +67,11 @@ public class office_cloumn_news : System.Web.UI.Page
     }
     private void Loading()
     {
-        this.column_id = (Request["id"] != null) ? Request["id"].ToString() : "0";
+        this.column_id = (Request["id"] != null) ? Request["id"] : "0";
         listLanguage = PelneTro.LanguageManager.GetLanguageByState("1");
-        string column_id = (Request["id"] != null) ? Request["id"].ToString() : "0";
-        this.ViewState["CurrentPage"] = (Request["page"] != null) ? Request["page"].ToString() : "1";
-        this.ViewState["RowPage"] = (Request["pagenum"] != null) ? Request["pagenum"].ToString() : "20";
+        string column_id = (Request["id"] != null) ? Request["id"] : "0";
+        this.ViewState["CurrentPage"] = (Request["page"] != null) ? Request["page"] : "1";
+        this.ViewState["RowPage"] = (Request["pagenum"] != null) ? Request["pagenum"] : "20";
         string ids = GetCoumnIds(column_id);//获得下级栏目ID
         ids = column_id + "," + ids.TrimEnd(new char[] { ',' });
         ids = ids.TrimEnd(new char[] { ',' });
@@ -94,7 +94,7 @@ public class office_cloumn_news : System.Web.UI.Page
     }
     public IList<Jaldenia_Models.ColumnCategoryInf> GetColumnCategoryList()
     {
-        string action = (Request["action"] != null) ? Request["action"].ToString() : "";
+        string action = (Request["action"] != null) ? Request["action"] : "";
         if (action != "search" && action != "onekey")
         {
             return PelneTro.ColumnCategoryInfManager.GetColumnInf(column_ids, CurrentPage, RowPage);
@@ -108,10 +108,10 @@ public class office_cloumn_news : System.Web.UI.Page
     {
         string ids = "";
         string languageId = PelneTro.LanguageManager.GetDefaultLanguage();
-        string action = (Request["action"] != null) ? Request["action"].ToString() : "";
+        string action = (Request["action"] != null) ? Request["action"] : "";
         if (action == "search")
         {
-            string txt = (Request["searchtxt"] != null) ? Server.UrlDecode(Request["searchtxt"].ToString()) : "";
+            string txt = (Request["searchtxt"] != null) ? Server.UrlDecode(Request["searchtxt"]) : "";
             IList<Jaldenia_Models.ColumnCategoryInfDesc> list = PelneTro.ColumnCategoryInfDescManager.GetColumnCategoryInfDescBySearch(txt, languageId);
             if (list != null && list.Count > 0)
             {
@@ -127,11 +127,11 @@ public class office_cloumn_news : System.Web.UI.Page
         }
         else if (action == "onekey")
         {
-            ids = (Request["id"] != null) ? Request["id"].ToString() : "0";
+            ids = (Request["id"] != null) ? Request["id"] : "0";
         }
         else
         {
-            string coumnId = (Request["id"] != null) ? Request["id"].ToString() : "0";
+            string coumnId = (Request["id"] != null) ? Request["id"] : "0";
             ids = GetCoumnIds(coumnId);
 
             ids = coumnId + "," + ids.TrimEnd(new char[] { ',' });
@@ -304,7 +304,7 @@ public class office_cloumn_news : System.Web.UI.Page
     }
     public void Delete()
     {
-        string content_id = (Request["content_id"] != null) ? Request["content_id"].ToString() : "0";
+        string content_id = (Request["content_id"] != null) ? Request["content_id"] : "0";
         if (PelneTro.ColumnCategoryInfManager.Delete(content_id) && PelneTro.ColumnCategoryInfDescManager.DeleteColumnCategoryInfDesc(content_id))
         {
             Response.Redirect("successful.aspx?success=栏目信息删除成功!&backurl=" + GetBackUrl() + "&otherurl=column_news_edit.aspx?action=add|columnid=" + this.column_id + "&action=delete&title=栏目信息");
@@ -333,7 +333,7 @@ public class office_cloumn_news : System.Web.UI.Page
     }
     private string GetBackUrl()
     {
-        string backurl = "cloumn_news.aspx?action=list|id=" + ((Request["columnid"] != null) ? Request["columnid"].ToString() : "");
+        string backurl = "cloumn_news.aspx?action=list|id=" + ((Request["columnid"] != null) ? Request["columnid"] : "");
         return backurl;
     }
 }

@@ -41,7 +41,7 @@ public class office_column_news_edit : System.Web.UI.Page
             }
             if (Request["action"] != null)
             {
-                string action = Request["action"].ToString();
+                string action = Request["action"];
                 switch (action)
                 {
                     case "add":
@@ -69,22 +69,22 @@ public class office_column_news_edit : System.Web.UI.Page
     private void Loading()
     {
         listLanguage = PelneTro.LanguageManager.GetLanguageByState("1");
-        inf_id = (Request["content_id"] != null) ? Request["content_id"].ToString() : "";
-        column_id = (Request["columnid"] != null) ? Request["columnid"].ToString() : "0";
+        inf_id = (Request["content_id"] != null) ? Request["content_id"] : "";
+        column_id = (Request["columnid"] != null) ? Request["columnid"] : "0";
     }
     public Jaldenia_Models.ColumnCategoryInf GetColumnCategoryInf()
     {
-        string content_id = (Request["content_id"] != null) ? Request["content_id"].ToString() : "0";
+        string content_id = (Request["content_id"] != null) ? Request["content_id"] : "0";
         return PelneTro.ColumnCategoryInfManager.GetColumnCategoryInfByID(content_id);
     }
     public Jaldenia_Models.ColumnCategoryInfDesc GetColumnCategoryInfDesc(string languageId)
     {
-        string content_id = (Request["content_id"] != null) ? Request["content_id"].ToString() : "";
+        string content_id = (Request["content_id"] != null) ? Request["content_id"] : "";
         return PelneTro.ColumnCategoryInfDescManager.GetColumnCategoryByLanguageIdAndInfId(languageId, content_id);
     }
     public Jaldenia_Models.ColumnCategory GetColumnCategory()
     {
-        string columnid = (Request["columnid"] != null) ? Request["columnid"].ToString() : "0";
+        string columnid = (Request["columnid"] != null) ? Request["columnid"] : "0";
         return PelneTro.ColumnCategoryManager.GetColumnCategoryByID(Convert.ToInt16(columnid));
     }
     public string GetSelect(string languageId, string selectedId, string pid, int count)
@@ -155,7 +155,7 @@ public class office_column_news_edit : System.Web.UI.Page
                 success1 = PelneTro.ColumnCategoryInfDescManager.AddColumnCategoryInfDesc(columnCategoryInfDesc);
             }
         }
-        string columnid = (Request["columnid"] != null) ? Request["columnid"].ToString() : "0";
+        string columnid = (Request["columnid"] != null) ? Request["columnid"] : "0";
         if (success1)
         {
             Response.Redirect("successful.aspx?success=添加信息成功!&backurl=cloumn_news.aspx?id=" + columnid + "&otherurl=column_news_edit.aspx?action=add|columnid=" + columnid + "&action=add&title=栏目信息");
@@ -170,19 +170,19 @@ public class office_column_news_edit : System.Web.UI.Page
     private void GetInfDesc(string infId,Jaldenia_Models.Language language, Jaldenia_Models.ColumnCategoryInfDesc columnCategoryInfDesc)
     {
         columnCategoryInfDesc.ColumnCategoryInfId = Convert.ToInt16(infId);
-        columnCategoryInfDesc.Title = (Request["contentName_" + language.Id.ToString()] != null) ? Request["contentName_" + language.Id.ToString()].ToString() : "";
-        columnCategoryInfDesc.Summary = (Request["abstract_" + language.Id.ToString()] != null) ? Request["abstract_" + language.Id.ToString()].ToString() : "";
-        columnCategoryInfDesc.Description = (Request["contentDesc_" + language.Id.ToString()] != null) ? Request["contentDesc_" + language.Id.ToString()].ToString() : "";
-        columnCategoryInfDesc.TitleMark = (Request["metaTitle_" + language.Id.ToString()] != null) ? Request["metaTitle_" + language.Id.ToString()].ToString() : "";
-        columnCategoryInfDesc.KeywordsMark = (Request["metaKeywords_" + language.Id.ToString()] != null) ? Request["metaKeywords_" + language.Id.ToString()].ToString() : "";
-        columnCategoryInfDesc.DescriptionMark = (Request["metaDescription_" + language.Id.ToString()] != null) ? Request["metaDescription_" + language.Id.ToString()].ToString() : "";
+        columnCategoryInfDesc.Title = (Request["contentName_" + language.Id.ToString()] != null) ? Request["contentName_" + language.Id.ToString()] : "";
+        columnCategoryInfDesc.Summary = (Request["abstract_" + language.Id.ToString()] != null) ? Request["abstract_" + language.Id.ToString()] : "";
+        columnCategoryInfDesc.Description = (Request["contentDesc_" + language.Id.ToString()] != null) ? Request["contentDesc_" + language.Id.ToString()] : "";
+        columnCategoryInfDesc.TitleMark = (Request["metaTitle_" + language.Id.ToString()] != null) ? Request["metaTitle_" + language.Id.ToString()] : "";
+        columnCategoryInfDesc.KeywordsMark = (Request["metaKeywords_" + language.Id.ToString()] != null) ? Request["metaKeywords_" + language.Id.ToString()] : "";
+        columnCategoryInfDesc.DescriptionMark = (Request["metaDescription_" + language.Id.ToString()] != null) ? Request["metaDescription_" + language.Id.ToString()] : "";
         columnCategoryInfDesc.LanguageId = language.Id;
         columnCategoryInfDesc.UpdataTime = DateTime.Now;
     }
     private void GetInf(string coltype, string languageId, Jaldenia_Models.ColumnCategoryInf columnCategoryInf)
     {
         columnCategoryInf.IsColor = (Request["is_color"] != null) ? Convert.ToBoolean(Convert.ToInt16(Request["is_color"])) : false;
-        columnCategoryInf.Color = (Request["color"] != null) ? Request["color"].ToString() : "";
+        columnCategoryInf.Color = (Request["color"] != null) ? Request["color"] : "";
         columnCategoryInf.IsUnderLine = (Request["is_underline"] != null) ? Convert.ToBoolean(Convert.ToInt16(Request["is_underline"])) : false;
         columnCategoryInf.IsItclic = (Request["is_italic"] != null) ? Convert.ToBoolean(Convert.ToInt16(Request["is_italic"])) : false;
         columnCategoryInf.IsBold = (Request["is_bold"] != null) ? Convert.ToBoolean(Convert.ToInt16(Request["is_bold"])) : false;
@@ -257,7 +257,7 @@ public class office_column_news_edit : System.Web.UI.Page
         Jaldenia_Models.ColumnCategory columnCategory = GetColumnCategory();
         string coltype = columnCategory.Type.ToString();
         string languageId = PelneTro.LanguageManager.GetDefaultLanguage();
-        string infId = (Request["inf_id"] != null) ? Request["inf_id"].ToString() : "0";
+        string infId = (Request["inf_id"] != null) ? Request["inf_id"] : "0";
         Jaldenia_Models.ColumnCategoryInf columnCategoryInf = PelneTro.ColumnCategoryInfManager.GetColumnCategoryInfByID(infId);
         string delimg = Request.Form.Get("delimg");
         if (!string.IsNullOrEmpty(delimg) && delimg == "1")
@@ -290,7 +290,7 @@ public class office_column_news_edit : System.Web.UI.Page
                 flag1 = PelneTro.ColumnCategoryInfDescManager.ModifyColumnCategoryInfDesc(columnCategoryInfDesc);
             }
         }
-        string columnid = (Request["columnid"] != null) ? Request["columnid"].ToString() : "0";
+        string columnid = (Request["columnid"] != null) ? Request["columnid"] : "0";
         if (flag1)
         {
             Response.Redirect("successful.aspx?success=编辑信息成功!&backurl=cloumn_news.aspx?id=" + columnid + "&otherurl=column_news_edit.aspx?action=add|columnid=" + columnid + "&action=add&title=栏目信息");

@@ -30,7 +30,7 @@ public partial class office_columndes_edit : System.Web.UI.Page
                 return;
             }
             listLanguage = LanguageManager.GetLanguageByState("1");
-            columnId = Request["columnid"] != null ? Request["columnid"].ToString() : "0";
+            columnId = Request["columnid"] != null ? Request["columnid"] : "0";
             if (Request["action"] != null && Request["action"] == "update")
             {
                 Modify();
@@ -41,13 +41,13 @@ public partial class office_columndes_edit : System.Web.UI.Page
     //获取栏目内容
     public ColumnCategoryDesc GetColumnCategoryDesc(string languageId)
     {
-        string columnId = Request["columnid"] != null ? Request["columnid"].ToString() : "0";
+        string columnId = Request["columnid"] != null ? Request["columnid"] : "0";
         return ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnId, languageId);
     }
     //修改
     private void Modify()
     {
-        string columnId = Request["columnid"] != null ? Request["columnid"].ToString() : "0";
+        string columnId = Request["columnid"] != null ? Request["columnid"] : "0";
         CheckName(listLanguage, columnId);
         bool result = false;
         foreach (Language language in listLanguage)
@@ -79,7 +79,7 @@ public partial class office_columndes_edit : System.Web.UI.Page
                 if (Request["categoryName_" + language.Id.ToString()] != "")
                 {
                     //针对同一栏目，检测是否有相同名字
-                    string name = Request["categoryName_" + language.Id.ToString()].ToString();
+                    string name = Request["categoryName_" + language.Id.ToString()];
                     //获取除自己外的同名栏目名称
                     ColumnCategoryDesc columcategore = ColumnCategoryDescManager.GetColumnCategoryDescByName(name, cid);
                     if (columcategore!=null)

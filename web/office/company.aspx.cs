@@ -50,9 +50,9 @@ public partial class office_company:System.Web.UI.Page
     private void Modify()
     {
         Jaldenia_Models.Company info = CompanyManager.GetCompanyById("1");
-        info.Postcode = Request["postcode"] != null ? Request["postcode"].ToString() : "";
-        info.Googlemapname = Request["googleMapAddress"] != null ? Request["googleMapAddress"].ToString() : "";
-        info.Googlemapkey = Request["googleMapKey"] != null ? Request["googleMapKey"].ToString() : "";
+        info.Postcode = Request["postcode"] != null ? Request["postcode"] : "";
+        info.Googlemapname = Request["googleMapAddress"] != null ? Request["googleMapAddress"] : "";
+        info.Googlemapkey = Request["googleMapKey"] != null ? Request["googleMapKey"] : "";
         info.UpdataTime = DateTime.Now;
         bool result = CompanyManager.ModifyCompany(info);
         bool result1 = false;

@@ -106,7 +106,7 @@ using System.Web.UI.WebControls;
         {
             // A missing contact_id defaults to "0". It must fit Int16, unlike the string id used
             // for tags.
-            string contactId = Request["contact_id"] != null ? Request["contact_id"].ToString() : "0";
+            string contactId = Request["contact_id"] != null ? Request["contact_id"] : "0";
 
             if (PelneTro.LinkManManager.DeleteLinkMan(Convert.ToInt16(contactId)))
             {

@@ -26,7 +26,7 @@ public partial class office_contact_edit : System.Web.UI.Page
                 Response.Redirect("error.aspx?err=对不起，您没有操作权限！");
                 return;
             }
-            contact_id = Request["contact_id"] != null ? Request["contact_id"].ToString() : "0";
+            contact_id = Request["contact_id"] != null ? Request["contact_id"] : "0";
             if (Request["action"] != null)
             {
                 if (Request["action"] == "insert")
@@ -57,7 +57,7 @@ public partial class office_contact_edit : System.Web.UI.Page
     public LinkMan GetLinkMan()
     {
         LinkMan linkMan = new LinkMan();
-        string strId = Request["contact_id"] != null ? Request["contact_id"].ToString() : "0";
+        string strId = Request["contact_id"] != null ? Request["contact_id"] : "0";
         if (Request["action"] != null)
         {
             if (Request["action"] == "edit")
@@ -153,7 +153,7 @@ public partial class office_contact_edit : System.Web.UI.Page
     #region Modify
     private void Modify()
     {
-        string strId = Request["contact_id"] != null ? Request["contact_id"].ToString() : "0";
+        string strId = Request["contact_id"] != null ? Request["contact_id"] : "0";
         LinkMan linkMan = LinkManManager.GetLinkManById(strId);
         AddAndEdit(linkMan);
         if (LinkManManager.ModifyLinkMan(linkMan))

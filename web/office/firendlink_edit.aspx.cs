@@ -38,7 +38,7 @@ public partial class office_firendlink_edit : System.Web.UI.Page
             }
             if (Request["action"] != null)
             {
-                Loading(Request["action"].ToString());
+                Loading(Request["action"]);
 
                 if (Request["action"] == "insert")
                 {

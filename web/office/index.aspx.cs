@@ -20,9 +20,9 @@ public partial class office_index : System.Web.UI.Page
         {
             if (!string.IsNullOrEmpty(Request.Form.Get("username"))&&!string.IsNullOrEmpty(Request.Form.Get("password")))
             {
-                UserLogin(Request.Form["username"].ToString(), Request.Form["password"].ToString());
+                UserLogin(Request.Form["username"], Request.Form["password"]);
             }
-            if (Request["action"] != null && Request["action"].ToString() == "findpwd")
+            if (Request["action"] != null && Request["action"] == "findpwd")
             {
                 FindPassword(Request["username"], Request["email"]);
             }

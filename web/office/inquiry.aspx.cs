@@ -52,9 +52,9 @@ public partial class office_inquiry : System.Web.UI.Page
     {
         if (Request["page"] != null)
         {
-            this.ViewState["currentPage"] = Request["page"].ToString();
+            this.ViewState["currentPage"] = Request["page"];
         }
-        string condition = Request["condition"] != null ? Request["condition"].ToString() : "";
+        string condition = Request["condition"] != null ? Request["condition"] : "";
         string select = Request.QueryString["searchtext"] == null ? "" : Request.QueryString["searchtext"];
         System.Collections.Generic.IList<Consult> list = ConsultManager.GetCountConsult(condition, select);
         if (list != null && list.Count > 0)
@@ -261,7 +261,7 @@ public partial class office_inquiry : System.Web.UI.Page
 
     private void Delete()
     {        
-        string id = Request["inquiry_id"] != null ? Request["inquiry_id"].ToString() : "0";
+        string id = Request["inquiry_id"] != null ? Request["inquiry_id"] : "0";
         if (ConsultManager.DeleteConsult(Convert.ToInt16(id)))
         {
             Response.Redirect("successful.aspx?success=咨询信息删除成功!&backurl=inquiry.aspx?action=list&action=return");

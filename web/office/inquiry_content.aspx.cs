@@ -49,7 +49,7 @@ public partial class office_inquiry_content : System.Web.UI.Page
 
     private void Loading()
     {
-        String id = Request["inquiry_id"] != null ? Request["inquiry_id"].ToString() : "0";
+        String id = Request["inquiry_id"] != null ? Request["inquiry_id"] : "0";
         inquuiry_id = id;
         Consult cuo = ConsultManager.GetConsultById(id);
 
@@ -121,7 +121,7 @@ public partial class office_inquiry_content : System.Web.UI.Page
     /// </summary>
 	private void Delete()
 	{
-		String id = Request["inquiry_id"] != null ? Request["inquiry_id"].ToString() : "0";
+		String id = Request["inquiry_id"] != null ? Request["inquiry_id"] : "0";
 		if (ConsultManager.DeleteConsult(Convert.ToInt32(id)))
 		{
 			Response.Redirect("successful.aspx?success=咨询信息删除成功!&backurl=inquiry.aspx?action=list&action=return");

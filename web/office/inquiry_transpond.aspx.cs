@@ -31,7 +31,7 @@ public partial class office_inquiry_transpond : System.Web.UI.Page
 
             }
 
-            inquiry_id = Request["inquiry_id"] != null ? Request["inquiry_id"].ToString() : "0";
+            inquiry_id = Request["inquiry_id"] != null ? Request["inquiry_id"] : "0";
         }
     }
 
@@ -58,7 +58,7 @@ public partial class office_inquiry_transpond : System.Web.UI.Page
         
         content = MailModelManager.GetMailModelByType("2").Content;
 
-        string inquiryId = Request["inquiry_id"] != null ? Request["inquiry_id"].ToString() : "0";
+        string inquiryId = Request["inquiry_id"] != null ? Request["inquiry_id"] : "0";
 
         Consult consult = ConsultManager.GetConsultById(inquiryId);
         if (consult != null)

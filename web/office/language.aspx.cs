@@ -58,7 +58,7 @@ public class office_language : System.Web.UI.Page
             }
             else
             {
-                return Request["language_id"].ToString();
+                return Request["language_id"];
             }
         }
     }

@@ -65,7 +65,7 @@ public partial class office_language_edit : System.Web.UI.Page
             {
                 return "0";
             }
-            return Request["language_id"].ToString();
+            return Request["language_id"];
         }
     }
 
@@ -87,14 +87,14 @@ public partial class office_language_edit : System.Web.UI.Page
     public void ModifyLanguage()
     {
         language = LanguageManager.GetLanguageById(this.LanguageId);
-        language.LanguageName = (Request["name"] != null ? Request["name"].ToString() : "");
+        language.LanguageName = (Request["name"] != null ? Request["name"] : "");
         language.OrderNumber = (Request["sort_order"] == null ? 99 : Convert.ToInt16(Request["sort_order"]));
-        language.Image = (Request["country"] != null ? Request["country"].ToString() : "");
-        language.Directory=(Request["directory"]!=null?Request["directory"].ToString():"");
+        language.Image = (Request["country"] != null ? Request["country"] : "");
+        language.Directory=(Request["directory"]!=null?Request["directory"]:"");
         language._Default = Request["default_value"] != null ? Convert.ToBoolean(Convert.ToInt16(Request["default_value"])) : false;
         language.State = Request["state"] != null ? Convert.ToBoolean(Convert.ToInt16(Request["state"])) : false;
         language.UpdataTime = System.DateTime.Now;
-        language.ExternalLink = (Request["externallink"] != null ? Request["externallink"].ToString() : "");
+        language.ExternalLink = (Request["externallink"] != null ? Request["externallink"] : "");
 
         if (LanguageManager.ModifyLanguage(language))
         {
@@ -108,14 +108,14 @@ public partial class office_language_edit : System.Web.UI.Page
     public void AddLanguage()
     {
         language = new Language();
-        language.LanguageName = (Request["name"] != null ? Request["name"].ToString() : "");
+        language.LanguageName = (Request["name"] != null ? Request["name"] : "");
         language.OrderNumber = (Request["sort_order"] == null ? 99 : Convert.ToInt16(Request["sort_order"]));
-        language.Image = (Request["country"] != null ? Request["country"].ToString() : "");
-        language.Directory = (Request["directory"] != null ? Request["directory"].ToString() : "");
+        language.Image = (Request["country"] != null ? Request["country"] : "");
+        language.Directory = (Request["directory"] != null ? Request["directory"] : "");
         language._Default = Request["default_value"] != null ? Convert.ToBoolean(Convert.ToInt16(Request["default_value"])) : false;
         language.State = Request["state"] != null ? Convert.ToBoolean(Convert.ToInt16(Request["state"])) : false;
         language.UpdataTime = System.DateTime.Now;
-        language.ExternalLink = (Request["externallink"] != null ? Request["externallink"].ToString() : "");
+        language.ExternalLink = (Request["externallink"] != null ? Request["externallink"] : "");
 
         if (LanguageManager.AddLanguage(language))
         {
