@@ -65,11 +65,11 @@ public partial class office_advert : System.Web.UI.Page
     /// </summary>
     private void Order()
     {
-        string AdvertIds = Request.Form.Get("ad_id");
-        if (!string.IsNullOrEmpty(AdvertIds))
+        string advertIds = Request.Form.Get("ad_id");
+        if (!string.IsNullOrEmpty(advertIds))
         {
-            string[] ids = AdvertIds.Split(',');
-            bool flag = false;
+            string[] ids = advertIds.Split(',');
+            bool success = false;
             for (int i = 0; i < ids.Length; i++)
             {
                 string sortorder = Request.Form.Get("sort_order[" + ids[i] + "]");
@@ -77,15 +77,15 @@ public partial class office_advert : System.Web.UI.Page
                 advert.Ordernumber = Convert.ToInt16(sortorder);
                 if (AdvertManager.ModifyAdvert(advert))
                 {
-                    flag = true;
+                    success = true;
                 }
                 else
                 {
-                    flag = false;
+                    success = false;
                     break;
                 }
             }
-            if (flag)
+            if (success)
             {
                 Response.Redirect("successful.aspx?success=排序成功!&backurl=advert.aspx?action=list&action=return");
                 return;
@@ -101,9 +101,9 @@ public partial class office_advert : System.Web.UI.Page
     /// </summary>
     private void ModifyState()
     {
-        string adid = (Request["ad_id"] != null ? Request["ad_id"] : "0");
+        string advertId = (Request["ad_id"] != null ? Request["ad_id"] : "0");
         string state = (Request["state"] != null ? Request["state"] : "0");
-        Advert advert = AdvertManager.GetAdvertById(adid);
+        Advert advert = AdvertManager.GetAdvertById(advertId);
         if (advert != null)
         {
             advert.State = Convert.ToBoolean(Convert.ToInt16(state));

@@ -56,8 +56,8 @@ public partial class office_brand : System.Web.UI.Page
         if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
         {
             Repeater rptBrand = (Repeater)e.Item.FindControl("rtpBrand");
-            Jaldenia_Models.Language obj = (Jaldenia_Models.Language)e.Item.DataItem;
-            IList<Jaldenia_Models.ProductBrandDesc> descs = ProductBrandDescManager.GetBrandDescByLanguageId(obj.Id);
+            Jaldenia_Models.Language language = (Jaldenia_Models.Language)e.Item.DataItem;
+            IList<Jaldenia_Models.ProductBrandDesc> descs = ProductBrandDescManager.GetBrandDescByLanguageId(language.Id);
             rptBrand.DataSourceID = null;
             rptBrand.DataSource = descs;
             rptBrand.DataBind();
@@ -104,7 +104,7 @@ public partial class office_brand : System.Web.UI.Page
     private void Order()
     {
         string ids = Request.Form.Get("brandids");
-        string cids = "";
+        string doneIds = "";
 
         IList<Language> languages = LanguageManager.GetLanguageByState("1"); 
 
@@ -113,7 +113,7 @@ public partial class office_brand : System.Web.UI.Page
             string[] idsArr = ids.Split(',');
             for (int i = 0; i < idsArr.Length; i++)
             {
-                if ((cids + ",").IndexOf("," + idsArr[i] + ",") < 0)
+                if ((doneIds + ",").IndexOf("," + idsArr[i] + ",") < 0)
                 {
                     ProductBrandDesc desc;
                     string sortorder = Request.Form.Get("sortOrder[" + idsArr[i] + "]");
@@ -127,7 +127,7 @@ public partial class office_brand : System.Web.UI.Page
                             ProductBrandDescManager.ModifyProductBrandDesc(desc);
                         }
                     }
-                    cids = cids + "," + idsArr[i];
+                    doneIds = doneIds + "," + idsArr[i];
                 }
             }
         }

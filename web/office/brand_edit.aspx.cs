@@ -104,10 +104,10 @@ public partial class office_brand_edit : System.Web.UI.Page
     public void AddBrand()
     {
         string logo = "";
-        HttpPostedFile logoObj = Request.Files.Get("logo");
-        if (logoObj.FileName != "")
+        HttpPostedFile logoFile = Request.Files.Get("logo");
+        if (logoFile.FileName != "")
         {
-            logo = Common.ImageUpload(logoObj, Server.MapPath("~") + "/", "upload/photo/");
+            logo = Common.ImageUpload(logoFile, Server.MapPath("~") + "/", "upload/photo/");
         }
         ProductBrand brand = ProductBrandManager.AddProductBrand(logo);
         bool saveResult = false;
@@ -144,8 +144,8 @@ public partial class office_brand_edit : System.Web.UI.Page
         string bid = Request["product_brand_id"] != null ? Request["product_brand_id"] : "0";
         string logo = Request.Form.Get("brand_logo") == null ? "" : Request.Form.Get("brand_logo");
         ///删除图片
-        string bDelPhoto = Request.Form.Get("delimg");
-        if (bDelPhoto == "1")
+        string deletePhoto = Request.Form.Get("delimg");
+        if (deletePhoto == "1")
         {
             string logoPath = Path.GetFullPath(Server.MapPath("~") + "\\" + logo);
             if (File.Exists(logoPath) && Common.IsInsideFolder(logoPath, Server.MapPath("~/upload/photo/")))
@@ -154,10 +154,10 @@ public partial class office_brand_edit : System.Web.UI.Page
             }
             logo = "";
         }
-        HttpPostedFile logoObj = Request.Files.Get("logo");
-        if (logoObj.FileName != "")
+        HttpPostedFile logoFile = Request.Files.Get("logo");
+        if (logoFile.FileName != "")
         {
-            logo = Common.ImageUpload(logoObj, Server.MapPath("~") + "/", "upload/photo/");
+            logo = Common.ImageUpload(logoFile, Server.MapPath("~") + "/", "upload/photo/");
         }
         bool editResult = ProductBrandManager.ModifyProductBrand(logo, Convert.ToInt16(bid));
         bool saveResult = false;

@@ -119,10 +119,10 @@ public partial class office_category : System.Web.UI.Page
     {
         bool allResult = false;//标识三种删除的最终结果
         //1.删除该栏目
-        bool moduleResult = CategoryManager.DeleteCategory(categoryId);
+        bool categoryResult = CategoryManager.DeleteCategory(categoryId);
         //2.删除该栏目下分类描述
-        bool moduleDescResult = CategoryDescManager.DeleteCategoryDesc(categoryId.ToString());
-        if (moduleResult && moduleDescResult)
+        bool categoryDescResult = CategoryDescManager.DeleteCategoryDesc(categoryId.ToString());
+        if (categoryResult && categoryDescResult)
         {
             allResult = true;
         }
@@ -181,7 +181,7 @@ public partial class office_category : System.Web.UI.Page
         string categoryIds = Request.Form.Get("categoryids");
         string idStr = "";
         string[] categoryId;
-        string category_id;
+        string sortValue;
         string[] sortOrder;
         IList<Language> listLanguage;
         CategoryDesc categoryDesc;
@@ -192,10 +192,10 @@ public partial class office_category : System.Web.UI.Page
             {
                 if ((idStr + ",").IndexOf("," + categoryId[i] + ",") < 0)
                 {
-                    category_id = Request.Form.Get("sortOrder[" + categoryId[i] + "]");
-                    if (!string.IsNullOrEmpty(category_id))
+                    sortValue = Request.Form.Get("sortOrder[" + categoryId[i] + "]");
+                    if (!string.IsNullOrEmpty(sortValue))
                     {
-                        sortOrder = category_id.Split(',');
+                        sortOrder = sortValue.Split(',');
                         listLanguage = LanguageManager.GetLanguageByState("1");
 
                         foreach (Language l in listLanguage)

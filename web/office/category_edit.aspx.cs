@@ -122,25 +122,25 @@ public partial class office_category_edit : System.Web.UI.Page
         category.State = true;
         AddandEditCategory(category);
         category.UpdataTime = System.DateTime.Now;
-        bool flag = CategoryManager.AddCategory(category);
+        bool categoryResult = CategoryManager.AddCategory(category);
 
         //CategoryDesc
-        bool bl = false;
-        if (flag)
+        bool descResult = false;
+        if (categoryResult)
         {
-            IList<Jaldenia_Models.Language> list = LanguageManager.GetLanguageByState("1");
+            IList<Jaldenia_Models.Language> languages = LanguageManager.GetLanguageByState("1");
             int categoryId = CategoryManager.GetMaxId();
             CategoryDesc categoryDesc;
-            foreach (Jaldenia_Models.Language language in list)
+            foreach (Jaldenia_Models.Language language in languages)
             {
                 categoryDesc = new CategoryDesc();
                 AddAndEditCategoryDesc(categoryId, language, categoryDesc);
                 categoryDesc.UpdataTime = System.DateTime.Now;
-                bl=CategoryDescManager.AddCategoryDesc(categoryDesc);
+                descResult=CategoryDescManager.AddCategoryDesc(categoryDesc);
             }
         }
 
-        if (flag && bl)
+        if (categoryResult && descResult)
         {
             WebConfig.ModiyfConfig();
             Response.Redirect("successful.aspx?success=分类信息添加成功!&backurl=category.aspx?action=list&otherurl=category_edit.aspx?action=add&action=add&title=分类");
@@ -206,23 +206,23 @@ public partial class office_category_edit : System.Web.UI.Page
         }
         AddandEditCategory(category);
         if (category.Picture == "") category.Picture = categoryimg;
-        bool flag = CategoryManager.ModifyCategory(category);
+        bool categoryResult = CategoryManager.ModifyCategory(category);
 
         //CategoryDesc
-        bool bl = false;
-        if (flag)
+        bool descResult = false;
+        if (categoryResult)
         {
-            IList<Jaldenia_Models.Language> list = LanguageManager.GetLanguageByState("1");
+            IList<Jaldenia_Models.Language> languages = LanguageManager.GetLanguageByState("1");
             CategoryDesc categoryDesc;
-            foreach (Jaldenia_Models.Language language in list)
+            foreach (Jaldenia_Models.Language language in languages)
             {
                 categoryDesc = CategoryDescManager.GetCategoryDescByLanguageIdAndCategoryId(language.Id.ToString(), categoryId);
                 AddAndEditCategoryDesc(Convert.ToInt16(categoryId), language, categoryDesc);
-                bl = CategoryDescManager.ModifyCategoryDesc(categoryDesc);
+                descResult = CategoryDescManager.ModifyCategoryDesc(categoryDesc);
             }
         }
 
-        if (flag && bl)
+        if (categoryResult && descResult)
         {
             WebConfig.ModiyfConfig();
             Response.Redirect("successful.aspx?success=分类信息修改成功!&backurl=category.aspx?action=list&otherurl=category_edit.aspx?action=add&action=update&title=分类");

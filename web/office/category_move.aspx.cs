@@ -61,18 +61,18 @@ public partial class office_category_move : System.Web.UI.Page
         IList<Category> categorys = CategoryManager.GetCategorysByParentId(pid);
         if (categorys != null && categorys.Count > 0)
         {
-            CategoryDesc columnCategory;
-            foreach (Category temp in categorys)
+            CategoryDesc categoryDesc;
+            foreach (Category category in categorys)
             {
-                columnCategory = CategoryDescManager.GetCategoryDescByLanguageIdAndCategoryId(LanguageManager.GetDefaultLanguage(), temp.Id.ToString());
+                categoryDesc = CategoryDescManager.GetCategoryDescByLanguageIdAndCategoryId(LanguageManager.GetDefaultLanguage(), category.Id.ToString());
 
-                if (temp.Id.ToString() != exid)
+                if (category.Id.ToString() != exid)
                 {
-                    if (columnCategory.Name != "")
+                    if (categoryDesc.Name != "")
                     {
-                        result += "<option value='" + temp.Id.ToString() + "'";
+                        result += "<option value='" + category.Id.ToString() + "'";
                     }
-                    if (temp.Id.ToString() == checkId)
+                    if (category.Id.ToString() == checkId)
                     {
                         result += " selected='selected'";
                     }
@@ -81,8 +81,8 @@ public partial class office_category_move : System.Web.UI.Page
                     {
                         result += "--";
                     }
-                    result += columnCategory.Name + "</option>";
-                    result += GetCategoryList(checkId,count + 1, temp.Id.ToString(), exid);
+                    result += categoryDesc.Name + "</option>";
+                    result += GetCategoryList(checkId,count + 1, category.Id.ToString(), exid);
                 }
             }
         }
@@ -96,9 +96,9 @@ public partial class office_category_move : System.Web.UI.Page
     {
         string target_category_id = Request["target_category_id"] != null ? Request["target_category_id"] : "0";
         string category_id = Request["category_id"] != null ? Request["category_id"] : "0";
-        Category c = CategoryManager.GetCategroyById(category_id);
-        c.ParentId = Convert.ToInt16(target_category_id);
-        if (CategoryManager.ModifyCategory(c))
+        Category category = CategoryManager.GetCategroyById(category_id);
+        category.ParentId = Convert.ToInt16(target_category_id);
+        if (CategoryManager.ModifyCategory(category))
         {
             WebConfig.ModiyfConfig();
             Response.Redirect("successful.aspx?success=分类转移成功!&backurl=category.aspx?action=list&action=return");

@@ -84,14 +84,14 @@ public class office_category_seo : System.Web.UI.Page
         bool succ = false;
         foreach (Language lan in listLanguage)
         {
-            CategoryDesc categoryDescObj = GetCategoryDesc(lan.Id.ToString(), id);
+            CategoryDesc categoryDesc = GetCategoryDesc(lan.Id.ToString(), id);
 
-            categoryDescObj.TitleMark = Request["metaTitle_" + lan.Id.ToString()] != null ? Request["metaTitle_" + lan.Id.ToString()] : "";
-            categoryDescObj.KeyWordsMark = Request["metaKeywords_" + lan.Id.ToString()] != null ? Request["metaKeywords_" + lan.Id.ToString()] : "";
-            categoryDescObj.DescriptionMark = Request["metaDescription_" + lan.Id.ToString()] != null ? Request["metaDescription_" + lan.Id.ToString()] : "";
-            categoryDescObj.Pagename = Request["pagename_" + lan.Id.ToString()] != null ? Request["pagename_" + lan.Id.ToString()] : "";
+            categoryDesc.TitleMark = Request["metaTitle_" + lan.Id.ToString()] != null ? Request["metaTitle_" + lan.Id.ToString()] : "";
+            categoryDesc.KeyWordsMark = Request["metaKeywords_" + lan.Id.ToString()] != null ? Request["metaKeywords_" + lan.Id.ToString()] : "";
+            categoryDesc.DescriptionMark = Request["metaDescription_" + lan.Id.ToString()] != null ? Request["metaDescription_" + lan.Id.ToString()] : "";
+            categoryDesc.Pagename = Request["pagename_" + lan.Id.ToString()] != null ? Request["pagename_" + lan.Id.ToString()] : "";
 
-            succ = CategoryDescManager.ModifyCategoryDesc(categoryDescObj);
+            succ = CategoryDescManager.ModifyCategoryDesc(categoryDesc);
         }
 
         if (succ)
@@ -115,10 +115,10 @@ public class office_category_seo : System.Web.UI.Page
         foreach (Language lan in listLanguage)
         {
             string pagename = Request["pagename_" + lan.Id.ToString()] != null ? Request["pagename_" + lan.Id.ToString()] : "";
-            IList<CategoryDesc> listCategoty = CategoryDescManager.GetCategoryDescByPagename(pagename);
-            for (int i = 0; listCategoty != null && i < listCategoty.Count; i++)
+            IList<CategoryDesc> samePageDescs = CategoryDescManager.GetCategoryDescByPagename(pagename);
+            for (int i = 0; samePageDescs != null && i < samePageDescs.Count; i++)
             {
-                if (listCategoty[i].CategoryId.ToString() != Request["category_id"])
+                if (samePageDescs[i].CategoryId.ToString() != Request["category_id"])
                 {
                     Response.Redirect("error.aspx?err=自定义页面已存在!");
                 }
