@@ -43,8 +43,8 @@ public partial class office_channel_category : System.Web.UI.Page
     /// </summary>
     public void Loading()
     {
-        IList<Language> language = LanguageManager.GetLanguageByState("1");
-        foreach (Language entity in language)
+        IList<Language> languages = LanguageManager.GetLanguageByState("1");
+        foreach (Language entity in languages)
         {
             strLoad += "<div id=\"languageBox" + entity.Id.ToString() + "\" class=\"" + (entity._Default ? "" : "close") + "\"  ><div class=\"tablelist\">";
             strLoad += GetColumn("0", entity, 1);
@@ -135,7 +135,7 @@ public partial class office_channel_category : System.Web.UI.Page
     /// <returns></returns>
     private string GetColumn(string pid, Language language, int count)
     {
-        string strStr = "";
+        string html = "";
         IList<ColumnCategory> columnCategories = null;
         if (Request["action"] != null && Request["action"]== "onekey")
         {
@@ -152,10 +152,10 @@ public partial class office_channel_category : System.Web.UI.Page
             {
                 foreach (ColumnCategory entity in columnCategories)
                 {
-                    ColumnCategoryDesc ColumnCateoryDesc = PelneTro.ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(entity.Id.ToString(), language.Id.ToString());
-                    if (ColumnCateoryDesc != null)
+                    ColumnCategoryDesc columnCategoryDesc = PelneTro.ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(entity.Id.ToString(), language.Id.ToString());
+                    if (columnCategoryDesc != null)
                     {
-                        strStr += GetStrLoad(entity, ColumnCateoryDesc, language, count);
+                        html += GetStrLoad(entity, columnCategoryDesc, language, count);
                     }
                 }
             }
@@ -163,33 +163,33 @@ public partial class office_channel_category : System.Web.UI.Page
             {
                 foreach (ColumnCategory entity in columnCategories)
                 {
-                    ColumnCategoryDesc ColumnCateoryDesc = PelneTro.ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(entity.Id.ToString(), language.Id.ToString());
-                    if (ColumnCateoryDesc != null)
+                    ColumnCategoryDesc columnCategoryDesc = PelneTro.ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(entity.Id.ToString(), language.Id.ToString());
+                    if (columnCategoryDesc != null)
                     {
-                        strStr += GetStrLoad(entity, ColumnCateoryDesc, language, count);
+                        html += GetStrLoad(entity, columnCategoryDesc, language, count);
                     }
-                    strStr += GetColumn(entity.Id.ToString(), language, count + 1);
+                    html += GetColumn(entity.Id.ToString(), language, count + 1);
                 }
             }
         }
-        return strStr;
+        return html;
     }
     #endregion
 
     #region 得到上级栏目ID和所有下级栏目ID
     public string GetPid(string pid)
     {
-        string strStr = "";
+        string ids = "";
         IList<ColumnCategory> columnCategories = PelneTro.ColumnCategoryManager.GetColumnCategoryByParentId(pid, "1=1");
         if (columnCategories != null && columnCategories.Count > 0)
         {
             foreach (ColumnCategory entity in columnCategories)
             {
-                strStr += entity.Id + ",";
-                strStr += GetPid(entity.Id.ToString());
+                ids += entity.Id + ",";
+                ids += GetPid(entity.Id.ToString());
             }
         }
-        return strStr.TrimEnd(',');
+        return ids.TrimEnd(',');
     }
     #endregion
 
@@ -212,16 +212,16 @@ public partial class office_channel_category : System.Web.UI.Page
                     string[] delid = delids.Split(',');
                     if (delid.Length > 0)
                     {
-                        bool flag = false;
-                        bool flag2 = false;
+                        bool hasContent = false;
+                        bool contentDeleted = false;
                         for (int i = 0; i < delid.Length; i++)
                         {
-                            IList<ColumnCategoryInf> columnClass = ColumnCategoryInfManager.GetColumnCategoryInfByColumnid(delid[i]);
-                            if ( columnClass != null && columnClass.Count > 0)
+                            IList<ColumnCategoryInf> contents = ColumnCategoryInfManager.GetColumnCategoryInfByColumnid(delid[i]);
+                            if ( contents != null && contents.Count > 0)
                             {
-                                flag = true;
+                                hasContent = true;
                                 string ids ="";
-                                foreach (ColumnCategoryInf entity in columnClass)
+                                foreach (ColumnCategoryInf entity in contents)
                                 {
                                     ids += entity.Id.ToString() + ",";
                                 }
@@ -230,25 +230,25 @@ public partial class office_channel_category : System.Web.UI.Page
                                 {
                                     if (ColumnCategoryInfManager.Delete(ids))
                                     {
-                                        flag2 = true;
+                                        contentDeleted = true;
                                     }
                                     else
                                     {
-                                        flag = false;
+                                        hasContent = false;
                                     }
                                 }
                                 else
                                 {
-                                    flag2 = false;
+                                    contentDeleted = false;
                                 }
                             }
                         }
-                        if (flag == false)
+                        if (hasContent == false)
                         {
                             WebConfig.ModiyfConfig();
                             Response.Redirect("successful.aspx?success=栏目分类信息删除成功!&backurl=channel_category.aspx?action=list&otherurl=channel_category_edit.aspx?action=add&action=delete&title=栏目分类");//操作成功
                         }
-                        else if (flag2)
+                        else if (contentDeleted)
                         {
                             WebConfig.ModiyfConfig();
                             Response.Redirect("successful.aspx?success=栏目分类信息删除成功!&backurl=channel_category.aspx?action=list&otherurl=channel_category_edit.aspx?action=add&action=delete&title=栏目分类");//操作成功
@@ -292,9 +292,9 @@ public partial class office_channel_category : System.Web.UI.Page
             string strId = Request["columnid"] != null ? Request["columnid"] : "0";
             bool state = Request["state"] != null ? Convert.ToBoolean(Convert.ToInt16(Request["state"])) : true;
 
-            ColumnCategory columnClass = ColumnCategoryManager.GetColumnCategoryByID(Convert.ToInt16(strId));
-            columnClass.State = state;
-            if (ColumnCategoryManager.ModifyColumnCategory(columnClass))
+            ColumnCategory columnCategory = ColumnCategoryManager.GetColumnCategoryByID(Convert.ToInt16(strId));
+            columnCategory.State = state;
+            if (ColumnCategoryManager.ModifyColumnCategory(columnCategory))
             {
                 WebConfig.ModiyfConfig();
                 Response.Redirect("successful.aspx?success=显示状态修改成功!&backurl=channel_category.aspx?action=list&action=return");
@@ -319,25 +319,25 @@ public partial class office_channel_category : System.Web.UI.Page
     {
         if (Common.CheckPower(Request.Cookies["use_id"], "channel_manage"))
         {
-            string getSort = Request.Form.Get("columnids");
-            string nos = "";
-            if (!string.IsNullOrEmpty(getSort))
+            string columnIds = Request.Form.Get("columnids");
+            string doneIds = "";
+            if (!string.IsNullOrEmpty(columnIds))
             {
-                string[] sort = getSort.Split(',');
+                string[] ids = columnIds.Split(',');
 
-                for (int i = 0; i < sort.Length; i++)
+                for (int i = 0; i < ids.Length; i++)
                 {
-                    if ((nos + ",").IndexOf("," + sort[i] + ",") < 0)
+                    if ((doneIds + ",").IndexOf("," + ids[i] + ",") < 0)
                     {
-                        string order = Request.Form.Get("sortOrder[" + sort[i] + "]");
+                        string order = Request.Form.Get("sortOrder[" + ids[i] + "]");
                         if (!string.IsNullOrEmpty(order))
                         {
                             string[] orders = order.Split(',');
                             double orderNumber;
-                            IList<Language> language = LanguageManager.GetLanguageByState("1");
-                            foreach (Language entity in language)
+                            IList<Language> languages = LanguageManager.GetLanguageByState("1");
+                            foreach (Language entity in languages)
                             {
-                                ColumnCategoryDesc columnCategoryDesc = PelneTro.ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(sort[i], entity.Id.ToString());
+                                ColumnCategoryDesc columnCategoryDesc = PelneTro.ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(ids[i], entity.Id.ToString());
                                 ///没有该语言的栏目或排序不是数字时保留原排序
                                 if (columnCategoryDesc != null && double.TryParse(orders[0], out orderNumber))
                                 {
@@ -347,7 +347,7 @@ public partial class office_channel_category : System.Web.UI.Page
 
                             }
                         }
-                        nos += "," + sort[i];
+                        doneIds += "," + ids[i];
                     }
                 }
             }
@@ -365,8 +365,8 @@ public partial class office_channel_category : System.Web.UI.Page
     /// </summary>
     private void SetLanguageStr()
     {
-        IList<Jaldenia_Models.Language> language = PelneTro.LanguageManager.GetLanguageByState("1");
-        foreach (Jaldenia_Models.Language entity in language)
+        IList<Jaldenia_Models.Language> languages = PelneTro.LanguageManager.GetLanguageByState("1");
+        foreach (Jaldenia_Models.Language entity in languages)
         {
             updatesort += "document.getElementById('sort'+category_id+'l" + entity.Id.ToString() + "').value=document.getElementById('sort'+category_id+'l'+language_id).value;";
             _jsls += "document.getElementById('languageBox" + entity.Id.ToString() + "').className=\"close\";";

@@ -91,22 +91,22 @@ public partial class office_channel_category_edit : System.Web.UI.Page
         ///获取对应栏目语言版的ColumnCategoryDesc对象
         ColumnCategoryDesc desc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnid == "" ? "0" : columnid, language.Id.ToString());
         ///获取ColumnCategory对象
-        ColumnCategory pColumnCategory = ColumnCategoryManager.GetColumnCategoryByID(Convert.ToInt16(columnid == "" ? "0" : columnid));
+        ColumnCategory columnCategory = ColumnCategoryManager.GetColumnCategoryByID(Convert.ToInt16(columnid == "" ? "0" : columnid));
         ///栏目类型HTML代码
         string cateType = "";
         temp = desc != null ? temp.Replace("{$value$}", desc.Name == null ? "" : HttpUtility.HtmlEncode(desc.Name)) : temp.Replace("{$value$}", "");
-        if (pColumnCategory != null)
+        if (columnCategory != null)
         {
-            if (pColumnCategory.CateType != 0)
+            if (columnCategory.CateType != 0)
             {
-                temp = temp.Replace("{$select$}", GetCateType(language.Directory + "/" + language.Image, language.Id.ToString(), language.Id.ToString(), pColumnCategory.ParentId.ToString()));
-                cateType = GetRadio(pColumnCategory);
+                temp = temp.Replace("{$select$}", GetCateType(language.Directory + "/" + language.Image, language.Id.ToString(), language.Id.ToString(), columnCategory.ParentId.ToString()));
+                cateType = GetRadio(columnCategory);
                 temp = language._Default ? temp.Replace("{$radio$}", cateType) : temp.Replace("{$radio$}", "");
             }
             else
             {
-                temp = temp.Replace("{$select$}", "<input type=\"hidden\" name=\"category_" + language.Id.ToString() + "\" value=\"" + pColumnCategory.ParentId.ToString() + "\" />");
-                cateType = "<input type=\"hidden\" name=\"manage_link\" value=\"" + pColumnCategory.ManageLink.ToString() + "\" />";
+                temp = temp.Replace("{$select$}", "<input type=\"hidden\" name=\"category_" + language.Id.ToString() + "\" value=\"" + columnCategory.ParentId.ToString() + "\" />");
+                cateType = "<input type=\"hidden\" name=\"manage_link\" value=\"" + columnCategory.ManageLink.ToString() + "\" />";
                 temp = language._Default ? temp.Replace("{$radio$}", cateType) : temp.Replace("{$radio$}", "");
             }
         }
@@ -237,7 +237,7 @@ public partial class office_channel_category_edit : System.Web.UI.Page
         {
             //循环是为了判断只要有一个值不为空就可以了
             CheckName(languages, columnid);
-            bool successAddAndModyfy = false;
+            bool successAddAndModify = false;
             ColumnCategory column = null;
             if (action == "insert")
             {
@@ -245,14 +245,14 @@ public partial class office_channel_category_edit : System.Web.UI.Page
                 AddAndModifyCategory(languages, column);
                 column.State = true;
                 column.CateType = 1;
-                successAddAndModyfy = ColumnCategoryManager.AddColumnCategory(column);
+                successAddAndModify = ColumnCategoryManager.AddColumnCategory(column);
 
             }
             else if (action == "update")
             {
                 column = ColumnCategoryManager.GetColumnCategoryByID(Convert.ToInt16(columnid));
                 AddAndModifyCategory(languages, column);
-                successAddAndModyfy = ColumnCategoryManager.ModifyColumnCategory(column);
+                successAddAndModify = ColumnCategoryManager.ModifyColumnCategory(column);
             }
             bool isSuccess = false;
             int lastId = 1;
@@ -305,7 +305,7 @@ public partial class office_channel_category_edit : System.Web.UI.Page
                     isSuccess = ColumnCategoryDescManager.ModifyColumnCategoryDesc(desc);
                 }
             }
-            if (successAddAndModyfy)
+            if (successAddAndModify)
             {/////添加 或修改  是否成功
                 if (isSuccess)
                 {
@@ -324,10 +324,10 @@ public partial class office_channel_category_edit : System.Web.UI.Page
                         isModifyStaticPage = true;
                     }
                     /////    压缩配置文件
-                    bool isGZip = WebConfig.ModiyfConfig();
+                    bool isConfigUpdated = WebConfig.ModiyfConfig();
                     if (isModifyStaticPage)
                     {/////静态化操作成功
-                        if (isGZip)
+                        if (isConfigUpdated)
                         {
                             if (action == "insert")
                             {

@@ -57,10 +57,10 @@ public partial class office_channel_category_externallink : System.Web.UI.Page
         bool result = false;
         foreach (Language language in listLanguage)
         {
-            ColumnCategoryDesc columncateagoorydesc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(column_id, language.Id.ToString());
-            columncateagoorydesc.Name = Request["categoryName_" + language.Id.ToString()] != null ? Request["categoryName_" + language.Id.ToString()] : "";
-            columncateagoorydesc.ExternalLinks = Request["externallinks_" + language.Id.ToString()] != null ? Request["externallinks_" + language.Id.ToString()] : "";
-            result = ColumnCategoryDescManager.ModifyColumnCategoryDesc(columncateagoorydesc);
+            ColumnCategoryDesc columnCategoryDesc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(column_id, language.Id.ToString());
+            columnCategoryDesc.Name = Request["categoryName_" + language.Id.ToString()] != null ? Request["categoryName_" + language.Id.ToString()] : "";
+            columnCategoryDesc.ExternalLinks = Request["externallinks_" + language.Id.ToString()] != null ? Request["externallinks_" + language.Id.ToString()] : "";
+            result = ColumnCategoryDescManager.ModifyColumnCategoryDesc(columnCategoryDesc);
         }
         if (result)
         {

@@ -70,7 +70,7 @@ public partial class office_channel_category_seo : System.Web.UI.Page
 
             #region 栏目描述
             //查询所有激活的语言
-            bool ishasDescmake = false;//描述更新是否成功
+            bool isDescModified = false;//描述更新是否成功
             foreach (Language l in languages)
             {
                 ColumnCategoryDesc columnCategoryDescMark = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnId, l.Id.ToString());
@@ -79,24 +79,24 @@ public partial class office_channel_category_seo : System.Web.UI.Page
                 columnCategoryDescMark.KeyWordsMark = Request["metaKeywords_" + l.Id.ToString()] != null ? Request["metaKeywords_" + l.Id.ToString()] : "";
                 columnCategoryDescMark.DescriptionMark = Request["metaDescription_" + l.Id.ToString()] != null ? Request["metaDescription_" + l.Id.ToString()] : "";
 
-                ishasDescmake= ColumnCategoryDescManager.ModifyColumnCategoryDesc(columnCategoryDescMark);
+                isDescModified= ColumnCategoryDescManager.ModifyColumnCategoryDesc(columnCategoryDescMark);
             }
             #endregion
 
             #region 栏目信息
-            bool ishasColumn=false;//栏目信息是否更新成功
+            bool isColumnModified=false;//栏目信息是否更新成功
             if (flag != null)
             {
                 flag = flag.IndexOf(".html") > 0 ? flag : flag + ".html";
 
 
-                ColumnCategory columnCategory = ColumnCategoryManager.GetColumnCategoryByID((int)Convert.ToInt16(columnId));
+                ColumnCategory columnCategory = ColumnCategoryManager.GetColumnCategoryByID(Convert.ToInt16(columnId));
                 columnCategory.Flag = flag;
-                ishasColumn= ColumnCategoryManager.ModifyColumnCategory(columnCategory);
+                isColumnModified= ColumnCategoryManager.ModifyColumnCategory(columnCategory);
             }
             #endregion
 
-            if (ishasDescmake && ishasColumn)  
+            if (isDescModified && isColumnModified)  
             {
                 WebConfig.ModiyfConfig();
                 Response.Redirect("successful.aspx?success=优化设置成功!" +

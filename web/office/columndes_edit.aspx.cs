@@ -52,10 +52,10 @@ public partial class office_columndes_edit : System.Web.UI.Page
         bool result = false;
         foreach (Language language in listLanguage)
         {
-            ColumnCategoryDesc columdesc = GetColumnCategoryDesc(language.Id.ToString());
-            columdesc.Name = Request["categoryName_" + language.Id.ToString()] != null ? Request["categoryName_" + language.Id.ToString()] : "";
-            columdesc.Description = Request["categoryDesc_" + language.Id.ToString()] != null ? Request["categoryDesc_" + language.Id.ToString()] : "";
-            result = ColumnCategoryDescManager.ModifyColumnCategoryDesc(columdesc);
+            ColumnCategoryDesc columnDesc = GetColumnCategoryDesc(language.Id.ToString());
+            columnDesc.Name = Request["categoryName_" + language.Id.ToString()] != null ? Request["categoryName_" + language.Id.ToString()] : "";
+            columnDesc.Description = Request["categoryDesc_" + language.Id.ToString()] != null ? Request["categoryDesc_" + language.Id.ToString()] : "";
+            result = ColumnCategoryDescManager.ModifyColumnCategoryDesc(columnDesc);
         }
         if (result)
         {
@@ -71,7 +71,7 @@ public partial class office_columndes_edit : System.Web.UI.Page
     //验证栏目是否存在 languages为所有的语言列表
     private void CheckName(IList<Language> languages,string cid)
     {
-        bool flag = false;
+        bool hasName = false;
         foreach (Language language in languages) 
         {
             if (Request["categoryName_" + language.Id.ToString()]!=null)
@@ -81,19 +81,19 @@ public partial class office_columndes_edit : System.Web.UI.Page
                     //针对同一栏目，检测是否有相同名字
                     string name = Request["categoryName_" + language.Id.ToString()];
                     //获取除自己外的同名栏目名称
-                    ColumnCategoryDesc columcategore = ColumnCategoryDescManager.GetColumnCategoryDescByName(name, cid);
-                    if (columcategore!=null)
+                    ColumnCategoryDesc sameName = ColumnCategoryDescManager.GetColumnCategoryDescByName(name, cid);
+                    if (sameName!=null)
                     {
                         Response.Redirect("error.aspx?err=栏目名已存在!");
                         //页面停止执行
                         return;
                     }
-                    flag = true;
+                    hasName = true;
                 }
             }
         }
 
-        if (!flag)
+        if (!hasName)
         {
             Response.Redirect("error.aspx?err=栏目名不能为空!");
         }
