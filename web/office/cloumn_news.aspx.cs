@@ -72,7 +72,7 @@ public class office_cloumn_news : System.Web.UI.Page
         string column_id = (Request["id"] != null) ? Request["id"] : "0";
         this.ViewState["CurrentPage"] = (Request["page"] != null) ? Request["page"] : "1";
         this.ViewState["RowPage"] = (Request["pagenum"] != null) ? Request["pagenum"] : "20";
-        string ids = GetCoumnIds(column_id);//获得下级栏目ID
+        string ids = GetColumnIds(column_id);//获得下级栏目ID
         ids = column_id + "," + ids.TrimEnd(new char[] { ',' });
         ids = ids.TrimEnd(new char[] { ',' });
         IList<Jaldenia_Models.ColumnCategoryInf> list = PelneTro.ColumnCategoryInfManager.GetColumnInf(ids);
@@ -131,16 +131,16 @@ public class office_cloumn_news : System.Web.UI.Page
         }
         else
         {
-            string coumnId = (Request["id"] != null) ? Request["id"] : "0";
-            ids = GetCoumnIds(coumnId);
+            string columnId = (Request["id"] != null) ? Request["id"] : "0";
+            ids = GetColumnIds(columnId);
 
-            ids = coumnId + "," + ids.TrimEnd(new char[] { ',' });
+            ids = columnId + "," + ids.TrimEnd(new char[] { ',' });
         }
         ids = ids.TrimEnd(new char[] { ',' });
         column_ids = ids;
     }
 
-    private string GetCoumnIds(string pid)
+    private string GetColumnIds(string pid)
     {
         string ids = "";
         IList<Jaldenia_Models.ColumnCategory> columnCategoryList = PelneTro.ColumnCategoryManager.GetColumnCategoryByParentId(pid);
@@ -149,7 +149,7 @@ public class office_cloumn_news : System.Web.UI.Page
             foreach (Jaldenia_Models.ColumnCategory columnCategory in columnCategoryList)
             {
                 ids = ids + columnCategory.Id.ToString() + ",";
-                ids += GetCoumnIds(columnCategory.Id.ToString());
+                ids += GetColumnIds(columnCategory.Id.ToString());
             }
         }
         return ids;
@@ -333,7 +333,6 @@ public class office_cloumn_news : System.Web.UI.Page
     }
     private string GetBackUrl()
     {
-        string backurl = "cloumn_news.aspx?action=list|id=" + ((Request["columnid"] != null) ? Request["columnid"] : "");
-        return backurl;
+        return "cloumn_news.aspx?action=list|id=" + ((Request["columnid"] != null) ? Request["columnid"] : "");
     }
 }

@@ -98,27 +98,27 @@ public class office_column_news_edit : System.Web.UI.Page
         {
             html = "<option value='0'>---根栏目---</option>";
         }
-        html += GetSelect1(languageId, selectedId, pid, count);
+        html += GetChildOptions(languageId, selectedId, pid, count);
 
         return html;
     }
-    public string GetSelect1(string languageId, string selectedId, string parentId, int count)
+    public string GetChildOptions(string languageId, string selectedId, string parentId, int count)
     {
 
         string html = "";
-        IList<Jaldenia_Models.ColumnCategory> ListCoumn = PelneTro.ColumnCategoryManager.GetColumnCategoryByParentId(parentId, "([manage_link]='cloumn_news.aspx?action=list&id=')");
-        if (ListCoumn != null && ListCoumn.Count > 0)
+        IList<Jaldenia_Models.ColumnCategory> columns = PelneTro.ColumnCategoryManager.GetColumnCategoryByParentId(parentId, "([manage_link]='cloumn_news.aspx?action=list&id=')");
+        if (columns != null && columns.Count > 0)
         {
-            foreach (Jaldenia_Models.ColumnCategory column in ListCoumn)
+            foreach (Jaldenia_Models.ColumnCategory column in columns)
             {
-                Jaldenia_Models.ColumnCategoryDesc temp = PelneTro.ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(column.Id.ToString(), languageId);
-                if (temp != null)
+                Jaldenia_Models.ColumnCategoryDesc columnDesc = PelneTro.ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(column.Id.ToString(), languageId);
+                if (columnDesc != null)
                 {
-                    if (temp.Name != "")
+                    if (columnDesc.Name != "")
                     {
-                        html += "<option value='" + temp.ColumnCategoryId.ToString() + "'";
+                        html += "<option value='" + columnDesc.ColumnCategoryId.ToString() + "'";
                     }
-                    if (temp.ColumnCategoryId.ToString() == selectedId)
+                    if (columnDesc.ColumnCategoryId.ToString() == selectedId)
                     {
                         html += "' selected='selected'";
                     }
@@ -127,8 +127,8 @@ public class office_column_news_edit : System.Web.UI.Page
                     {
                         html += "--";
                     }
-                    html += temp.Name + "</option>";
-                    html += GetSelect1(languageId, selectedId, column.Id.ToString(), count + 1);
+                    html += columnDesc.Name + "</option>";
+                    html += GetChildOptions(languageId, selectedId, column.Id.ToString(), count + 1);
                 }
             }
         }
@@ -143,20 +143,20 @@ public class office_column_news_edit : System.Web.UI.Page
         GetInf(coltype,languageId, columnCategoryInf);
         columnCategoryInf.UpdateFlag = true;
         bool success = PelneTro.ColumnCategoryInfManager.AddColumnCategoryInf(columnCategoryInf);
-        bool success1 = false;
+        bool descSuccess = false;
         string inf_id = PelneTro.ColumnCategoryInfManager.GetMaxId();
         IList<Jaldenia_Models.Language> listLanguage = PelneTro.LanguageManager.GetLanguageByState("1");
         if (success)
         {
-            foreach (Jaldenia_Models.Language ls in listLanguage)
+            foreach (Jaldenia_Models.Language language in listLanguage)
             {
                 Jaldenia_Models.ColumnCategoryInfDesc columnCategoryInfDesc = new Jaldenia_Models.ColumnCategoryInfDesc();
-                GetInfDesc(inf_id, ls, columnCategoryInfDesc);
-                success1 = PelneTro.ColumnCategoryInfDescManager.AddColumnCategoryInfDesc(columnCategoryInfDesc);
+                GetInfDesc(inf_id, language, columnCategoryInfDesc);
+                descSuccess = PelneTro.ColumnCategoryInfDescManager.AddColumnCategoryInfDesc(columnCategoryInfDesc);
             }
         }
         string columnid = (Request["columnid"] != null) ? Request["columnid"] : "0";
-        if (success1)
+        if (descSuccess)
         {
             Response.Redirect("successful.aspx?success=添加信息成功!&backurl=cloumn_news.aspx?id=" + columnid + "&otherurl=column_news_edit.aspx?action=add|columnid=" + columnid + "&action=add&title=栏目信息");
             return;
@@ -189,49 +189,49 @@ public class office_column_news_edit : System.Web.UI.Page
         columnCategoryInf.ColumnCategoryId = (Request["category_" + languageId] == null) ? 0 : Convert.ToInt16(Request["category_" + languageId]);
         HttpPostedFile file = Request.Files.Get("file");
         string filepath = "";
-        string[] filepath2 = null;
+        string[] uploadedPaths = null;
         if (file.FileName != "")
         {
             if (file.FileName.ToLower().IndexOf(".jpg") > 0 || file.FileName.ToLower().IndexOf(".jpeg") > 0 || file.FileName.ToLower().IndexOf(".bmp") > 0 || file.FileName.ToLower().IndexOf(".gif") > 0 || file.FileName.ToLower().IndexOf(".png") > 0)
             {
                 string moduleType = coltype == "0" ? "news" : "column";
                 string[] options = new string[2];
-                Jaldenia_Models.Config con = PelneTro.ConfigManager.GetConfig();
+                Jaldenia_Models.Config config = PelneTro.ConfigManager.GetConfig();
                 if (moduleType == "news")
                 {
-                    options[0] = con.NewsPicWidth.ToString();
-                    options[1] = con.NewsPicHeight.ToString();
+                    options[0] = config.NewsPicWidth.ToString();
+                    options[1] = config.NewsPicHeight.ToString();
                 }
                 else if (moduleType == "column")
                 {
-                    options[0] = con.ColumnPicWidth.ToString();
-                    options[1] = con.ColumnPicHeight.ToString();
+                    options[0] = config.ColumnPicWidth.ToString();
+                    options[1] = config.ColumnPicHeight.ToString();
                 }
                 if (options != null && options.Length > 0)
                 {
                     int width = options[0] == "" ? 0 : Convert.ToInt32(options[0]);
                     int height = options[1] == "" ? 0 : Convert.ToInt32(options[1]);
                     string path = Common.ImageUpload_thumbnail(file.ContentLength, file.InputStream, file.FileName, Server.MapPath("~") + "/", "upload/photo/", 650, 650, width, height, true, false);
-                    filepath2 = path.Split(new char[] { ',' });
-                    if (filepath2 != null && filepath2.Length > 0)
+                    uploadedPaths = path.Split(new char[] { ',' });
+                    if (uploadedPaths != null && uploadedPaths.Length > 0)
                     {
-                        filepath = filepath2[0];
+                        filepath = uploadedPaths[0];
                     }
                 }
             }
             else if (coltype != "3")
                 {
-                    string[] filesname = file.FileName.Split(new char[] { '.' });
-                    string extension = filesname[filesname.Length - 1].Trim();
+                    string[] nameParts = file.FileName.Split(new char[] { '.' });
+                    string extension = nameParts[nameParts.Length - 1].Trim();
                     if (file.FileName.ToLower().IndexOf(".php") > 0 || file.FileName.ToLower().IndexOf(".asp") > 0 || file.FileName.ToLower().IndexOf(".aspx") > 0 || file.FileName.ToLower().IndexOf(".html") > 0 || file.FileName.ToLower().IndexOf(".htm") > 0 || IsServerScriptExtension(extension))
                     {
                         filepath = "";
                     }
                     else
                     {
-                        string filenames = "upload/file/" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + "." + extension;
-                        file.SaveAs(Server.MapPath("~") + "/" + filenames);
-                        filepath = filenames;
+                        string savedPath = "upload/file/" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + "." + extension;
+                        file.SaveAs(Server.MapPath("~") + "/" + savedPath);
+                        filepath = savedPath;
                     }
 
                 }
@@ -239,10 +239,10 @@ public class office_column_news_edit : System.Web.UI.Page
         if (filepath != "" || columnCategoryInf.Id == 0 || Request.Form.Get("delimg") == "1")//编辑时未上传新文件则保留原图
         {
         columnCategoryInf.Picture = filepath;
-        if (filepath2 != null && filepath2.Length > 0)
+        if (uploadedPaths != null && uploadedPaths.Length > 0)
         {
-            columnCategoryInf.SmallPic = filepath2[1];
-            columnCategoryInf.BigPic = filepath2[2];
+            columnCategoryInf.SmallPic = uploadedPaths[1];
+            columnCategoryInf.BigPic = uploadedPaths[2];
         }
         else
         {
@@ -278,20 +278,20 @@ public class office_column_news_edit : System.Web.UI.Page
         }
         GetInf(coltype, languageId, columnCategoryInf);
         columnCategoryInf.UpdateFlag = true;
-        bool flag = PelneTro.ColumnCategoryInfManager.ModifyColumnCategoryInf(columnCategoryInf);
-        bool flag1 = false;
+        bool infModified = PelneTro.ColumnCategoryInfManager.ModifyColumnCategoryInf(columnCategoryInf);
+        bool descModified = false;
         IList<Jaldenia_Models.Language> listLanguage = PelneTro.LanguageManager.GetLanguageByState("1");
-        if (flag)
+        if (infModified)
         {
-            foreach (Jaldenia_Models.Language ls in listLanguage)
+            foreach (Jaldenia_Models.Language language in listLanguage)
             {
-                Jaldenia_Models.ColumnCategoryInfDesc columnCategoryInfDesc = PelneTro.ColumnCategoryInfDescManager.GetColumnCategoryByLanguageIdAndInfId(ls.Id.ToString(), columnCategoryInf.Id.ToString());
-                GetInfDesc(columnCategoryInf.Id.ToString(), ls, columnCategoryInfDesc);
-                flag1 = PelneTro.ColumnCategoryInfDescManager.ModifyColumnCategoryInfDesc(columnCategoryInfDesc);
+                Jaldenia_Models.ColumnCategoryInfDesc columnCategoryInfDesc = PelneTro.ColumnCategoryInfDescManager.GetColumnCategoryByLanguageIdAndInfId(language.Id.ToString(), columnCategoryInf.Id.ToString());
+                GetInfDesc(columnCategoryInf.Id.ToString(), language, columnCategoryInfDesc);
+                descModified = PelneTro.ColumnCategoryInfDescManager.ModifyColumnCategoryInfDesc(columnCategoryInfDesc);
             }
         }
         string columnid = (Request["columnid"] != null) ? Request["columnid"] : "0";
-        if (flag1)
+        if (descModified)
         {
             Response.Redirect("successful.aspx?success=编辑信息成功!&backurl=cloumn_news.aspx?id=" + columnid + "&otherurl=column_news_edit.aspx?action=add|columnid=" + columnid + "&action=add&title=栏目信息");
             return;
