@@ -49,25 +49,25 @@ public partial class office_company:System.Web.UI.Page
     }
     private void Modify()
     {
-        Jaldenia_Models.Company info = CompanyManager.GetCompanyById("1");
-        info.Postcode = Request["postcode"] != null ? Request["postcode"] : "";
-        info.Googlemapname = Request["googleMapAddress"] != null ? Request["googleMapAddress"] : "";
-        info.Googlemapkey = Request["googleMapKey"] != null ? Request["googleMapKey"] : "";
-        info.UpdataTime = DateTime.Now;
-        bool result = CompanyManager.ModifyCompany(info);
-        bool result1 = false;
+        Jaldenia_Models.Company company = CompanyManager.GetCompanyById("1");
+        company.Postcode = Request["postcode"] != null ? Request["postcode"] : "";
+        company.Googlemapname = Request["googleMapAddress"] != null ? Request["googleMapAddress"] : "";
+        company.Googlemapkey = Request["googleMapKey"] != null ? Request["googleMapKey"] : "";
+        company.UpdataTime = DateTime.Now;
+        bool result = CompanyManager.ModifyCompany(company);
+        bool descResult = false;
         if (result)
         {
             Jaldenia_Models.CompanyDesc cdinfo;
             foreach (Language l in listLanguage)
             {
-                int ls = l.Id;
-                cdinfo = CompanyDescManager.GetCompanyDescByLanguageIdAndCompanyId(ls.ToString(), info.Id.ToString());
+                int languageId = l.Id;
+                cdinfo = CompanyDescManager.GetCompanyDescByLanguageIdAndCompanyId(languageId.ToString(), company.Id.ToString());
                 if (cdinfo == null)//安装后添加的语言尚无记录
                 {
                     cdinfo = new Jaldenia_Models.CompanyDesc();
-                    cdinfo.CompanyId = info.Id;
-                    cdinfo.LanguageId = ls;
+                    cdinfo.CompanyId = company.Id;
+                    cdinfo.LanguageId = languageId;
                 }
                 cdinfo.Name = Request["companyName_" + l.Id.ToString()] != null ? Request["companyName_" + l.Id.ToString()] : "";
                 cdinfo.Type = Request["businessType_" + l.Id.ToString()] != null ? Request["businessType_" + l.Id.ToString()] : "";
@@ -106,9 +106,9 @@ public partial class office_company:System.Web.UI.Page
                 }
                 cdinfo.Logo = img_url;
                 cdinfo.UpdataTime = DateTime.Now;
-                result1 = cdinfo.Id == 0 ? CompanyDescManager.AddCompanyDesc(cdinfo) : CompanyDescManager.ModifyCompanyDesc(cdinfo);
+                descResult = cdinfo.Id == 0 ? CompanyDescManager.AddCompanyDesc(cdinfo) : CompanyDescManager.ModifyCompanyDesc(cdinfo);
             }
-            if (result1)
+            if (descResult)
             {
                 WebConfig.ModiyfConfig();//重载参数
                 Response.Redirect("successful.aspx?success=公司信息修改成功!&backurl=company.aspx&action=return");//成功情况

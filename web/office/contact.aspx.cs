@@ -82,14 +82,14 @@ using System.Web.UI.WebControls;
             {
                 // Each posted id is matched to a sort_order[id] form field. A missing field
                 // converts to 0, and a value outside the Int16 range throws.
-                string[] contactid = contactIds.Split(',');
+                string[] ids = contactIds.Split(',');
 
-                for (int i = 0; i < contactid.Length; i++)
+                for (int i = 0; i < ids.Length; i++)
                 {
-                    string sortOrder = Request.Form.Get("sort_order[" + contactid[i] + "]");
+                    string sortOrder = Request.Form.Get("sort_order[" + ids[i] + "]");
                     // Assumes every posted id exists. An unknown id leaves linkMan null and fails
                     // on the next line.
-                    Jaldenia_Models.LinkMan linkMan = PelneTro.LinkManManager.GetLinkManById(contactid[i]);
+                    Jaldenia_Models.LinkMan linkMan = PelneTro.LinkManManager.GetLinkManById(ids[i]);
                     linkMan.OrderNumber = Convert.ToInt16(sortOrder);
                     PelneTro.LinkManManager.ModifyLinkMan(linkMan);
                 }
@@ -104,8 +104,7 @@ using System.Web.UI.WebControls;
 
         private void Delete()
         {
-            // A missing contact_id defaults to "0". It must fit Int16, unlike the string id used
-            // for tags.
+            // A missing contact_id defaults to "0". It must fit Int16.
             string contactId = Request["contact_id"] != null ? Request["contact_id"] : "0";
 
             if (PelneTro.LinkManManager.DeleteLinkMan(Convert.ToInt16(contactId)))

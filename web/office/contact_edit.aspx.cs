@@ -81,27 +81,27 @@ public partial class office_contact_edit : System.Web.UI.Page
     #region 获取在使用的语言
     public string GetLanguages(string checkId)
     {
-        string strStr = "";
+        string options = "";
         if (checkId == "0")
         {
-            strStr = "<option value='0' selected='selected'>--选择语言--</option>";
+            options = "<option value='0' selected='selected'>--选择语言--</option>";
         }
         else
         {
-            strStr = "<option value='0' >--选择语言--</option>";
+            options = "<option value='0' >--选择语言--</option>";
         }
-        IList<Language> language = LanguageManager.GetLanguageByState("1");
-        foreach (Language entity in language)
+        IList<Language> languages = LanguageManager.GetLanguageByState("1");
+        foreach (Language entity in languages)
         {
-            strStr += "<option value='" + entity.Id.ToString() + "'";
+            options += "<option value='" + entity.Id.ToString() + "'";
             if (entity.Id.ToString() == checkId)
             {
-                strStr += " selected='selected'";
+                options += " selected='selected'";
             }
-            strStr += " >";
-            strStr += entity.LanguageName + "</option>";
+            options += " >";
+            options += entity.LanguageName + "</option>";
         }
-        return strStr;
+        return options;
     }
     #endregion
     /// <summary>
@@ -144,8 +144,7 @@ public partial class office_contact_edit : System.Web.UI.Page
         linkMan.Yahoo = Request.Form.Get("yahoo");
         linkMan.AutoTransPond = Convert.ToBoolean(Convert.ToInt16(Request.Form.Get("state")));
         linkMan.OrderNumber = Convert.ToInt16(Request.Form.Get("sort_order"));
-        DateTime modDate = System.DateTime.Now;
-        linkMan.UpdataTime =modDate;
+        linkMan.UpdataTime = System.DateTime.Now;
     }
     /// <summary>
     /// 修改联系人

@@ -51,17 +51,17 @@ public partial class office_custom_folder : System.Web.UI.Page
             doc.Load(Server.MapPath(".") + "\\custom_folder.xml");
             string xpath_f = "/folder/item[@name='?']";
             //产品文件夹
-            System.Xml.XmlNode node_product = doc.SelectSingleNode(xpath_f.Replace("?", "product"));
-            folders["product"] = node_product == null ? "" : node_product.Attributes["value"].Value;
+            System.Xml.XmlNode node = doc.SelectSingleNode(xpath_f.Replace("?", "product"));
+            folders["product"] = node == null ? "" : node.Attributes["value"].Value;
             //产品类别文件夹
-            node_product = doc.SelectSingleNode(xpath_f.Replace("?", "category"));
-            folders["category"] = node_product == null ? "" : node_product.Attributes["value"].Value;
+            node = doc.SelectSingleNode(xpath_f.Replace("?", "category"));
+            folders["category"] = node == null ? "" : node.Attributes["value"].Value;
             //新闻文章文件夹
-            node_product = doc.SelectSingleNode(xpath_f.Replace("?", "columncategoryinf"));
-            folders["columncategoryinf"] = node_product == null ? "" : node_product.Attributes["value"].Value;
+            node = doc.SelectSingleNode(xpath_f.Replace("?", "columncategoryinf"));
+            folders["columncategoryinf"] = node == null ? "" : node.Attributes["value"].Value;
             //新闻文章类别文件夹
-            node_product = doc.SelectSingleNode(xpath_f.Replace("?", "columncategory"));
-            folders["columncategory"] = node_product == null ? "" : node_product.Attributes["value"].Value;
+            node = doc.SelectSingleNode(xpath_f.Replace("?", "columncategory"));
+            folders["columncategory"] = node == null ? "" : node.Attributes["value"].Value;
         }
     }
 

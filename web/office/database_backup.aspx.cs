@@ -65,28 +65,28 @@ public class office_database_backup : System.Web.UI.Page, System.Web.SessionStat
             if (dbType == "mssql")
             {
                 string path = Server.MapPath("..") + "\\backup\\";
-                string pathonly = Request.Form.Get("path");
+                string fileName = Request.Form.Get("path");
 
-                string[] connectionStr = constr.ConnectionString.Split(';');
+                string[] connectionParts = constr.ConnectionString.Split(';');
                 string database_name = "";
-                for (int i = 0; i < connectionStr.Length; i++)
+                for (int i = 0; i < connectionParts.Length; i++)
                 {
                     // Takes the database name from the Initial Catalog key of connStr. If the key
                     // appears more than once, the last one wins, and a value containing "=" is cut
                     // at the first "=".
-                    if (connectionStr[i].IndexOf("Initial Catalog") >= 0)
+                    if (connectionParts[i].IndexOf("Initial Catalog") >= 0)
                     {
-                        string[] database = connectionStr[i].Split('=');
-                        if (database.Length > 1)
+                        string[] keyValue = connectionParts[i].Split('=');
+                        if (keyValue.Length > 1)
                         {
-                            database_name = database[1];
+                            database_name = keyValue[1];
                         }
                     }
                 }
 
                 // The posted name must resolve inside the backup folder, otherwise the backup is
                 // refused before anything is written.
-                string target = ResolveBackupPath(path, pathonly);
+                string target = ResolveBackupPath(path, fileName);
                 if (target == null)
                 {
                     Response.Redirect("error.aspx?err=备份失败!");
@@ -105,25 +105,25 @@ public class office_database_backup : System.Web.UI.Page, System.Web.SessionStat
             else
             {
                 string path = Server.MapPath("..") +"\\backup\\";
-                string pathonly = Request.Form.Get("path");
+                string fileName = Request.Form.Get("path");
 
-                string[] connectionStr = constr.ConnectionString.Split(';');
+                string[] connectionParts = constr.ConnectionString.Split(';');
                 string database_name = "";
-                for (int i = 0; i < connectionStr.Length; i++)
+                for (int i = 0; i < connectionParts.Length; i++)
                 {
                     // For the file database, Data Source is used directly as the source path, so
                     // it must be a full path that File.Copy can read.
-                    if (connectionStr[i].IndexOf("Data Source") >= 0)
+                    if (connectionParts[i].IndexOf("Data Source") >= 0)
                     {
-                        string[] database = connectionStr[i].Split('=');
-                        if (database.Length > 1)
+                        string[] keyValue = connectionParts[i].Split('=');
+                        if (keyValue.Length > 1)
                         {
-                            database_name = database[1];
+                            database_name = keyValue[1];
                         }
                     }
                 }
 
-                string target = ResolveBackupPath(path, pathonly);
+                string target = ResolveBackupPath(path, fileName);
                 if (target == null)
                 {
                     Response.Redirect("error.aspx?err=备份失败!");

@@ -82,10 +82,10 @@ public partial class office_database_download : System.Web.UI.Page
                     if (file.Name.IndexOf(".mdb") > 0 || file.Name.IndexOf(".bak") > 0)
                     {
                         //如果是备份文件
-                        string[] filename = new string[2];
-                        filename[0] = file.Name;
-                        filename[1] = file.CreationTime.ToString();
-                        filelist.Add(filename);
+                        string[] entry = new string[2];
+                        entry[0] = file.Name;
+                        entry[1] = file.CreationTime.ToString();
+                        filelist.Add(entry);
                     }
 
                 }
@@ -99,10 +99,9 @@ public partial class office_database_download : System.Web.UI.Page
     /// <param name="path">文件路径</param>
     private void DownLoad(string path)
     {
-        string filePath = path;
-        if (File.Exists(filePath))
+        if (File.Exists(path))
         {
-            FileInfo info = new FileInfo(filePath);
+            FileInfo info = new FileInfo(path);
             Response.ContentEncoding = System.Text.Encoding.GetEncoding("UTF-8");
             Response.AddHeader("Content-Disposition", "attachment; filename=" + Server.UrlEncode(info.Name)); //对文件名进行URL编码
             Response.AddHeader("Content-length", info.Length.ToString());
