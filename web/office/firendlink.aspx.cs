@@ -21,7 +21,7 @@ public partial class office_firendlink : System.Web.UI.Page
                 Response.Write("<script>window.location='index.aspx'</script>");
                 return;
             }
-            BindFirendLink();
+            BindFriendLink();
             if (Request["action"] != null)
             {
                 if ((Request["action"] != "del_list" && Request["action"] != "del") || Common.CheckPower(Request.Cookies["use_id"], "link_del"))
@@ -58,7 +58,7 @@ public partial class office_firendlink : System.Web.UI.Page
     /// <summary>
     /// 绑定友情链接列表
     /// </summary>
-    private void BindFirendLink()
+    private void BindFriendLink()
     {
         IList<FriendlyLink> listFriendlyLink = FriendlyLinkManager.GetAllFriendlyLink();
         rptFriendLink.DataSourceID = null;
@@ -172,13 +172,13 @@ public partial class office_firendlink : System.Web.UI.Page
         {
             friendlinkids = friendlinkids.TrimEnd(',');
             friendlinkids = friendlinkids.TrimStart(',');
-            string[] friendlinkId = friendlinkids.Split(',');
+            string[] ids = friendlinkids.Split(',');
 
             bool result = false;
-            for (int i = 0; i < friendlinkId.Length; i++)
+            for (int i = 0; i < ids.Length; i++)
             {
-                string sortOrder = Request.Form.Get("sort_order[" + friendlinkId[i] + "]");
-                FriendlyLink friendlyLink = FriendlyLinkManager.GetFriendlyLinkById(friendlinkId[i]);
+                string sortOrder = Request.Form.Get("sort_order[" + ids[i] + "]");
+                FriendlyLink friendlyLink = FriendlyLinkManager.GetFriendlyLinkById(ids[i]);
                 friendlyLink.OrderNumber = Convert.ToInt16(sortOrder);
                 if (FriendlyLinkManager.ModifyFriendlyLink(friendlyLink))
                 {

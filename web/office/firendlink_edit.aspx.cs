@@ -94,10 +94,10 @@ public partial class office_firendlink_edit : System.Web.UI.Page
     {
         string strHtml = "";
 
-        IList<Language> l = LanguageManager.GetLanguageByState("1");
-        if (l != null && l.Count > 0)
+        IList<Language> languages = LanguageManager.GetLanguageByState("1");
+        if (languages != null && languages.Count > 0)
         {
-            foreach (Language language in l)
+            foreach (Language language in languages)
             {
                 if (language.Id.ToString() != "" && language.LanguageName != "")
                 {

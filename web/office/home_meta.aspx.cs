@@ -60,12 +60,12 @@ public partial class office_home_meta:System.Web.UI.Page
         foreach (Language l in listLanguage)
         {
             //修改网页标题
-            int ls = l.Id;
-            info = HomeMarkManager.GetHomeMarkByLanguageId(ls.ToString());
+            int languageId = l.Id;
+            info = HomeMarkManager.GetHomeMarkByLanguageId(languageId.ToString());
             if (info == null)//安装后添加的语言尚无记录
             {
                 info = new Jaldenia_Models.HomeMark();
-                info.LanguageId = ls;
+                info.LanguageId = languageId;
             }
             info.TitleMark = Request["metaTitle_" + l.Id.ToString()] != null ? Request["metaTitle_" + l.Id.ToString()] : "";
             info.KeywordsMark = Request["metaKeywords_" + l.Id.ToString()] != null ? Request["metaKeywords_" + l.Id.ToString()] : "";

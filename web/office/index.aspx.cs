@@ -80,14 +80,14 @@ public partial class office_index : System.Web.UI.Page
             users.LastLoginTime = DateTime.Now;//最后登录时间
             if (users.LoginName != "" && users.Password != "" && UsersManager.ModifyUsers(users))
             {
-                HttpCookie cookie = new HttpCookie("use_id");
-                cookie.Value = Common.LoginValue(users);
-                cookie.Expires = System.DateTime.Now.AddMinutes(30);
-                HttpCookie cookie2 = new HttpCookie("username");
-                cookie2.Value = users.LoginName;
-                cookie2.Expires = System.DateTime.Now.AddMinutes(30);
-                Response.Cookies.Add(cookie);
-                Response.Cookies.Add(cookie2);
+                HttpCookie idCookie = new HttpCookie("use_id");
+                idCookie.Value = Common.LoginValue(users);
+                idCookie.Expires = System.DateTime.Now.AddMinutes(30);
+                HttpCookie nameCookie = new HttpCookie("username");
+                nameCookie.Value = users.LoginName;
+                nameCookie.Expires = System.DateTime.Now.AddMinutes(30);
+                Response.Cookies.Add(idCookie);
+                Response.Cookies.Add(nameCookie);
                 Response.Write("<script>window.location='main.aspx'</script>");
             }
         }

@@ -55,8 +55,8 @@ public partial class office_inquiry : System.Web.UI.Page
             this.ViewState["currentPage"] = Request["page"];
         }
         string condition = Request["condition"] != null ? Request["condition"] : "";
-        string select = Request.QueryString["searchtext"] == null ? "" : Request.QueryString["searchtext"];
-        System.Collections.Generic.IList<Consult> list = ConsultManager.GetCountConsult(condition, select);
+        string searchText = Request.QueryString["searchtext"] == null ? "" : Request.QueryString["searchtext"];
+        System.Collections.Generic.IList<Consult> list = ConsultManager.GetCountConsult(condition, searchText);
         if (list != null && list.Count > 0)
         {
             this.ViewState["countPage"] = list.Count;
@@ -70,12 +70,12 @@ public partial class office_inquiry : System.Web.UI.Page
         {
             this.ViewState["condition"] = "&condition=" + condition;
         }
-        if (select != "")
+        if (searchText != "")
         {
-            this.ViewState["condition"] = Condition + "&searchtext=" + HttpUtility.UrlEncode(select);
+            this.ViewState["condition"] = Condition + "&searchtext=" + HttpUtility.UrlEncode(searchText);
         }
 
-        System.Collections.Generic.IList<Consult> consultList = ConsultManager.GetConsultByPage(CurrentPage, RowPage, condition, select);
+        System.Collections.Generic.IList<Consult> consultList = ConsultManager.GetConsultByPage(CurrentPage, RowPage, condition, searchText);
 
         rptConsult.DataSourceID = null;
         rptConsult.DataSource = consultList;

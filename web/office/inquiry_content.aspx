@@ -8,7 +8,7 @@
 </head>
 <body>
 <h2>查看咨询信息</h2>
-<p><a href="inquiry.aspx">返回列表</a> | <a href="inquiry_transpond.aspx?inquiry_id=<%= Server.UrlEncode(inquuiry_id) %>">转发</a> | <a href="inquiry_content.aspx?action=del&amp;inquiry_id=<%= Server.UrlEncode(inquuiry_id) %>" onclick="return confirm('确定删除这条咨询？')">删除</a></p>
+<p><a href="inquiry.aspx">返回列表</a> | <a href="inquiry_transpond.aspx?inquiry_id=<%= Server.UrlEncode(inquiry_id) %>">转发</a> | <a href="inquiry_content.aspx?action=del&amp;inquiry_id=<%= Server.UrlEncode(inquiry_id) %>" onclick="return confirm('确定删除这条咨询？')">删除</a></p>
 <table>
 <tr><th>主题</th><td><asp:Label ID="lblTheme" runat="server" /></td></tr>
 <tr><th>内容</th><td><asp:Label ID="lblContent" runat="server" /></td></tr>

@@ -15,8 +15,8 @@ using System.Xml;
 public partial class office_inquiry_content : System.Web.UI.Page
 {
     protected ArrayList pro_list;
-    protected string inquuiry_id;
-    protected string productfoder;
+    protected string inquiry_id;
+    protected string productfolder;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)
@@ -50,67 +50,67 @@ public partial class office_inquiry_content : System.Web.UI.Page
     private void Loading()
     {
         String id = Request["inquiry_id"] != null ? Request["inquiry_id"] : "0";
-        inquuiry_id = id;
-        Consult cuo = ConsultManager.GetConsultById(id);
+        inquiry_id = id;
+        Consult consult = ConsultManager.GetConsultById(id);
 
         string backpath = ConfigurationManager.AppSettings["backpath"];
 
-        XmlDocument xdocf = new XmlDocument();
-        xdocf.Load(Server.MapPath("~") + "\\" + backpath + "\\custom_folder.xml");
+        XmlDocument doc = new XmlDocument();
+        doc.Load(Server.MapPath("~") + "\\" + backpath + "\\custom_folder.xml");
 
-        string xp = "/folder/item[@name='?']";
-        if (xdocf != null)
+        string xpath = "/folder/item[@name='?']";
+        if (doc != null)
         {
-            productfoder = xdocf.SelectSingleNode(xp.Replace("?", "product")).Attributes[1].Value;
+            productfolder = doc.SelectSingleNode(xpath.Replace("?", "product")).Attributes[1].Value;
         }
 
-        productfoder = productfoder == "" ? "" : (productfoder + "/");
+        productfolder = productfolder == "" ? "" : (productfolder + "/");
 
-        if (cuo != null)
+        if (consult != null)
         {
-            cuo.State = true;
-            ConsultManager.ModifyConsult(cuo);
-            lblTheme.Text = HttpUtility.HtmlEncode(cuo.Theme);
-            lblContent.Text = HttpUtility.HtmlEncode(cuo.Content);
-            lblUpDate.Text = cuo.UpdataTime.ToString();
-            lblCompany.Text = HttpUtility.HtmlEncode(cuo.Company);
-            lblUserName.Text = (cuo.Sex == 1 ? "Mr." : "Mrs") + HttpUtility.HtmlEncode(cuo.Name);
-            lblEmail.Text = "<a href='mailto:" + HttpUtility.HtmlAttributeEncode(cuo.Email) + "'>" + HttpUtility.HtmlEncode(cuo.Email) + "</a>";
-            lblPhone.Text = HttpUtility.HtmlEncode(cuo.Phone);
-            lblFox.Text = HttpUtility.HtmlEncode(cuo.Fox);
-            lblAddress.Text = HttpUtility.HtmlEncode(cuo.Address);
-            lblWeb.Text = HttpUtility.HtmlEncode(cuo.WebSite);
-            lblIp.Text = HttpUtility.HtmlEncode(cuo.IpAddress);
-            ProductDesc pd = ProductDescManager.GetProductByLanguageIdAndProductId(LanguageManager.GetDefaultLanguage(), cuo.ProductId.ToString());
-            if (pd != null)
+            consult.State = true;
+            ConsultManager.ModifyConsult(consult);
+            lblTheme.Text = HttpUtility.HtmlEncode(consult.Theme);
+            lblContent.Text = HttpUtility.HtmlEncode(consult.Content);
+            lblUpDate.Text = consult.UpdataTime.ToString();
+            lblCompany.Text = HttpUtility.HtmlEncode(consult.Company);
+            lblUserName.Text = (consult.Sex == 1 ? "Mr." : "Mrs") + HttpUtility.HtmlEncode(consult.Name);
+            lblEmail.Text = "<a href='mailto:" + HttpUtility.HtmlAttributeEncode(consult.Email) + "'>" + HttpUtility.HtmlEncode(consult.Email) + "</a>";
+            lblPhone.Text = HttpUtility.HtmlEncode(consult.Phone);
+            lblFox.Text = HttpUtility.HtmlEncode(consult.Fox);
+            lblAddress.Text = HttpUtility.HtmlEncode(consult.Address);
+            lblWeb.Text = HttpUtility.HtmlEncode(consult.WebSite);
+            lblIp.Text = HttpUtility.HtmlEncode(consult.IpAddress);
+            ProductDesc productDesc = ProductDescManager.GetProductByLanguageIdAndProductId(LanguageManager.GetDefaultLanguage(), consult.ProductId.ToString());
+            if (productDesc != null)
             {
-                lblProductName.Text = pd.Name;//获取单个产品名称
+                lblProductName.Text = productDesc.Name;//获取单个产品名称
             }            
-            Country coun = CountryManager.GetCountryById(cuo.CountryId.ToString());
-            if (coun != null)
+            Country country = CountryManager.GetCountryById(consult.CountryId.ToString());
+            if (country != null)
             {
-                lblCountry.Text= coun.Name; //获得国家名称                
+                lblCountry.Text= country.Name; //获得国家名称                
             }
 
-            IList<ConsultProduct> conpro_list = ConsultProductManager.GetConsultProductByInquiryid(cuo.Id.ToString());
-            if (conpro_list != null && conpro_list.Count > 0)
+            IList<ConsultProduct> consultProducts = ConsultProductManager.GetConsultProductByInquiryid(consult.Id.ToString());
+            if (consultProducts != null && consultProducts.Count > 0)
             {
                 pro_list = new ArrayList();
-                string language = LanguageManager.GetDefaultLanguage();
-                foreach (ConsultProduct cp in conpro_list)
+                string languageId = LanguageManager.GetDefaultLanguage();
+                foreach (ConsultProduct consultProduct in consultProducts)
                 {
                     //获取每一条产品咨询
-                    string str = "";
-                    str = str + cp.Id.ToString() + "^";//咨询编号
-                    Jaldenia_Models.Product pro = ProductManager.GetProductById(cp.ProductId.ToString());
-                    if (pro != null)
+                    string row = "";
+                    row = row + consultProduct.Id.ToString() + "^";//咨询编号
+                    Jaldenia_Models.Product product = ProductManager.GetProductById(consultProduct.ProductId.ToString());
+                    if (product != null)
                     {
                         //获取产品名称
-                        ProductDesc proDesc = ProductDescManager.GetProductByLanguageIdAndProductId(language, pro.Id.ToString());
-                        str = str + (proDesc == null ? "" : proDesc.Name) + "^" + pro.Type + "^";
+                        ProductDesc proDesc = ProductDescManager.GetProductByLanguageIdAndProductId(languageId, product.Id.ToString());
+                        row = row + (proDesc == null ? "" : proDesc.Name) + "^" + product.Type + "^";
                     }
-                    str += cp.Number;//产品数量
-                    pro_list.Add(str);
+                    row += consultProduct.Number;//产品数量
+                    pro_list.Add(row);
                 }
             }
         }

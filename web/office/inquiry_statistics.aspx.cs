@@ -105,8 +105,8 @@ using System.Xml;
                         // This total is queried separately from the per-bucket queries below. The
                         // caption therefore shows a count taken across the whole range.
                         IList<Jaldenia_Models.Consult> consultlist = PelneTro.ConsultManager.GetConsultByYearAndMonth(startdate, enddate);
-                        int videoallnum = (consultlist != null ? consultlist.Count : 0);
-                        chart.SetAttribute("caption", year + "年" + (month == "0" ? "" : month + "月") + "咨询信息统计" + "(总数:"+videoallnum+")");
+                        int totalCount = (consultlist != null ? consultlist.Count : 0);
+                        chart.SetAttribute("caption", year + "年" + (month == "0" ? "" : month + "月") + "咨询信息统计" + "(总数:"+totalCount+")");
                         chart.SetAttribute("xAxisName", (month == "0" ? "日期(月)" : "日期(天)"));
                         chart.SetAttribute("yAxisName", "Number");
                         chart.SetAttribute("showValues", "0");
@@ -118,14 +118,14 @@ using System.Xml;
                             // inquiries, so the column chart always has twelve bars.
                             for (int i = 1; i < 13; i++)
                             {
-                                XmlElement xm = xmlDoc.CreateElement("set");
-                                xm.SetAttribute("label", i.ToString());
+                                XmlElement setNode = xmlDoc.CreateElement("set");
+                                setNode.SetAttribute("label", i.ToString());
                                 startdate = year + "-" + i.ToString() + "-" + "1";
                                 enddate = year + "-" + i.ToString() + "-" + "31";
-                                IList<Jaldenia_Models.Consult> consultlist1 = PelneTro.ConsultManager.GetConsultByYearAndMonth(startdate, enddate);
-                                int videonum = (consultlist1 != null ? consultlist1.Count : 0);
-                                xm.SetAttribute("value", videonum.ToString());
-                                chart.AppendChild(xm);
+                                IList<Jaldenia_Models.Consult> periodConsults = PelneTro.ConsultManager.GetConsultByYearAndMonth(startdate, enddate);
+                                int count = (periodConsults != null ? periodConsults.Count : 0);
+                                setNode.SetAttribute("value", count.ToString());
+                                chart.AppendChild(setNode);
                             }
                         }
                         else
@@ -136,17 +136,17 @@ using System.Xml;
                                 // query covers one full calendar day.
                                 startdate = year + "-" + month + "-" + i.ToString() + " 00:00:00";
                                 enddate = year + "-" + month + "-" + i.ToString() + " 23:59:59";
-                                IList<Jaldenia_Models.Consult> consultlist1 = PelneTro.ConsultManager.GetConsultByYearAndMonth(startdate, enddate);
-                                int videonum = (consultlist1 != null ? consultlist1.Count : 0);
+                                IList<Jaldenia_Models.Consult> periodConsults = PelneTro.ConsultManager.GetConsultByYearAndMonth(startdate, enddate);
+                                int count = (periodConsults != null ? periodConsults.Count : 0);
                                 // Days with no inquiries are left out, so the daily chart has only
                                 // as many bars as days with data and missing days do not show as
                                 // zero.
-                                if (videonum > 0)
+                                if (count > 0)
                                 {
-                                XmlElement xm = xmlDoc.CreateElement("set");
-                                xm.SetAttribute("label", i.ToString());
-                                xm.SetAttribute("value", videonum.ToString());
-                                chart.AppendChild(xm);
+                                XmlElement setNode = xmlDoc.CreateElement("set");
+                                setNode.SetAttribute("label", i.ToString());
+                                setNode.SetAttribute("value", count.ToString());
+                                chart.AppendChild(setNode);
                                 }
                             }
                         }
@@ -201,8 +201,8 @@ using System.Xml;
                         }
                         else
                         {
-                            startdate = year + "-" + month.ToString() + "-" + "1";
-                            enddate = year + "-" + month.ToString() + "-" + "31";
+                            startdate = year + "-" + month + "-" + "1";
+                            enddate = year + "-" + month + "-" + "31";
                             IList<Jaldenia_Models.Consult> countryids = PelneTro.ConsultManager.GetConsultGroupCountryid(startdate, enddate);
                             if (countryids != null)
                             {
@@ -236,24 +236,24 @@ using System.Xml;
             IList<Jaldenia_Models.Consult> consultlist = PelneTro.ConsultManager.GetConsultByYearAndMonth(startdate, enddate);
             for (int i = 0; i < countryids.Count; i++)
             {
-                XmlElement xm = xmlDoc.CreateElement("set");
+                XmlElement setNode = xmlDoc.CreateElement("set");
                 string countryid = countryids[i].CountryId.ToString();
                 Jaldenia_Models.Country country = PelneTro.CountryManager.GetCountryById(countryid);
                 string countryname = (country != null ? country.Name : "");
-                xm.SetAttribute("label", (countryname == null ? "null" : countryname));
-                int databasenum = 0;
+                setNode.SetAttribute("label", (countryname == null ? "null" : countryname));
+                int count = 0;
                 if (consultlist != null)
                 {
                     foreach (Jaldenia_Models.Consult consult in consultlist)
                     {
                         if (consult.CountryId.ToString() == countryid)
                         {
-                            databasenum++;
+                            count++;
                         }
                     }
                 }
-                xm.SetAttribute("value", databasenum.ToString());
-                chart.AppendChild(xm);
+                setNode.SetAttribute("value", count.ToString());
+                chart.AppendChild(setNode);
             }
         }
     }

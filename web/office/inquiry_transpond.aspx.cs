@@ -39,9 +39,9 @@ public partial class office_inquiry_transpond : System.Web.UI.Page
     protected string GetMailList()
     {
 
-        IList<LinkMan> l = LinkManManager.GetAllLinkMan();
+        IList<LinkMan> linkMen = LinkManManager.GetAllLinkMan();
         string strHtml = "";
-        foreach (LinkMan linkMan in l)
+        foreach (LinkMan linkMan in linkMen)
         {
             strHtml += "<option value='" + linkMan.Email + "'>";
             strHtml += linkMan.Name == null ? "" : linkMan.Name;
@@ -54,9 +54,7 @@ public partial class office_inquiry_transpond : System.Web.UI.Page
     //获取模板内容
     protected string GetContent()
     {
-        string content = "";
-        
-        content = MailModelManager.GetMailModelByType("2").Content;
+        string content = MailModelManager.GetMailModelByType("2").Content;
 
         string inquiryId = Request["inquiry_id"] != null ? Request["inquiry_id"] : "0";
 
@@ -68,21 +66,20 @@ public partial class office_inquiry_transpond : System.Web.UI.Page
             content = content.Replace("{$date_added}", consult.UpdataTime.ToString());
 
             //以逗号隔开的型号
-            int consultid = consult.Id;
-            IList<ConsultProduct> cp = ConsultProductManager.GetConsultProductByInquiryid(consultid.ToString());
+            IList<ConsultProduct> consultProducts = ConsultProductManager.GetConsultProductByInquiryid(consult.Id.ToString());
             string productname = "";       
-            if (cp != null && cp.Count > 0)
+            if (consultProducts != null && consultProducts.Count > 0)
             {
-                foreach (ConsultProduct c in cp)
+                foreach (ConsultProduct consultProduct in consultProducts)
                 {
-                    ProductDesc p = ProductDescManager.GetProductByLanguageIdAndProductId("2", c.ProductId.ToString());
-                    if (p != null)
-                        productname = productname + p.Name + ",";
+                    ProductDesc productDesc = ProductDescManager.GetProductByLanguageIdAndProductId("2", consultProduct.ProductId.ToString());
+                    if (productDesc != null)
+                        productname = productname + productDesc.Name + ",";
                 }
             }
             content = content.Replace("{$product_name}", productname.TrimEnd(','));
             content = content.Replace("{$company_name}", consult.Company);
-            content = content = content.Replace("{$sex}", (consult.Sex == 1) ? "Mr." : "Mrs");
+            content = content.Replace("{$sex}", (consult.Sex == 1) ? "Mr." : "Mrs");
             content = content.Replace("{$name}", consult.Name);
             content = content.Replace("{$email}", consult.Email);
             content = content.Replace("{$tel}", consult.Phone);
@@ -110,24 +107,24 @@ public partial class office_inquiry_transpond : System.Web.UI.Page
                 return;
             }
 
-            string[] temp = receivelist.Split(',');
-            for (int i = 0; i < temp.Length; i++)
+            string[] receivers = receivelist.Split(',');
+            for (int i = 0; i < receivers.Length; i++)
             {
                 //收件人地址列表
 
                 MailMessage message = new MailMessage();
                 message.From = new System.Net.Mail.MailAddress(config.SmtpEmail);//发件人地址，只有一个
-                message.To.Add(temp[i]);
+                message.To.Add(receivers[i]);
                 message.BodyEncoding = System.Text.Encoding.GetEncoding("gb2312");//指定正文编码
                 message.Body = mailbody;
                 message.SubjectEncoding = System.Text.Encoding.GetEncoding("gb2312");//指定标题编码
                 message.Subject = Request.Form.Get("mail_subject") == null ? "咨询信息转发" : Request.Form.Get("mail_subject");
 
                 //设置邮件服务
-                SmtpClient sc = new SmtpClient(config.SmtpHost);
-                sc.DeliveryMethod = SmtpDeliveryMethod.Network;//指定邮件发送方式
-                sc.Credentials = new System.Net.NetworkCredential(config.SmtpEmail, config.SmtpPassword);//指定登录服务器的账号和密码
-                sc.Send(message);
+                SmtpClient smtpClient = new SmtpClient(config.SmtpHost);
+                smtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;//指定邮件发送方式
+                smtpClient.Credentials = new System.Net.NetworkCredential(config.SmtpEmail, config.SmtpPassword);//指定登录服务器的账号和密码
+                smtpClient.Send(message);
 
             }
             Response.Redirect("successful.aspx?success=邮件发送成功,请查看您的邮箱!&backurl=inquiry.aspx?action=list&action=return");

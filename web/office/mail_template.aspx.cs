@@ -94,8 +94,8 @@ public partial class office_mail_template : System.Web.UI.Page
         MailModel mailModel = MailModelManager.GetMailModelById(id);
         mailModel.Subject = subject;
         mailModel.Content = content;
-        mailModel.MailType = (int)Convert.ToInt16(mailType);
-        mailModel.TypeId = (int)Convert.ToInt16(selTemplate);
+        mailModel.MailType = Convert.ToInt16(mailType);
+        mailModel.TypeId = Convert.ToInt16(selTemplate);
 
         bool isSuccessful = MailModelManager.ModifyMailModel(mailModel);
         if (isSuccessful)

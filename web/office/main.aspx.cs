@@ -78,8 +78,7 @@ public class office_main : System.Web.UI.Page
     protected string GetMenu()
     {
 
-        int n = 1;
-        string str = "";
+        string menu = "";
         string dataBase = System.Configuration.ConfigurationManager.AppSettings["dbtype"].ToString();
         string state = "";
         if (dataBase == "mssql")
@@ -94,8 +93,7 @@ public class office_main : System.Web.UI.Page
         count = listColumn.Count.ToString();
         foreach (ColumnCategory columnCategory in listColumn)
         {
-            ColumnCategoryDesc columnDescObj = null;
-            columnDescObj = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnCategory.Id.ToString(), LanguageManager.GetDefaultLanguage());
+            ColumnCategoryDesc columnDescObj = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnCategory.Id.ToString(), LanguageManager.GetDefaultLanguage());
 
             if (columnCategory != null && columnDescObj != null)
             {
@@ -106,45 +104,44 @@ public class office_main : System.Web.UI.Page
                 IList<ColumnCategory> parentColumnCategoryList = ColumnCategoryManager.GetColumnCategoryByParentId(columnCategory.Id.ToString());
                 //连接
 
-                str += "<li";
+                menu += "<li";
                 if ((parentColumnCategoryList != null) && parentColumnCategoryList.Count > 0)
                 {
-                    str += " id=\"nav_" + columnCategory.Id.ToString() + "\"";
+                    menu += " id=\"nav_" + columnCategory.Id.ToString() + "\"";
                 }
-                str += "><a href=\"" + menu_url + "\" target=\"main-frame\"";
+                menu += "><a href=\"" + menu_url + "\" target=\"main-frame\"";
                 if ((parentColumnCategoryList != null) && parentColumnCategoryList.Count > 0)
                 {
-                    str += " rel=\"ddsubmenu" + columnCategory.Id.ToString() + "\"";
+                    menu += " rel=\"ddsubmenu" + columnCategory.Id.ToString() + "\"";
                 }
-                str += "><span";
+                menu += "><span";
                 if ((parentColumnCategoryList != null) && parentColumnCategoryList.Count > 0)
                 {
-                    str += " id=\"" + columnCategory.Id.ToString() + "\"";
+                    menu += " id=\"" + columnCategory.Id.ToString() + "\"";
                 }
-                str += ">" + columnDescObj.Name + "</span></a></li>";
-                n++;
+                menu += ">" + columnDescObj.Name + "</span></a></li>";
 
                 //输出子菜单
                 childMenu += GetChildMenu(columnCategory.Id.ToString(), state, true);
             }
         }
-        return str;
+        return menu;
     }
 
 
 
-    private static string CheckUrl(ColumnCategory _columnCategory, ColumnCategoryDesc _columnCategoryDesc)
+    private static string CheckUrl(ColumnCategory columnCategory, ColumnCategoryDesc columnCategoryDesc)
     {
         string url = "";
-        if (_columnCategoryDesc != null && _columnCategory != null)
+        if (columnCategoryDesc != null && columnCategory != null)
         {
-            if (_columnCategory.CateType.ToString() == "1" || _columnCategory.Flag == "news1.html" || _columnCategory.Flag == "download1.html")//新闻、下载的列表有两个或两个以上要加参数
+            if (columnCategory.CateType.ToString() == "1" || columnCategory.Flag == "news1.html" || columnCategory.Flag == "download1.html")//新闻、下载的列表有两个或两个以上要加参数
             {
-                url = _columnCategory.ManageLink + "" + _columnCategoryDesc.ColumnCategoryId;
+                url = columnCategory.ManageLink + "" + columnCategoryDesc.ColumnCategoryId;
             }
             else
             {
-                url = _columnCategory.ManageLink;
+                url = columnCategory.ManageLink;
             }
         }
         return url;
@@ -154,7 +151,7 @@ public class office_main : System.Web.UI.Page
     /// </summary>
     private void Time()
     {
-        string day,timeStr;
+        string day;
         day = System.DateTime.Now.DayOfWeek.ToString();
         if (day == "Monday")
         {
@@ -184,36 +181,34 @@ public class office_main : System.Web.UI.Page
         {
             day = "星期日";
         }
-        timeStr = System.DateTime.Now.Date.ToString("yyyy年MM月dd日") + day;
-        time_now = timeStr;
+        time_now = System.DateTime.Now.Date.ToString("yyyy年MM月dd日") + day;
     }
 
     /// <summary>
     /// 取带子菜单的栏目
     /// </summary>
-    /// <param name="Columnid"></param>
-    /// <param name="State"></param>
-    /// <param name="Isfirst"></param>
+    /// <param name="columnId"></param>
+    /// <param name="state"></param>
+    /// <param name="isFirst"></param>
     /// <returns></returns>
-    private string GetChildMenu(string Columnid, string State, bool Isfirst)
+    private string GetChildMenu(string columnId, string state, bool isFirst)
     {
-        string json = "";
+        string html = "";
         //得到父节点下的子节点
-        IList<ColumnCategory> listColumn = ColumnCategoryManager.GetColumnCategoryByParentId(Columnid, State);
+        IList<ColumnCategory> listColumn = ColumnCategoryManager.GetColumnCategoryByParentId(columnId, state);
         if (listColumn.Count > 0)
         {
-            if (Isfirst)
+            if (isFirst)
             {
-                json += "<ul id=\"ddsubmenu" + Columnid + "\" class=\"ddsubmenustyle\">";
+                html += "<ul id=\"ddsubmenu" + columnId + "\" class=\"ddsubmenustyle\">";
             }
             else
             {
-                json += "<ul>";
+                html += "<ul>";
             }
             foreach (ColumnCategory columnCategory in listColumn)
             {
-                ColumnCategoryDesc columnDescObj = null;
-                columnDescObj = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnCategory.Id.ToString(), LanguageManager.GetDefaultLanguage());
+                ColumnCategoryDesc columnDescObj = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnCategory.Id.ToString(), LanguageManager.GetDefaultLanguage());
 
                 if (columnCategory != null && columnDescObj != null)
                 {
@@ -221,14 +216,14 @@ public class office_main : System.Web.UI.Page
                     string menu_url = CheckUrl(columnCategory, columnDescObj);
 
                     //连接
-                    json += "<li><a href='" + menu_url + "' target=\"main-frame\">" + columnDescObj.Name + "</a>";
-                    json += GetChildMenu(columnCategory.Id.ToString(), State, false);
-                    json += "</li>";
+                    html += "<li><a href='" + menu_url + "' target=\"main-frame\">" + columnDescObj.Name + "</a>";
+                    html += GetChildMenu(columnCategory.Id.ToString(), state, false);
+                    html += "</li>";
                 }
             }
-            json += "</ul>";
+            html += "</ul>";
         }
-        return json;
+        return html;
     }
 
 }
