@@ -54,7 +54,7 @@ public partial class office_backindex : System.Web.UI.Page
 
     protected string LoadContent()
     {
-        string strContent = @"<div class=""BodyRight""><div class=""RightTop""><table width=""100%"" border=""0"" cellspacing=""0"" cellpadding=""0""><tr><td width=""100%"" height=""44"" class=""welcome"">
+        return @"<div class=""BodyRight""><div class=""RightTop""><table width=""100%"" border=""0"" cellspacing=""0"" cellpadding=""0""><tr><td width=""100%"" height=""44"" class=""welcome"">
             <table border=""0"" cellspacing=""0"" cellpadding=""0""><tr><td style=""padding-left:20px;""><table border=""0"" cellspacing=""0"" cellpadding=""0"" class=""RightTop""><tr><td><h1 style=""float:left;"">"
                       + Request.Cookies["username"].Value + @"</h1><span id=""date"" style=""float:left;margin-top:1px;font-size:14px;""></span><span style=""float:left;font-size:14px;padding-right:50px;"">&nbsp;" + nowTime + @"</span>系统更新日期：2011年2月20日</td></tr>
             </table>
@@ -154,7 +154,6 @@ public partial class office_backindex : System.Web.UI.Page
                               </div></tr></table>
 	</td></tr>
 	</table></div></div>";
-        return strContent;
     }
 
     /// <summary>

@@ -182,11 +182,10 @@ public partial class office_channel_category_edit : System.Web.UI.Page
     private string GetCateType(string languageImage, string id, string languageId, string selectedId)
     {
         //---------------------------------|顶级栏目|---------------------------------
-        string cateType = "<tr class=\"secondalt\"><td style=\"padding-left:10px;\"><img src=\"" + "../language/" + languageImage
+        return "<tr class=\"secondalt\"><td style=\"padding-left:10px;\"><img src=\"" + "../language/" + languageImage
                                 + "\" /><span>上级栏目</span><a href=\"#\" title=\"暂不支持三级栏目\" style=\"margin-left:5px;\" ><img src=\"images/help/help.gif\" border=\"0\" alt=\"\"/></a></td><td style=\"padding-top:3px;padding-bottom:3px;\">"
                                + "<select name=\"category_" + id + "\" id=\"category_" + id + "\" onChange=\"changecategory(this)\">"
                                + GetSelect(languageId, selectedId, "0", 1) + "</select></td></tr>";
-        return cateType;
     }
 
     /// <summary>
