@@ -65,7 +65,7 @@ public partial class office_brand_edit : System.Web.UI.Page
                 title = "编辑品牌";
                 action = "update";
                 but = "编辑";
-                product_brand_id = Request["product_brand_id"] != null ? Request["product_brand_id"].ToString() : "0";
+                product_brand_id = Request["product_brand_id"] != null ? Request["product_brand_id"] : "0";
             }
         }
     }
@@ -75,7 +75,7 @@ public partial class office_brand_edit : System.Web.UI.Page
     /// <returns></returns>
     public ProductBrand GetProductBrand()
     {
-        string bid = Request["product_brand_id"] != null ? Request["product_brand_id"].ToString() : "0";
+        string bid = Request["product_brand_id"] != null ? Request["product_brand_id"] : "0";
         return ProductBrandManager.GetProductById(bid);
     }
 
@@ -104,10 +104,10 @@ public partial class office_brand_edit : System.Web.UI.Page
     public void AddBrand()
     {
         string logo = "";
-        HttpPostedFile logoObj = Request.Files.Get("logo");
-        if (logoObj.FileName != "")
+        HttpPostedFile logoFile = Request.Files.Get("logo");
+        if (logoFile.FileName != "")
         {
-            logo = Common.ImageUpload(logoObj, Server.MapPath("~") + "/", "upload/photo/");
+            logo = Common.ImageUpload(logoFile, Server.MapPath("~") + "/", "upload/photo/");
         }
         ProductBrand brand = ProductBrandManager.AddProductBrand(logo);
         bool saveResult = false;
@@ -120,7 +120,7 @@ public partial class office_brand_edit : System.Web.UI.Page
                 desc = new ProductBrandDesc();
                 desc.LanguageId = language.Id;
                 desc.BrandId = brand.Id;
-                desc.Name = Request["brandName_" + language.Id.ToString()] != null ? Request["brandName_" + language.Id.ToString()].ToString() : "";
+                desc.Name = Request["brandName_" + language.Id.ToString()] != null ? Request["brandName_" + language.Id.ToString()] : "";
                 desc.OrderNumber = Request["sortOrder"] == null ? 99 : Convert.ToInt16(Request["sortOrder"]);
                 saveResult = ProductBrandDescManager.AddProductBrandDesc(desc);
             }
@@ -141,11 +141,11 @@ public partial class office_brand_edit : System.Web.UI.Page
     /// </summary>
     public void Modify()
     {
-        string bid = Request["product_brand_id"] != null ? Request["product_brand_id"].ToString() : "0";
+        string bid = Request["product_brand_id"] != null ? Request["product_brand_id"] : "0";
         string logo = Request.Form.Get("brand_logo") == null ? "" : Request.Form.Get("brand_logo");
         ///删除图片
-        string bDelPhoto = Request.Form.Get("delimg");
-        if (bDelPhoto == "1")
+        string deletePhoto = Request.Form.Get("delimg");
+        if (deletePhoto == "1")
         {
             string logoPath = Path.GetFullPath(Server.MapPath("~") + "\\" + logo);
             if (File.Exists(logoPath) && Common.IsInsideFolder(logoPath, Server.MapPath("~/upload/photo/")))
@@ -154,10 +154,10 @@ public partial class office_brand_edit : System.Web.UI.Page
             }
             logo = "";
         }
-        HttpPostedFile logoObj = Request.Files.Get("logo");
-        if (logoObj.FileName != "")
+        HttpPostedFile logoFile = Request.Files.Get("logo");
+        if (logoFile.FileName != "")
         {
-            logo = Common.ImageUpload(logoObj, Server.MapPath("~") + "/", "upload/photo/");
+            logo = Common.ImageUpload(logoFile, Server.MapPath("~") + "/", "upload/photo/");
         }
         bool editResult = ProductBrandManager.ModifyProductBrand(logo, Convert.ToInt16(bid));
         bool saveResult = false;
@@ -170,7 +170,7 @@ public partial class office_brand_edit : System.Web.UI.Page
                 desc = ProductBrandDescManager.GetBrandDescByBidAndLanguageId(bid,language.Id.ToString());
                 desc.LanguageId = language.Id;
                 desc.BrandId = Convert.ToInt16(bid);
-                desc.Name = Request["brandName_" + language.Id.ToString()] != null ? Request["brandName_" + language.Id.ToString()].ToString() : "";
+                desc.Name = Request["brandName_" + language.Id.ToString()] != null ? Request["brandName_" + language.Id.ToString()] : "";
                 desc.OrderNumber = Request["sortOrder"] == null ? 99 : Convert.ToInt16(Request["sortOrder"]);
                 saveResult = ProductBrandDescManager.ModifyProductBrandDesc(desc);
             }

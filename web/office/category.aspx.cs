@@ -80,7 +80,7 @@ public partial class office_category : System.Web.UI.Page
         int category_id = Request["category_id"] == null ? 0 : Convert.ToInt16(Request["category_id"]);
         if (Request["action"] != null && Request["action"] == "onekey")
         {
-            string id = Request["id"] != null ? ToIdList(Request["id"].ToString()) : "0";
+            string id = Request["id"] != null ? ToIdList(Request["id"]) : "0";
             listCategory = CategoryManager.GetCategoryByIds(id);
             return;
         }
@@ -119,10 +119,10 @@ public partial class office_category : System.Web.UI.Page
     {
         bool allResult = false;//标识三种删除的最终结果
         //1.删除该栏目
-        bool moduleResult = CategoryManager.DeleteCategory(categoryId);
+        bool categoryResult = CategoryManager.DeleteCategory(categoryId);
         //2.删除该栏目下分类描述
-        bool moduleDescResult = CategoryDescManager.DeleteCategoryDesc(categoryId.ToString());
-        if (moduleResult && moduleDescResult)
+        bool categoryDescResult = CategoryDescManager.DeleteCategoryDesc(categoryId.ToString());
+        if (categoryResult && categoryDescResult)
         {
             allResult = true;
         }
@@ -161,8 +161,8 @@ public partial class office_category : System.Web.UI.Page
     /// </summary>
     private void ModifyState()
     {
-        string id = Request["category_id"] != null ? Request["category_id"].ToString() : "0";
-        string state = Request["state"] != null ? Request["state"].ToString() : "0";
+        string id = Request["category_id"] != null ? Request["category_id"] : "0";
+        string state = Request["state"] != null ? Request["state"] : "0";
         Category category = CategoryManager.GetCategroyById(id);
         category.State = Convert.ToBoolean(Convert.ToInt16(state));
         if (CategoryManager.ModifyCategory(category))
@@ -181,7 +181,7 @@ public partial class office_category : System.Web.UI.Page
         string categoryIds = Request.Form.Get("categoryids");
         string idStr = "";
         string[] categoryId;
-        string category_id;
+        string sortValue;
         string[] sortOrder;
         IList<Language> listLanguage;
         CategoryDesc categoryDesc;
@@ -192,10 +192,10 @@ public partial class office_category : System.Web.UI.Page
             {
                 if ((idStr + ",").IndexOf("," + categoryId[i] + ",") < 0)
                 {
-                    category_id = Request.Form.Get("sortOrder[" + categoryId[i] + "]");
-                    if (!string.IsNullOrEmpty(category_id))
+                    sortValue = Request.Form.Get("sortOrder[" + categoryId[i] + "]");
+                    if (!string.IsNullOrEmpty(sortValue))
                     {
-                        sortOrder = category_id.Split(',');
+                        sortOrder = sortValue.Split(',');
                         listLanguage = LanguageManager.GetLanguageByState("1");
 
                         foreach (Language l in listLanguage)

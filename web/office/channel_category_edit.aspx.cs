@@ -44,7 +44,7 @@ public partial class office_channel_category_edit : System.Web.UI.Page
                 if ((Request["action"] == "insert") || (Request["action"] == "update"))
                 {
                     ///添加和修改成一块
-                    AddAndModify(Request["action"].ToString());
+                    AddAndModify(Request["action"]);
                 }
             }
             ///写入操作文本js
@@ -91,22 +91,22 @@ public partial class office_channel_category_edit : System.Web.UI.Page
         ///获取对应栏目语言版的ColumnCategoryDesc对象
         ColumnCategoryDesc desc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnid == "" ? "0" : columnid, language.Id.ToString());
         ///获取ColumnCategory对象
-        ColumnCategory pColumnCategory = ColumnCategoryManager.GetColumnCategoryByID(Convert.ToInt16(columnid == "" ? "0" : columnid));
+        ColumnCategory columnCategory = ColumnCategoryManager.GetColumnCategoryByID(Convert.ToInt16(columnid == "" ? "0" : columnid));
         ///栏目类型HTML代码
         string cateType = "";
         temp = desc != null ? temp.Replace("{$value$}", desc.Name == null ? "" : HttpUtility.HtmlEncode(desc.Name)) : temp.Replace("{$value$}", "");
-        if (pColumnCategory != null)
+        if (columnCategory != null)
         {
-            if (pColumnCategory.CateType != 0)
+            if (columnCategory.CateType != 0)
             {
-                temp = temp.Replace("{$select$}", GetCateType(language.Directory + "/" + language.Image, language.Id.ToString(), language.Id.ToString(), pColumnCategory.ParentId.ToString()));
-                cateType = GetRadio(pColumnCategory);
+                temp = temp.Replace("{$select$}", GetCateType(language.Directory + "/" + language.Image, language.Id.ToString(), language.Id.ToString(), columnCategory.ParentId.ToString()));
+                cateType = GetRadio(columnCategory);
                 temp = language._Default ? temp.Replace("{$radio$}", cateType) : temp.Replace("{$radio$}", "");
             }
             else
             {
-                temp = temp.Replace("{$select$}", "<input type=\"hidden\" name=\"category_" + language.Id.ToString() + "\" value=\"" + pColumnCategory.ParentId.ToString() + "\" />");
-                cateType = "<input type=\"hidden\" name=\"manage_link\" value=\"" + pColumnCategory.ManageLink.ToString() + "\" />";
+                temp = temp.Replace("{$select$}", "<input type=\"hidden\" name=\"category_" + language.Id.ToString() + "\" value=\"" + columnCategory.ParentId.ToString() + "\" />");
+                cateType = "<input type=\"hidden\" name=\"manage_link\" value=\"" + columnCategory.ManageLink.ToString() + "\" />";
                 temp = language._Default ? temp.Replace("{$radio$}", cateType) : temp.Replace("{$radio$}", "");
             }
         }
@@ -182,11 +182,10 @@ public partial class office_channel_category_edit : System.Web.UI.Page
     private string GetCateType(string languageImage, string id, string languageId, string selectedId)
     {
         //---------------------------------|顶级栏目|---------------------------------
-        string cateType = "<tr class=\"secondalt\"><td style=\"padding-left:10px;\"><img src=\"" + "../language/" + languageImage
+        return "<tr class=\"secondalt\"><td style=\"padding-left:10px;\"><img src=\"" + "../language/" + languageImage
                                 + "\" /><span>上级栏目</span><a href=\"#\" title=\"暂不支持三级栏目\" style=\"margin-left:5px;\" ><img src=\"images/help/help.gif\" border=\"0\" alt=\"\"/></a></td><td style=\"padding-top:3px;padding-bottom:3px;\">"
                                + "<select name=\"category_" + id + "\" id=\"category_" + id + "\" onChange=\"changecategory(this)\">"
                                + GetSelect(languageId, selectedId, "0", 1) + "</select></td></tr>";
-        return cateType;
     }
 
     /// <summary>
@@ -237,7 +236,7 @@ public partial class office_channel_category_edit : System.Web.UI.Page
         {
             //循环是为了判断只要有一个值不为空就可以了
             CheckName(languages, columnid);
-            bool successAddAndModyfy = false;
+            bool successAddAndModify = false;
             ColumnCategory column = null;
             if (action == "insert")
             {
@@ -245,14 +244,14 @@ public partial class office_channel_category_edit : System.Web.UI.Page
                 AddAndModifyCategory(languages, column);
                 column.State = true;
                 column.CateType = 1;
-                successAddAndModyfy = ColumnCategoryManager.AddColumnCategory(column);
+                successAddAndModify = ColumnCategoryManager.AddColumnCategory(column);
 
             }
             else if (action == "update")
             {
                 column = ColumnCategoryManager.GetColumnCategoryByID(Convert.ToInt16(columnid));
                 AddAndModifyCategory(languages, column);
-                successAddAndModyfy = ColumnCategoryManager.ModifyColumnCategory(column);
+                successAddAndModify = ColumnCategoryManager.ModifyColumnCategory(column);
             }
             bool isSuccess = false;
             int lastId = 1;
@@ -273,7 +272,7 @@ public partial class office_channel_category_edit : System.Web.UI.Page
                 {
                     if (Request["categoryName_" + language.Id.ToString()] != "")
                     {
-                        category = Request["categoryName_" + language.Id.ToString()].ToString();
+                        category = Request["categoryName_" + language.Id.ToString()];
                     }
                 }
                 ColumnCategoryDesc desc = null;
@@ -305,7 +304,7 @@ public partial class office_channel_category_edit : System.Web.UI.Page
                     isSuccess = ColumnCategoryDescManager.ModifyColumnCategoryDesc(desc);
                 }
             }
-            if (successAddAndModyfy)
+            if (successAddAndModify)
             {/////添加 或修改  是否成功
                 if (isSuccess)
                 {
@@ -324,10 +323,10 @@ public partial class office_channel_category_edit : System.Web.UI.Page
                         isModifyStaticPage = true;
                     }
                     /////    压缩配置文件
-                    bool isGZip = WebConfig.ModiyfConfig();
+                    bool isConfigUpdated = WebConfig.ModiyfConfig();
                     if (isModifyStaticPage)
                     {/////静态化操作成功
-                        if (isGZip)
+                        if (isConfigUpdated)
                         {
                             if (action == "insert")
                             {
@@ -353,9 +352,9 @@ public partial class office_channel_category_edit : System.Web.UI.Page
     private void AddAndModifyCategory(IList<Language> languages, ColumnCategory category)
     {
         /////上级栏目
-        string parentID = Request["category_" + languages[0].Id.ToString()] != null ? Request["category_" + languages[0].Id.ToString()].ToString() : "";
+        string parentID = Request["category_" + languages[0].Id.ToString()] != null ? Request["category_" + languages[0].Id.ToString()] : "";
         ///栏目类型
-        string showType = Request["showtype"] != null ? Request["showtype"].ToString() : "0";
+        string showType = Request["showtype"] != null ? Request["showtype"] : "0";
         string manageLink = "";
         //0 文章列表 3图文列表 
         if (showType == "0" || showType == "3")
@@ -390,7 +389,7 @@ public partial class office_channel_category_edit : System.Web.UI.Page
             {
                 if (Request["categoryName_" + language.Id.ToString()] != "")
                 {
-                    string category = Request["categoryName_" + language.Id.ToString()].ToString();
+                    string category = Request["categoryName_" + language.Id.ToString()];
                     ColumnCategoryDesc desc = ColumnCategoryDescManager.GetColumnCategoryDescByName(category, cid);
                     if (desc != null)
                     {

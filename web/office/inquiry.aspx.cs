@@ -52,11 +52,11 @@ public partial class office_inquiry : System.Web.UI.Page
     {
         if (Request["page"] != null)
         {
-            this.ViewState["currentPage"] = Request["page"].ToString();
+            this.ViewState["currentPage"] = Request["page"];
         }
-        string condition = Request["condition"] != null ? Request["condition"].ToString() : "";
-        string select = Request.QueryString["searchtext"] == null ? "" : Request.QueryString["searchtext"];
-        System.Collections.Generic.IList<Consult> list = ConsultManager.GetCountConsult(condition, select);
+        string condition = Request["condition"] != null ? Request["condition"] : "";
+        string searchText = Request.QueryString["searchtext"] == null ? "" : Request.QueryString["searchtext"];
+        System.Collections.Generic.IList<Consult> list = ConsultManager.GetCountConsult(condition, searchText);
         if (list != null && list.Count > 0)
         {
             this.ViewState["countPage"] = list.Count;
@@ -70,12 +70,12 @@ public partial class office_inquiry : System.Web.UI.Page
         {
             this.ViewState["condition"] = "&condition=" + condition;
         }
-        if (select != "")
+        if (searchText != "")
         {
-            this.ViewState["condition"] = Condition + "&searchtext=" + HttpUtility.UrlEncode(select);
+            this.ViewState["condition"] = Condition + "&searchtext=" + HttpUtility.UrlEncode(searchText);
         }
 
-        System.Collections.Generic.IList<Consult> consultList = ConsultManager.GetConsultByPage(CurrentPage, RowPage, condition, select);
+        System.Collections.Generic.IList<Consult> consultList = ConsultManager.GetConsultByPage(CurrentPage, RowPage, condition, searchText);
 
         rptConsult.DataSourceID = null;
         rptConsult.DataSource = consultList;
@@ -261,7 +261,7 @@ public partial class office_inquiry : System.Web.UI.Page
 
     private void Delete()
     {        
-        string id = Request["inquiry_id"] != null ? Request["inquiry_id"].ToString() : "0";
+        string id = Request["inquiry_id"] != null ? Request["inquiry_id"] : "0";
         if (ConsultManager.DeleteConsult(Convert.ToInt16(id)))
         {
             Response.Redirect("successful.aspx?success=咨询信息删除成功!&backurl=inquiry.aspx?action=list&action=return");
