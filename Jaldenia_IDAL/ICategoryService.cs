@@ -14,7 +14,7 @@ namespace Jaldenia_IDAL
         int DeleteCategory(Category category);
         int DeleteCategory(int id);
         IList<Category> GetCategorysByParentId(string parentId);
-        Category GetCategroyById(string id);
+        Category GetCategoryById(string id);
         int ModifyCategory(string ids);
         IList<Category> GetCategorysByParentId(int parentId);
         int GetMaxId();

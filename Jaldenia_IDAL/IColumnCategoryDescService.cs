@@ -14,7 +14,7 @@ namespace Jaldenia_IDAL
         int DeleteColumnCategoryDesc(ColumnCategoryDesc columnCategoryDesc);
         int DeleteColumnCategoryDesc(int id);
         IList<ColumnCategoryDesc> GetColumnCategoryDesc(string columnCategoryIds, string languageId);
-        ColumnCategoryDesc GetColumnCateoryDescByColumnCategoryId(string columnCategoryId, string languageId);
+        ColumnCategoryDesc GetColumnCategoryDescByColumnCategoryId(string columnCategoryId, string languageId);
         string GetMaxOrderNumber();
         ColumnCategoryDesc GetColumnCategoryDescByName(string name, string columnCategoryId);
         int DeleteColumnCategoryDesc(string columnCategoryId);

@@ -14,7 +14,7 @@ namespace Jaldenia_IDAL
         int DeleteColumnCategoryInfDesc(ColumnCategoryInfDesc columnCategoryInfDesc);
         int DeleteColumnCategoryInfDesc(int id);
         int DeleteColumnCategoryInfDesc(string columnIds);
-        ColumnCategoryInfDesc GetColumnCategoryByLanguageIdAndInfId(string languageId, string infId);
+        ColumnCategoryInfDesc GetColumnCategoryInfDescByLanguageIdAndInfId(string languageId, string infId);
         IList<ColumnCategoryInfDesc> GetColumnCategoryInfDescBySearch(string title, string languageId);
         IList<ColumnCategoryInfDesc> GetColumnCategoryInfDescWithoutSeo();
         IList<ColumnCategoryInfDesc> GetColumnCategoryInfDescByInfIds(string infIds, int count, string languageId);

@@ -15,9 +15,9 @@ namespace Jaldenia_IDAL
         int DeleteColumnCategory(int id);
         IList<ColumnCategory> GetColumnCategoryByParentId(string parentId, string strWhere);
         ColumnCategory GetColumnCategoryByID(int id);
-        IList<ColumnCategory> GetColumnCagetoryByFlag();
+        IList<ColumnCategory> GetColumnCategoryByFlag();
         string GetMaxId();
-        ColumnCategory GetColumnCagetoryByFlag(string flag);
+        ColumnCategory GetColumnCategoryByFlag(string flag);
         string GetFlagById(string id);
         IList<ColumnCategory> GetColumnCategoryByParentId(string parentId);
         int DeleteColumnCategoryByPid(string pid);

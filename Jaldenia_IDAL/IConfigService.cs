@@ -9,7 +9,7 @@ namespace Jaldenia_IDAL
     {
         int AddConfig(Config config);
         int ModifyConfig(Config config);
-        int DeleteConfgi(int id);
+        int DeleteConfig(int id);
         Config GetConfig();
     }
 }

@@ -12,7 +12,7 @@ namespace Jaldenia_IDAL
         int ModifyConsult(Consult consult);
         int ModifyConsult(string productId, string theme, string content, string company, string name, int sex, string email, string phone, string fox, int countryId, string address, string website, string ipAddress, bool state, DateTime updataTime, int id);
         int DeleteConsult(int id);
-        IList<Consult> GetConsutByWhere(string strWhere);
+        IList<Consult> GetConsultByWhere(string strWhere);
         IList<Consult> GetConsultByPage(int currentPage, int rowPage, string condition, string searchtxt);
         IList<Consult> GetCountConsult(string condition, string searchtxt);
         Consult GetConsultById(string id);

@@ -7,7 +7,7 @@ namespace Jaldenia_IDAL
 {
     public interface IProductBrandService
     {
-        ProductBrand GetProductById(string id);
+        ProductBrand GetProductBrandById(string id);
         ProductBrand AddProductBrand(ProductBrand productBrand);
         ProductBrand AddProductBrand(string logo);
         int ModifyProductBrand(ProductBrand productBrand);

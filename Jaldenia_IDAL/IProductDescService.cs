@@ -15,7 +15,7 @@ namespace Jaldenia_IDAL
         IList<ProductDesc> GetProductDescByLanguageId(string languageId);
         IList<ProductDesc> GetProductDescByPage(string languageId, int pageRow, int currentPage, string name, string productIds, string order, string orderType);
         IList<ProductDesc> GetProductDescByWhere(string languageId, string name, string productIds, string order, string orderType);
-        ProductDesc GetProductByLanguageIdAndProductId(string languageId, string productId);
+        ProductDesc GetProductDescByLanguageIdAndProductId(string languageId, string productId);
         int DeleteProductDescByProductId(string productId);
         int DeleteProductDescAll(string productIds);
         int GetMaxOrderNumber();
@@ -23,6 +23,6 @@ namespace Jaldenia_IDAL
         IList<ProductDesc> GetProductDescByPagename(string pagename);
         IList<ProductDesc> GetProductDescByWords(string languageid, string words);
         IList<ProductDesc> GetProductDescByIdsAndLanguageId(string strWhere, string order, string order_value, string languageId, int count);
-        IList<ProductDesc> GetProductDescByIdsAndLanguageId(string strWhere, string order, string order_value, string languageId, int currentPage, int rowPge);
+        IList<ProductDesc> GetProductDescByIdsAndLanguageId(string strWhere, string order, string order_value, string languageId, int currentPage, int rowPage);
     }
 }

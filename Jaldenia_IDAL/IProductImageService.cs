@@ -17,7 +17,7 @@ namespace Jaldenia_IDAL
         int DeleteProductImageAll(string productIds);
         IList<ProductImage> GetProductImageByProductIdOrId(string productId, string id);
         ProductImage GetProductImageByProductIdAndId(string productId, string id);
-        int DeleteProductByProductAndId(string productId, string id);
+        int DeleteProductImageByProductAndId(string productId, string id);
         int CheckDefaultImage(string productId);
         int ModifyDefaultImage(string productId, string id);
         IList<ProductImage> GetPImageByProductId(string productIds);

@@ -14,7 +14,7 @@ namespace Jaldenia_IDAL
         bool Addcolumn();
         bool Addcompany();
         bool Addhomemeta();
-        bool Addsitting(string website);
+        bool Addsetting(string website);
         bool Addmail();
         bool Adddate();
         bool ConnTest(out string error);

@@ -13,7 +13,7 @@ namespace Jaldenia_IDAL
         int ModifyUsers(string loginName, string realName, string password, int userType, string phone, string email, string lastLoginTime, string ip, DateTime updataTime, int id);
         int DeleteUsers(int id);
         Users GetUserByNameAndPwd(string loginName, string password);
-        string GetPasswordByNameAdnEmail(string loginName, string email);
+        string GetPasswordByNameAndEmail(string loginName, string email);
         IList<Users> GetAllUsers();
         Users GetUsersById(string id);
         Users GetUserByName(string name);

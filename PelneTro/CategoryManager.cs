@@ -111,11 +111,9 @@ bool updateFlag, DateTime updataTime)
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
-        public static Category GetCategroyById(string id)
+        public static Category GetCategoryById(string id)
         {
-           // The method name keeps the spelling "Categroy". Callers must use it exactly as
-           // written.
-           return categoryService.GetCategroyById(id);
+           return categoryService.GetCategoryById(id);
         }
 
         /// <summary>

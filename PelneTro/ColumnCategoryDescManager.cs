@@ -47,8 +47,8 @@ namespace PelneTro
         public static IList<ColumnCategoryDesc> GetColumnCategoryDesc(string columnCategoryIds, string languageId)
         { return columnCategoryDescService.GetColumnCategoryDesc(columnCategoryIds, languageId); }
 
-        public static ColumnCategoryDesc GetColumnCateoryDescByColumnCategoryId(string columnCategoryId, string languageId)
-        { return columnCategoryDescService.GetColumnCateoryDescByColumnCategoryId(columnCategoryId, languageId); }
+        public static ColumnCategoryDesc GetColumnCategoryDescByColumnCategoryId(string columnCategoryId, string languageId)
+        { return columnCategoryDescService.GetColumnCategoryDescByColumnCategoryId(columnCategoryId, languageId); }
 
         /// <summary>
         /// The maximum order number comes back as a string, so callers parse it before doing

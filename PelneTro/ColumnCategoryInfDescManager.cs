@@ -105,11 +105,11 @@ namespace PelneTro
         /// <param name="languageId">语言Id</param>
         /// <param name="infId">信息Id</param>
         /// <returns>稿件分类描述数据对象实例</returns>
-        public static ColumnCategoryInfDesc GetColumnCategoryByLanguageIdAndInfId(string languageId, string infId)
+        public static ColumnCategoryInfDesc GetColumnCategoryInfDescByLanguageIdAndInfId(string languageId, string infId)
         {
             // Both Ids are strings here, while the field overloads above take languageId as an
             // int.
-            return columnCategoryInfDescService.GetColumnCategoryByLanguageIdAndInfId(languageId, infId);
+            return columnCategoryInfDescService.GetColumnCategoryInfDescByLanguageIdAndInfId(languageId, infId);
         }
 
         /// <summary>

@@ -135,9 +135,9 @@ bool updateFlag, DateTime updataTime)
         /// 获取栏目内容管理
         /// </summary>
         /// <returns></returns>
-        public static IList<ColumnCategory> GetColumnCagetoryByFlag()
+        public static IList<ColumnCategory> GetColumnCategoryByFlag()
         {
-            return columnCategoryService.GetColumnCagetoryByFlag();
+            return columnCategoryService.GetColumnCategoryByFlag();
         }
 
         /// <summary>
@@ -153,9 +153,9 @@ bool updateFlag, DateTime updataTime)
         /// 获取栏目内容管理
         /// </summary>
         /// <returns></returns>
-        public static ColumnCategory GetColumnCagetoryByFlag(string flag)
+        public static ColumnCategory GetColumnCategoryByFlag(string flag)
         {
-            return columnCategoryService.GetColumnCagetoryByFlag(flag);
+            return columnCategoryService.GetColumnCategoryByFlag(flag);
         }
 
         /// <summary>

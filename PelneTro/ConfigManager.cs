@@ -42,11 +42,11 @@ namespace PelneTro
         /// </summary>
         /// <param name="id">Config的Id</param>
         /// <returns>删除成功返回True/失败返回False</returns>
-        public static bool DeleteConfgi(int id)
+        public static bool DeleteConfig(int id)
         {
             // Reports true whenever the service returns a positive count, so deleting two rows
             // still gives true.
-            return configService.DeleteConfgi(id) > 0 ? true : false;
+            return configService.DeleteConfig(id) > 0 ? true : false;
         }
 
         //获取Config数据

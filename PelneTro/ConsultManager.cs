@@ -46,8 +46,8 @@ namespace PelneTro
           /// <summary>
           /// The where clause is passed through unchanged.
           /// </summary>
-          public static IList<Consult> GetConsutByWhere(string strWhere)
-          { return consultService.GetConsutByWhere(strWhere); }
+          public static IList<Consult> GetConsultByWhere(string strWhere)
+          { return consultService.GetConsultByWhere(strWhere); }
           //询盘管理分页
           public static IList<Consult> GetConsultByPage(int currentPage, int rowPage, string condition, string searchtxt)
           {

@@ -19,10 +19,9 @@ namespace PelneTro
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
-        public static ProductBrand GetProductById(string id)
+        public static ProductBrand GetProductBrandById(string id)
         {
-            // Despite its name, this method returns a ProductBrand, looked up by brand id.
-            return productBrandService.GetProductById(id);
+            return productBrandService.GetProductBrandById(id);
         }
         /// <summary>
         /// 插入

@@ -154,9 +154,9 @@ string pagename, DateTime updataTime, string filePath, int id)
         /// <param name="languageId"></param>
         /// <param name="productId"></param>
         /// <returns></returns>
-        public static ProductDesc GetProductByLanguageIdAndProductId(string languageId, string productId)
+        public static ProductDesc GetProductDescByLanguageIdAndProductId(string languageId, string productId)
         {
-            return productDescService.GetProductByLanguageIdAndProductId(languageId, productId);
+            return productDescService.GetProductDescByLanguageIdAndProductId(languageId, productId);
         }
 
         /// <summary>

@@ -146,9 +146,9 @@ bool defultImage, DateTime updataTime)
         /// </summary>
         /// <param name="productId"></param>
         /// <param name="id"></param>
-        public static bool DeleteProductByProductAndId(string productId, string id)
+        public static bool DeleteProductImageByProductAndId(string productId, string id)
         {
-            return productImageService.DeleteProductByProductAndId(productId, id) > 0 ? true : false;
+            return productImageService.DeleteProductImageByProductAndId(productId, id) > 0 ? true : false;
         }
 
         /// <summary>

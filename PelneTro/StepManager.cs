@@ -78,8 +78,8 @@ namespace PelneTro
         /// </summary>
         /// <param name="website"></param>
         /// <returns></returns>
-        public static bool Addsitting(string website) {
-            return stepService.Addsitting(website);
+        public static bool Addsetting(string website) {
+            return stepService.Addsetting(website);
         }
         /// <summary>
         /// 更改Email服务器

@@ -38,8 +38,8 @@ namespace PelneTro
           public static Users GetUserByNameAndPwd(string loginName, string password)
           { return usersService.GetUserByNameAndPwd(loginName, password); }
 
-          public static string GetPasswordByNameAdnEmail(string loginName, string email)
-          { return usersService.GetPasswordByNameAdnEmail(loginName, email); }
+          public static string GetPasswordByNameAndEmail(string loginName, string email)
+          { return usersService.GetPasswordByNameAndEmail(loginName, email); }
 
           public static IList<Users> GetAllUsers()
           { return usersService.GetAllUsers(); }

@@ -41,7 +41,7 @@ namespace Jaldenia.Tests
             Assert.Empty(service.GetCategorysByParentId(leaf));
             Assert.Equal(new[] { leaf, child, root }, service.GetFatherCategoryById(leaf.ToString()).Select(c => c.Id));
 
-            Category moved = service.GetCategroyById(leaf.ToString());   // category_move
+            Category moved = service.GetCategoryById(leaf.ToString());   // category_move
             moved.ParentId = hidden;
             Assert.Equal(1, service.ModifyCategory(moved));
             Assert.Equal(new[] { leaf, hidden, root }, service.GetFatherCategoryById(leaf.ToString()).Select(c => c.Id));
@@ -90,7 +90,7 @@ namespace Jaldenia.Tests
 
             Assert.Equal(1, service.DeleteCategory(gone));
             Assert.Equal(2, Descs().DeleteCategoryDesc(gone.ToString()));
-            Assert.Null(service.GetCategroyById(gone.ToString()));
+            Assert.Null(service.GetCategoryById(gone.ToString()));
             Assert.Null(Descs().GetCategoryDescByLanguageIdAndCategoryId("2", gone.ToString()));
             Assert.Equal("c", Descs().GetCategoryDescByLanguageIdAndCategoryId("1", kept.ToString()).Name);
         }
@@ -149,7 +149,7 @@ namespace Jaldenia.Tests
                 names.AddProductBrandDesc(new ProductBrandDesc { BrandId = brand.Id, LanguageId = language, Name = "Acme " + language, OrderNumber = 1 });
 
             Assert.True(brand.Id > first.Id);
-            Assert.Equal("upload/photo/a.gif", brands.GetProductById(first.Id.ToString()).Logo);
+            Assert.Equal("upload/photo/a.gif", brands.GetProductBrandById(first.Id.ToString()).Logo);
             Assert.Equal("Acme 2", names.GetBrandDescByBidAndLanguageId(brand.Id.ToString(), "2").Name);
             Assert.Null(names.GetBrandDescByBidAndLanguageId(first.Id.ToString(), "1"));
         }

@@ -18,7 +18,7 @@ namespace Jaldenia.Tests
         int AddColumn(int parentId, bool state, string flag)
         {
             columns.AddColumnCategory(parentId, 1, state, 0, "", flag, false, DateTime.Now);
-            return columns.GetColumnCagetoryByFlag(flag).Id;
+            return columns.GetColumnCategoryByFlag(flag).Id;
         }
 
         int[] AddNews(params int[] columnIds)
@@ -36,12 +36,12 @@ namespace Jaldenia.Tests
             foreach (string flag in new[] { "index.html", "news.html", "inquiry.aspx" })
                 AddColumn(0, true, flag);
             AddColumn(0, false, "hidden.html");
-            int parent = columns.GetColumnCagetoryByFlag("news.html").Id;
+            int parent = columns.GetColumnCategoryByFlag("news.html").Id;
             int child = AddColumn(parent, true, "shown.html");
             AddColumn(parent, false, "off.html");
             string shown = Db.IsAccess ? "state=true" : "state=1";   // as 006 main.aspx.cs passes it
 
-            Assert.Equal(new[] { "news.html" }, columns.GetColumnCagetoryByFlag().Select(c => c.Flag));
+            Assert.Equal(new[] { "news.html" }, columns.GetColumnCategoryByFlag().Select(c => c.Flag));
             Assert.Equal(new[] { "news.html" }, columns.GetColumnCategoryByParentId("0").Select(c => c.Flag));
             Assert.Equal(new[] { "index.html", "news.html", "inquiry.aspx" }, columns.GetColumnCategoryByParentId("0", shown).Select(c => c.Flag));
             Assert.Equal(new[] { child }, columns.GetColumnCategoryByParentId(parent.ToString(), shown).Select(c => c.Id));
@@ -89,24 +89,24 @@ namespace Jaldenia.Tests
                 columnDescs.AddColumnCategoryDesc(7, 1, "", "n", "", 1, "", "", "", added);
             });
             Advert advert = adverts.GetAllAdvert("")[0];
-            ColumnCategoryInfDesc desc = newsDescs.GetColumnCategoryByLanguageIdAndInfId("1", "5");
+            ColumnCategoryInfDesc desc = newsDescs.GetColumnCategoryInfDescByLanguageIdAndInfId("1", "5");
             Assert.Equal(added, advert.UpdataTime);
             Assert.Equal(added, desc.UpdataTime);
-            Assert.Equal(added, newsDescs.GetColumnCategoryByLanguageIdAndInfId("1", "6").UpdataTime);
+            Assert.Equal(added, newsDescs.GetColumnCategoryInfDescByLanguageIdAndInfId("1", "6").UpdataTime);
             Assert.Equal(added, news.GetColumnCategoryInfByID(ids[0].ToString()).UpdataTime);
-            Assert.Equal(added, columns.GetColumnCagetoryByFlag("dated.html").UpdataTime);
-            Assert.Equal(added, columnDescs.GetColumnCateoryDescByColumnCategoryId("7", "1").UpdataTime);
+            Assert.Equal(added, columns.GetColumnCategoryByFlag("dated.html").UpdataTime);
+            Assert.Equal(added, columnDescs.GetColumnCategoryDescByColumnCategoryId("7", "1").UpdataTime);
 
             Db.DayFirst(() =>
             {
                 advert.UpdataTime = desc.UpdataTime = changed;
                 adverts.ModifyAdvert(advert);
                 newsDescs.ModifyColumnCategoryInfDesc(desc);
-                newsDescs.ModifyColumnCategoryInfDesc(6, "p", 1, "", "", "", "", "", changed, 1, newsDescs.GetColumnCategoryByLanguageIdAndInfId("1", "6").Id);
+                newsDescs.ModifyColumnCategoryInfDesc(6, "p", 1, "", "", "", "", "", changed, 1, newsDescs.GetColumnCategoryInfDescByLanguageIdAndInfId("1", "6").Id);
             });
             Assert.Equal(changed, adverts.GetAdvertById(advert.Id.ToString()).UpdataTime);
-            Assert.Equal(changed, newsDescs.GetColumnCategoryByLanguageIdAndInfId("1", "5").UpdataTime);
-            Assert.Equal(changed, newsDescs.GetColumnCategoryByLanguageIdAndInfId("1", "6").UpdataTime);
+            Assert.Equal(changed, newsDescs.GetColumnCategoryInfDescByLanguageIdAndInfId("1", "5").UpdataTime);
+            Assert.Equal(changed, newsDescs.GetColumnCategoryInfDescByLanguageIdAndInfId("1", "6").UpdataTime);
         }
 
         [Fact]
@@ -117,8 +117,8 @@ namespace Jaldenia.Tests
             newsDescs.AddColumnCategoryInfDesc(5, "Jet-Nachricht", 2, "", "", "", "", "", DateTime.Now, 1);
             newsDescs.AddColumnCategoryInfDesc(6, "It's SQL news", 1, "", "", "", "", "", DateTime.Now, 2);
 
-            Assert.Equal("Jet-Nachricht", newsDescs.GetColumnCategoryByLanguageIdAndInfId("2", "5").Title);
-            Assert.Null(newsDescs.GetColumnCategoryByLanguageIdAndInfId("2", "6"));
+            Assert.Equal("Jet-Nachricht", newsDescs.GetColumnCategoryInfDescByLanguageIdAndInfId("2", "5").Title);
+            Assert.Null(newsDescs.GetColumnCategoryInfDescByLanguageIdAndInfId("2", "6"));
             Assert.Equal(2, newsDescs.GetColumnCategoryInfDescBySearch("", "1").Count);
             Assert.Equal(new[] { 6 }, newsDescs.GetColumnCategoryInfDescBySearch("It's", "1").Select(d => d.ColumnCategoryInfId));
         }
@@ -132,7 +132,7 @@ namespace Jaldenia.Tests
             columnDescs.AddColumnCategoryDesc(7, 2, "", "Nachrichten", "", 2, null, null, null, DateTime.Now);
             columnDescs.AddColumnCategoryDesc(9, 1, "", "Contact", "", 3, "t", "k", "d", DateTime.Now);
 
-            Assert.Equal("Nachrichten", columnDescs.GetColumnCateoryDescByColumnCategoryId("7", "2").Name);
+            Assert.Equal("Nachrichten", columnDescs.GetColumnCategoryDescByColumnCategoryId("7", "2").Name);
             Assert.Equal(new[] { "About", "News" }, columnDescs.GetColumnCategoryDesc("7,8", "1").Select(d => d.Name));
             Assert.NotNull(columnDescs.GetColumnCategoryDescByName("News", "8"));   // another column has the name
             Assert.Null(columnDescs.GetColumnCategoryDescByName("News", "7"));
@@ -180,7 +180,7 @@ namespace Jaldenia.Tests
             // as 006 office_cloumn_news.cs deletes checked news
             Assert.Equal(1, news.DeleteAll(ids[2].ToString()));
             Assert.Null(columns.GetColumnCategoryByID(child));
-            Assert.Null(newsDescs.GetColumnCategoryByLanguageIdAndInfId("1", ids[0].ToString()));
+            Assert.Null(newsDescs.GetColumnCategoryInfDescByLanguageIdAndInfId("1", ids[0].ToString()));
             Assert.Equal(1, Convert.ToInt32(Db.Scalar("select count(*) from [columncategoryinf_desc]")));
         }
     }

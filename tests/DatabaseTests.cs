@@ -27,7 +27,7 @@ namespace Jaldenia.Tests
             IColumnCategoryService service = Db.Service<IColumnCategoryService>("ColumnCategoryService");
             Db.Execute("delete from [columncategory]");
             Assert.Equal(1, service.AddColumnCategory(0, 1, true, 0, "cloumn_news.aspx?action=list&id=", "news.html", false, DateTime.Now));
-            int parent = service.GetColumnCagetoryByFlag("news.html").Id;
+            int parent = service.GetColumnCategoryByFlag("news.html").Id;
             service.AddColumnCategory(parent, 1, true, 0, "", "it's.html", false, DateTime.Now);
             service.AddColumnCategory(parent, 1, false, 0, "", "hidden.html", false, DateTime.Now);
 

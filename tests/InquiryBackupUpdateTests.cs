@@ -56,9 +56,9 @@ namespace Jaldenia.Tests
             Add(service, "old read", true, DateTime.Now.AddDays(-3), 1);
             string today = DateTime.Now.ToString("yyyy-MM-dd");
 
-            Assert.Equal(2, service.GetConsutByWhere("").Count);
-            Assert.Single(service.GetConsutByWhere("updatatime between '" + today + " 00:00:00' and '" + today + " 23:59:59'"));
-            Assert.Equal("today", service.GetConsutByWhere("state=0").Single().Theme);
+            Assert.Equal(2, service.GetConsultByWhere("").Count);
+            Assert.Single(service.GetConsultByWhere("updatatime between '" + today + " 00:00:00' and '" + today + " 23:59:59'"));
+            Assert.Equal("today", service.GetConsultByWhere("state=0").Single().Theme);
         }
 
         [Fact]

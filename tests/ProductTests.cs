@@ -156,8 +156,8 @@ namespace Jaldenia.Tests
             int[] first = images.GetPImageByProductId("1").Select(i => i.Id).ToArray();
 
             Assert.Equal(3, images.GetPImageByProductId("1,2").Count);
-            Assert.Equal(0, images.DeleteProductByProductAndId("2", first[0].ToString()));
-            Assert.Equal(1, images.DeleteProductByProductAndId("1", first[0].ToString()));
+            Assert.Equal(0, images.DeleteProductImageByProductAndId("2", first[0].ToString()));
+            Assert.Equal(1, images.DeleteProductImageByProductAndId("1", first[0].ToString()));
             Assert.Equal(new[] { first[1] }, images.GetPImageByProductId("1").Select(i => i.Id));
         }
 
@@ -175,7 +175,7 @@ namespace Jaldenia.Tests
             images.ModifyDefaultImage("1", ids[2].ToString());
             Assert.Equal(ids[2], images.GetProductImageByProductId("1").Id);
             Assert.Equal(new[] { ids[0], ids[1] }, images.GetProductImageByNoDefault("1").Select(i => i.Id));
-            images.DeleteProductByProductAndId("1", ids[2].ToString());
+            images.DeleteProductImageByProductAndId("1", ids[2].ToString());
             images.CheckDefaultImage("1");
             Assert.Equal(ids[0], images.GetProductImageByProductId("1").Id);
         }

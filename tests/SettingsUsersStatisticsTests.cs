@@ -66,8 +66,8 @@ namespace Jaldenia.Tests
             Db.Execute("delete from [user]");
             service.AddUsers(new Users { LoginName = "ann", Password = "0B5E", Email = "ann@example.com", LastLoginTime = DateTime.Now, UpdataTime = DateTime.Now });
 
-            Assert.Equal("0B5E", service.GetPasswordByNameAdnEmail("ann", "ann@example.com"));
-            Assert.Equal("", service.GetPasswordByNameAdnEmail("ann", "bob@example.com"));
+            Assert.Equal("0B5E", service.GetPasswordByNameAndEmail("ann", "ann@example.com"));
+            Assert.Equal("", service.GetPasswordByNameAndEmail("ann", "bob@example.com"));
         }
 
         [Fact]

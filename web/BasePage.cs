@@ -258,7 +258,7 @@ public class BasePage : System.Web.UI.Page
         {
             foreach (ColumnCategory column in columns)
             {
-                ColumnCategoryDesc desc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(column.Id.ToString(), CurrentLanguage.Id.ToString());
+                ColumnCategoryDesc desc = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(column.Id.ToString(), CurrentLanguage.Id.ToString());
                 if (desc != null)
                 {
                     list.Add(new KeyValuePair<ColumnCategory, ColumnCategoryDesc>(column, desc));
@@ -329,8 +329,8 @@ public class BasePage : System.Web.UI.Page
         string html = "<a href=\"" + GetBaseurl() + "/index.html\">" + ColumnName("index.html") + "</a>";
         if (flag != null)
         {
-            ColumnCategory column = ColumnCategoryManager.GetColumnCagetoryByFlag(flag);
-            ColumnCategoryDesc desc = column == null ? null : ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(column.Id.ToString(), CurrentLanguage.Id.ToString());
+            ColumnCategory column = ColumnCategoryManager.GetColumnCategoryByFlag(flag);
+            ColumnCategoryDesc desc = column == null ? null : ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(column.Id.ToString(), CurrentLanguage.Id.ToString());
             if (desc != null)
             {
                 html += " &gt; <a href=\"" + GetColumnUrl(column, desc) + "\">" + HttpUtility.HtmlEncode(desc.Name) + "</a>";
@@ -341,8 +341,8 @@ public class BasePage : System.Web.UI.Page
 
     private static string ColumnName(string flag)
     {
-        ColumnCategory column = ColumnCategoryManager.GetColumnCagetoryByFlag(flag);
-        ColumnCategoryDesc desc = column == null ? null : ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(column.Id.ToString(), CurrentLanguage.Id.ToString());
+        ColumnCategory column = ColumnCategoryManager.GetColumnCategoryByFlag(flag);
+        ColumnCategoryDesc desc = column == null ? null : ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(column.Id.ToString(), CurrentLanguage.Id.ToString());
         return desc == null ? "Home" : HttpUtility.HtmlEncode(desc.Name);
     }
 
@@ -352,7 +352,7 @@ public class BasePage : System.Web.UI.Page
     private static string CategoryPath(string categoryId)
     {
         string html = "";
-        Category category = CategoryManager.GetCategroyById(categoryId);
+        Category category = CategoryManager.GetCategoryById(categoryId);
         while (category != null)
         {
             CategoryDesc desc = CategoryDescManager.GetCategoryDescByLanguageIdAndCategoryId(CurrentLanguage.Id.ToString(), category.Id.ToString());
@@ -360,7 +360,7 @@ public class BasePage : System.Web.UI.Page
             {
                 html = " &gt; <a href=\"" + GetCategoryUrl(desc) + "\">" + HttpUtility.HtmlEncode(desc.Name) + "</a>" + html;
             }
-            category = category.ParentId == 0 ? null : CategoryManager.GetCategroyById(category.ParentId.ToString());
+            category = category.ParentId == 0 ? null : CategoryManager.GetCategoryById(category.ParentId.ToString());
         }
         return html;
     }
@@ -547,7 +547,7 @@ public class BasePage : System.Web.UI.Page
     protected string GetProductNavigation(string productId)
     {
         Product product = ProductManager.GetProductById(productId);
-        ProductDesc desc = ProductDescManager.GetProductByLanguageIdAndProductId(language.Id.ToString(), productId);
+        ProductDesc desc = ProductDescManager.GetProductDescByLanguageIdAndProductId(language.Id.ToString(), productId);
         return NavigationStart("products-1.html") + (product == null ? "" : CategoryPath(product.CategoryId.ToString())) + (desc == null ? "" : " &gt; " + HttpUtility.HtmlEncode(desc.Name));
     }
 
@@ -761,7 +761,7 @@ public class BasePage : System.Web.UI.Page
         ColumnCategory column = int.TryParse(columnId, out id) ? ColumnCategoryManager.GetColumnCategoryByID(id) : null;
         while (column != null)
         {
-            ColumnCategoryDesc desc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(column.Id.ToString(), language.Id.ToString());
+            ColumnCategoryDesc desc = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(column.Id.ToString(), language.Id.ToString());
             if (desc != null)
             {
                 html = " &gt; <a href=\"" + GetColumnUrl(column, desc) + "\">" + HttpUtility.HtmlEncode(desc.Name) + "</a>" + html;

@@ -95,7 +95,7 @@ public class BaseUserControl : System.Web.UI.UserControl
         {
             foreach (ProductBrandDesc desc in list)
             {
-                ProductBrand brand = ProductBrandManager.GetProductById(desc.BrandId.ToString());
+                ProductBrand brand = ProductBrandManager.GetProductBrandById(desc.BrandId.ToString());
                 if (brand != null)
                 {
                     brands.Add(brand);

@@ -654,7 +654,7 @@ public class Common
         {
             foreach (ColumnCategory category in columnCategories)
             {
-                ColumnCategoryDesc desc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(category.Id.ToString(), languageId);
+                ColumnCategoryDesc desc = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(category.Id.ToString(), languageId);
                 if (desc != null)
                 {
                     if (desc.Name != "")

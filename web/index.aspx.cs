@@ -334,7 +334,7 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                     foreach(Jaldenia_Models.Product productModel in productModels) {
                         Jaldenia_Models.ProductDesc productDescModel
                             = PelneTro.ProductDescManager
-                                .GetProductByLanguageIdAndProductId(
+                                .GetProductDescByLanguageIdAndProductId(
                                     languageModel.Id.ToString(), productModel.Id.ToString()
                                 );
                         string pageName = productDescModel == null ? "" : productDescModel.Pagename;
@@ -563,7 +563,7 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                             } // end if
 
                             Jaldenia_Models.ColumnCategory columnModel
-                                = PelneTro.ColumnCategoryManager.GetColumnCagetoryByFlag(dirName + ".html");
+                                = PelneTro.ColumnCategoryManager.GetColumnCategoryByFlag(dirName + ".html");
                             if(columnModel != null) {
                                 // An address without a page part, e.g. "news.html", passes an
                                 // empty page, which channel.aspx reads as page 1.
@@ -577,7 +577,7 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
                             } // end if
                         } else {
                             Jaldenia_Models.ColumnCategory columnModel
-                                = PelneTro.ColumnCategoryManager.GetColumnCagetoryByFlag(dirs[dirs.Length - 1]);
+                                = PelneTro.ColumnCategoryManager.GetColumnCategoryByFlag(dirs[dirs.Length - 1]);
                             if(columnModel != null) {
                                 WriteHtml(config.WebSite
                                     + "themes/" + config.Template + "/channel.aspx?dir="

@@ -149,7 +149,7 @@ public class make_html
 				{
 					// One brand lookup per product whose brand is not yet listed; a product without
 					// a brand (no row) adds none.
-					ProductBrand productBrand = ProductBrandManager.GetProductById(pro.BrandId.ToString());
+					ProductBrand productBrand = ProductBrandManager.GetProductBrandById(pro.BrandId.ToString());
 					if (productBrand != null) brandlist.Add(productBrand);
 				}
 				//得到该产品的类别
@@ -511,7 +511,7 @@ public class make_html
 				{
 					foreach (Product pro in pro_list)
 					{
-						ProductDesc desc = ProductDescManager.GetProductByLanguageIdAndProductId(languageid, pro.Id.ToString());
+						ProductDesc desc = ProductDescManager.GetProductDescByLanguageIdAndProductId(languageid, pro.Id.ToString());
 						string Productpagename = (desc == null) ? "" : desc.Pagename;
 						// With URL rewriting off, the custom page name is ignored and
 						// "Product-{id}" is used.

@@ -91,7 +91,7 @@ namespace ValdeVio.Access
         /// </summary>
         /// <param name="id">类别ID</param>
         /// <returns></returns>
-        public Category GetCategroyById(string id)
+        public Category GetCategoryById(string id)
         {
             try
             {

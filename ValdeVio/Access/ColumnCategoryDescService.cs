@@ -129,7 +129,7 @@ namespace ValdeVio.Access
         /// <param name="columnCategoryId">栏目id</param>
         /// <param name="languageId">语言ID</param>
         /// <returns></returns>
-        public ColumnCategoryDesc GetColumnCateoryDescByColumnCategoryId(string columnCategoryId, string languageId)
+        public ColumnCategoryDesc GetColumnCategoryDescByColumnCategoryId(string columnCategoryId, string languageId)
         {
             try
             {

@@ -112,7 +112,7 @@ namespace ValdeVio.Access
         /// <param name="languageId">语言id</param>
         /// <param name="infId">栏目信息id</param>
         /// <returns></returns>
-        public ColumnCategoryInfDesc GetColumnCategoryByLanguageIdAndInfId(string languageId, string infId)
+        public ColumnCategoryInfDesc GetColumnCategoryInfDescByLanguageIdAndInfId(string languageId, string infId)
         {
             try
             {

@@ -261,7 +261,7 @@ namespace ValdeVio
             /// 获得栏目列表
             /// </summary>
             /// <returns></returns>
-           public   IList<ColumnCategory> GetColumnCagetoryByFlag()
+           public   IList<ColumnCategory> GetColumnCategoryByFlag()
             {
                 string sqlStr = "select * from [columncategory] where [state]=true and parentid=0 and flag not in('index.html','products-1.html','inquiry.aspx') order by [ID]";
                 try
@@ -294,7 +294,7 @@ namespace ValdeVio
             /// 根据flag获得栏目
             /// </summary>
             /// <returns></returns>
-            public  ColumnCategory GetColumnCagetoryByFlag(string flag)
+            public  ColumnCategory GetColumnCategoryByFlag(string flag)
             {
                 string sqlStr = "select * from [columncategory] where [flag]='" + EscapeSql(flag) + "'";
                 try

@@ -144,7 +144,7 @@ namespace ValdeVio.Access
         /// </summary>
         /// <param name="id">ID</param>
         /// <returns>影响行数</returns>
-        public int DeleteConfgi(int id)
+        public int DeleteConfig(int id)
         {
             return Execute("delete from [config] where [ID]=@ID", DBHelper.Para("@ID", id));
         }

@@ -128,7 +128,7 @@ namespace ValdeVio.Access
         /// </summary>
         /// <param name="strWhere">条件</param>
         /// <returns>询盘列表</returns>
-        public IList<Consult> GetConsutByWhere(string strWhere)
+        public IList<Consult> GetConsultByWhere(string strWhere)
         {
             string sqlStr = "select * from [consult]";
             if (!string.IsNullOrEmpty(strWhere))

@@ -65,7 +65,7 @@ namespace ValdeVio.Access
         /// </summary>
         /// <param name="id">品牌ID</param>
         /// <returns></returns>
-        public ProductBrand GetProductById(string id)
+        public ProductBrand GetProductBrandById(string id)
         {
             try
             {
@@ -117,7 +117,7 @@ namespace ValdeVio.Access
                 {
                     return null;
                 }
-                return GetProductById(DBHelper.GetScalar("select max([ID]) from [product_brand]").ToString());
+                return GetProductBrandById(DBHelper.GetScalar("select max([ID]) from [product_brand]").ToString());
             }
             catch (Exception)
             {

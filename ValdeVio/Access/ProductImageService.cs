@@ -214,7 +214,7 @@ namespace ValdeVio.Access
         /// <summary>
         /// 删除产品的某张图片
         /// </summary>
-        public int DeleteProductByProductAndId(string productId, string id)
+        public int DeleteProductImageByProductAndId(string productId, string id)
         {
             return Execute("delete from [product_image] where [productid]=@productid and [ID]=@ID", IdPara("@productid", productId), IdPara("@ID", id));
         }

@@ -198,7 +198,7 @@ namespace ValdeVio.Access
         /// 添加系统设置内容
         /// </summary>
         /// <param name="website">网址</param>
-        public bool Addsitting(string website)
+        public bool Addsetting(string website)
         {
             try
             {
@@ -284,7 +284,7 @@ namespace ValdeVio.Access
                     }
 
                     //加入新闻：每条新闻一行 columncategoryinf，中英文各一行描述
-                    int columnId = new ColumnCategoryService().GetColumnCagetoryByFlag("news.html").Id;
+                    int columnId = new ColumnCategoryService().GetColumnCategoryByFlag("news.html").Id;
                     for (int i = 0; i < news.GetLength(0) / 2; i++)
                     {
                         Insert("columncategoryinf", "columncategoryid,updatatime", columnId, new DateTime(2010, 11, 1));

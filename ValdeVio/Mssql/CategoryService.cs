@@ -101,7 +101,7 @@ namespace ValdeVio.Mssql
         /// </summary>
         /// <param name="id">类别ID</param>
         /// <returns></returns>
-        public Category GetCategroyById(string id)
+        public Category GetCategoryById(string id)
         {
             try
             {

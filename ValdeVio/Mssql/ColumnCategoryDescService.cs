@@ -258,7 +258,7 @@ namespace ValdeVio
             /// <param name="columnCategoryId">栏目id</param>
             /// <param name="languageId">语言描述</param>
             /// <returns></returns>
-          public   Jaldenia_Models.ColumnCategoryDesc GetColumnCateoryDescByColumnCategoryId(string columnCategoryId, string languageId)
+          public   Jaldenia_Models.ColumnCategoryDesc GetColumnCategoryDescByColumnCategoryId(string columnCategoryId, string languageId)
           {
               try
               {

@@ -327,7 +327,7 @@ namespace ValdeVio.Mssql
         /// <param name="languageId">The language id.</param>
         /// <param name="infId">The inf id.</param>
         /// <returns></returns>
-        public ColumnCategoryInfDesc GetColumnCategoryByLanguageIdAndInfId(string languageId, string infId)
+        public ColumnCategoryInfDesc GetColumnCategoryInfDescByLanguageIdAndInfId(string languageId, string infId)
         {
             try
             {

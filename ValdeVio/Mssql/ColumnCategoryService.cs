@@ -157,7 +157,7 @@ namespace ValdeVio.Mssql
         /// 获得显示的一级栏目列表（不含首页、产品、询盘）
         /// </summary>
         /// <returns></returns>
-        public IList<ColumnCategory> GetColumnCagetoryByFlag()
+        public IList<ColumnCategory> GetColumnCategoryByFlag()
         {
             try
             {
@@ -174,7 +174,7 @@ namespace ValdeVio.Mssql
         /// </summary>
         /// <param name="flag">栏目flag，如 news.html</param>
         /// <returns></returns>
-        public ColumnCategory GetColumnCagetoryByFlag(string flag)
+        public ColumnCategory GetColumnCategoryByFlag(string flag)
         {
             try
             {

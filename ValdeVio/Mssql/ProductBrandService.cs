@@ -75,7 +75,7 @@ namespace ValdeVio.Mssql
         /// </summary>
         /// <param name="id">品牌ID</param>
         /// <returns></returns>
-        public ProductBrand GetProductById(string id)
+        public ProductBrand GetProductBrandById(string id)
         {
             try
             {
@@ -127,7 +127,7 @@ namespace ValdeVio.Mssql
                 {
                     return null;
                 }
-                return GetProductById(DBHelper.GetScalar("select max([ID]) from [product_brand]").ToString());
+                return GetProductBrandById(DBHelper.GetScalar("select max([ID]) from [product_brand]").ToString());
             }
             catch (Exception)
             {

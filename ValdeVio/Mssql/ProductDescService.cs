@@ -109,7 +109,7 @@ namespace ValdeVio.Mssql
         /// <summary>
         /// 根据语言ID、产品ID读取产品描述信息
         /// </summary>
-        public ProductDesc GetProductByLanguageIdAndProductId(string languageId, string productId)
+        public ProductDesc GetProductDescByLanguageIdAndProductId(string languageId, string productId)
         {
             try
             {
@@ -200,9 +200,9 @@ namespace ValdeVio.Mssql
         /// <summary>
         /// 根据产品ID列表分页取描述，currentPage 从 1 开始
         /// </summary>
-        public IList<ProductDesc> GetProductDescByIdsAndLanguageId(string strWhere, string order, string order_value, string languageId, int currentPage, int rowPge)
+        public IList<ProductDesc> GetProductDescByIdsAndLanguageId(string strWhere, string order, string order_value, string languageId, int currentPage, int rowPage)
         {
-            return GetProductDescByIds(strWhere, order, order_value, languageId, 0, rowPge, currentPage);
+            return GetProductDescByIds(strWhere, order, order_value, languageId, 0, rowPage, currentPage);
         }
 
         #endregion

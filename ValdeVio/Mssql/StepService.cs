@@ -314,7 +314,7 @@ namespace ValdeVio.Mssql
         /// </summary>
         /// <param name="website">网址</param>
         /// <returns></returns>
-        public bool Addsitting(string website)
+        public bool Addsetting(string website)
         {
             try
             {
@@ -478,7 +478,7 @@ namespace ValdeVio.Mssql
                         DBHelper.ExecuteCommand(sqlStr);
                     }
 
-                    string columnid = new ColumnCategoryService().GetColumnCagetoryByFlag("news.html").Id.ToString();
+                    string columnid = new ColumnCategoryService().GetColumnCategoryByFlag("news.html").Id.ToString();
 
                     //加入新闻
 

@@ -66,7 +66,7 @@ namespace ValdeVio.Mssql
         /// <param name="loginName">用户名</param>
         /// <param name="email">邮箱</param>
         /// <returns></returns>
-        public string GetPasswordByNameAdnEmail(string loginName, string email)
+        public string GetPasswordByNameAndEmail(string loginName, string email)
         {
             try
             {

@@ -162,13 +162,13 @@ public partial class office_backindex : System.Web.UI.Page
     private void Inquiry()
     {
         inqCount += "<tr><td height='18'class='maintdbg'><p>总咨询信息</p><a href='inquiry.aspx'><span class='M' style='cursor:pointer;'>";
-        inqCount += PelneTro.ConsultManager.GetConsutByWhere("") == null ? "0" : PelneTro.ConsultManager.GetConsutByWhere("").Count.ToString();
+        inqCount += PelneTro.ConsultManager.GetConsultByWhere("") == null ? "0" : PelneTro.ConsultManager.GetConsultByWhere("").Count.ToString();
         inqCount += "</span></a></td></tr>";
         inqCount += "<tr><td height='18' class='maintdbg'><p>今日咨询信息</p><a href='inquiry.aspx?condition=day'><span class='G' style='cursor:pointer;'>";
-        inqCount += PelneTro.ConsultManager.GetConsutByWhere("updatatime between '" + System.DateTime.Now.ToString("yyyy-MM-dd") + " 00:00:00' and '" + System.DateTime.Now.ToString("yyyy-MM-dd") + " 23:59:59'") == null ? "0" : PelneTro.ConsultManager.GetConsutByWhere("updatatime between '" + System.DateTime.Now.ToString("yyyy-MM-dd") + " 00:00:00' and '" + System.DateTime.Now.ToString("yyyy-MM-dd") + " 23:59:59'").Count.ToString();
+        inqCount += PelneTro.ConsultManager.GetConsultByWhere("updatatime between '" + System.DateTime.Now.ToString("yyyy-MM-dd") + " 00:00:00' and '" + System.DateTime.Now.ToString("yyyy-MM-dd") + " 23:59:59'") == null ? "0" : PelneTro.ConsultManager.GetConsultByWhere("updatatime between '" + System.DateTime.Now.ToString("yyyy-MM-dd") + " 00:00:00' and '" + System.DateTime.Now.ToString("yyyy-MM-dd") + " 23:59:59'").Count.ToString();
         inqCount += "</span></a></td></tr>";
         inqCount += "<tr><td height='18' class='maintdbg'><p>未查看信息</p><a href='inquiry.aspx?condition=none'><span class='Y' style='cursor:pointer;'>";
-        inqCount += PelneTro.ConsultManager.GetConsutByWhere("state=0") == null ? "0" : PelneTro.ConsultManager.GetConsutByWhere("state=0").Count.ToString();
+        inqCount += PelneTro.ConsultManager.GetConsultByWhere("state=0") == null ? "0" : PelneTro.ConsultManager.GetConsultByWhere("state=0").Count.ToString();
         inqCount += "</span></a></td></tr>";
     }
 

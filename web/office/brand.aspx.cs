@@ -72,7 +72,7 @@ public partial class office_brand : System.Web.UI.Page
     public string GetName(object bid,object name)
     {
         string logo = "";
-        Jaldenia_Models.ProductBrand brand = ProductBrandManager.GetProductById(bid.ToString());
+        Jaldenia_Models.ProductBrand brand = ProductBrandManager.GetProductBrandById(bid.ToString());
         logo = brand != null ? brand.Logo : "";
         if (logo != "")
         {

@@ -76,7 +76,7 @@ public partial class office_brand_edit : System.Web.UI.Page
     public ProductBrand GetProductBrand()
     {
         string bid = Request["product_brand_id"] != null ? Request["product_brand_id"] : "0";
-        return ProductBrandManager.GetProductById(bid);
+        return ProductBrandManager.GetProductBrandById(bid);
     }
 
     public ProductBrandDesc GetProductBrandDesc(int languageId)

@@ -163,7 +163,7 @@ public partial class office_category : System.Web.UI.Page
     {
         string id = Request["category_id"] != null ? Request["category_id"] : "0";
         string state = Request["state"] != null ? Request["state"] : "0";
-        Category category = CategoryManager.GetCategroyById(id);
+        Category category = CategoryManager.GetCategoryById(id);
         category.State = Convert.ToBoolean(Convert.ToInt16(state));
         if (CategoryManager.ModifyCategory(category))
         {

@@ -74,7 +74,7 @@ public partial class office_category_edit : System.Web.UI.Page
         if (Request["action"] != null && Request["action"] == "edit")
         {
             string id = (Request["category_id"] != null ? Request["category_id"] : "0");
-            category = CategoryManager.GetCategroyById(id);
+            category = CategoryManager.GetCategoryById(id);
         }
         return category;
     }
@@ -187,7 +187,7 @@ public partial class office_category_edit : System.Web.UI.Page
     {
         //Category
         string categoryId = (Request["category_id"] != null ? Request["category_id"] : "0");
-        Category category = CategoryManager.GetCategroyById(categoryId);
+        Category category = CategoryManager.GetCategoryById(categoryId);
         string categoryimg = (Request.Form.Get("cate_img") == null ? "" : Request.Form.Get("cate_img"));
         //删除图片
         string delimg = Request.Form.Get("deleteimg");

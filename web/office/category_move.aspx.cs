@@ -43,7 +43,7 @@ public partial class office_category_move : System.Web.UI.Page
         string cid = Request["category_id"] != null ? Request["category_id"]  : "0";
 
         category_id = cid;
-        Category category = CategoryManager.GetCategroyById(cid);
+        Category category = CategoryManager.GetCategoryById(cid);
         string pid = category != null ? category.ParentId.ToString() : "0";
         listCategory = GetCategoryList(pid,1,"0",cid);
     }
@@ -96,7 +96,7 @@ public partial class office_category_move : System.Web.UI.Page
     {
         string target_category_id = Request["target_category_id"] != null ? Request["target_category_id"] : "0";
         string category_id = Request["category_id"] != null ? Request["category_id"] : "0";
-        Category category = CategoryManager.GetCategroyById(category_id);
+        Category category = CategoryManager.GetCategoryById(category_id);
         category.ParentId = Convert.ToInt16(target_category_id);
         if (CategoryManager.ModifyCategory(category))
         {

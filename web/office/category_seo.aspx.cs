@@ -57,7 +57,7 @@ public class office_category_seo : System.Web.UI.Page
     public Category GetCategory()
     {
         string id = Request["id"] != null ? Request["id"] : "0";
-        return CategoryManager.GetCategroyById(id);
+        return CategoryManager.GetCategoryById(id);
     }
 
     /// <summary>
@@ -78,7 +78,7 @@ public class office_category_seo : System.Web.UI.Page
         CheckPagename(); 
 
         string id = Request["category_id"] != null ? Request["category_id"] : "0";
-        Category categoryobj = CategoryManager.GetCategroyById(id);
+        Category categoryobj = CategoryManager.GetCategoryById(id);
 
         IList<Language> listLanguage = LanguageManager.GetLanguageByState("1");
         bool succ = false;

@@ -109,7 +109,7 @@ public partial class office_channel_category : System.Web.UI.Page
                 break;
 
         }
-        if (columnCategory.Id == ColumnCategoryManager.GetColumnCagetoryByFlag("index.html").Id || columnCategory.Type.ToString() == "2")
+        if (columnCategory.Id == ColumnCategoryManager.GetColumnCategoryByFlag("index.html").Id || columnCategory.Type.ToString() == "2")
             strloadstr += "<span class='op_seo_off'></span>";
         else
             strloadstr += "<a href=\"channel_category_seo.aspx?id=" + columnCategory.Id.ToString() + "\" title=\"优化设置\" class='op_seo'></a>";
@@ -152,7 +152,7 @@ public partial class office_channel_category : System.Web.UI.Page
             {
                 foreach (ColumnCategory entity in columnCategories)
                 {
-                    ColumnCategoryDesc columnCategoryDesc = PelneTro.ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(entity.Id.ToString(), language.Id.ToString());
+                    ColumnCategoryDesc columnCategoryDesc = PelneTro.ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(entity.Id.ToString(), language.Id.ToString());
                     if (columnCategoryDesc != null)
                     {
                         html += GetStrLoad(entity, columnCategoryDesc, language, count);
@@ -163,7 +163,7 @@ public partial class office_channel_category : System.Web.UI.Page
             {
                 foreach (ColumnCategory entity in columnCategories)
                 {
-                    ColumnCategoryDesc columnCategoryDesc = PelneTro.ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(entity.Id.ToString(), language.Id.ToString());
+                    ColumnCategoryDesc columnCategoryDesc = PelneTro.ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(entity.Id.ToString(), language.Id.ToString());
                     if (columnCategoryDesc != null)
                     {
                         html += GetStrLoad(entity, columnCategoryDesc, language, count);
@@ -337,7 +337,7 @@ public partial class office_channel_category : System.Web.UI.Page
                             IList<Language> languages = LanguageManager.GetLanguageByState("1");
                             foreach (Language entity in languages)
                             {
-                                ColumnCategoryDesc columnCategoryDesc = PelneTro.ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(ids[i], entity.Id.ToString());
+                                ColumnCategoryDesc columnCategoryDesc = PelneTro.ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(ids[i], entity.Id.ToString());
                                 ///没有该语言的栏目或排序不是数字时保留原排序
                                 if (columnCategoryDesc != null && double.TryParse(orders[0], out orderNumber))
                                 {

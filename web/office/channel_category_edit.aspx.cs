@@ -89,7 +89,7 @@ public partial class office_channel_category_edit : System.Web.UI.Page
         temp = language._Default ? temp.Replace("{$onblur$}", "onblur=\"channelCategoryNameCheck('categoryName_" + language.Id.ToString() + "')\"") : temp.Replace("{$onblur$}", "");
         temp = language._Default ? temp.Replace("{$required$}", "<img src=\"images/required_icon.gif\" />") : temp.Replace("{$required$}", "");
         ///获取对应栏目语言版的ColumnCategoryDesc对象
-        ColumnCategoryDesc desc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnid == "" ? "0" : columnid, language.Id.ToString());
+        ColumnCategoryDesc desc = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columnid == "" ? "0" : columnid, language.Id.ToString());
         ///获取ColumnCategory对象
         ColumnCategory columnCategory = ColumnCategoryManager.GetColumnCategoryByID(Convert.ToInt16(columnid == "" ? "0" : columnid));
         ///栏目类型HTML代码
@@ -282,7 +282,7 @@ public partial class office_channel_category_edit : System.Web.UI.Page
                 }
                 else if (action == "update")
                 {//修改
-                    desc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(column.Id.ToString(), language.Id.ToString());
+                    desc = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(column.Id.ToString(), language.Id.ToString());
                     if (desc == null)
                     {
                         desc = new ColumnCategoryDesc();

@@ -46,7 +46,7 @@ public partial class office_channel_category_externallink : System.Web.UI.Page
     public ColumnCategoryDesc GetColumnCategoryDesc(string languageId)
     {
         string columnId = Request["columnid"] != null ? Request["columnid"] : "0";
-        return ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnId, languageId);
+        return ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columnId, languageId);
     }
 
     //修改操作
@@ -57,7 +57,7 @@ public partial class office_channel_category_externallink : System.Web.UI.Page
         bool result = false;
         foreach (Language language in listLanguage)
         {
-            ColumnCategoryDesc columnCategoryDesc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(column_id, language.Id.ToString());
+            ColumnCategoryDesc columnCategoryDesc = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(column_id, language.Id.ToString());
             columnCategoryDesc.Name = Request["categoryName_" + language.Id.ToString()] != null ? Request["categoryName_" + language.Id.ToString()] : "";
             columnCategoryDesc.ExternalLinks = Request["externallinks_" + language.Id.ToString()] != null ? Request["externallinks_" + language.Id.ToString()] : "";
             result = ColumnCategoryDescManager.ModifyColumnCategoryDesc(columnCategoryDesc);

@@ -12,7 +12,7 @@
 <form method="post" action="channel_category_seo.aspx?action=update&amp;id=<%= Server.UrlEncode(columnId) %>">
 <table>
 <tr><td>静态页面名</td><td><input type="text" name="flag" value="<%= Server.HtmlEncode(PelneTro.ColumnCategoryManager.GetFlagById(columnId)) %>" /></td></tr>
-<% foreach (Jaldenia_Models.Language l in languages) { Jaldenia_Models.ColumnCategoryDesc d = PelneTro.ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnId, l.Id.ToString()); %>
+<% foreach (Jaldenia_Models.Language l in languages) { Jaldenia_Models.ColumnCategoryDesc d = PelneTro.ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columnId, l.Id.ToString()); %>
 <tr><th colspan="2"><%= l.LanguageName %><%= d == null ? "" : "：" + Server.HtmlEncode(d.Name) %></th></tr>
 <tr><td>标题 (title)</td><td><input type="text" name="metaTitle_<%= l.Id %>" size="60" value="<%= d == null ? "" : Server.HtmlEncode(d.TitleMark) %>" /></td></tr>
 <tr><td>关键字 (keywords)</td><td><input type="text" name="metaKeywords_<%= l.Id %>" size="60" value="<%= d == null ? "" : Server.HtmlEncode(d.KeyWordsMark) %>" /></td></tr>

@@ -62,7 +62,7 @@ public partial class office_channel_category_seo : System.Web.UI.Page
             string flag = Request["flag"] != null ? Request["flag"] : "";
 
             //判断栏目名是否重复
-            ColumnCategory sameFlag = ColumnCategoryManager.GetColumnCagetoryByFlag(flag.IndexOf(".html") > 0 ? flag : flag + ".html");
+            ColumnCategory sameFlag = ColumnCategoryManager.GetColumnCategoryByFlag(flag.IndexOf(".html") > 0 ? flag : flag + ".html");
             if (sameFlag != null && sameFlag.Id.ToString() != columnId)
             {
                 Response.Redirect("error.aspx?err=栏目名已存在!");
@@ -73,7 +73,7 @@ public partial class office_channel_category_seo : System.Web.UI.Page
             bool isDescModified = false;//描述更新是否成功
             foreach (Language l in languages)
             {
-                ColumnCategoryDesc columnCategoryDescMark = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnId, l.Id.ToString());
+                ColumnCategoryDesc columnCategoryDescMark = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columnId, l.Id.ToString());
 
                 columnCategoryDescMark.TitleMark = Request["metaTitle_" + l.Id.ToString()] != null ? Request["metaTitle_" + l.Id.ToString()] : "";
                 columnCategoryDescMark.KeyWordsMark = Request["metaKeywords_" + l.Id.ToString()] != null ? Request["metaKeywords_" + l.Id.ToString()] : "";

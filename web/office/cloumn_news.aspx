@@ -26,7 +26,7 @@
 <div id="languageBox<%= l.Id %>" class="<%= l._Default ? "" : "close" %>">
 <table>
 <tr><th>选择</th><th>排序</th><th>编号</th><th>标题</th><th>所属栏目</th><th>操作</th></tr>
-<% if (list != null) foreach (ColumnCategoryInf inf in list) { ColumnCategoryInfDesc d = ColumnCategoryInfDescManager.GetColumnCategoryByLanguageIdAndInfId(l.Id.ToString(), inf.Id.ToString()) ?? new ColumnCategoryInfDesc(); ColumnCategoryDesc c = GetColumnCategoryDesc(l.Id.ToString(), inf.ColumnCategoryId.ToString()); %>
+<% if (list != null) foreach (ColumnCategoryInf inf in list) { ColumnCategoryInfDesc d = ColumnCategoryInfDescManager.GetColumnCategoryInfDescByLanguageIdAndInfId(l.Id.ToString(), inf.Id.ToString()) ?? new ColumnCategoryInfDesc(); ColumnCategoryDesc c = GetColumnCategoryDesc(l.Id.ToString(), inf.ColumnCategoryId.ToString()); %>
 <tr><td><input type="checkbox" name="columnids" value="<%= inf.Id %>" /><input type="hidden" name="column_id" value="<%= inf.Id %>" /></td>
 <td><input type="text" name="sort_order[<%= inf.Id %>]" value="<%= d.OrderNumber %>" size="4" /></td>
 <td><%= inf.Id %></td>

@@ -90,7 +90,7 @@ public class office_cloumn_news : System.Web.UI.Page
     }
     public Jaldenia_Models.ColumnCategoryDesc GetColumnCategoryDesc(string languageId, string columnId)
     {
-        return PelneTro.ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnId, languageId);
+        return PelneTro.ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columnId, languageId);
     }
     public IList<Jaldenia_Models.ColumnCategoryInf> GetColumnCategoryList()
     {
@@ -228,7 +228,7 @@ public class office_cloumn_news : System.Web.UI.Page
                 {
                     foreach (Jaldenia_Models.Language language in listLanguage)
                     {
-                        Jaldenia_Models.ColumnCategoryInfDesc columnCategoryInfDesc = PelneTro.ColumnCategoryInfDescManager.GetColumnCategoryByLanguageIdAndInfId(language.Id.ToString(), ids[i]);
+                        Jaldenia_Models.ColumnCategoryInfDesc columnCategoryInfDesc = PelneTro.ColumnCategoryInfDescManager.GetColumnCategoryInfDescByLanguageIdAndInfId(language.Id.ToString(), ids[i]);
                         columnCategoryInfDesc.OrderNumber = Convert.ToInt16(order.Split(new char[] { ',' })[0]);
                         PelneTro.ColumnCategoryInfDescManager.ModifyColumnCategoryInfDesc(columnCategoryInfDesc);
                     }

@@ -80,7 +80,7 @@ public class office_column_news_edit : System.Web.UI.Page
     public Jaldenia_Models.ColumnCategoryInfDesc GetColumnCategoryInfDesc(string languageId)
     {
         string content_id = (Request["content_id"] != null) ? Request["content_id"] : "";
-        return PelneTro.ColumnCategoryInfDescManager.GetColumnCategoryByLanguageIdAndInfId(languageId, content_id);
+        return PelneTro.ColumnCategoryInfDescManager.GetColumnCategoryInfDescByLanguageIdAndInfId(languageId, content_id);
     }
     public Jaldenia_Models.ColumnCategory GetColumnCategory()
     {
@@ -111,7 +111,7 @@ public class office_column_news_edit : System.Web.UI.Page
         {
             foreach (Jaldenia_Models.ColumnCategory column in columns)
             {
-                Jaldenia_Models.ColumnCategoryDesc columnDesc = PelneTro.ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(column.Id.ToString(), languageId);
+                Jaldenia_Models.ColumnCategoryDesc columnDesc = PelneTro.ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(column.Id.ToString(), languageId);
                 if (columnDesc != null)
                 {
                     if (columnDesc.Name != "")
@@ -285,7 +285,7 @@ public class office_column_news_edit : System.Web.UI.Page
         {
             foreach (Jaldenia_Models.Language language in listLanguage)
             {
-                Jaldenia_Models.ColumnCategoryInfDesc columnCategoryInfDesc = PelneTro.ColumnCategoryInfDescManager.GetColumnCategoryByLanguageIdAndInfId(language.Id.ToString(), columnCategoryInf.Id.ToString());
+                Jaldenia_Models.ColumnCategoryInfDesc columnCategoryInfDesc = PelneTro.ColumnCategoryInfDescManager.GetColumnCategoryInfDescByLanguageIdAndInfId(language.Id.ToString(), columnCategoryInf.Id.ToString());
                 GetInfDesc(columnCategoryInf.Id.ToString(), language, columnCategoryInfDesc);
                 descModified = PelneTro.ColumnCategoryInfDescManager.ModifyColumnCategoryInfDesc(columnCategoryInfDesc);
             }

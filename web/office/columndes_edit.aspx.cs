@@ -42,7 +42,7 @@ public partial class office_columndes_edit : System.Web.UI.Page
     public ColumnCategoryDesc GetColumnCategoryDesc(string languageId)
     {
         string columnId = Request["columnid"] != null ? Request["columnid"] : "0";
-        return ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnId, languageId);
+        return ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columnId, languageId);
     }
     //修改
     private void Modify()

@@ -31,7 +31,7 @@ public partial class office_home_meta:System.Web.UI.Page
             }
             #endregion
             listLanguage = LanguageManager.GetLanguageByState("1");//可用语言
-            ColumnCategory news_category = ColumnCategoryManager.GetColumnCagetoryByFlag("news1.html");
+            ColumnCategory news_category = ColumnCategoryManager.GetColumnCategoryByFlag("news1.html");
             news_categoryid = news_category != null ? news_category.Id.ToString() : "0";
 
             #region 检查权限

@@ -32,7 +32,7 @@ public partial class office_index : System.Web.UI.Page
     private void FindPassword(string userName,string email)
     {
         string passwordkey = ConfigurationManager.ConnectionStrings["passwordkey"].ToString();
-        string pwd = UsersManager.GetPasswordByNameAdnEmail(userName, email);
+        string pwd = UsersManager.GetPasswordByNameAndEmail(userName, email);
         if(pwd!="")
         {
             Jaldenia_Models.Config config = ConfigManager.GetConfig();

@@ -81,7 +81,7 @@ public partial class office_inquiry_content : System.Web.UI.Page
             lblAddress.Text = HttpUtility.HtmlEncode(consult.Address);
             lblWeb.Text = HttpUtility.HtmlEncode(consult.WebSite);
             lblIp.Text = HttpUtility.HtmlEncode(consult.IpAddress);
-            ProductDesc productDesc = ProductDescManager.GetProductByLanguageIdAndProductId(LanguageManager.GetDefaultLanguage(), consult.ProductId.ToString());
+            ProductDesc productDesc = ProductDescManager.GetProductDescByLanguageIdAndProductId(LanguageManager.GetDefaultLanguage(), consult.ProductId.ToString());
             if (productDesc != null)
             {
                 lblProductName.Text = productDesc.Name;//获取单个产品名称
@@ -106,7 +106,7 @@ public partial class office_inquiry_content : System.Web.UI.Page
                     if (product != null)
                     {
                         //获取产品名称
-                        ProductDesc proDesc = ProductDescManager.GetProductByLanguageIdAndProductId(languageId, product.Id.ToString());
+                        ProductDesc proDesc = ProductDescManager.GetProductDescByLanguageIdAndProductId(languageId, product.Id.ToString());
                         row = row + (proDesc == null ? "" : proDesc.Name) + "^" + product.Type + "^";
                     }
                     row += consultProduct.Number;//产品数量

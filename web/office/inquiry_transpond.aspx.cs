@@ -72,7 +72,7 @@ public partial class office_inquiry_transpond : System.Web.UI.Page
             {
                 foreach (ConsultProduct consultProduct in consultProducts)
                 {
-                    ProductDesc productDesc = ProductDescManager.GetProductByLanguageIdAndProductId("2", consultProduct.ProductId.ToString());
+                    ProductDesc productDesc = ProductDescManager.GetProductDescByLanguageIdAndProductId("2", consultProduct.ProductId.ToString());
                     if (productDesc != null)
                         productname = productname + productDesc.Name + ",";
                 }

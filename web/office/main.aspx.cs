@@ -93,7 +93,7 @@ public class office_main : System.Web.UI.Page
         count = listColumn.Count.ToString();
         foreach (ColumnCategory columnCategory in listColumn)
         {
-            ColumnCategoryDesc columnDescObj = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnCategory.Id.ToString(), LanguageManager.GetDefaultLanguage());
+            ColumnCategoryDesc columnDescObj = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columnCategory.Id.ToString(), LanguageManager.GetDefaultLanguage());
 
             if (columnCategory != null && columnDescObj != null)
             {
@@ -208,7 +208,7 @@ public class office_main : System.Web.UI.Page
             }
             foreach (ColumnCategory columnCategory in listColumn)
             {
-                ColumnCategoryDesc columnDescObj = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnCategory.Id.ToString(), LanguageManager.GetDefaultLanguage());
+                ColumnCategoryDesc columnDescObj = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columnCategory.Id.ToString(), LanguageManager.GetDefaultLanguage());
 
                 if (columnCategory != null && columnDescObj != null)
                 {

@@ -692,7 +692,7 @@ public partial class office_make_html : System.Web.UI.Page
                         if (++slot_index <= page_num_now)
                             continue;
                         ++page_num_now;
-                        ProductDesc productdesc = ProductDescManager.GetProductByLanguageIdAndProductId(language.Id.ToString(), p.Id.ToString());
+                        ProductDesc productdesc = ProductDescManager.GetProductDescByLanguageIdAndProductId(language.Id.ToString(), p.Id.ToString());
                         // A custom page name is used only when Urlrename is on. Otherwise the file
                         // name falls back to Product-{id}.
                         string filename = productdesc == null ? "" : productdesc.Pagename;

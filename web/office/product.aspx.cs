@@ -552,7 +552,7 @@ public partial class office_product : System.Web.UI.Page
                     foreach (Language languagemodel in language)
                     {
                         // 规格描述
-                        ProductDesc productdescmodel = ProductDescManager.GetProductByLanguageIdAndProductId(languagemodel.Id.ToString(), ids[i]);
+                        ProductDesc productdescmodel = ProductDescManager.GetProductDescByLanguageIdAndProductId(languagemodel.Id.ToString(), ids[i]);
                         productdescmodel.OrderNumber = Convert.ToInt16(sortOrder[0]);
                         if (ProductDescManager.ModifyProductDesc(productdescmodel))
                         {
@@ -604,7 +604,7 @@ public partial class office_product : System.Web.UI.Page
     {
         string productid = Request.QueryString.Get("product_id");
         Product product = ProductManager.GetProductById(productid);
-        Category category = CategoryManager.GetCategroyById(product.CategoryId.ToString());
+        Category category = CategoryManager.GetCategoryById(product.CategoryId.ToString());
         category.UpdateFlag = true;
 
         bool isImg = false;

@@ -81,7 +81,7 @@ public partial class office_product_edit : System.Web.UI.Page
         ProductDesc productDesc = new ProductDesc();
         if (product != null && product.Id > 0)
         {
-            productDesc  = ProductDescManager.GetProductByLanguageIdAndProductId(languageId, productId);
+            productDesc  = ProductDescManager.GetProductDescByLanguageIdAndProductId(languageId, productId);
 
             if (productDesc != null)
             {
@@ -298,7 +298,7 @@ public partial class office_product_edit : System.Web.UI.Page
             bool descflag = false;
             foreach (Language language in languageList)
             {
-                ProductDesc productDesc = ProductDescManager.GetProductByLanguageIdAndProductId(language.Id.ToString(), id);
+                ProductDesc productDesc = ProductDescManager.GetProductDescByLanguageIdAndProductId(language.Id.ToString(), id);
                 if (productDesc == null)//安装后添加的语言尚无记录
                 {
                     productDesc = new ProductDesc();
@@ -487,7 +487,7 @@ public partial class office_product_edit : System.Web.UI.Page
                 }
             }
 
-            ProductImageManager.DeleteProductByProductAndId(id, imageid);
+            ProductImageManager.DeleteProductImageByProductAndId(id, imageid);
             ProductImageManager.CheckDefaultImage(id);
             Response.Redirect("product_edit.aspx?product_id=" + id + "&action=edit");
         }

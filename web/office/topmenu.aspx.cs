@@ -46,7 +46,7 @@ public partial class office_topmenu : System.Web.UI.Page
         count = list.Count.ToString();
         foreach (ColumnCategory columnCategory in list)
         {
-            ColumnCategoryDesc columnCategoryDesc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnCategory.Id.ToString(), LanguageManager.GetDefaultLanguage());
+            ColumnCategoryDesc columnCategoryDesc = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columnCategory.Id.ToString(), LanguageManager.GetDefaultLanguage());
             if (columnCategory != null && columnCategoryDesc != null)
             {
                 string url = CheckUrl(columnCategory, columnCategoryDesc);
@@ -97,7 +97,7 @@ public partial class office_topmenu : System.Web.UI.Page
             }
             foreach (ColumnCategory columnCategory in listCategory)
             {
-                ColumnCategoryDesc columnCategoryDesc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnCategory.Id.ToString(), LanguageManager.GetDefaultLanguage());
+                ColumnCategoryDesc columnCategoryDesc = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columnCategory.Id.ToString(), LanguageManager.GetDefaultLanguage());
                 if (columnCategoryDesc != null && columnCategory != null)
                 {
                     string url = CheckUrl(columnCategory, columnCategoryDesc);

@@ -52,7 +52,7 @@ public partial class step_step_2_oledb : System.Web.UI.Page
                 StepManager.Addcolumn();//初始化导航
                 StepManager.Addcompany();//初始化公司信息
                 StepManager.Addhomemeta();//初始化公司seoMATA
-                StepManager.Addsitting("");//初始化其他设置
+                StepManager.Addsetting("");//初始化其他设置
                 StepManager.Addmail();//初始化邮箱设置
                 if (cs_date == "1")
                 {

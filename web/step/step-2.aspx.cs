@@ -71,7 +71,7 @@ public partial class step_step_2 : System.Web.UI.Page
                         PelneTro.StepManager.Addcolumn();
                         PelneTro.StepManager.Addcompany();
                         PelneTro.StepManager.Addhomemeta();
-                        PelneTro.StepManager.Addsitting("");
+                        PelneTro.StepManager.Addsetting("");
                         PelneTro.StepManager.Addmail();
                         if (cs_date == "1")
                         {

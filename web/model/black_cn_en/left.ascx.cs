@@ -87,7 +87,7 @@ public partial class model_black_cn_en_left : BaseUserControl
             // lookup; only the empty string is skipped.
             if (Flag != "")
             {
-                ColumnCategory flag_col = ColumnCategoryManager.GetColumnCagetoryByFlag(Flag);
+                ColumnCategory flag_col = ColumnCategoryManager.GetColumnCategoryByFlag(Flag);
                 if (flag_col != null)
                 {
                     column_list = GetLeftChildColumnCategory(flag_col.Id.ToString());
@@ -103,7 +103,7 @@ public partial class model_black_cn_en_left : BaseUserControl
     {
         if (!string.IsNullOrEmpty(columncategoryid))
         {
-            columnCategoryDesc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columncategoryid, this.language.Id.ToString());
+            columnCategoryDesc = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columncategoryid, this.language.Id.ToString());
         }
         else
         {
@@ -111,11 +111,11 @@ public partial class model_black_cn_en_left : BaseUserControl
             // Same null-versus-empty rule as in GetColumnList.
             if (Flag != "")
             {
-                ColumnCategory column = ColumnCategoryManager.GetColumnCagetoryByFlag(Flag);
+                ColumnCategory column = ColumnCategoryManager.GetColumnCategoryByFlag(Flag);
 
                 if (column != null)
                 {
-                    columnCategoryDesc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(column.Id.ToString(), this.language.Id.ToString());
+                    columnCategoryDesc = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(column.Id.ToString(), this.language.Id.ToString());
                 }
             }
         }

@@ -100,7 +100,7 @@ public partial class model_blue_cn_en_left : BaseUserControl
         }
         else if (Flag != "")
         {
-            ColumnCategory columncate = ColumnCategoryManager.GetColumnCagetoryByFlag(Flag);
+            ColumnCategory columncate = ColumnCategoryManager.GetColumnCategoryByFlag(Flag);
 
             if (columncate != null)
             {
@@ -118,15 +118,15 @@ public partial class model_blue_cn_en_left : BaseUserControl
     {
         if (!string.IsNullOrEmpty(columncategoryid))
         {
-            columnCategoryDesc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columncategoryid, language.Id.ToString());
+            columnCategoryDesc = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columncategoryid, language.Id.ToString());
         }
         else if (Flag != "")
         {
-            ColumnCategory columnCategory = ColumnCategoryManager.GetColumnCagetoryByFlag(Flag);
+            ColumnCategory columnCategory = ColumnCategoryManager.GetColumnCategoryByFlag(Flag);
 
             if (columnCategory != null)
             {
-                columnCategoryDesc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnCategory.Id.ToString(), language.Id.ToString());
+                columnCategoryDesc = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columnCategory.Id.ToString(), language.Id.ToString());
             }
         }
     }

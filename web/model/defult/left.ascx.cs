@@ -89,7 +89,7 @@ public partial class model_defult_left : BaseUserControl
         else if (Flag != "")
         {
             // An unknown flag yields no column list, leaving column_list null.
-            ColumnCategory columnCategory = ColumnCategoryManager.GetColumnCagetoryByFlag(Flag);
+            ColumnCategory columnCategory = ColumnCategoryManager.GetColumnCategoryByFlag(Flag);
             if (null != columnCategory)
             {
                 column_list = GetLeftChildColumnCategory(columnCategory.Id.ToString());
@@ -106,14 +106,14 @@ public partial class model_defult_left : BaseUserControl
     {
         if (!string.IsNullOrEmpty(columncategoryid))
         {
-            columnCategoryDesc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columncategoryid, this.language.Id.ToString());
+            columnCategoryDesc = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columncategoryid, this.language.Id.ToString());
         }
         else if (Flag != "")
         {
-            ColumnCategory columnCategory = ColumnCategoryManager.GetColumnCagetoryByFlag(Flag);
+            ColumnCategory columnCategory = ColumnCategoryManager.GetColumnCategoryByFlag(Flag);
             if (null != columnCategory)
             {
-                columnCategoryDesc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnCategory.Id.ToString(), this.language.Id.ToString());
+                columnCategoryDesc = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columnCategory.Id.ToString(), this.language.Id.ToString());
             }
         }
     }

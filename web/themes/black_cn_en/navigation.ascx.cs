@@ -34,7 +34,7 @@ public partial class themes_black_cn_en_navigation : BaseUserControl
             {
                 if (!string.IsNullOrEmpty(_flag))
                 {
-                    ColumnCategory column = ColumnCategoryManager.GetColumnCagetoryByFlag(_flag);
+                    ColumnCategory column = ColumnCategoryManager.GetColumnCategoryByFlag(_flag);
                    // An unknown flag finds no column: the menu is empty, as with neither set.
                    if (column != null) return GetColumnCategory(column.Id.ToString());
                 }

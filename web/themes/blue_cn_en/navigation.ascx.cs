@@ -23,7 +23,7 @@ public partial class themes_blue_cn_en_navigation : BaseUserControl
             }
             else if (!string.IsNullOrEmpty(_flag))
             {
-                ColumnCategory cate = ColumnCategoryManager.GetColumnCagetoryByFlag(_flag);
+                ColumnCategory cate = ColumnCategoryManager.GetColumnCategoryByFlag(_flag);
                 if (cate != null) return GetColumnCategory(cate.Id.ToString());
             }
         

@@ -62,7 +62,7 @@ public class themes_default_channel : BasePage,IRequiresSessionState
     private void GetColumncategory()
     {
         columncategory = ColumnCategoryManager.GetColumnCategoryByID(Convert.ToInt32(columnid));
-        columncategorydesc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columnid, base.language.Id.ToString());
+        columncategorydesc = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columnid, base.language.Id.ToString());
         // Columns of type 1 or 2, and a column that does not exist, load no article list, so
         // columninf stays null for them.
         if (columncategory != null && columncategory.Type != 1 && columncategory.Type != 2) { GetColumninf(); }

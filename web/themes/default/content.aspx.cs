@@ -45,10 +45,10 @@ public class themes_default_content : BasePage,IRequiresSessionState
     private void GetColumnInf()
     {
         columninf = ColumnCategoryInfManager.GetColumnCategoryInfByID(columninfid) ?? new ColumnCategoryInf();
-        columninfdesc = ColumnCategoryInfDescManager.GetColumnCategoryByLanguageIdAndInfId(base.language.Id.ToString(), columninfid);
+        columninfdesc = ColumnCategoryInfDescManager.GetColumnCategoryInfDescByLanguageIdAndInfId(base.language.Id.ToString(), columninfid);
         // A missing article record reads as a blank one (column 0), so the lines below run
         // and the page shows no article.
-        columndesc = ColumnCategoryDescManager.GetColumnCateoryDescByColumnCategoryId(columninf.ColumnCategoryId.ToString(), base.language.Id.ToString());
+        columndesc = ColumnCategoryDescManager.GetColumnCategoryDescByColumnCategoryId(columninf.ColumnCategoryId.ToString(), base.language.Id.ToString());
 
         _contentNavigation = base.GetColumnCategoryNavigationByColumnId(columninf.ColumnCategoryId.ToString());
 

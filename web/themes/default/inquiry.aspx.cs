@@ -309,7 +309,7 @@ public partial class themes_default_inquiry : BasePage
                 {
                     foreach (Jaldenia_Models.ConsultProduct conpro in listconpro)
                     {
-                        Jaldenia_Models.ProductDesc pdesc = ProductDescManager.GetProductByLanguageIdAndProductId(base.language.Id.ToString(), conpro.ProductId.ToString());
+                        Jaldenia_Models.ProductDesc pdesc = ProductDescManager.GetProductDescByLanguageIdAndProductId(base.language.Id.ToString(), conpro.ProductId.ToString());
                         pnames += pdesc.Name + ",";
                     }
                 }

@@ -34,7 +34,7 @@ public partial class themes_default_navigation : BaseUserControl
             }
             else if (!string.IsNullOrEmpty(_flag))
             {
-                ColumnCategory columnCategory = ColumnCategoryManager.GetColumnCagetoryByFlag(_flag);
+                ColumnCategory columnCategory = ColumnCategoryManager.GetColumnCategoryByFlag(_flag);
                 if (null == columnCategory)
                     return "";
                 return GetColumnCategory(columnCategory.Id.ToString());

@@ -66,7 +66,7 @@ public class themes_default_product_show : BasePage,IRequiresSessionState
     }
     private void GetproductDescInfo()
     {
-         ProductDescInfo = ProductDescManager.GetProductByLanguageIdAndProductId(base.language.Id.ToString(), ProductId);
+         ProductDescInfo = ProductDescManager.GetProductDescByLanguageIdAndProductId(base.language.Id.ToString(), ProductId);
     }
     private void Getcompany()
     {
