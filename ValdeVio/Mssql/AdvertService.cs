@@ -103,7 +103,7 @@ namespace ValdeVio.Mssql
 
                 // The row-level failures above are swallowed, but a failure of the query itself is
                 // logged here and rethrown. Callers such as GetAllAdvert then turn it into null.
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -136,7 +136,7 @@ namespace ValdeVio.Mssql
                 // The -1 is never returned, because the exception is rethrown. Callers only ever
                 // see the row count from ExecuteCommand.
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -173,7 +173,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -201,7 +201,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -239,7 +239,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -264,7 +264,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -287,7 +287,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 

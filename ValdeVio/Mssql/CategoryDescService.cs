@@ -70,7 +70,7 @@ namespace ValdeVio.Mssql
             }
             catch (Exception ex)
             {
-                System.Console.WriteLine(ex.Message.ToString());
+                System.Console.WriteLine(ex.Message);
                 throw ex;
             }
         }
@@ -99,7 +99,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 i = -1;
-                System.Console.WriteLine(ex.Message.ToString());
+                System.Console.WriteLine(ex.Message);
                 throw ex;
             }
             return i;
@@ -131,7 +131,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 i = -1;
-                System.Console.WriteLine(ex.Message.ToString());
+                System.Console.WriteLine(ex.Message);
                 throw ex;
             }
             return i;
@@ -160,7 +160,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 i = -1;
-                System.Console.WriteLine(ex.Message.ToString());
+                System.Console.WriteLine(ex.Message);
                 throw ex;
             }
             return i;

@@ -57,7 +57,7 @@ namespace ValdeVio.Mssql
             }
             catch (Exception e)
             {
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
         }
@@ -257,7 +257,7 @@ namespace ValdeVio.Mssql
             catch (Exception e)
             {
                 result = -1;
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
             return result;
@@ -292,7 +292,7 @@ namespace ValdeVio.Mssql
             catch (Exception e)
             {
                 result = -1;
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
             return result;
@@ -358,7 +358,7 @@ namespace ValdeVio.Mssql
             catch (Exception e)
             {
                 result = -1;
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
             return result;

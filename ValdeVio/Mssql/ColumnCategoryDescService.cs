@@ -92,7 +92,7 @@ namespace ValdeVio
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
             }
@@ -113,7 +113,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                    throw e;
                 }
                 return result;
@@ -137,7 +137,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
                 return result;
@@ -159,7 +159,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
                 return result;
@@ -182,7 +182,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
                 return result;
@@ -205,7 +205,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
                 return result;
@@ -227,7 +227,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
                 return result;

@@ -117,7 +117,7 @@ namespace ValdeVio.Mssql
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -146,7 +146,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -180,7 +180,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -209,7 +209,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -244,7 +244,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -270,7 +270,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -294,7 +294,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;

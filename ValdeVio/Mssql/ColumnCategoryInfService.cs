@@ -128,7 +128,7 @@ namespace ValdeVio.Mssql
             {
                 // Only a failed query or an unreadable table reaches here; the message is written
                 // and the exception is thrown on to the caller.
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -166,7 +166,7 @@ namespace ValdeVio.Mssql
             {
                 // This -1 is never returned, because the exception is thrown again just below.
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -208,7 +208,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -242,7 +242,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -284,7 +284,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -332,7 +332,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -357,7 +357,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;

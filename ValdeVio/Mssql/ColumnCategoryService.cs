@@ -94,7 +94,7 @@ namespace ValdeVio.Mssql
             }
             catch (Exception e)
             {
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
         }
@@ -411,7 +411,7 @@ namespace ValdeVio.Mssql
             catch (Exception e)
             {
                 result = -1;
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
             return result;

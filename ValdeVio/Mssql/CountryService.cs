@@ -46,7 +46,7 @@ namespace ValdeVio.Mssql
             }
             catch (Exception err)
             {
-                Console.WriteLine(err.Message.ToString());
+                Console.WriteLine(err.Message);
                 throw err;
             }
         }
@@ -155,7 +155,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return line;

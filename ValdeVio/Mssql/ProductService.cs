@@ -140,7 +140,7 @@ namespace ValdeVio.Mssql
             catch (Exception e)
             {
                 result = -1;
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
             return result;
@@ -178,7 +178,7 @@ namespace ValdeVio.Mssql
             catch (Exception e)
             {
                 result = -1;
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
             return result;
@@ -208,7 +208,7 @@ namespace ValdeVio.Mssql
             catch (Exception e)
             {
                 result = -1;
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
             return result;
@@ -247,7 +247,7 @@ namespace ValdeVio.Mssql
             catch (Exception e)
             {
                 result = -1;
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
             return result;
@@ -269,7 +269,7 @@ namespace ValdeVio.Mssql
             catch (Exception e)
             {
                 result = -1;
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 throw e;
             }
             return result;
