@@ -263,7 +263,7 @@ namespace ValdeVio
               try
               {
                   string sqlStr = "select * from columncategory_desc where columncategoryid =" + ToIdList(columnCategoryId) + " and languageid=" + ToIdList(languageId) + " order by ordernumber asc";
-                  return (Jaldenia_Models.ColumnCategoryDesc)GetColumnCategoryDescBySql(sqlStr)[0];
+                  return GetColumnCategoryDescBySql(sqlStr)[0];
               }
               catch (Exception)
               {
@@ -302,7 +302,7 @@ namespace ValdeVio
 
               try
               {
-                  return (Jaldenia_Models.ColumnCategoryDesc)GetColumnCategoryDescBySql(sqlStr)[0];
+                  return GetColumnCategoryDescBySql(sqlStr)[0];
               }
               catch (Exception)
               {

@@ -82,7 +82,7 @@ namespace ValdeVio
               try
               {
                   string sqlStr = "select * from [product_brand_desc] where [ID]=" + ToIdList(id);
-                  return (Jaldenia_Models.ProductBrandDesc)this.GetProductBrandDescBySql(sqlStr)[0];
+                  return this.GetProductBrandDescBySql(sqlStr)[0];
               }
               catch (Exception)
               {
@@ -184,7 +184,7 @@ namespace ValdeVio
                 try
                 {
                     string sqlStr = "select * from [product_brand_desc] where [brandid]=" + ToIdList(bid) + " and [languageid]=" + ToIdList(languageId);
-                    return (Jaldenia_Models.ProductBrandDesc)GetProductBrandDescBySql(sqlStr)[0];
+                    return GetProductBrandDescBySql(sqlStr)[0];
                 }
                 catch(Exception)
                 {
