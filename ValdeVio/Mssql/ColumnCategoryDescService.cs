@@ -21,13 +21,13 @@ namespace ValdeVio
             /// <returns></returns>
             public  IList<Jaldenia_Models.ColumnCategoryDesc> GetColumnCategoryDescBySql(string sqlStr)
             {
-                IList<Jaldenia_Models.ColumnCategoryDesc> todoLists = new List<Jaldenia_Models.ColumnCategoryDesc>();
+                IList<Jaldenia_Models.ColumnCategoryDesc> list = new List<Jaldenia_Models.ColumnCategoryDesc>();
                 try
                 {
 
-                    DataTable dataSet = DBHelper.GetDataSet(sqlStr);
+                    DataTable dt = DBHelper.GetDataSet(sqlStr);
                     
-                    foreach (DataRow row in dataSet.Rows)
+                    foreach (DataRow row in dt.Rows)
                         {
                             Jaldenia_Models.ColumnCategoryDesc model = new Jaldenia_Models.ColumnCategoryDesc();
                             try
@@ -85,10 +85,10 @@ namespace ValdeVio
                                 model.UpdataTime = Convert.ToDateTime(row["updatatime"]);
                             }
                             catch { }
-                            todoLists.Add(model);
+                            list.Add(model);
                         }
                     
-                    return todoLists;
+                    return list;
                 }
                 catch (Exception e)
                 {

@@ -36,11 +36,11 @@ namespace ValdeVio.Mssql
         /// <returns>栏目模块列表</returns>
         public IList<ColumnCategory> GetColumnCategoryBySql(string sqlStr, params SqlParameter[] paras)
         {
-            IList<ColumnCategory> todoLists = new List<ColumnCategory>();
+            IList<ColumnCategory> list = new List<ColumnCategory>();
             try
             {
-                DataTable dataSet = DBHelper.GetDataSet(sqlStr, paras);
-                foreach (DataRow row in dataSet.Rows)
+                DataTable dt = DBHelper.GetDataSet(sqlStr, paras);
+                foreach (DataRow row in dt.Rows)
                 {
                     ColumnCategory model = new ColumnCategory();
                     try
@@ -88,9 +88,9 @@ namespace ValdeVio.Mssql
                         model.UpdateFlag = Convert.ToBoolean(row["update_flag"]);
                     }
                     catch { }
-                    todoLists.Add(model);
+                    list.Add(model);
                 }
-                return todoLists;
+                return list;
             }
             catch (Exception e)
             {

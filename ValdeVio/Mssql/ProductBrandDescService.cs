@@ -22,14 +22,14 @@ namespace ValdeVio
             /// <returns></returns>
           public   IList<Jaldenia_Models.ProductBrandDesc> GetProductBrandDescBySql(string sqlStr)
                 {
-                   IList<Jaldenia_Models.ProductBrandDesc> todoLists = new List<Jaldenia_Models.ProductBrandDesc>();
+                   IList<Jaldenia_Models.ProductBrandDesc> list = new List<Jaldenia_Models.ProductBrandDesc>();
                
                     try
                     {
-                        DataTable dataSet = DBHelper.GetDataSet(sqlStr);                    
+                        DataTable dt = DBHelper.GetDataSet(sqlStr);                    
                        
-                       if(dataSet!=null&&dataSet.Rows.Count>0)
-                          foreach (DataRow row in dataSet.Rows)
+                       if(dt!=null&&dt.Rows.Count>0)
+                          foreach (DataRow row in dt.Rows)
                            { 
                                 Jaldenia_Models.ProductBrandDesc model = new Jaldenia_Models.ProductBrandDesc();
                                 try
@@ -58,11 +58,11 @@ namespace ValdeVio
                                 }
                                 catch { }
 
-                                todoLists.Add(model);
+                                list.Add(model);
                       
                            }
                       
-                        return todoLists;
+                        return list;
                     }
                     catch (Exception)
                     {
