@@ -160,11 +160,11 @@ namespace ValdeVio.Mssql
             int line;
             // This overload builds the same insert as AddAdvert(Advert) from loose values. The two
             // must be kept in step if a column is added.
-            string s = state ? "1" : "0";
+            string stateText = state ? "1" : "0";
 
             string strSql = string.Format("insert into advert([name],[location],filepath,languageid,ordernumber,updatatime,[state],[type],[link])" +
                "values('{0}','{1}','{2}',{3},{4},@updatatime,'{5}',{6},'{7}')", SqlText(name),
-               SqlText(location), SqlText(filePath), languageId, orderNumber, s,type,SqlText(link));
+               SqlText(location), SqlText(filePath), languageId, orderNumber, stateText,type,SqlText(link));
 
             try
             {
@@ -226,11 +226,11 @@ namespace ValdeVio.Mssql
         {
             int line;
             
-            string s=state?"1":"0";
+            string stateText=state?"1":"0";
 
             string strSql = string.Format("update advert set [name]='{0}',[location]='{1}',filepath='{2}'," +
               "languageid={3},ordernumber={4},updatatime=@updatatime,[state]='{5}',[type]={6},[link]='{7}' where ID={8}", SqlText(name),
-              SqlText(location), SqlText(filePath), languageId, orderNumber, s,type,SqlText(link) ,id);
+              SqlText(location), SqlText(filePath), languageId, orderNumber, stateText,type,SqlText(link) ,id);
 
             try
             {
@@ -256,10 +256,10 @@ namespace ValdeVio.Mssql
 
             // Only Id is used, so an Advert whose Id was never set (0) deletes nothing unless a
             // row has ID 0.
-            string ss = string.Format("Delete advert where ID={0}", advert.Id);
+            string sqlStr = string.Format("Delete advert where ID={0}", advert.Id);
             try
             {
-                line = DBHelper.ExecuteCommand(ss);
+                line = DBHelper.ExecuteCommand(sqlStr);
             }
             catch (Exception ex)
             {
@@ -279,10 +279,10 @@ namespace ValdeVio.Mssql
         {
             int line;
 
-            string ss = string.Format("Delete advert where ID={0}", id);
+            string sqlStr = string.Format("Delete advert where ID={0}", id);
             try
             {
-                line = DBHelper.ExecuteCommand(ss);
+                line = DBHelper.ExecuteCommand(sqlStr);
             }
             catch (Exception ex)
             {
@@ -300,16 +300,16 @@ namespace ValdeVio.Mssql
         /// <returns></returns>
         public Advert GetAdvertById(string id)
         {
-            int number;
+            int numericId;
             // Only an integer id reaches the SQL. Any other text returns null without a query.
-            if (!int.TryParse(id, out number))
+            if (!int.TryParse(id, out numericId))
             {
                 return null;
             }
-            string s = "select * from advert where ID=" + number;
+            string sqlStr = "select * from advert where ID=" + numericId;
             try
             {
-                IList<Advert> list = GetAdvertBySql(s);
+                IList<Advert> list = GetAdvertBySql(sqlStr);
                 // When no row matches, list[0] throws and the catch below turns that into null. So
                 // null means either a bad id or no such advert.
                 return list[0];
@@ -327,12 +327,12 @@ namespace ValdeVio.Mssql
         /// <returns></returns>
         public string GetMaxOrderNumber()
         {
-            string s = "select max(ordernumber)  from advert";
+            string sqlStr = "select max(ordernumber)  from advert";
             try
             {
                 // With no rows, max() gives a DB null. ToString on that gives an empty string, not
                 // "0". The "0" only comes back when the query throws.
-                return DBHelper.GetScalar(s).ToString();
+                return DBHelper.GetScalar(sqlStr).ToString();
             }
             catch (Exception ex)
             {
@@ -377,14 +377,14 @@ namespace ValdeVio.Mssql
 
         public IList<Advert> GetAdvertByLanguageAndLocation(string languageid, string location)
         {
-            int language;
+            int numericLanguageId;
             // The language has to parse as an int. The location is spliced in as text after its
             // quotes are doubled.
-            if (!int.TryParse(languageid, out language))
+            if (!int.TryParse(languageid, out numericLanguageId))
             {
                 return null;
             }
-            string sql = "select * from advert where languageid=" +language +" and location='" +SqlText(location)+"'";
+            string sql = "select * from advert where languageid=" +numericLanguageId +" and location='" +SqlText(location)+"'";
 
             try
             {
