@@ -59,14 +59,14 @@ namespace ValdeVio.Mssql
         /// <returns>询价产品列表；id 不是整数或出错时为 null</returns>
         public IList<ConsultProduct> GetConsultProductByInquiryid(string inquiryid)
         {
-            int number;
-            if (!int.TryParse(inquiryid, out number))
+            int numericInquiryId;
+            if (!int.TryParse(inquiryid, out numericInquiryId))
             {
                 return null;
             }
             try
             {
-                return GetConsultProductBySql("select * from [consult_product] where [inquiryid]=@inquiryid", new SqlParameter("@inquiryid", number));
+                return GetConsultProductBySql("select * from [consult_product] where [inquiryid]=@inquiryid", new SqlParameter("@inquiryid", numericInquiryId));
             }
             catch (Exception)
             {

@@ -196,14 +196,14 @@ namespace ValdeVio.Mssql
         /// <returns>询盘，没有时为 null</returns>
         public Consult GetConsultById(string id)
         {
-            int number;
-            if (!int.TryParse(id, out number))
+            int numericId;
+            if (!int.TryParse(id, out numericId))
             {
                 return null;
             }
             try
             {
-                return GetConsultBySql("select * from [consult] where [ID]=@ID", Para("@ID", number))[0];
+                return GetConsultBySql("select * from [consult] where [ID]=@ID", Para("@ID", numericId))[0];
             }
             catch (Exception)
             {
@@ -238,14 +238,14 @@ namespace ValdeVio.Mssql
         /// <returns>询盘列表</returns>
         public IList<Consult> GetConsultByCountryid(string countryid)
         {
-            int number;
-            if (!int.TryParse(countryid, out number))
+            int numericCountryId;
+            if (!int.TryParse(countryid, out numericCountryId))
             {
                 return null;
             }
             try
             {
-                return GetConsultBySql("select * from [consult] where [countryid]=@countryid order by [ID] desc", Para("@countryid", number));
+                return GetConsultBySql("select * from [consult] where [countryid]=@countryid order by [ID] desc", Para("@countryid", numericCountryId));
             }
             catch (Exception)
             {

@@ -137,14 +137,14 @@ namespace ValdeVio.Mssql
         /// </summary>
         private MailModel GetFirst(string column, string value)
         {
-            int number;
-            if (!int.TryParse(value, out number))
+            int numericValue;
+            if (!int.TryParse(value, out numericValue))
             {
                 return null;
             }
             try
             {
-                return GetMailModelBySql("select * from [mail_model] where [" + column + "]=@value order by [ID]", new SqlParameter("@value", number))[0];
+                return GetMailModelBySql("select * from [mail_model] where [" + column + "]=@value order by [ID]", new SqlParameter("@value", numericValue))[0];
             }
             catch (Exception)
             {

@@ -68,14 +68,14 @@ namespace ValdeVio.Mssql
         /// <returns></returns>
         public IList<UserPower> GetUserPowersByUserId(string userId)
         {
-            int number;
-            if (!int.TryParse(userId, out number))
+            int numericUserId;
+            if (!int.TryParse(userId, out numericUserId))
             {
                 return null;
             }
             try
             {
-                return GetUserPowerBySql("select * from [user_power] where [userid]=@userid order by [ID]", new SqlParameter("@userid", number));
+                return GetUserPowerBySql("select * from [user_power] where [userid]=@userid order by [ID]", new SqlParameter("@userid", numericUserId));
             }
             catch (Exception)
             {

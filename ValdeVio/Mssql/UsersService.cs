@@ -103,12 +103,12 @@ namespace ValdeVio.Mssql
         /// <returns></returns>
         public Users GetUsersById(string id)
         {
-            int number;
-            if (!int.TryParse(id, out number))
+            int numericId;
+            if (!int.TryParse(id, out numericId))
             {
                 return null;
             }
-            return GetFirst("select * from [user] where [ID]=@ID", new SqlParameter("@ID", number));
+            return GetFirst("select * from [user] where [ID]=@ID", new SqlParameter("@ID", numericId));
         }
 
         /// <summary>
