@@ -397,8 +397,8 @@ namespace ValdeVio.Mssql
 
         private static string SqlOrder(string value)
         {
-            string v = (value ?? "").Trim();
-            return v.Equals("asc", StringComparison.OrdinalIgnoreCase) || v.Equals("desc", StringComparison.OrdinalIgnoreCase) ? v : "";
+            string direction = (value ?? "").Trim();
+            return direction.Equals("asc", StringComparison.OrdinalIgnoreCase) || direction.Equals("desc", StringComparison.OrdinalIgnoreCase) ? direction : "";
         }
 
         private static bool IsColumnName(string name)

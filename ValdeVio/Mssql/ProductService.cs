@@ -125,14 +125,14 @@ namespace ValdeVio.Mssql
         public int AddProduct(Product product)
         {
             int result;
-            string intIsshow = product.IsShow ? "1" : "0";
-            string intUpdateFlag = product.UpdateFlag ? "1" : "0";
+            string isShowText = product.IsShow ? "1" : "0";
+            string updateFlagText = product.UpdateFlag ? "1" : "0";
             string sqlStr =
                 String.Format(
                     "insert into product(categoryid,type,state,isshow,clicknum,price,minorder,update_flag,updatatime,brandid)values({0},'{1}','{2}','{3}',{4},'{5}','{6}','{7}',@updatatime,{8})",
-                    product.CategoryId, SqlText(product.Type), SqlText(product.State), intIsshow,
+                    product.CategoryId, SqlText(product.Type), SqlText(product.State), isShowText,
                     product.ClickNum, SqlText(product.Price), SqlText(product.Minorder),
-                    intUpdateFlag, product.BrandId);
+                    updateFlagText, product.BrandId);
             try
             {
                 result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", product.UpdataTime));
@@ -164,13 +164,13 @@ namespace ValdeVio.Mssql
                               string minOrder, bool updateFlag, DateTime updataTime, int brandId)
         {
             int result;
-            string intIsshow = isShow ? "1" : "0";
-            string intUpdateFlag = updateFlag ? "1" : "0";
+            string isShowText = isShow ? "1" : "0";
+            string updateFlagText = updateFlag ? "1" : "0";
             string sqlStr =
                 String.Format(
                     "insert into product(categoryid,type,state,isshow,clicknum,price,minorder,update_flag,updatatime,brandid)values({0},'{1}','{2}','{3}',{4},'{5}','{6}','{7}',@updatatime,'{8}')",
-                    categoryId, SqlText(type), SqlText(state), intIsshow, clickNum, SqlText(price), SqlText(minOrder),
-                    intUpdateFlag, brandId);
+                    categoryId, SqlText(type), SqlText(state), isShowText, clickNum, SqlText(price), SqlText(minOrder),
+                    updateFlagText, brandId);
             try
             {
                 result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", updataTime));
@@ -192,14 +192,14 @@ namespace ValdeVio.Mssql
         public int ModifyProduct(Product product)
         {
             int result;
-            string intIsshow = product.IsShow ? "1" : "0";
-            string intUpdateFlag = product.UpdateFlag ? "1" : "0";
+            string isShowText = product.IsShow ? "1" : "0";
+            string updateFlagText = product.UpdateFlag ? "1" : "0";
             string sqlStr =
                 String.Format(
                     "update  product set categoryid={0},type='{1}',state='{2}',isshow='{3}',clicknum={4},price='{5}',minorder='{6}',update_flag='{7}',updatatime=@updatatime,brandid={8} where ID={9}",
                     product.CategoryId, SqlText(product.Type), SqlText(product.State),
-                    intIsshow, product.ClickNum, SqlText(product.Price),
-                    SqlText(product.Minorder), intUpdateFlag,
+                    isShowText, product.ClickNum, SqlText(product.Price),
+                    SqlText(product.Minorder), updateFlagText,
                     product.BrandId, product.Id);
             try
             {
@@ -233,13 +233,13 @@ namespace ValdeVio.Mssql
                                  string minOrder, bool updateFlag, DateTime updataTime, int id, int brandId)
         {
             int result;
-            string intIsshow = isShow ? "1" : "0";
-            string intUpdateFlag = updateFlag ? "1" : "0";
+            string isShowText = isShow ? "1" : "0";
+            string updateFlagText = updateFlag ? "1" : "0";
             string sqlStr =
                 String.Format(
                     "update  product set categoryid={0},type='{1}',state='{2}',isshow='{3}',clicknum={4},price='{5}',minorder='{6}',update_flag='{7}',updatatime=@updatatime,brandid={8} where ID={9}",
-                    categoryId, SqlText(type), SqlText(state), intIsshow, clickNum, SqlText(price), SqlText(minOrder),
-                    intUpdateFlag, brandId, id);
+                    categoryId, SqlText(type), SqlText(state), isShowText, clickNum, SqlText(price), SqlText(minOrder),
+                    updateFlagText, brandId, id);
             try
             {
                 result = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", updataTime));
@@ -679,10 +679,10 @@ namespace ValdeVio.Mssql
 
         private static string SqlOrder(string value)
         {
-            string v = (value ?? "").Trim();
-            return v.Equals("asc", StringComparison.OrdinalIgnoreCase) ||
-                   v.Equals("desc", StringComparison.OrdinalIgnoreCase)
-                       ? v
+            string direction = (value ?? "").Trim();
+            return direction.Equals("asc", StringComparison.OrdinalIgnoreCase) ||
+                   direction.Equals("desc", StringComparison.OrdinalIgnoreCase)
+                       ? direction
                        : "";
         }
     }
