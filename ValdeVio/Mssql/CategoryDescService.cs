@@ -91,18 +91,18 @@ namespace ValdeVio.Mssql
         public int AddCategoryDesc(Int32 categoryId, Int32 languageId, String name, String summary, String description, Int32 orderNumber, String titleMark, String keywordsMark, String descriptionMark, String pagename, DateTime updataTime)
         {
             string sql = "insert into [category_desc]([categoryid],[languageid],[name],[summary],[description],[ordernumber],[titlemark],[keywordsmark],[descriptionmark],[pagename],[updatatime])values(@categoryid,@languageid,@name,@summary,@description,@ordernumber,@titlemark,@keywordsmark,@descriptionmark,@pagename,@updatatime)";
-            int i;
+            int result;
             try
             {
-                i = DBHelper.ExecuteCommand(sql, Fields(categoryId, languageId, name, summary, description, orderNumber, titleMark, keywordsMark, descriptionMark, pagename, updataTime));
+                result = DBHelper.ExecuteCommand(sql, Fields(categoryId, languageId, name, summary, description, orderNumber, titleMark, keywordsMark, descriptionMark, pagename, updataTime));
             }
             catch (Exception ex)
             {
-                i = -1;
+                result = -1;
                 System.Console.WriteLine(ex.Message);
                 throw ex;
             }
-            return i;
+            return result;
         }
 
         /// <summary>
@@ -123,18 +123,18 @@ namespace ValdeVio.Mssql
             string sql = "update [category_desc] Set [categoryid]=@categoryid,[languageid]=@languageid,[name]=@name,[summary]=@summary,[description]=@description,[ordernumber]=@ordernumber,[titlemark]=@titlemark,[keywordsmark]=@keywordsmark,[descriptionmark]=@descriptionmark,[pagename]=@pagename,[updatatime]=@updatatime where [ID]=@ID";
             List<SqlParameter> paras = new List<SqlParameter>(Fields(categoryId, languageId, name, summary, description, orderNumber, titleMark, keywordsMark, descriptionMark, pagename, updataTime));
             paras.Add(Param("@ID", SqlDbType.Int, id));
-            int i;
+            int result;
             try
             {
-                i = DBHelper.ExecuteCommand(sql, paras.ToArray());
+                result = DBHelper.ExecuteCommand(sql, paras.ToArray());
             }
             catch (Exception ex)
             {
-                i = -1;
+                result = -1;
                 System.Console.WriteLine(ex.Message);
                 throw ex;
             }
-            return i;
+            return result;
         }
 
         /// <summary>
@@ -152,18 +152,18 @@ namespace ValdeVio.Mssql
         /// <returns></returns>
         public int DeleteCategoryDesc(Int32 id)
         {
-            int i;
+            int result;
             try
             {
-                i = DBHelper.ExecuteCommand("delete from [category_desc] where [ID]=@ID", Param("@ID", SqlDbType.Int, id));
+                result = DBHelper.ExecuteCommand("delete from [category_desc] where [ID]=@ID", Param("@ID", SqlDbType.Int, id));
             }
             catch (Exception ex)
             {
-                i = -1;
+                result = -1;
                 System.Console.WriteLine(ex.Message);
                 throw ex;
             }
-            return i;
+            return result;
         }
 
         /// <summary>

@@ -68,7 +68,7 @@ namespace ValdeVio.Mssql
         /// <returns></returns>
         public IList<Statistics> GetStatisticsByDateTime(string dateStart, string dateEnd, string group)
         {
-            string s = "select * from [statistics] where [date_added] between @start and @end";
+            string sqlStr = "select * from [statistics] where [date_added] between @start and @end";
             if (group != "")
             {
                 // 列名直接放进语句，只允许字母、数字和下划线；分组时只能选出分组列
@@ -76,11 +76,11 @@ namespace ValdeVio.Mssql
                 {
                     return null;
                 }
-                s = "select [" + group + "] from [statistics] where [date_added] between @start and @end group by [" + group + "]";
+                sqlStr = "select [" + group + "] from [statistics] where [date_added] between @start and @end group by [" + group + "]";
             }
             try
             {
-                return GetStatisticsBySql(s, DateRange(dateStart, dateEnd));
+                return GetStatisticsBySql(sqlStr, DateRange(dateStart, dateEnd));
             }
             catch (Exception)
             {
@@ -100,7 +100,7 @@ namespace ValdeVio.Mssql
         {
             try
             {
-                ArrayList arrAll = new ArrayList();
+                ArrayList rows = new ArrayList();
                 SqlParameter[] paras = new SqlParameter[0];
                 // 每行一个 (search_text, domain) 及其次数，次数多的在前；取到本页末尾为止
                 string strSql = "select top " + (currentPage * rowPage) + " [search_text],[domain],count(*) as search_num from [statistics] where ";
@@ -119,9 +119,9 @@ namespace ValdeVio.Mssql
                     ht.Add("search_text", dr["search_text"].ToString());
                     ht.Add("domain", dr["domain"].ToString());
                     ht.Add("count", dr["search_num"].ToString());
-                    arrAll.Add(ht);
+                    rows.Add(ht);
                 }
-                return arrAll;
+                return rows;
             }
             catch (Exception)
             {
@@ -143,7 +143,7 @@ namespace ValdeVio.Mssql
         {
             try
             {
-                ArrayList arrAll = new ArrayList();
+                ArrayList rows = new ArrayList();
                 List<SqlParameter> paras = new List<SqlParameter>();
                 string where = "";
                 if (search_text != "")
@@ -173,9 +173,9 @@ namespace ValdeVio.Mssql
                     ht.Add("datatime", Convert.ToString(dr["date_added"]));
                     ht.Add("IP", Convert.ToString(dr["ip"]));
                     ht.Add("pageurl", Convert.ToString(dr["pageurl"]));
-                    arrAll.Add(ht);
+                    rows.Add(ht);
                 }
-                return arrAll;
+                return rows;
             }
             catch (Exception)
             {
