@@ -553,14 +553,14 @@ namespace ValdeVio.Mssql
         /// </summary>
         /// <param name="where">The where STR.</param>
         /// <returns></returns>
-        public IList<ColumnCategoryInf> GetColumnCategoryInfByWhere(string @where)
+        public IList<ColumnCategoryInf> GetColumnCategoryInfByWhere(string where)
         {
             // The where text is added to the query as given, with no escaping; null or empty gives
             // the whole table.
             string sqlStr = "select * from columncategoryinf";
-            if (!string.IsNullOrEmpty(@where))
+            if (!string.IsNullOrEmpty(where))
             {
-                sqlStr += " where " + @where;
+                sqlStr += " where " + where;
             }
             try
             {

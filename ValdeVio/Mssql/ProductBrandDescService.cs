@@ -101,17 +101,17 @@ namespace ValdeVio
               {
                   string sqlStr = "insert into [product_brand_desc]([brandid],[languageid],[name],[ordernumber])values(@brandid,@languageid,@name,@ordernumber)";
 
-                  SqlParameter[] para ={
+                  SqlParameter[] paras ={
                                             new SqlParameter("@brandid",SqlDbType.Int),
                                             new SqlParameter("@languageid",SqlDbType.Int),
                                             new SqlParameter("@name",SqlDbType.VarChar),
                                             new SqlParameter("@ordernumber",SqlDbType.Int)
                                         };
-                  para[0].Value = productBrandDesc.BrandId;
-                  para[1].Value = productBrandDesc.LanguageId;
-                  para[2].Value =productBrandDesc.Name;
-                  para[3].Value =productBrandDesc.OrderNumber;
-                  return  DBHelper.ExecuteCommand(sqlStr,para);
+                  paras[0].Value = productBrandDesc.BrandId;
+                  paras[1].Value = productBrandDesc.LanguageId;
+                  paras[2].Value =productBrandDesc.Name;
+                  paras[3].Value =productBrandDesc.OrderNumber;
+                  return  DBHelper.ExecuteCommand(sqlStr,paras);
               }
               catch
               {
@@ -131,20 +131,20 @@ namespace ValdeVio
               try
               {
                   string sqlStr = "update [product_brand_desc] set [brandid]=@brandid,[languageid]=@languageid,[name]=@name,[ordernumber]=@ordernumber where [ID]=@ID";
-                  SqlParameter[] para ={
+                  SqlParameter[] paras ={
                                             new SqlParameter("@brandid",SqlDbType.Int),
                                             new SqlParameter("@languageid",SqlDbType.Int),
                                             new SqlParameter("@name",SqlDbType.VarChar),
                                             new SqlParameter("@ordernumber",SqlDbType.Int),
                                             new SqlParameter("@ID",SqlDbType.Int)
                                         };
-                  para[0].Value = productBrandDesc.BrandId;
-                  para[1].Value =productBrandDesc.LanguageId;
-                  para[2].Value = productBrandDesc.Name;
-                  para[3].Value = productBrandDesc.OrderNumber;
-                  para[4].Value = productBrandDesc.Id;
+                  paras[0].Value = productBrandDesc.BrandId;
+                  paras[1].Value =productBrandDesc.LanguageId;
+                  paras[2].Value = productBrandDesc.Name;
+                  paras[3].Value = productBrandDesc.OrderNumber;
+                  paras[4].Value = productBrandDesc.Id;
 
-                      return DBHelper.ExecuteCommand(sqlStr, para);
+                      return DBHelper.ExecuteCommand(sqlStr, paras);
               }
               catch (Exception)
               {
