@@ -32,20 +32,20 @@ namespace ValdeVio.Mssql
             {
                 string sqlStr = "insert into [user] (loginname,[password],ip,updatatime,user_type,email) values ('"
                 + EscapeSql(name) + "','" + EscapeSql(password) + "','" + EscapeSql(ip) + "',@updatatime,1,'"+EscapeSql(email)+"')";
-                int num1 = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", DateTime.Now));
+                int userRows = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", DateTime.Now));
 
-                string useStr = "product_manage,product_del,product_setting,product_import,category_manage,category_del,category_move,category_setting,inquiry_show,inquiry_del,inquiry_stat,company_edit,contact_manage,contact_del,news_manage,news_del,download_manage,download_del,ad_manage,ad_del,home_meta,link_manage,link_del,user_manage,user_del,user_permission,site_manage,channel_manage,channel_del,channel_setting,content_manage,content_del,language_manage,theme_manage,mail_manage,database_manage,tag_manage,brand_manage";
-                string[] power = useStr.Split(',');
-                int num2 = 0;
-                string userID = DBHelper.GetScalar("select max([ID]) from [user]").ToString();
+                string powerNames = "product_manage,product_del,product_setting,product_import,category_manage,category_del,category_move,category_setting,inquiry_show,inquiry_del,inquiry_stat,company_edit,contact_manage,contact_del,news_manage,news_del,download_manage,download_del,ad_manage,ad_del,home_meta,link_manage,link_del,user_manage,user_del,user_permission,site_manage,channel_manage,channel_del,channel_setting,content_manage,content_del,language_manage,theme_manage,mail_manage,database_manage,tag_manage,brand_manage";
+                string[] powers = powerNames.Split(',');
+                int powerRows = 0;
+                string userId = DBHelper.GetScalar("select max([ID]) from [user]").ToString();
 
-                for (int i = 0; i < power.Length; i++)
+                for (int i = 0; i < powers.Length; i++)
                 {
-                    sqlStr = "insert into user_power (userid,[power]) values ("+userID+",'"+power[i]+"')";
-                    num2 = DBHelper.ExecuteCommand(sqlStr);
+                    sqlStr = "insert into user_power (userid,[power]) values ("+userId+",'"+powers[i]+"')";
+                    powerRows = DBHelper.ExecuteCommand(sqlStr);
                 }
 
-                if (num1 > 0 && num2 > 0)
+                if (userRows > 0 && powerRows > 0)
                 {
                     return true;
                 }
@@ -75,11 +75,11 @@ namespace ValdeVio.Mssql
                     string sqlStr = "";
                     sqlStr = System.IO.File.ReadAllText(path);
                     sqlStr = sqlStr.Replace("GO", "‖");
-                    string[] StrList = sqlStr.Split('‖');
+                    string[] statements = sqlStr.Split('‖');
 
-                    for (int i = 0; i < StrList.Length; i++)
+                    for (int i = 0; i < statements.Length; i++)
                     {
-                        DBHelper.ExecuteCommand(StrList[i]);
+                        DBHelper.ExecuteCommand(statements[i]);
                     }
                     error = "";
                     return true;
@@ -108,18 +108,18 @@ namespace ValdeVio.Mssql
             {
                 if (System.IO.File.Exists(path))
                 {
-                    string[] strlist = System.IO.File.ReadAllLines(path);
+                    string[] lines = System.IO.File.ReadAllLines(path);
 
-                    for (int i = 0; i < strlist.Length; i++)
+                    for (int i = 0; i < lines.Length; i++)
                     {
-                        if (strlist[i] != "")
+                        if (lines[i] != "")
                         {
-                            string[] data = strlist[i].Split('|');
+                            string[] fields = lines[i].Split('|');
 
-                            if (data != null && data.Length > 2)
+                            if (fields != null && fields.Length > 2)
                             {
                                 string sqlStr = "insert into country([name],countrynum,[value]) values(";
-                                sqlStr = sqlStr + "'" + EscapeSql(data[0]) + "','" + EscapeSql(data[1]) + "','" + EscapeSql(data[2]) + "')";
+                                sqlStr = sqlStr + "'" + EscapeSql(fields[0]) + "','" + EscapeSql(fields[1]) + "','" + EscapeSql(fields[2]) + "')";
                                 DBHelper.ExecuteCommand(sqlStr);
                             }
                         }
@@ -142,31 +142,31 @@ namespace ValdeVio.Mssql
         {
             try
             {
-                int i = 0;
-                int j=0;
+                int chineseRows = 0;
+                int englishRows=0;
                 if (language.IndexOf("1") >= 0 && language.IndexOf("2") >= 0)//中英
                 {
                     string sqlStr = "insert into [language]([language_name],[image],[directory],[ordernumber],[defaultvalue],[state],[default],[updatatime]) values('简体中文','country.png','cn',2,1,1,1,'2010-7-1')";
-                    i = DBHelper.ExecuteCommand(sqlStr);
+                    chineseRows = DBHelper.ExecuteCommand(sqlStr);
                     sqlStr = "insert into [language](language_name,[image],directory,ordernumber,defaultvalue,[state],[default],updatatime) values('English','country.png','en',1,0,1,0,'2010-7-1')";
-                    j = DBHelper.ExecuteCommand(sqlStr);
+                    englishRows = DBHelper.ExecuteCommand(sqlStr);
                 }
                 else if (language.IndexOf("1") < 0)//只有英
                 {
                     string sqlStr = "insert into [language]([language_name],[image],[directory],[ordernumber],[defaultvalue],[state],[default],[updatatime]) values('简体中文','country.png','cn',2,1,0,0,'2010-7-1')";
-                    i = DBHelper.ExecuteCommand(sqlStr);
+                    chineseRows = DBHelper.ExecuteCommand(sqlStr);
                     sqlStr = "insert into [language](language_name,[image],directory,ordernumber,defaultvalue,[state],[default],updatatime) values('English','country.png','en',1,0,1,1,'2010-7-1')";
-                    j = DBHelper.ExecuteCommand(sqlStr);
+                    englishRows = DBHelper.ExecuteCommand(sqlStr);
                 }
                 else if (language.IndexOf("2") < 0)//只有中
                 {
                     string sqlStr = "insert into [language]([language_name],[image],[directory],[ordernumber],[defaultvalue],[state],[default],[updatatime]) values('简体中文','country.png','cn',2,1,1,1,'2010-7-1')";
-                    i = DBHelper.ExecuteCommand(sqlStr);
+                    chineseRows = DBHelper.ExecuteCommand(sqlStr);
                     sqlStr = "insert into [language](language_name,[image],directory,ordernumber,defaultvalue,[state],[default],updatatime) values('English','country.png','en',1,0,0,0,'2010-7-1')";
-                    j = DBHelper.ExecuteCommand(sqlStr);
+                    englishRows = DBHelper.ExecuteCommand(sqlStr);
                 }
 
-                if (i > 0 && j > 0)
+                if (chineseRows > 0 && englishRows > 0)
                 {
                     return true;
                 }
@@ -198,7 +198,7 @@ namespace ValdeVio.Mssql
                 {"0","0","1","0","inquiry.aspx","inquiry.aspx"},
                 {"0","0","1","0","contact.aspx","contact-us.html"}
                 };
-                string[,] columnlang = new string[,]{
+                string[,] columnNames = new string[,]{
                      {"首页","1"},
                      {"Home","1"},
                      {"公司介绍","2"},
@@ -215,20 +215,20 @@ namespace ValdeVio.Mssql
                 for (int i = 0; i < columnData.GetLength(0); i++)
                 {
                     string sqlStr = "insert into columncategory(parentid,cate_type,state,type,manage_link,flag,updatatime)values(" + columnData[i, 0] + "," + columnData[i, 1] + "," + columnData[i, 2] + "," + columnData[i, 3] + ",'" + columnData[i, 4] + "','" + columnData[i, 5] + "',@updatatime)";
-                    int num = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", DateTime.Now));
+                    int rows = DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", DateTime.Now));
 
-                    if (num > 0)
+                    if (rows > 0)
                     {
                         //获取最大自定
-                        string autoid = DBHelper.GetScalar("select max(ID) from columncategory").ToString();
-                        LanguageService lang = new LanguageService();
-                        IList<Language> list = lang.GetAllLanguage();
+                        string columnId = DBHelper.GetScalar("select max(ID) from columncategory").ToString();
+                        LanguageService languageService = new LanguageService();
+                        IList<Language> list = languageService.GetAllLanguage();
                         if (list != null && list.Count > 1)
                         {
-                            sqlStr = "insert into columncategory_desc(columncategoryid,languageid,[name],titlemark,ordernumber,updatatime)values(" + autoid + "," + list[0].Id + ",'" + columnlang[i * 2, 0] + "','" + columnlang[i * 2, 0] + "'," + columnlang[i * 2, 1] + ",@updatatime)";
+                            sqlStr = "insert into columncategory_desc(columncategoryid,languageid,[name],titlemark,ordernumber,updatatime)values(" + columnId + "," + list[0].Id + ",'" + columnNames[i * 2, 0] + "','" + columnNames[i * 2, 0] + "'," + columnNames[i * 2, 1] + ",@updatatime)";
                             DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", DateTime.Now));
 
-                            sqlStr = "insert into columncategory_desc(columncategoryid,languageid,[name],titlemark,ordernumber,updatatime)values(" + autoid + "," + list[1].Id + ",'" + columnlang[i * 2 + 1, 0] + "','" + columnlang[i * 2 + 1, 0] + "'," + columnlang[i * 2 + 1, 1] + ",@updatatime)";
+                            sqlStr = "insert into columncategory_desc(columncategoryid,languageid,[name],titlemark,ordernumber,updatatime)values(" + columnId + "," + list[1].Id + ",'" + columnNames[i * 2 + 1, 0] + "','" + columnNames[i * 2 + 1, 0] + "'," + columnNames[i * 2 + 1, 1] + ",@updatatime)";
                             DBHelper.ExecuteCommand(sqlStr, new SqlParameter("@updatatime", DateTime.Now));
                         }
                     }
@@ -250,13 +250,13 @@ namespace ValdeVio.Mssql
             try
             {
                 string sqlStr = "insert into company(updatatime) values('2011-6-6')";
-                int num = DBHelper.ExecuteCommand(sqlStr);
+                int rows = DBHelper.ExecuteCommand(sqlStr);
 
-                if (num > 0)
+                if (rows > 0)
                 {
                     string companyId = DBHelper.GetScalar("select max([ID]) from company").ToString();
-                    LanguageService lang = new LanguageService();
-                    IList<Language> list = lang.GetAllLanguage();
+                    LanguageService languageService = new LanguageService();
+                    IList<Language> list = languageService.GetAllLanguage();
                     
                     if (list != null && list.Count > 1)
                     {
@@ -289,8 +289,8 @@ namespace ValdeVio.Mssql
             try
             {
                 string sqlStr="";
-                LanguageService lang = new LanguageService();
-                IList<Language> list = lang.GetAllLanguage();
+                LanguageService languageService = new LanguageService();
+                IList<Language> list = languageService.GetAllLanguage();
 
                 if (list != null && list.Count > 1)
                 {
@@ -318,11 +318,11 @@ namespace ValdeVio.Mssql
         {
             try
             {
-                string copyright_action = DateTime.Now.Year.ToString() + " - " + (DateTime.Now.Year + 1).ToString();
-                string sqlStr = "insert into config(website,fea_productnum,new_productnum,other_productnum,viewstyle,bigimg_width,bigimg_height,smallimg_width,smallimg_height,watermark_location,template,news_num,list_num,product_num,copyright_time,news_pic_width,news_pic_height,column_pic_width,column_pic_height,sitemap,update_flag,skin,online_state,flow_code,urlrename,urlrewrite,pro_showtype) values('" + EscapeSql(website) + "',5,5,5,1,250,250,110,110,0,'default',5,20,8,'" + copyright_action + "',100,80,200,200,'1|daily|0.7|weekly|0.8|daily',1,'blue_2010',1,'<script type=\"text/javascript\" src=\"$weburl$/js/statistics.js\"></script>',1,0,0)";
-                int num = DBHelper.ExecuteCommand(sqlStr);
+                string copyrightTime = DateTime.Now.Year.ToString() + " - " + (DateTime.Now.Year + 1).ToString();
+                string sqlStr = "insert into config(website,fea_productnum,new_productnum,other_productnum,viewstyle,bigimg_width,bigimg_height,smallimg_width,smallimg_height,watermark_location,template,news_num,list_num,product_num,copyright_time,news_pic_width,news_pic_height,column_pic_width,column_pic_height,sitemap,update_flag,skin,online_state,flow_code,urlrename,urlrewrite,pro_showtype) values('" + EscapeSql(website) + "',5,5,5,1,250,250,110,110,0,'default',5,20,8,'" + copyrightTime + "',100,80,200,200,'1|daily|0.7|weekly|0.8|daily',1,'blue_2010',1,'<script type=\"text/javascript\" src=\"$weburl$/js/statistics.js\"></script>',1,0,0)";
+                int rows = DBHelper.ExecuteCommand(sqlStr);
 
-                return num > 0 ? true : false;
+                return rows > 0 ? true : false;
             }
             catch (Exception ex)
             {
@@ -339,12 +339,12 @@ namespace ValdeVio.Mssql
             try
             {
                 string sqlStr = "insert into mail_model(typeid,subject,mail_type,content,updatatime) values(1,'找回密码',1,'{$user_name}您好!\r\n您已经进行了密码重置的操作,登入后台以确认您的新密码重置操作!\r\n新密码:{$send_date}','2010-1-1')";
-                int num1 = DBHelper.ExecuteCommand(sqlStr);
+                int passwordMailRows = DBHelper.ExecuteCommand(sqlStr);
 
                 sqlStr = "insert into mail_model(typeid,subject,mail_type,content,updatatime) values(2,'咨询信息转发',1,'咨询主题:{$subject}\r\n咨询内容:\r\n{$content}\r\n日期:{$date_added}\r\n咨询产品:{$product_name}\r\n公司名:{$company_name}\r\n联系人:{$sex} {$name}\r\n邮箱:{$email}\r\n电话:{$tel}\r\n传真:{$fax}\r\n地址:{$address}\r\n国家:{$country}\r\nIP:{$ip}\r\n网站:{$website}','2010-1-1')";
-                int num2 = DBHelper.ExecuteCommand(sqlStr);
+                int inquiryMailRows = DBHelper.ExecuteCommand(sqlStr);
 
-                if (num1 > 0 && num2 > 0)
+                if (passwordMailRows > 0 && inquiryMailRows > 0)
                 {
                     return true;
                 }
@@ -372,8 +372,8 @@ namespace ValdeVio.Mssql
                 sqlStr = "update company set postcode='315000'";
                 DBHelper.ExecuteCommand(sqlStr);
 
-                LanguageService lang = new LanguageService();
-                IList<Language> list = lang.GetAllLanguage();
+                LanguageService languageService = new LanguageService();
+                IList<Language> list = languageService.GetAllLanguage();
 
                 if (list != null && list.Count > 1)
                 {
@@ -384,29 +384,29 @@ namespace ValdeVio.Mssql
                     DBHelper.ExecuteCommand(sqlStr);
 
                     //添加父级分类
-                    string[] category = new string[] { "数码相机", "数码摄像机", "笔记本电脑", "投影机" ,};
-                    string[] category1 = new string[] { "Digital Cameras", "Video camera", "Notebook", "Projector"};
+                    string[] categoryNames = new string[] { "数码相机", "数码摄像机", "笔记本电脑", "投影机" ,};
+                    string[] categoryNamesEn = new string[] { "Digital Cameras", "Video camera", "Notebook", "Projector"};
 
-                    for (int i = 0; i < category.Length; i++)
+                    for (int i = 0; i < categoryNames.Length; i++)
                     {
                         sqlStr = "insert into category(parentid,updatatime) values(0,'2011-6-6')";
                         DBHelper.ExecuteCommand(sqlStr);
 
                         string categoryId = DBHelper.GetScalar("select max([ID]) from category").ToString();
 
-                        sqlStr = "insert into category_desc(categoryid,languageid,[name],titlemark,keywordsmark,ordernumber)values(" + categoryId + "," + list[0].Id + ",'" + category[i] + "','" + category[i] + "','" + category[i] + "'," + (i + 1) + ")";
+                        sqlStr = "insert into category_desc(categoryid,languageid,[name],titlemark,keywordsmark,ordernumber)values(" + categoryId + "," + list[0].Id + ",'" + categoryNames[i] + "','" + categoryNames[i] + "','" + categoryNames[i] + "'," + (i + 1) + ")";
                         DBHelper.ExecuteCommand(sqlStr);
 
-                        sqlStr = "insert into category_desc(categoryid,languageid,[name],titlemark,keywordsmark,ordernumber)values(" + categoryId + "," + list[1].Id + ",'" + category1[i] + "','" + category1[i] + "','" + category1[i] + "'," + (i + 1) + ")";
+                        sqlStr = "insert into category_desc(categoryid,languageid,[name],titlemark,keywordsmark,ordernumber)values(" + categoryId + "," + list[1].Id + ",'" + categoryNamesEn[i] + "','" + categoryNamesEn[i] + "','" + categoryNamesEn[i] + "'," + (i + 1) + ")";
                         DBHelper.ExecuteCommand(sqlStr);
                     }
 
                     //添加10个产品
                     //1.产品名称
-                    string[] productArr = new string[] { "佳能数码相机", "索尼数码相机", "三星数码相机", "佳能数码摄像机", "索尼数码摄像机", "联想笔记本电脑", "惠普笔记本电脑", "华硕笔记本电脑", "明基投影机", "爱普生投影机" };
-                    string[] productArr1 = new string[] { "Canon Digital Camera", "Sony Digital Camera", "Samsung Digital Camera","Canon Digital Camera","Sony Digital Camera","Lenovo Notebook","HP Notebook","ASUS Notebook","BenQ Projector","Epson projector"};
+                    string[] productNames = new string[] { "佳能数码相机", "索尼数码相机", "三星数码相机", "佳能数码摄像机", "索尼数码摄像机", "联想笔记本电脑", "惠普笔记本电脑", "华硕笔记本电脑", "明基投影机", "爱普生投影机" };
+                    string[] productNamesEn = new string[] { "Canon Digital Camera", "Sony Digital Camera", "Samsung Digital Camera","Canon Digital Camera","Sony Digital Camera","Lenovo Notebook","HP Notebook","ASUS Notebook","BenQ Projector","Epson projector"};
                     //2.图片名
-                    string[,] picArr = new string[,] 
+                    string[,] pictures = new string[,] 
                     {
                             { "upload/photo/56bc0fde463db240bf63eb503b4cdca9.jpg",
                              "upload/photo/74a71471f1267f41799b35152f1ecec8.jpg",
@@ -439,7 +439,7 @@ namespace ValdeVio.Mssql
                              "upload/photo/a8c935d29b2e25c5008de35a1387a0cb.jpg",
                               "upload/photo/4e7a6e84445113eeed8c579024fd546c.jpg"}
                     };
-                    for (int i = 0; i < productArr.Length; i++)
+                    for (int i = 0; i < productNames.Length; i++)
                     {
                         sqlStr = "select [ID] from category";
                         string categoryid = DBHelper.GetScalar(sqlStr).ToString();
@@ -448,45 +448,45 @@ namespace ValdeVio.Mssql
                         DBHelper.ExecuteCommand(sqlStr);
                         string productId = DBHelper.GetScalar("select max([ID]) from product").ToString();
 
-                        sqlStr = "insert into product_desc(productid,languageid,[name],ordernumber)values(" + productId + "," + list[0].Id + ",'" + productArr[i] + "'," + (i + 1) + ")";
+                        sqlStr = "insert into product_desc(productid,languageid,[name],ordernumber)values(" + productId + "," + list[0].Id + ",'" + productNames[i] + "'," + (i + 1) + ")";
                         DBHelper.ExecuteCommand(sqlStr);
 
-                        sqlStr = "insert into product_desc(productid,languageid,[name],ordernumber)values(" + productId + "," + list[1].Id + ",'" + productArr1[i] + "'," + (i + 1) + ")";
+                        sqlStr = "insert into product_desc(productid,languageid,[name],ordernumber)values(" + productId + "," + list[1].Id + ",'" + productNamesEn[i] + "'," + (i + 1) + ")";
                         DBHelper.ExecuteCommand(sqlStr);
 
-                        sqlStr = "insert into product_image(productid,smallimage,bigimage,originalimage,defult_image)values(" + productId + ",'" + picArr[i, 0] + "','" + picArr[i, 1] + "','" + picArr[i, 2] + "',1)";
+                        sqlStr = "insert into product_image(productid,smallimage,bigimage,originalimage,defult_image)values(" + productId + ",'" + pictures[i, 0] + "','" + pictures[i, 1] + "','" + pictures[i, 2] + "',1)";
                         DBHelper.ExecuteCommand(sqlStr);
 
                     }
                     //增广告
 
                     //增广告图片
-                    string[] adFileArr = new string[] { "upload/adfile/836f96a7ad5a57556499b964739d4cd3.jpg", 
+                    string[] adFiles = new string[] { "upload/adfile/836f96a7ad5a57556499b964739d4cd3.jpg", 
                                                           "upload/adfile/5aebf2fcbcf60d46964cea5c49037f8d.jpg", 
                                                           "upload/adfile/02c887dad862df6d6c9f19b6331a88a5.jpg", 
                                                           "upload/adfile/8c0a360b42b52b1c15138f2650453b9d.jpg" };
 
                     for (int i = 0; i < 2; i++)
                     {
-                        sqlStr = "insert into advert([name],[location],filepath,languageid,ordernumber,updatatime) values('测试广告" + (i + 1) + "','banner','" + adFileArr[i] + "'," + list[0].Id + "," + (i + 1) + ",'2010-11-1')";
+                        sqlStr = "insert into advert([name],[location],filepath,languageid,ordernumber,updatatime) values('测试广告" + (i + 1) + "','banner','" + adFiles[i] + "'," + list[0].Id + "," + (i + 1) + ",'2010-11-1')";
                         DBHelper.ExecuteCommand(sqlStr);
                     }
 
                     for (int i = 2; i < 4; i++)
                     {
-                        sqlStr = "insert into advert([name],[location],filepath,languageid,ordernumber,updatatime) values('测试广告" + (i + 1) + "','banner','" + adFileArr[i] + "'," + list[1].Id + "," + (i + 1) + ",'2010-11-1')";
+                        sqlStr = "insert into advert([name],[location],filepath,languageid,ordernumber,updatatime) values('测试广告" + (i + 1) + "','banner','" + adFiles[i] + "'," + list[1].Id + "," + (i + 1) + ",'2010-11-1')";
                         DBHelper.ExecuteCommand(sqlStr);
                     }
 
-                    string columnid = new ColumnCategoryService().GetColumnCagetoryByFlag("news.html").Id.ToString();
+                    string newsColumnId = new ColumnCategoryService().GetColumnCagetoryByFlag("news.html").Id.ToString();
 
                     //加入新闻
 
-                    sqlStr = "insert into columncategoryinf(columncategoryid,updatatime) values(" + columnid + ",'2010-11-1')";
+                    sqlStr = "insert into columncategoryinf(columncategoryid,updatatime) values(" + newsColumnId + ",'2010-11-1')";
                     DBHelper.ExecuteCommand(sqlStr);
-                    string columnid1 = DBHelper.GetScalar("select max([ID]) from columncategoryinf").ToString();
+                    string newsId1 = DBHelper.GetScalar("select max([ID]) from columncategoryinf").ToString();
 
-                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + columnid1 + "," + list[0].Id + ",'2010-11-1',1," +
+                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + newsId1 + "," + list[0].Id + ",'2010-11-1',1," +
                         "'为什么NITC中心会研发NITC效益型网站系统？', " +
                         "'NITC效益型网站系统就是专门针对中小企业而研发的，是以现代网络营销理念为核心，以搜索引擎良好表现、良好的用户体验为标准，以企业办公应用为增值辅助，能够为企业带来更大效益的企业网站，内置SEO搜索引擎优化机制，多国语言系统。', " +
                         "'为什么NITC中心会研发NITC效益型网站系统？', " +
@@ -495,7 +495,7 @@ namespace ValdeVio.Mssql
                         "'<p>\r\n\tNITC组建前一直从事网站建设服务，拥有一批资深的网站技术人才，最早从事网站建设的是1999年开始。2007年NITC组建后，投入了专门部门研究网络营销服务。NITC效益型网站系统是经过近两年时间的研发，2010年6月8日推出V3.0正式版，在此之前是以BETA版（测试）出现。NITC效益型网站系统研发的基础是用网络营销技术制作企业网站。</p>\r\n<p>\r\n\t为什么NITC中心会花这么多的时间来研发NITC效益型网站系统呢？<br />\r\n\t因为我们发现，虽然网站建设服务在国内这么多年了，但目前国内的中小企业网站普及率还是非常的低，还不到7%。普遍的企业网络意识还不深，只是外贸公司建网站的比例较大一些。而做过网站的一些企业从2006年开始慢慢的偿试做网络营销（PPC竞价、SEO、SEM等），但因不了解SEO的属性，对SEO要求太高，太理想化，导致最终花了昂贵的费用却没有达到理想的效果。通过我们多年对客户的了解，和对客户失败总结的经验，客户普遍忽略了最基础的东西。对于企业而言，网络上最基础的东西莫过于企业网站了。企业网站是企业的门户，是潜在客户了解的前提，所以企业网站的重要性不言而喻。</p>\r\n<p>\r\n\t我们NITC网络营销服务中心吸收以往网站系统的优点，结合网络营销知识，注重客户的体验度，把系统的研发方向定位简单化、人性化的趋势。而且提供永久免费的产品下载服务，目的在于普及中小企业网络发展，为中小企业网络营销铺路。企业网站对于大型企业而言，注重的是企业的形象和文化。而对于中小企业而言，更关注的是带来效果，能产生一些潜在客户。我们要郑重声明的是，企业要想在网络上发展，特别是中小企业，就必须注重本身企业网站的建设与维护的重要性。</p>\r\n<p>\r\n\tNITC效益型网站系统就是专门针对中小企业而研发的，是以现代网络营销理念为核心，以搜索引擎良好表现、良好的用户体验为标准，以企业办公应用为增值辅助，能够为企业带来更大效益的企业网站，内置SEO搜索引擎优化机制，多国语言系统。我们坚定自己的信念，一定要把产品做好，把免费进行到底！</p>\r\n') ";
                     DBHelper.ExecuteCommand(sqlStr);
 
-                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + columnid1 + "," + list[1].Id + ",'2010-11-1',1," +
+                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + newsId1 + "," + list[1].Id + ",'2010-11-1',1," +
                         "'Why JALDENIA JALDENIA and efficiency research and development center site system?', " +
                         "'JALDENIA and efficiency Web site system is specifically developed for SMEs, is the core concept of modern network marketing to search engine, good performance, good user experience as the standard, enterprise office applications for value-added assistance to the SMEs more large effective corporate website, built-in SEO search engine optimization mechanism, multi-language system.', " +
                         "'', '', '', " +
@@ -503,11 +503,11 @@ namespace ValdeVio.Mssql
                     DBHelper.ExecuteCommand(sqlStr);
 
 
-                    sqlStr = "insert into columncategoryinf(columncategoryid,updatatime) values(" + columnid + ",'2010-11-1')";
+                    sqlStr = "insert into columncategoryinf(columncategoryid,updatatime) values(" + newsColumnId + ",'2010-11-1')";
                     DBHelper.ExecuteCommand(sqlStr);
-                   string columnid2 = DBHelper.GetScalar("select max([ID]) from columncategoryinf").ToString();
+                   string newsId2 = DBHelper.GetScalar("select max([ID]) from columncategoryinf").ToString();
 
-                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + columnid2 + "," + list[0].Id + ",'2010-11-1',2," +
+                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + newsId2 + "," + list[0].Id + ",'2010-11-1',2," +
                         "'为什么NITC系统暂没有开源？', " +
                         "'我们NITC开发出来的NITC效益型网站系统是完全自己技术团队经过几年时间开发出来的，主要定位是针对中小企业用户，结合我们多年的网络营销知识与经验', " +
                         "'为什么NITC系统暂没有开源？', " +
@@ -516,18 +516,18 @@ namespace ValdeVio.Mssql
                         "'<p class=interactiveiofn_right_text1>\r\n\t很多人可能问为什么NITC系统没有开源？下面我来说一下我们对这个问题的看法：<br />\r\n\t<br />\r\n\t首先，大家可以看到现在开源的CMS系统有很多，而且时不时的又新冒出几家。但大体结构和功能都差不多，原因是一个出来了，大家都在它的基础上进行修改，然后变成自己的拿出来给用户下载或赢利。我们发现大部分CMS系统功能虽很强大，但操作极为不便，特别是对一般用户而言。可能对技术员来说还好熟悉些，一些专业术语和操作习惯完全只有技术员才搞得懂。而我们NITC开发出来的NITC效益型网站系统是完全自己技术团队经过几年时间开发出来的，主要定位是针对中小企业用户，结合我们多年的网络营销知识与经验。所以会趋向于简单、傻瓜化一些，我们的目的是让大部分人都会操作，而且争取让网站能给用户带来一定的效果。<br />\r\n\t<br />\r\n\t当然，这不代表我们NITC系统就比别的CMS强大，NITC系统比起那些成熟的CMS系统确实存在一些差距，目前还需要不断努力，我们也坚持在创新与完善。只要大家多关注NITC，相信我们NITC就会给大家带来惊喜。请大家拭目以待！<br />\r\n\t<br />\r\n\t目前我们的核心程序是经过安全加密的，很多人要求我们开源，但我们没有开源最主要考虑的三个原因：<br />\r\n\t1、系统加密会让核心文件更加安全。若服务器被挂马，木马程序不会感染到核心文件，即便前台页面文件被挂马，只需后台重新生成一下即可。这样，处理木马程序也会变得简单、方便。<br />\r\n\t2、NITC效益型网站系统跟我们的计划还有一些距离，需要不断完善。<br />\r\n\t3、如果现在开源的话，可能很快也会变成很多个NITC，市场混乱，如果服务体系不完善的公司或个人，这会对终端用户造成影响，就会回到象现在定制网站的价格一样。<br />\r\n\t<br />\r\n\t所以，不是我们不开源，而是要等一定的时期之后我们会完全免费开源的，敬请谅解！</p>\r\n')";
                     DBHelper.ExecuteCommand(sqlStr);
 
-                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + columnid2 + "," + list[1].Id + ",'2010-11-1',2," +
+                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + newsId2 + "," + list[1].Id + ",'2010-11-1',2," +
                         "'Why not open temporary JALDENIA system?', " +
                         "'We developed the JALDENIA JALDENIA Web site and efficiency system is completely their own technical team developed after several years, mainly targeting SMEs user positioning, combined with our years of Internet marketing knowledge and experience.', " +
                         "'', '', '', " +
                         "'<p>\r\n\tMany people may ask why the JALDENIA system is not open source? Below me, what we view on this issue:</p>\r\n<p>\r\n\tFirst of all, we can see that there are many open source CMS system, and another from time to time a few new emerge. But the general structure and function are similar, because a out, everyone in it based on the modified, and then into its own in the show to give the user to download Huo profit. We found that although most of the CMS system features a very powerful, but the operation is extremely inconvenient, especially for ordinary users. Technicians who may be familiar to some better, some technical terms and operations used to complete only the technician only Gaode understand. We developed the JALDENIA JALDENIA Web site and efficiency system is completely their own technical team developed after several years, mainly targeting SMEs user positioning, combined with our years of Internet marketing knowledge and experience. Will therefore tend to simple, fool of a number, our goal is to most people would operate, and seek to give users some web results.</p>\r\n<p>\r\n\tOf course, this does not mean we JALDENIA system stronger than the other CMS, JALDENIA system than those who mature CMS system does have some gaps, currently requires constant efforts, we also persisted in innovation and improvement. As long as we pay more attention to JALDENIA, I believe we will give you a surprise JALDENIA. Please wait!</p>\r\n<p>\r\n\tOur core program is now securely encrypted, and a lot of people ask us to open source, open source, but we do not consider the three main reasons:<br />\r\n\t1, the system makes the core file encryption more secure. If the server is hung horse, Trojans do not infect the core file, even if the front page file is linked to Malaysia, just look at the background can be rebuilt. This Trojan horse will handle it easy and convenient.<br />\r\n\t2, JALDENIA and efficiency with our program website system some distance from the need to continuously improve.<br />\r\n\t3, if we open source it, may soon turn into lots of JALDENIA, market confusion, if imperfect service system companies or individuals, this will impact the end user will return to the site as is now the custom price the same.</p>\r\n<p>\r\n\tSo, not that we do not open source, but have to wait a certain period of time then we will be fully free and open source, after updating?</p>\r\n') ";
                     DBHelper.ExecuteCommand(sqlStr);
 
-                    sqlStr = "insert into columncategoryinf(columncategoryid,updatatime) values(" + columnid + ",'2010-11-1')";
+                    sqlStr = "insert into columncategoryinf(columncategoryid,updatatime) values(" + newsColumnId + ",'2010-11-1')";
                     DBHelper.ExecuteCommand(sqlStr);
-                   string columnid3 = DBHelper.GetScalar("select max([ID]) from columncategoryinf").ToString();
+                   string newsId3 = DBHelper.GetScalar("select max([ID]) from columncategoryinf").ToString();
 
-                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + columnid3 + "," + list[0].Id + ",'2010-11-1',3," +
+                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + newsId3 + "," + list[0].Id + ",'2010-11-1',3," +
                         "'谁说便宜没好货？！', " +
                         "'产品成败的关键是看谁占有的客户资源多，要获得客户资源首先就应该考虑客户的接受程度及方式！', " +
                         "'谁说便宜没好货？！', " +
@@ -536,7 +536,7 @@ namespace ValdeVio.Mssql
                         "'<p>\r\n\t在一般人来看便宜都是没好货的，而我们却认为便宜未必没好货。主要是看生产商对产品的定位，以及看待市场的眼光而论。眼下任何一种产品竞争都是很大的，产品成败的关键是看谁占有的客户资源多，要获得客户资源首先就应该考虑客户的接受程度及方式。所以，我们认为任何产品不论是便宜还是免费，都必须做好它，不能因为便宜或是免费就随便对待，这样就无法吸引用户，自然也无法迅速发展。我们的NITC效益型网站系统，目前虽然谈不上非常完善，但我们一直在尽自己的能力做好产品细节，让我们的NITC系统在免费软件中发光发热</p>\r\n') ";
                     DBHelper.ExecuteCommand(sqlStr);
 
-                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + columnid3 + "," + list[1].Id + ",'2010-11-1',3," +
+                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + newsId3 + "," + list[1].Id + ",'2010-11-1',3," +
                         "'Who says no good cheap goods? !', " +
                         "'Product key to success is to see who holds the client resources and more resources to get clients to first consider the way of customer acceptance', " +
                         "'Who says no good cheap goods? !', " +
@@ -545,12 +545,12 @@ namespace ValdeVio.Mssql
                         "'<p>\r\n\tIn general terms are not good goods cheaper, and we think that cheap goods may not be not good. Mainly the manufacturer of the product positioning, and look at the eyes of the market terms. Any kind of competition right now is a great product, the product key to success is to see who holds the client resources and more resources to get clients to first consider the extent and manner of customer acceptance. Therefore, we believe that any product, no matter cheap or free, must do it, can not easily deal on cheap or free, so can not attract customers, and naturally can not rapidly. JALDENIA and efficiency of our website system, although currently very far from perfect, but we have been doing their ability to do product details, let&#39;s JALDENIA system free software to shine</p>\r\n') ";
                     DBHelper.ExecuteCommand(sqlStr);
 
-                    sqlStr = "insert into columncategoryinf(columncategoryid,updatatime) values(" + columnid + ",'2010-11-1')";
+                    sqlStr = "insert into columncategoryinf(columncategoryid,updatatime) values(" + newsColumnId + ",'2010-11-1')";
                     DBHelper.ExecuteCommand(sqlStr);
 
-                    string columnid4 = DBHelper.GetScalar("select max([ID]) from columncategoryinf").ToString();
+                    string newsId4 = DBHelper.GetScalar("select max([ID]) from columncategoryinf").ToString();
 
-                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + columnid4 + "," + list[0].Id + ",'2010-11-1',4," +
+                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + newsId4 + "," + list[0].Id + ",'2010-11-1',4," +
                         "'NITC如何面对竞争对手', " +
                         "'我们在做自己力所能及的事情，而且又是很基础的一件事情，也是未来中小企业必须要用到的产品。', " +
                         "'NITC如何面对竞争对手', " +
@@ -559,19 +559,19 @@ namespace ValdeVio.Mssql
                         "'<p>\r\n\t首先，我们有几个原则性的定位。第一：放弃眼前利益，一切为了客户效益着想，哪怕带来一点效果，被客户认可就是我们前进的动力。第二：真诚对待所有客户，不欺骗，不耍手段。第三：坚持到底。我们会始终按照这三个原则来做好自己的工作。若是有很多竞争对手参与竞争类似的产品了，我们也不会把他当作&ldquo;敌人&rdquo;，而是当作自己的一面镜子，随时警告自己要做得更好。我们现在产品已经成熟，而且每天都在进步一点，要从头开始并非易事。我们公司也一直是个技术型公司，人数除了客服和财务人员，现有技术研发和网络营销技术人员30多人。我们在做自己力所能及的事情，而且又是很基础的一件事情，也是未来中小企业必须要用到的产品。</p>\r\n') ";
                     DBHelper.ExecuteCommand(sqlStr);
 
-                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + columnid4 + "," + list[1].Id + ",'2010-11-1',4," +
+                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + newsId4 + "," + list[1].Id + ",'2010-11-1',4," +
                         "'JALDENIA how to face competition', " +
                         "'Whatever we are doing their own thing, and it is the very basic thing is the future of SMEs must use the product.', " +
                         "'', '', '', " +
                         "'<p>\r\n\tFirst, we have some principled position. First: give immediate, all for the sake of customer benefits, even bring some results, recognized by customers is our forward momentum. The second: treat all customers in good faith, do not cheat, do not play games. No. 3: Stick in the end. We will always follow the three principles to do their job. If there are many competitors of similar products to compete, and we do not take him as an &quot;enemy&quot;, but as a mirror of their own at any time warning myself better. We are mature products, and improving day by day that we have to start from scratch is not easy. Our company has always been a technology-based companies, the number of customer service and financial staff in addition to the existing R &amp; D and network marketing and technical personnel 30 people. Whatever we are doing their own thing, and it is the very basic thing is the future of SMEs must use the product.<br />\r\n\t&nbsp;</p>\r\n') ";
                     DBHelper.ExecuteCommand(sqlStr);
 
-                    sqlStr = "insert into columncategoryinf(columncategoryid,updatatime) values(" + columnid + ",'2010-11-1')";
+                    sqlStr = "insert into columncategoryinf(columncategoryid,updatatime) values(" + newsColumnId + ",'2010-11-1')";
                     DBHelper.ExecuteCommand(sqlStr);
 
-                    string columnid5 = DBHelper.GetScalar("select max([ID]) from columncategoryinf").ToString();
+                    string newsId5 = DBHelper.GetScalar("select max([ID]) from columncategoryinf").ToString();
 
-                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + columnid5 + "," + list[0].Id + ",'2010-11-1',5," +
+                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + newsId5 + "," + list[0].Id + ",'2010-11-1',5," +
                         "'为什么NITC网站系统会永久免费？！', " +
                         "'因为互联网群体日益增大，中小企业必须要有基础产品，而互联网这种基础产品就应该免费让企业使用。只要有了基础产品，其它的互联网服务或产品在此基础上才能发挥得更好。', " +
                         "'为什么NITC网站系统会永久免费？！', " +
@@ -580,19 +580,19 @@ namespace ValdeVio.Mssql
                         "'<p>\r\n\t因为互联网群体日益增大，中小企业必须要有基础产品，而互联网这种基础产品就应该免费让企业使用。只要有了基础产品，其它的互联网服务或产品在此基础上才能发挥得更好。</p>\r\n<p>\r\n\t以下是初访用户经常会提及的一些问题：</p>\r\n<p>\r\n\t1、网站真的是免费的吗？<br />\r\n\t答：是的，NITC效益型网站是永久免费提供下载的。网站需要的域名和空间也是低价提供，并且由客户自愿选择。</p>\r\n<p>\r\n\t2、网站适合我们企业吗？<br />\r\n\t答：NITC的市场定位是全中国4300万的中小企业。</p>\r\n<p>\r\n\t3、免费的网站真的好用吗？<br />\r\n\t答：NITC网站不仅操作方便，而且增强了网络营销与企业实用的功能。只要简单的操作就能获得较好的推广效果。</p>\r\n<p>\r\n\t4、我原来的网站不想要了，怎么换成你们的网站？<br />\r\n\t答：您只要提供原网站的域名权限及空间FTP给我们，NITC帮帮灵客服会为您解决。</p>\r\n') ";
                     DBHelper.ExecuteCommand(sqlStr);
 
-                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + columnid5 + "," + list[1].Id + ",'2010-11-1',5," +
+                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + newsId5 + "," + list[1].Id + ",'2010-11-1',5," +
                         "'Why JALDENIA website system will be permanently free of charge? !', " +
                         "'Because of the growing Internet community, SMEs must have basic products, while the Internet should be free of such basic products allow enterprises to use. As long as there base product, other Internet services or products on this basis can play better.', " +
                         "'', '', '', " +
                         "'<p>\r\n\tBecause of the growing Internet community, SMEs must have basic products, while the Internet should be free of such basic products allow enterprises to use. As long as there base product, other Internet services or products on this basis can play better.</p>\r\n<p>\r\n\tThe following are often mentioned in the beginning of the user to visit a number of issues:</p>\r\n<p>\r\n\t1, the site really free?<br />\r\n\tA: Yes, JALDENIA and efficiency Web site is permanently available for download free of charge. Web site needs to provide domain name and space is cheap, and voluntary choice by the customer.</p>\r\n<p>\r\n\t2, the website for our business?<br />\r\n\tA: JALDENIA&#39;s market position is the whole of China 43 million SMEs.</p>\r\n<p>\r\n\t3, a free web site really easy to use it?<br />\r\n\tA: JALDENIA website not only easy to operate, but also enhances the Network Marketing and useful features. As long as simple operations and the effects can be better.</p>\r\n<p>\r\n\t4, I do not want the original site, and how changed to your site?<br />\r\n\tA: You just provide the original site&#39;s domain name and space FTP permissions to us, JALDENIA spirit of customer service will help you to solve.</p>\r\n') ";
                     DBHelper.ExecuteCommand(sqlStr);
 
-                    sqlStr = "insert into columncategoryinf(columncategoryid,updatatime) values(" + columnid + ",'2010-11-1')";
+                    sqlStr = "insert into columncategoryinf(columncategoryid,updatatime) values(" + newsColumnId + ",'2010-11-1')";
                     DBHelper.ExecuteCommand(sqlStr);
 
-                    string columnid6 = DBHelper.GetScalar("select max([ID]) from columncategoryinf").ToString();
+                    string newsId6 = DBHelper.GetScalar("select max([ID]) from columncategoryinf").ToString();
 
-                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + columnid6 + "," + list[0].Id + ",'2010-11-1',6," +
+                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + newsId6 + "," + list[0].Id + ",'2010-11-1',6," +
                         "'NITC网站系统对于国内专做网站的公司造成影响吗？', " +
                         "'我们的产品不但能给客户带来实惠和利益，也能为同行这些原来专做网站建设的公司带来帮助，并且我们还有非常灵活的方式与网站建设公司合作。', " +
                         "'NITC网站系统对于国内专做网站的公司造成影响吗？', " +
@@ -601,7 +601,7 @@ namespace ValdeVio.Mssql
                         "'<p>\r\n\tNITC效益型网站系统推出以来，很多网络人士第一反应就是这么想的。我们网站建设行业已有10多年了，深知专门做网站建设的公司辛酸苦辣。大家可以看一个现象，全国做网站建设的公司不计其数，可真正靠专做网站建设做大的有多少个呢？既然我们没有免费的时候他们就没有多大的利润可言，那现在我们免费了又岂会造成多大的影响？相反，任何产品竞争都是大的，你的产品如果不能吸引客户，自然市场会越做越小，导致最终关闭。我们的产品不但能给客户带来实惠和利益，也能为同行这些原来专做网站建设的公司带来帮助，并且我们还有非常灵活的方式与网站建设公司合作。现在社会，靠单打独斗是不行的，必须强强联合才能做得更好，同时也是对客户负责。</p>\r\n') ";
                     DBHelper.ExecuteCommand(sqlStr);
 
-                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + columnid6 + "," + list[1].Id + ",'2010-11-1',6," +
+                    sqlStr = "insert into columncategoryinf_desc(columncategoryinfid,languageid,updatatime,ordernumber,title,summary,titlemark,keywordsmark,descriptionmark,description)values(" + newsId6 + "," + list[1].Id + ",'2010-11-1',6," +
                         "'JALDENIA web site system for domestic companies specializing in the impact it?', " +
                         "'Our products not only give customers the benefit and interests, but also for the peers of these original construction company specializing in web site to bring help, and we have a very flexible way with the site construction companies', " +
                         "'', '', '', " +
@@ -642,9 +642,9 @@ namespace ValdeVio.Mssql
             try
             {
                 string sqlStr = "SELECT Name FROM SysObjects";
-                object sjb = DBHelper.GetScalar(sqlStr);
+                object tableName = DBHelper.GetScalar(sqlStr);
                 error ="";
-                return (sjb == null) ? false : true;
+                return (tableName == null) ? false : true;
             }
             catch (Exception ex)
             {
