@@ -322,7 +322,7 @@ namespace ValdeVio.Mssql
                 string sqlStr = "insert into config(website,fea_productnum,new_productnum,other_productnum,viewstyle,bigimg_width,bigimg_height,smallimg_width,smallimg_height,watermark_location,template,news_num,list_num,product_num,copyright_time,news_pic_width,news_pic_height,column_pic_width,column_pic_height,sitemap,update_flag,skin,online_state,flow_code,urlrename,urlrewrite,pro_showtype) values('" + EscapeSql(website) + "',5,5,5,1,250,250,110,110,0,'default',5,20,8,'" + copyrightTime + "',100,80,200,200,'1|daily|0.7|weekly|0.8|daily',1,'blue_2010',1,'<script type=\"text/javascript\" src=\"$weburl$/js/statistics.js\"></script>',1,0,0)";
                 int rows = DBHelper.ExecuteCommand(sqlStr);
 
-                return rows > 0 ? true : false;
+                return rows > 0;
             }
             catch (Exception ex)
             {
@@ -644,7 +644,7 @@ namespace ValdeVio.Mssql
                 string sqlStr = "SELECT Name FROM SysObjects";
                 object tableName = DBHelper.GetScalar(sqlStr);
                 error ="";
-                return (tableName == null) ? false : true;
+                return tableName != null;
             }
             catch (Exception ex)
             {
