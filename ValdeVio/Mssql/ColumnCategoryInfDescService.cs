@@ -5,7 +5,6 @@ using Jaldenia_IDAL;
 using Jaldenia_Models;
 using System.Data;
 using System.Data.SqlClient;
-using System.Data.OleDb;
 
 namespace ValdeVio.Mssql
 {
