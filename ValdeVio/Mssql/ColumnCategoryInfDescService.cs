@@ -416,12 +416,12 @@ namespace ValdeVio.Mssql
         {
             try
             {
-                int language = int.Parse(languageId);
+                int numericLanguageId = int.Parse(languageId);
                 string ids = IdList(infIds);
                 // Paging by ordernumber desc: the inner select drops the first (page - 1) * size
                 // ids in the same filter and order. Example: page 2 with size 8 skips 8. Rows with
                 // equal ordernumber may fall on either page, since the order is not unique.
-                string sqlStr = "select top " + size.ToString() + " * from columncategoryinf_desc where languageid=" + language + " and columncategoryinfid in(" + ids + ") and [ID] not in (select top " + ((page - 1) * size) + " [ID] from columncategoryinf_desc where languageid=" + language + " and columncategoryinfid in(" + ids + ") order by ordernumber desc) order by ordernumber desc";
+                string sqlStr = "select top " + size.ToString() + " * from columncategoryinf_desc where languageid=" + numericLanguageId + " and columncategoryinfid in(" + ids + ") and [ID] not in (select top " + ((page - 1) * size) + " [ID] from columncategoryinf_desc where languageid=" + numericLanguageId + " and columncategoryinfid in(" + ids + ") order by ordernumber desc) order by ordernumber desc";
                 return GetColumnCategoryInfDescBySql(sqlStr);
             }
             catch (Exception)
