@@ -21,13 +21,13 @@ namespace ValdeVio
             /// <returns></returns>
             public  IList<Jaldenia_Models.ColumnCategoryDesc> GetColumnCategoryDescBySql(string sqlStr)
             {
-                IList<Jaldenia_Models.ColumnCategoryDesc> todoLists = new List<Jaldenia_Models.ColumnCategoryDesc>();
+                IList<Jaldenia_Models.ColumnCategoryDesc> list = new List<Jaldenia_Models.ColumnCategoryDesc>();
                 try
                 {
 
-                    DataTable dataSet = DBHelper.GetDataSet(sqlStr);
+                    DataTable dt = DBHelper.GetDataSet(sqlStr);
                     
-                    foreach (DataRow row in dataSet.Rows)
+                    foreach (DataRow row in dt.Rows)
                         {
                             Jaldenia_Models.ColumnCategoryDesc model = new Jaldenia_Models.ColumnCategoryDesc();
                             try
@@ -85,14 +85,14 @@ namespace ValdeVio
                                 model.UpdataTime = Convert.ToDateTime(row["updatatime"]);
                             }
                             catch { }
-                            todoLists.Add(model);
+                            list.Add(model);
                         }
                     
-                    return todoLists;
+                    return list;
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
             }
@@ -113,7 +113,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                    throw e;
                 }
                 return result;
@@ -137,7 +137,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
                 return result;
@@ -159,7 +159,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
                 return result;
@@ -182,7 +182,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
                 return result;
@@ -205,7 +205,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
                 return result;
@@ -227,7 +227,7 @@ namespace ValdeVio
                 catch (Exception e)
                 {
                     result = -1;
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                     throw e;
                 }
                 return result;
@@ -263,7 +263,7 @@ namespace ValdeVio
               try
               {
                   string sqlStr = "select * from columncategory_desc where columncategoryid =" + ToIdList(columnCategoryId) + " and languageid=" + ToIdList(languageId) + " order by ordernumber asc";
-                  return (Jaldenia_Models.ColumnCategoryDesc)GetColumnCategoryDescBySql(sqlStr)[0];
+                  return GetColumnCategoryDescBySql(sqlStr)[0];
               }
               catch (Exception)
               {
@@ -302,7 +302,7 @@ namespace ValdeVio
 
               try
               {
-                  return (Jaldenia_Models.ColumnCategoryDesc)GetColumnCategoryDescBySql(sqlStr)[0];
+                  return GetColumnCategoryDescBySql(sqlStr)[0];
               }
               catch (Exception)
               {

@@ -5,7 +5,6 @@ using Jaldenia_IDAL;
 using Jaldenia_Models;
 using System.Data;
 using System.Data.SqlClient;
-using System.Data.OleDb;
 
 namespace ValdeVio.Mssql
 {
@@ -117,7 +116,7 @@ namespace ValdeVio.Mssql
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -146,7 +145,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -180,7 +179,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -209,7 +208,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -244,7 +243,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -270,7 +269,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -294,7 +293,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -417,12 +416,12 @@ namespace ValdeVio.Mssql
         {
             try
             {
-                int language = int.Parse(languageId);
+                int numericLanguageId = int.Parse(languageId);
                 string ids = IdList(infIds);
                 // Paging by ordernumber desc: the inner select drops the first (page - 1) * size
                 // ids in the same filter and order. Example: page 2 with size 8 skips 8. Rows with
                 // equal ordernumber may fall on either page, since the order is not unique.
-                string sqlStr = "select top " + size.ToString() + " * from columncategoryinf_desc where languageid=" + language + " and columncategoryinfid in(" + ids + ") and [ID] not in (select top " + ((page - 1) * size) + " [ID] from columncategoryinf_desc where languageid=" + language + " and columncategoryinfid in(" + ids + ") order by ordernumber desc) order by ordernumber desc";
+                string sqlStr = "select top " + size.ToString() + " * from columncategoryinf_desc where languageid=" + numericLanguageId + " and columncategoryinfid in(" + ids + ") and [ID] not in (select top " + ((page - 1) * size) + " [ID] from columncategoryinf_desc where languageid=" + numericLanguageId + " and columncategoryinfid in(" + ids + ") order by ordernumber desc) order by ordernumber desc";
                 return GetColumnCategoryInfDescBySql(sqlStr);
             }
             catch (Exception)

@@ -5,7 +5,6 @@ using Jaldenia_IDAL;
 using Jaldenia_Models;
 using System.Data;
 using System.Data.SqlClient;
-using System.Data.OleDb;
 
 namespace ValdeVio.Mssql
 {
@@ -128,7 +127,7 @@ namespace ValdeVio.Mssql
             {
                 // Only a failed query or an unreadable table reaches here; the message is written
                 // and the exception is thrown on to the caller.
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
 
@@ -166,7 +165,7 @@ namespace ValdeVio.Mssql
             {
                 // This -1 is never returned, because the exception is thrown again just below.
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -208,7 +207,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -242,7 +241,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -284,7 +283,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -332,7 +331,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -357,7 +356,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 result = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return result;
@@ -553,14 +552,14 @@ namespace ValdeVio.Mssql
         /// </summary>
         /// <param name="where">The where STR.</param>
         /// <returns></returns>
-        public IList<ColumnCategoryInf> GetColumnCategoryInfByWhere(string @where)
+        public IList<ColumnCategoryInf> GetColumnCategoryInfByWhere(string where)
         {
             // The where text is added to the query as given, with no escaping; null or empty gives
             // the whole table.
             string sqlStr = "select * from columncategoryinf";
-            if (!string.IsNullOrEmpty(@where))
+            if (!string.IsNullOrEmpty(where))
             {
-                sqlStr += " where " + @where;
+                sqlStr += " where " + where;
             }
             try
             {

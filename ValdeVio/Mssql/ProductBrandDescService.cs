@@ -22,14 +22,14 @@ namespace ValdeVio
             /// <returns></returns>
           public   IList<Jaldenia_Models.ProductBrandDesc> GetProductBrandDescBySql(string sqlStr)
                 {
-                   IList<Jaldenia_Models.ProductBrandDesc> todoLists = new List<Jaldenia_Models.ProductBrandDesc>();
+                   IList<Jaldenia_Models.ProductBrandDesc> list = new List<Jaldenia_Models.ProductBrandDesc>();
                
                     try
                     {
-                        DataTable dataSet = DBHelper.GetDataSet(sqlStr);                    
+                        DataTable dt = DBHelper.GetDataSet(sqlStr);                    
                        
-                       if(dataSet!=null&&dataSet.Rows.Count>0)
-                          foreach (DataRow row in dataSet.Rows)
+                       if(dt!=null&&dt.Rows.Count>0)
+                          foreach (DataRow row in dt.Rows)
                            { 
                                 Jaldenia_Models.ProductBrandDesc model = new Jaldenia_Models.ProductBrandDesc();
                                 try
@@ -58,11 +58,11 @@ namespace ValdeVio
                                 }
                                 catch { }
 
-                                todoLists.Add(model);
+                                list.Add(model);
                       
                            }
                       
-                        return todoLists;
+                        return list;
                     }
                     catch (Exception)
                     {
@@ -82,7 +82,7 @@ namespace ValdeVio
               try
               {
                   string sqlStr = "select * from [product_brand_desc] where [ID]=" + ToIdList(id);
-                  return (Jaldenia_Models.ProductBrandDesc)this.GetProductBrandDescBySql(sqlStr)[0];
+                  return this.GetProductBrandDescBySql(sqlStr)[0];
               }
               catch (Exception)
               {
@@ -101,17 +101,17 @@ namespace ValdeVio
               {
                   string sqlStr = "insert into [product_brand_desc]([brandid],[languageid],[name],[ordernumber])values(@brandid,@languageid,@name,@ordernumber)";
 
-                  SqlParameter[] para ={
+                  SqlParameter[] paras ={
                                             new SqlParameter("@brandid",SqlDbType.Int),
                                             new SqlParameter("@languageid",SqlDbType.Int),
                                             new SqlParameter("@name",SqlDbType.VarChar),
                                             new SqlParameter("@ordernumber",SqlDbType.Int)
                                         };
-                  para[0].Value = productBrandDesc.BrandId;
-                  para[1].Value = productBrandDesc.LanguageId;
-                  para[2].Value =productBrandDesc.Name;
-                  para[3].Value =productBrandDesc.OrderNumber;
-                  return  DBHelper.ExecuteCommand(sqlStr,para);
+                  paras[0].Value = productBrandDesc.BrandId;
+                  paras[1].Value = productBrandDesc.LanguageId;
+                  paras[2].Value =productBrandDesc.Name;
+                  paras[3].Value =productBrandDesc.OrderNumber;
+                  return  DBHelper.ExecuteCommand(sqlStr,paras);
               }
               catch
               {
@@ -131,20 +131,20 @@ namespace ValdeVio
               try
               {
                   string sqlStr = "update [product_brand_desc] set [brandid]=@brandid,[languageid]=@languageid,[name]=@name,[ordernumber]=@ordernumber where [ID]=@ID";
-                  SqlParameter[] para ={
+                  SqlParameter[] paras ={
                                             new SqlParameter("@brandid",SqlDbType.Int),
                                             new SqlParameter("@languageid",SqlDbType.Int),
                                             new SqlParameter("@name",SqlDbType.VarChar),
                                             new SqlParameter("@ordernumber",SqlDbType.Int),
                                             new SqlParameter("@ID",SqlDbType.Int)
                                         };
-                  para[0].Value = productBrandDesc.BrandId;
-                  para[1].Value =productBrandDesc.LanguageId;
-                  para[2].Value = productBrandDesc.Name;
-                  para[3].Value = productBrandDesc.OrderNumber;
-                  para[4].Value = productBrandDesc.Id;
+                  paras[0].Value = productBrandDesc.BrandId;
+                  paras[1].Value =productBrandDesc.LanguageId;
+                  paras[2].Value = productBrandDesc.Name;
+                  paras[3].Value = productBrandDesc.OrderNumber;
+                  paras[4].Value = productBrandDesc.Id;
 
-                      return DBHelper.ExecuteCommand(sqlStr, para);
+                      return DBHelper.ExecuteCommand(sqlStr, paras);
               }
               catch (Exception)
               {
@@ -184,7 +184,7 @@ namespace ValdeVio
                 try
                 {
                     string sqlStr = "select * from [product_brand_desc] where [brandid]=" + ToIdList(bid) + " and [languageid]=" + ToIdList(languageId);
-                    return (Jaldenia_Models.ProductBrandDesc)GetProductBrandDescBySql(sqlStr)[0];
+                    return GetProductBrandDescBySql(sqlStr)[0];
                 }
                 catch(Exception)
                 {

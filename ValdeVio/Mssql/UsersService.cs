@@ -43,7 +43,7 @@ namespace ValdeVio.Mssql
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
         }
@@ -103,12 +103,12 @@ namespace ValdeVio.Mssql
         /// <returns></returns>
         public Users GetUsersById(string id)
         {
-            int number;
-            if (!int.TryParse(id, out number))
+            int numericId;
+            if (!int.TryParse(id, out numericId))
             {
                 return null;
             }
-            return GetFirst("select * from [user] where [ID]=@ID", new SqlParameter("@ID", number));
+            return GetFirst("select * from [user] where [ID]=@ID", new SqlParameter("@ID", numericId));
         }
 
         /// <summary>
@@ -223,7 +223,7 @@ namespace ValdeVio.Mssql
             catch (Exception ex)
             {
                 line = -1;
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
                 throw ex;
             }
             return line;
