@@ -16,7 +16,7 @@ namespace Jaldenia_IDAL
         bool Addhomemeta();
         bool Addsetting(string website);
         bool Addmail();
-        bool Adddate();
+        bool Adddata();
         bool ConnTest(out string error);
     }
 }

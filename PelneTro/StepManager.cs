@@ -89,11 +89,11 @@ namespace PelneTro
             return stepService.Addmail();
         }
         /// <summary>
-        /// 写入时间
+        /// 添加测试数据
         /// </summary>
         /// <returns></returns>
-        public static bool Adddate() {
-            return stepService.Adddate();
+        public static bool Adddata() {
+            return stepService.Adddata();
         }
 
         /// <summary>

@@ -238,7 +238,7 @@ namespace ValdeVio.Access
         /// <summary>
         /// 添加测试数据：公司信息、分类、产品、广告、新闻、联系人、首页标题
         /// </summary>
-        public bool Adddate()
+        public bool Adddata()
         {
             try
             {

@@ -363,7 +363,7 @@ namespace ValdeVio.Mssql
         /// 添加测试数据
         /// </summary>
         /// <returns></returns>
-        public bool Adddate()
+        public bool Adddata()
         {
             try
             {

@@ -56,7 +56,7 @@ public partial class step_step_2_oledb : System.Web.UI.Page
                 StepManager.Addmail();//初始化邮箱设置
                 if (cs_date == "1")
                 {
-                    StepManager.Adddate();//初始化测试数据
+                    StepManager.Adddata();//初始化测试数据
                 }
             }
             else

@@ -75,7 +75,7 @@ public partial class step_step_2 : System.Web.UI.Page
                         PelneTro.StepManager.Addmail();
                         if (cs_date == "1")
                         {
-                            PelneTro.StepManager.Adddate();
+                            PelneTro.StepManager.Adddata();
                         }
                     }
                     else { Response.Redirect("step-err.aspx?err=创建表失败"); return; }
