@@ -43,7 +43,7 @@ public partial class model_defult_left : BaseUserControl
         }
     }
 
-    protected bool IsDefauleLanguage()
+    protected bool IsDefaultLanguage()
     {
         return this.language._Default;
     }
