@@ -17,14 +17,14 @@ using PelneTro;
 public class BasePage : System.Web.UI.Page
 {
     /// <summary>
-    /// 语言提示文件缓存（语言目录 → XML 文本），ClearDate 时清空
+    /// 语言提示文件缓存（语言目录 → XML 文本），ClearData 时清空
     /// </summary>
     private static Hashtable languageXmlCache = Hashtable.Synchronized(new Hashtable());
 
     /// <summary>
     /// 清除缓存数据
     /// </summary>
-    public static void ClearDate()
+    public static void ClearData()
     {
         languageXmlCache.Clear();
     }

@@ -14,9 +14,9 @@ public class BaseUserControl : System.Web.UI.UserControl
     /// <summary>
     /// 清除缓存数据（控件本身不缓存，语言提示文件缓存由 BasePage 清除）
     /// </summary>
-    public static void ClearDate()
+    public static void ClearData()
     {
-        BasePage.ClearDate();
+        BasePage.ClearData();
     }
 
     /// <summary>

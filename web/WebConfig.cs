@@ -58,7 +58,7 @@ public class WebConfig
     /// <summary>
     /// 修改网站参数信息，仅作修改UpdateFlag字段标识更新
     /// </summary>
-    public static Boolean ModiyfConfig()
+    public static Boolean ModifyConfig()
     {
         // Only UpdateFlag is changed; the config is read and written back whole.
         Config config = ConfigManager.GetConfig();

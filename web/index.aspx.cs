@@ -79,8 +79,8 @@ public class index : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
             #region 静态页面重写
             // Cached data in the page and user-control base classes is cleared so the pages read
             // current values after the rules change.
-            BasePage.ClearDate();
-            BaseUserControl.ClearDate();
+            BasePage.ClearData();
+            BaseUserControl.ClearData();
             string[] themePages = themePageNames.Split(',');
             // Every page gets a pair of rules. The first takes a two-letter language folder as $1
             // and passes it as dir. The second has no language folder and passes an empty dir.

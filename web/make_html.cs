@@ -382,7 +382,7 @@ public class make_html
     /// </summary>
     /// <param name="categoryids"></param>
     /// <returns></returns>
-    public static IList<Product> GetPorductByCategoryId(string categoryids)
+    public static IList<Product> GetProductByCategoryId(string categoryids)
     {
         string where = "";
         string dbtype = System.Configuration.ConfigurationManager.AppSettings["dbtype"].ToString();
@@ -415,7 +415,7 @@ public class make_html
     /// </summary>
     /// <param name="brandid"></param>
     /// <returns></returns>
-    public static IList<Product> GetPorductByBrandId(string brandid)
+    public static IList<Product> GetProductByBrandId(string brandid)
     {
         string where = "";
         string dbtype = System.Configuration.ConfigurationManager.AppSettings["dbtype"].ToString();
@@ -554,7 +554,7 @@ public class make_html
 							PcategoryIds = PcategoryIds.TrimEnd(',');
 							// Each category costs a further product query, so the loop's database
 							// load grows with the number of categories.
-							IList<Product> pro_clist = GetPorductByCategoryId(PcategoryIds);
+							IList<Product> pro_clist = GetProductByCategoryId(PcategoryIds);
 							if (pro_clist != null)
 							{
 								CategoryDesc catedesc = CategoryDescManager.GetCategoryDescByLanguageIdAndCategoryId(languageid, cat.Id.ToString());

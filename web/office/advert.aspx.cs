@@ -53,7 +53,7 @@ public partial class office_advert : System.Web.UI.Page
         int id = (Request["ad_id"] == null ? 0 : Convert.ToInt16(Request["ad_id"]));
         if (AdvertManager.DeleteAdvert(id))
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=广告信息删除成功!&backurl=advert.aspx?action=list&otherurl=advert_edit.aspx?action=add&action=delete&title=广告");
         }
         else
@@ -109,7 +109,7 @@ public partial class office_advert : System.Web.UI.Page
             advert.State = Convert.ToBoolean(Convert.ToInt16(state));
             if (AdvertManager.ModifyAdvert(advert))
             {
-                WebConfig.ModiyfConfig();
+                WebConfig.ModifyConfig();
                 Response.Redirect("successful.aspx?success=更新显示状态成功!&backurl=advert.aspx?action=list&otherurl=advert_edit.aspx?action=add&action=update&title=广告");
             }
             else

@@ -102,7 +102,7 @@ public partial class office_advert_edit : System.Web.UI.Page
         bool add = ad.Id == 0;
         if (add ? AdvertManager.AddAdvert(ad) : AdvertManager.ModifyAdvert(ad))
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=广告信息" + (add ? "添加" : "修改") + "成功!&backurl=advert.aspx?action=list&otherurl=advert_edit.aspx?action=add&action=" + (add ? "add" : "update") + "&title=广告");
         }
         else

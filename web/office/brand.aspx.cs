@@ -91,7 +91,7 @@ public partial class office_brand : System.Web.UI.Page
         {
             if (ProductBrandDescManager.DeleteBrandDescByBrandId(bid))
             {
-                WebConfig.ModiyfConfig();
+                WebConfig.ModifyConfig();
                 Response.Redirect("successful.aspx?success=品牌信息删除成功!&backurl=brand.aspx?action=list&otherurl=brand_edit.aspx?action=add&action=delete&title=品牌");
             }
         }
@@ -131,7 +131,7 @@ public partial class office_brand : System.Web.UI.Page
                 }
             }
         }
-        WebConfig.ModiyfConfig();
+        WebConfig.ModifyConfig();
         Response.Redirect("successful.aspx?success=排序成功!&backurl=brand.aspx?action=list&action=return");
     }
 }

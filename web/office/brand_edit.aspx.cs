@@ -127,7 +127,7 @@ public partial class office_brand_edit : System.Web.UI.Page
             if (saveResult)
             {
                 //压缩配置文件
-                WebConfig.ModiyfConfig();
+                WebConfig.ModifyConfig();
                 Response.Redirect("successful.aspx?success=品牌信息添加成功!&backurl=brand.aspx?action=list&otherurl=brand_edit.aspx?action=add&action=add&title=品牌");
             }
             else
@@ -178,7 +178,7 @@ public partial class office_brand_edit : System.Web.UI.Page
             if (saveResult)
             {
                 //压缩配置文件
-                WebConfig.ModiyfConfig();
+                WebConfig.ModifyConfig();
                 Response.Redirect("successful.aspx?success=品牌信息修改成功!&backurl=brand.aspx?action=list&otherurl=brand_edit.aspx?action=add&action=update&title=品牌");
             }
             else

@@ -34,7 +34,7 @@ public partial class office_category : System.Web.UI.Page
                         int category_id = Request["category_id"] == null ? 0 : Convert.ToInt16(Request["category_id"]);
                         if (DeleteCategory(category_id))
                         {
-                            WebConfig.ModiyfConfig();
+                            WebConfig.ModifyConfig();
                             Response.Redirect("successful.aspx?success=分类信息删除成功!&backurl=category.aspx?action=list&otherurl=category_edit.aspx?action=add&action=delete&title=分类");
                         }
                         else

@@ -142,7 +142,7 @@ public partial class office_category_edit : System.Web.UI.Page
 
         if (categoryResult && descResult)
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=分类信息添加成功!&backurl=category.aspx?action=list&otherurl=category_edit.aspx?action=add&action=add&title=分类");
         }
         else
@@ -224,7 +224,7 @@ public partial class office_category_edit : System.Web.UI.Page
 
         if (categoryResult && descResult)
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=分类信息修改成功!&backurl=category.aspx?action=list&otherurl=category_edit.aspx?action=add&action=update&title=分类");
         }
         else

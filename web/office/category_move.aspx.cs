@@ -100,7 +100,7 @@ public partial class office_category_move : System.Web.UI.Page
         category.ParentId = Convert.ToInt16(target_category_id);
         if (CategoryManager.ModifyCategory(category))
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=分类转移成功!&backurl=category.aspx?action=list&action=return");
         }
         else

@@ -96,7 +96,7 @@ public class office_category_seo : System.Web.UI.Page
 
         if (succ)
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=优化设置成功!&backurl=category.aspx?action=list&otherurl=category_edit.aspx?action=add&action=add&title=分类");
         }
         else

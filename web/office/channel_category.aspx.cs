@@ -245,12 +245,12 @@ public partial class office_channel_category : System.Web.UI.Page
                         }
                         if (hasContent == false)
                         {
-                            WebConfig.ModiyfConfig();
+                            WebConfig.ModifyConfig();
                             Response.Redirect("successful.aspx?success=栏目分类信息删除成功!&backurl=channel_category.aspx?action=list&otherurl=channel_category_edit.aspx?action=add&action=delete&title=栏目分类");//操作成功
                         }
                         else if (contentDeleted)
                         {
-                            WebConfig.ModiyfConfig();
+                            WebConfig.ModifyConfig();
                             Response.Redirect("successful.aspx?success=栏目分类信息删除成功!&backurl=channel_category.aspx?action=list&otherurl=channel_category_edit.aspx?action=add&action=delete&title=栏目分类");//操作成功
                         }
                         else
@@ -260,7 +260,7 @@ public partial class office_channel_category : System.Web.UI.Page
                     }
                     else
                     {
-                        WebConfig.ModiyfConfig();
+                        WebConfig.ModifyConfig();
                         Response.Redirect("successful.aspx?success=栏目分类信息删除成功!&backurl=channel_category.aspx?action=list&otherurl=channel_category_edit.aspx?action=add&action=delete&title=栏目分类");//操作成功
                     }
                 }
@@ -296,7 +296,7 @@ public partial class office_channel_category : System.Web.UI.Page
             columnCategory.State = state;
             if (ColumnCategoryManager.ModifyColumnCategory(columnCategory))
             {
-                WebConfig.ModiyfConfig();
+                WebConfig.ModifyConfig();
                 Response.Redirect("successful.aspx?success=显示状态修改成功!&backurl=channel_category.aspx?action=list&action=return");
             }
             else

@@ -323,7 +323,7 @@ public partial class office_channel_category_edit : System.Web.UI.Page
                         isModifyStaticPage = true;
                     }
                     /////    压缩配置文件
-                    bool isConfigUpdated = WebConfig.ModiyfConfig();
+                    bool isConfigUpdated = WebConfig.ModifyConfig();
                     if (isModifyStaticPage)
                     {/////静态化操作成功
                         if (isConfigUpdated)

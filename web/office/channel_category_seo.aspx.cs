@@ -98,7 +98,7 @@ public partial class office_channel_category_seo : System.Web.UI.Page
 
             if (isDescModified && isColumnModified)  
             {
-                WebConfig.ModiyfConfig();
+                WebConfig.ModifyConfig();
                 Response.Redirect("successful.aspx?success=优化设置成功!" +
                     "&backurl=channel_category.aspx?action=list" +
                     "&otherurl=channel_category_edit.aspx?action=add&action=add" +

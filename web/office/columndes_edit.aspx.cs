@@ -59,7 +59,7 @@ public partial class office_columndes_edit : System.Web.UI.Page
         }
         if (result)
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=修改栏目内容成功!&backurl=channel_category.aspx?action=list&otherurl=channel_category_edit.aspx?action=add&action=update&title=栏目分类内容");
         }
         else

@@ -110,7 +110,7 @@ public partial class office_company:System.Web.UI.Page
             }
             if (descResult)
             {
-                WebConfig.ModiyfConfig();//重载参数
+                WebConfig.ModifyConfig();//重载参数
                 Response.Redirect("successful.aspx?success=公司信息修改成功!&backurl=company.aspx&action=return");//成功情况
             }
             else

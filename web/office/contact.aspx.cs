@@ -111,7 +111,7 @@ using System.Web.UI.WebControls;
             {
                 // The config refresh runs only after a successful delete, not after a reorder
                 // here.
-                WebConfig.ModiyfConfig();
+                WebConfig.ModifyConfig();
                 Response.Redirect("successful.aspx?success=联系人删除成功!&backurl=contact.aspx?action=list&otherurl=contact_edit.aspx?action=add&action=delete&title=联系人");
             }
             else

@@ -115,7 +115,7 @@ public partial class office_contact_edit : System.Web.UI.Page
         linkMan.AddTime = System.DateTime.Now;
         if (LinkManManager.AddLinkMan(linkMan))
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=联系人信息添加成功!&backurl=contact.aspx?action=list&otherurl=contact_edit.aspx?action=add&action=add&title=联系人");//操作成功
         }
         else
@@ -157,7 +157,7 @@ public partial class office_contact_edit : System.Web.UI.Page
         AddAndEdit(linkMan);
         if (LinkManManager.ModifyLinkMan(linkMan))
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=联系人信息更新成功!&backurl=contact.aspx?action=list&otherurl=contact_edit.aspx?action=add&action=update&title=联系人");
         }
         else

@@ -98,7 +98,7 @@ public partial class office_custom_folder : System.Web.UI.Page
             doc.Save(Server.MapPath(".") + "\\custom_folder.xml");
 
             //修改Web.Config文件
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=自定义生成文件夹修改成功!&backurl=custom_folder.aspx&action=return");
         }
         else

@@ -123,7 +123,7 @@ public partial class office_firendlink : System.Web.UI.Page
 
         if (result)
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=友情链接删除成功!&backurl=firendlink.aspx?action=list&otherurl=firendlink_edit.aspx?action=add&action=delete&title=友情链接");
         }
         else
@@ -153,7 +153,7 @@ public partial class office_firendlink : System.Web.UI.Page
 
         if (result)
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=友情链接删除成功!&backurl=firendlink.aspx?action=list&otherurl=firendlink_edit.aspx?action=add&action=delete&title=友情链接");
         }
         else

@@ -129,7 +129,7 @@ public partial class office_firendlink_edit : System.Web.UI.Page
         }
         if (FriendlyLinkManager.AddFriendlyLink(friendlyLink))
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=友情链接添加成功!" +
                     "&backurl=firendlink.aspx?action=list" +
                      "&otherurl=firendlink_edit.aspx?action=add&action=add&title=友情链接");
@@ -186,7 +186,7 @@ public partial class office_firendlink_edit : System.Web.UI.Page
 
         if (FriendlyLinkManager.ModifyFriendlyLink(friendlyLink))
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=友情链接修改成功!" +
                  "&backurl=firendlink.aspx?action=list" +
                  "&otherurl=firendlink_edit.aspx?action=add&action=update&title=友情链接");

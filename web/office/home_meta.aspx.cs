@@ -76,7 +76,7 @@ public partial class office_home_meta:System.Web.UI.Page
         if (result)
         {
 
-            WebConfig.ModiyfConfig();//重载参数
+            WebConfig.ModifyConfig();//重载参数
             Response.Redirect("successful.aspx?success=首页Mark修改成功!&backurl=home_meta.aspx&action=return");//成功情况
         }
         else

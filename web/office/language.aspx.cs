@@ -76,7 +76,7 @@ public class office_language : System.Web.UI.Page
 
         if (succ)
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=显示状态更新成功!&backurl=language.aspx?action=list&action=return");
         }
         else
@@ -93,7 +93,7 @@ public class office_language : System.Web.UI.Page
         bool succ = LanguageManager.DeleteLanguage(Convert.ToInt16(Id));
         if (succ)
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=语言信息删除成功!&backurl=language.aspx?action=list&otherurl=language_edit.aspx?action=add&action=delete&title=语言");
         }
         else

@@ -98,7 +98,7 @@ public partial class office_language_edit : System.Web.UI.Page
 
         if (LanguageManager.ModifyLanguage(language))
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=语言信息修改成功!&backurl=language.aspx?action=list&otherurl=language_edit.aspx?action=add&action=update&title=语言");
         }
         else
@@ -119,7 +119,7 @@ public partial class office_language_edit : System.Web.UI.Page
 
         if (LanguageManager.AddLanguage(language))
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=语言信息添加成功!&backurl=language.aspx?action=list&otherurl=language_edit.aspx?action=add&action=add&title=语言");
         }
         else

@@ -81,7 +81,7 @@ public partial class office_make_html : System.Web.UI.Page
 
 		if (Request.QueryString["flag"] == "1")
 		{
-			WebConfig.ModiyfConfig();			
+			WebConfig.ModifyConfig();			
 		}
         
         string passbarfile = Server.MapPath("passbar.htm");
@@ -319,7 +319,7 @@ public partial class office_make_html : System.Web.UI.Page
                                 }
                                 //计算产品及其子栏目
                                 childIds = childIds.TrimEnd(',');
-                                IList<Product> productcheck = make_html.GetPorductByCategoryId(childIds);
+                                IList<Product> productcheck = make_html.GetProductByCategoryId(childIds);
                                 if (productcheck != null)
                                 {
                                     //将页面分页
@@ -339,7 +339,7 @@ public partial class office_make_html : System.Web.UI.Page
                     {
                         foreach (ProductBrand b in brand)
                         {
-                            IList<Product> productcheck = make_html.GetPorductByBrandId(b.Id.ToString());
+                            IList<Product> productcheck = make_html.GetProductByBrandId(b.Id.ToString());
                             if (productcheck != null)
                             {
                                 //将页面分页
@@ -377,8 +377,8 @@ public partial class office_make_html : System.Web.UI.Page
             int num_current = 0; //刷新标记
 
             //清除数据
-            BasePage.ClearDate();
-            BaseUserControl.ClearDate();
+            BasePage.ClearData();
+            BaseUserControl.ClearData();
 
 
             foreach(Language language in languages)
@@ -754,7 +754,7 @@ public partial class office_make_html : System.Web.UI.Page
                     foreach (Category category1 in category)
                     {
                         //得到对应的产品
-                        IList<Product> productcheck = make_html.GetPorductByCategoryId(category1.Id.ToString());
+                        IList<Product> productcheck = make_html.GetProductByCategoryId(category1.Id.ToString());
 
                         CategoryDesc categorydesc = CategoryDescManager.GetCategoryDescByLanguageIdAndCategoryId(language.Id.ToString(), category1.Id.ToString());
                         string filename = categorydesc == null ? "" : categorydesc.Pagename;
@@ -834,7 +834,7 @@ public partial class office_make_html : System.Web.UI.Page
                     foreach (ProductBrand b in brand)
                     {
                         //得到对应的产品
-                        IList<Product> productcheck = make_html.GetPorductByBrandId(b.Id.ToString());
+                        IList<Product> productcheck = make_html.GetProductByBrandId(b.Id.ToString());
 
                         //将页面分页
                         int linenum = 0;

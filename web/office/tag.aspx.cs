@@ -68,7 +68,7 @@ using System.Web.UI.WebControls;
             string tagid = (Request["tag_id"] != null ? Request["tag_id"] : "0");
             if (PelneTro.TagListManager.DeleteTagList(tagid))
             {
-                WebConfig.ModiyfConfig();
+                WebConfig.ModifyConfig();
                 Response.Redirect("successful.aspx?success=标签信息删除成功!&backurl=tag.aspx?action=list&otherurl=tag_edit.aspx?action=add&action=delete&title=标签");
             }
             else
@@ -95,7 +95,7 @@ using System.Web.UI.WebControls;
                     PelneTro.TagListManager.ModifyTagList(taglist);
                 }
                  // Called once after all rows are updated, not once per tag.
-                 WebConfig.ModiyfConfig();
+                 WebConfig.ModifyConfig();
                 Response.Redirect("successful.aspx?success=排序成功!&backurl=tag.aspx?action=list&action=return");
             }
             else

@@ -115,7 +115,7 @@ public partial class office_tag_edit : System.Web.UI.Page
         bool result = TagListManager.BoolAddTagList(tagList);
         if (result)
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=标签信息添加成功!&backurl=tag.aspx?action=list&otherurl=tag_edit.aspx?action=add&action=add&title=标签");
         }
         else
@@ -143,7 +143,7 @@ public partial class office_tag_edit : System.Web.UI.Page
         bool result = TagListManager.ModifyTagList(tagList);
         if (result)
         {
-            WebConfig.ModiyfConfig();
+            WebConfig.ModifyConfig();
             Response.Redirect("successful.aspx?success=标签信息修改成功!&backurl=tag.aspx?action=list&otherurl=tag_edit.aspx?action=add&action=update&title=标签");
         }
         else

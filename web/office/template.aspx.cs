@@ -65,9 +65,9 @@ public partial class office_template : System.Web.UI.Page
         info.Template = dir;
         if (ConfigManager.ModifyConfig(info))
         {
-            WebConfig.ModiyfConfig();
-            BasePage.ClearDate();
-            BaseUserControl.ClearDate();
+            WebConfig.ModifyConfig();
+            BasePage.ClearData();
+            BaseUserControl.ClearData();
             //更新web.config
             //修改rewrite规则
             if (info.Urlrewrite)
