@@ -39,7 +39,7 @@ namespace Jaldenia.Tests
             int parent = columns.GetColumnCategoryByFlag("news.html").Id;
             int child = AddColumn(parent, true, "shown.html");
             AddColumn(parent, false, "off.html");
-            string shown = Db.IsAccess ? "state=true" : "state=1";   // as 006 main.aspx.cs passes it
+            string shown = Db.IsAccess ? "state=true" : "state=1";   // as web/office/main.aspx.cs passes it
 
             Assert.Equal(new[] { "news.html" }, columns.GetColumnCategoryByFlag().Select(c => c.Flag));
             Assert.Equal(new[] { "news.html" }, columns.GetColumnCategoryByParentId("0").Select(c => c.Flag));
@@ -171,13 +171,13 @@ namespace Jaldenia.Tests
                 newsDescs.AddColumnCategoryInfDesc(id, "t", 1, "", "", "", "", "", DateTime.Now, 1);
             string childNews = string.Join(",", news.GetColumnCategoryInfByColumnid(child.ToString()).Select(n => n.Id));
 
-            // as 006 channel_category.aspx.cs deletes a column
+            // as web/office/channel_category.aspx.cs deletes a column
             Assert.Equal(1, columns.DeleteColumnCategory(parent));
             Assert.Equal(1, columns.DeleteColumnCategoryByPid(parent.ToString()));
             Assert.Equal(2, columnDescs.DeleteColumnCategoryDesc(parent + "," + child));
             Assert.Equal(2, newsDescs.DeleteColumnCategoryInfDesc(childNews));
             Assert.Equal(2, news.Delete(childNews));
-            // as 006 office_cloumn_news.cs deletes checked news
+            // as web/office/cloumn_news.aspx.cs deletes checked news
             Assert.Equal(1, news.DeleteAll(ids[2].ToString()));
             Assert.Null(columns.GetColumnCategoryByID(child));
             Assert.Null(newsDescs.GetColumnCategoryInfDescByLanguageIdAndInfId("1", ids[0].ToString()));

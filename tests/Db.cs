@@ -33,7 +33,7 @@ namespace Jaldenia.Tests
             }
         }
 
-        /// <summary>Creates the data class of this run's backend by name, as the factories in 013 do.</summary>
+        /// <summary>Creates the data class of this run's backend by name, as the factories in EvveTec do.</summary>
         public static T Service<T>(string name)
         {
             string ns = IsAccess ? "ValdeVio.Access." : "ValdeVio.Mssql.";

@@ -1,5 +1,5 @@
 // Stand-in for InfoSoftGlobal.FusionCharts (the FusionCharts .NET helper, FusionCharts.dll), which
-// cannot be had here. 006 office_inquiry_statistics calls RenderChart; this returns the chart's
+// cannot be had here. web/office/inquiry_statistics.aspx.cs calls RenderChart; this returns the chart's
 // Flash <object> built from the arguments, as FusionCharts' RenderChartHTML does. Browsers no longer
 // run Flash, so in place of its <embed> the <object> holds, as fallback content, a plain HTML bar
 // chart of the same data (dataXML, or the file at dataURL relative to the current page).
